@@ -1,6 +1,6 @@
 using System;
 
-namespace TorvoTor.Logging.NLog.Adapters
+namespace TorvoTor.Logging.NLog.Tracer.Adapters
 {
     /// <summary>
     /// Static entry point, so callers need no instance or configuration.

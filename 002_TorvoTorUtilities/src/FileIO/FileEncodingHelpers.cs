@@ -31,7 +31,7 @@ namespace TorvoTor.Utilities.FileIO
         private static byte[] GetFirstFour(this byte[] bytes)
         {
             byte[] output = new byte[4];
-            Array.Copy(sourceArray: bytes, sourceIndex: 0, destinationArray: output, destinationIndex: 0, length: 4);
+            System.Array.Copy(sourceArray: bytes, sourceIndex: 0, destinationArray: output, destinationIndex: 0, length: 4);
             return output;
         }
 

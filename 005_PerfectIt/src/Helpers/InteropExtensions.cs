@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Office.Interop.Word;
 using TorvoTor.Logging;
-using TorvoTor.Logging.NLog.Adapters;
+using TorvoTor.Logging.NLog.Tracer.Adapters;
 using System.Diagnostics;
 
 namespace PerfectIt.Helpers

@@ -7,7 +7,7 @@ using TorvoTor.PerfectIt.StyleSheetEditor.Helpers;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes;
-using TorvoTor.Logging.NLog.Adapters;
+using TorvoTor.Logging.NLog.Tracer.Adapters;
 
 using LanguageExt;
 using System;
