@@ -12,15 +12,15 @@ namespace PerfectIt.DataTypes
         /// WarningText is an Option so that having no warning is separate from an empty string; the
         /// other texts are plain strings that may be null.
         /// </summary>
-        public NagScreenModel(string daysLeftMessage, Option<string> warningText, string buyButtonText, string useTrialButtonText, bool trialButtonEnabled, string licenseStatusText, string licenseCTAText)
+        public NagScreenModel(string MessageLine1, Option<string> MessageLine2, string HyperlinkText, string RenewText, bool ShowBuyNowButton, string NegativeButtonText, string PositiveButtonText)
         {
-            DaysLeftMessage = daysLeftMessage;
-            WarningText = warningText;
-            BuyButtonText = buyButtonText;
-            UseTrialButtonText = useTrialButtonText;
-            TrialButtonEnabled = trialButtonEnabled;
-            LicenseStatusText = licenseStatusText;
-            LicenseCTAText = licenseCTAText;
+            DaysLeftMessage = MessageLine1;
+            WarningText = MessageLine2;
+            BuyButtonText = HyperlinkText;
+            UseTrialButtonText = RenewText;
+            TrialButtonEnabled = ShowBuyNowButton;
+            LicenseStatusText = NegativeButtonText;
+            LicenseCTAText = PositiveButtonText;
         }
 
         public string DaysLeftMessage { get; private set; }

@@ -240,7 +240,7 @@ namespace PerfectIt.Helpers
                 var trialExpired = DateTime.Now >= licenseModel.Trial.Expiry;
                 // Even a running trial returns a Trial nag, so a nag is always set here and never
                 // None.
-                nagType = trialExpired ? PerfectIt.DataTypes.NagType.TrialExpired : PerfectIt.DataTypes.NagType.Trial;
+                nagType = trialExpired ? PerfectIt.DataTypes.NagType.ExpiredTrial : PerfectIt.DataTypes.NagType.ActiveTrial;
 
                 var result = (!trialExpired, canCommit, nagType, firstRun);
                 logger.TraceLeave(null, System.Diagnostics.Stopwatch.GetTimestamp() - stopwatch, new { result });

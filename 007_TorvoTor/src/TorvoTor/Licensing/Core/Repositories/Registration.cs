@@ -36,7 +36,7 @@ namespace TorvoTor.Licensing.Core.Repositories
             this.logger = logger ?? throw new ArgumentNullException(nameof(logger));
             this.userRepository = userRepository ?? throw new ArgumentNullException(nameof(userRepository));
             this.installRepository = installRepository ?? throw new ArgumentNullException(nameof(installRepository));
-            this.licensingApiUrl = licensingApiUrl ?? PerfectIt.Properties.Settings.Default.LicensingApiUrl;
+            this.licensingApiUrl = licensingApiUrl ?? global::PerfectIt.Properties.Settings.Default.LicensingApiUrl;
         }
 
         public bool HitError { get; private set; }
