@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using LanguageExt;
+using TorvoTor.PerfectIt.DataTypes.Checks;
+
+namespace TorvoTor.PerfectIt.Styles.DataTypes
+{
+    /// <summary>
+    /// The rules of a style, one <see cref="StyleRules"/> per check, looked up by check id.
+    /// </summary>
+    public sealed class StyleRuleSet : IEnumerable<StyleRules>
+    {
+        private readonly Map<string, StyleRules> rules;
+
+        private StyleRuleSet(Map<string, StyleRules> rules) => this.rules = rules;
+
+        public static StyleRuleSet Empty { get; } = new StyleRuleSet(Map<string, StyleRules>.Empty);
+
+        public static StyleRuleSet New(IEnumerable<StyleRules> rules) =>
+            new StyleRuleSet(rules.Aggregate(Map<string, StyleRules>.Empty, (m, r) => m.AddOrUpdate(r.CheckId.Value, r)));
+
+        /// <summary>The rules for the check, if the style has any.</summary>
+        public Option<StyleRules> Find(CheckId checkId) => rules.Find(checkId.Value);
+
+        /// <summary>The rules for the check; throws when the style has none.</summary>
+        public StyleRules this[CheckId checkId] => rules[checkId.Value];
+
+        public int Count => rules.Count;
+
+        /// <summary>A copy with the rules of <paramref name="rule"/>'s check added or replaced.</summary>
+        public StyleRuleSet AddOrUpdate(StyleRules rule) => new StyleRuleSet(rules.AddOrUpdate(rule.CheckId.Value, rule));
+
+        public StyleRuleSet Remove(CheckId checkId) => new StyleRuleSet(rules.Remove(checkId.Value));
+
+        public IEnumerator<StyleRules> GetEnumerator() => rules.Values.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
