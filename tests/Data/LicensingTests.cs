@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+using PerfectIt.DataTypes;
+using PerfectIt.Helpers;
+using PerfectIt.Licensing;
+using TorvoTor.Licensing.Core.Extensions;
+using TorvoTor.Licensing.Core.Models;
+using TorvoTor.Licensing.Core.Repositories;
+using TorvoTor.Licensing.DataTypes;
+using TorvoTor.Logging.NLog;
+using Xunit;
+
+namespace Tests.Data
+{
+    /// <summary>
+    /// Licence and trial rules, through the registry (Mono's per-user registry) and a licence file,
+    /// each test on its own fresh key and folder.
+    /// </summary>
+    public sealed class LicensingTests : IDisposable
+    {
+        private readonly string product = "PerfectItTest-" + Guid.NewGuid().ToString("N");
+        private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly RegistryLicenseStorageRepository user;
+        private readonly FileLicenseStorageRepository install;
+        private readonly Registration registration;
+
+        public LicensingTests()
+        {
+            Directory.CreateDirectory(folder);
+            var logger = new MemoryLoggerService();
+            user = new RegistryLicenseStorageRepository(logger, product);
+            install = new FileLicenseStorageRepository(logger, folder);
+            // nothing listens on port 9: the licensing server cannot be reached
+            registration = new Registration(logger, user, install, "http://127.0.0.1:9");
+        }
+
+        public void Dispose()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(user.KeyPath, false);
+            Directory.Delete(folder, true);
+        }
+
+        private static TimedLicenseProperties Timed(double days, int grace, StyleLocks locks = StyleLocks.None) =>
+            new TimedLicenseProperties(DateTime.Now.AddDays(days), grace, locks, false);
+
+        [Fact]
+        public void NagTypeFollowsDaysLeftAndGracePeriod()
+        {
+            Assert.Equal(NagType.None, LicenseDataHelpers.GetNagType(Timed(40, 0)));
+            Assert.Equal(NagType.SubscriptionExpiring, LicenseDataHelpers.GetNagType(Timed(20, 0)));
+            Assert.Equal(NagType.SubscriptionExpired, LicenseDataHelpers.GetNagType(Timed(-1, 0)));
+            Assert.Equal(NagType.None, LicenseDataHelpers.GetNagType(Timed(-2, 20)));
+            Assert.Equal(NagType.GracePeriodExpiring, LicenseDataHelpers.GetNagType(Timed(-2, 10)));
+            Assert.Equal(NagType.GracePeriodExpired, LicenseDataHelpers.GetNagType(Timed(-10, 7)));
+        }
+
+        [Fact]
+        public void FirstRunInstallsTrialAndExpiredTrialIsRefused()
+        {
+            var model = new LicenseDataModel();
+            var (valid, installed, nag, firstRun) = LicenseDataHelpers.CheckTrialRegistration(registration, model, false);
+            Assert.True(valid && installed && firstRun);
+            Assert.Equal(NagType.ActiveTrial, nag);
+            Assert.InRange(model.Trial.Expiry.DaysUntil(), Registration.TrialPeriodDays - 1, Registration.TrialPeriodDays);
+
+            user.WriteTrial(new TrialData(DateTime.Now.AddMinutes(-1)));
+            (valid, installed, nag, firstRun) = LicenseDataHelpers.CheckTrialRegistration(registration, model, false);
+            Assert.False(valid || firstRun);
+            Assert.Equal(NagType.ExpiredTrial, nag);
+        }
+
+        [Fact]
+        public void LicenceIsRefusedWhenMissingIncompleteOrUnverified()
+        {
+            Assert.Equal((false, NagType.None, (LicenseData)null), LicenseDataHelpers.CheckLicenseRegistration(registration, null));
+
+            var noEmail = new LicenseData { Name = "A User", Email = "nobody", Key = "K" };
+            Assert.False(LicenseDataHelpers.CheckLicenseRegistration(registration, noEmail).isValid);
+            Assert.False(registration.HitError);
+
+            var complete = new LicenseData { Name = "A User", Email = "a@b.example", Key = "K" };
+            Assert.False(LicenseDataHelpers.CheckLicenseRegistration(registration, complete).isValid);
+            Assert.True(registration.HitError);
+        }
+
+        [Fact]
+        public void StyleLocksComeFromTimedLicences()
+        {
+            var timed = new LicenseData { LicenseProperties = Timed(30, 0, StyleLocks.LockedStyles) };
+            Assert.Equal(StyleLocks.LockedStyles, timed.GetStyleLocks());
+            Assert.Equal(StyleLocks.None, new LicenseData { LicenseProperties = new ExpiryProperties(DateTime.Now) }.GetStyleLocks());
+            Assert.Equal(StyleLocks.None, ((LicenseData)null).GetStyleLocks());
+            Assert.Equal(new[] { "Locks" }, StyleLocks.LockedStyles.ToUnlocksList());
+            Assert.Empty(StyleLocks.None.ToUnlocksList());
+        }
+
+        [Fact]
+        public void RegistrationStoresAndReadsBackThroughBothRepositories()
+        {
+            Assert.Null(registration.ReadStoredLicense());
+            Assert.False(registration.ReadStoredTrial(out var none));
+            Assert.Equal(DateTime.MinValue, none.Expiry);
+
+            var expiry = new DateTime(2030, 1, 2, 3, 4, 5);
+            install.WriteLicense(new LicenseData { Name = "Site", Email = "s@b.example", Key = "S", LicenseVersion = LicenseVersion.V6, LicenseProperties = new TimedLicenseProperties(expiry, 7, StyleLocks.LockedStyles, true) });
+            install.WriteTrial(new TrialData(expiry));
+            Assert.Null(registration.ReadInstalledLicense());
+            var site = registration.ReadStoredLicense();
+            var props = Assert.IsType<TimedLicenseProperties>(site.LicenseProperties);
+            Assert.Equal(("Site", "S", LicenseVersion.V6, expiry, 7, StyleLocks.LockedStyles, true),
+                (site.Name, site.Key, site.LicenseVersion, props.Expiry, props.GracePeriod, props.StyleLock, props.ActivationRequired));
+            Assert.True(registration.ReadStoredTrial(out var trial));
+            Assert.Equal(expiry, trial.Expiry);
+
+            registration.InstallLicense(new LicenseData { Name = "Me", Email = "m@b.example", Key = "M" });
+            Assert.Equal("M", registration.ReadInstalledLicense().Key);
+            Assert.Equal("M", registration.ReadStoredLicense().Key);
+            Assert.Null(registration.ReadInstalledLicense().LicenseProperties);
+        }
+    }
+}
