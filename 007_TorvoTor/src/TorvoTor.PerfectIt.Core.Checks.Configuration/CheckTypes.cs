@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LanguageExt;
+using TorvoTor.PerfectIt.DataTypes.Checks;
+
+namespace TorvoTor.PerfectIt.Core.Checks.Configuration;
+
+/// <summary>
+/// The checks the add-in knows, with their ids, names and run order. Ids 1 to
+/// <see cref="CheckId.MIS"/> are the document checks; the jobs with ids from 60 (Cleanup,
+/// AutoFix, the finalisation tasks, the reports and the table of abbreviations) are listed too so
+/// the pane can treat them as the current "check".
+/// </summary>
+public static class CheckTypes
+{
+    public static CheckType HyphenationSpaces { get; } = New(1, "HyphenationSpaces", "Hyphens with spaces", "hyphen with spaces", "hyphens with spaces");
+    public static CheckType HyphenationWords { get; } = New(2, "HyphenationWords", "Hyphenation", "inconsistently hyphenated word", "inconsistently hyphenated words");
+    public static CheckType EnDashHyphens { get; } = New(3, "EnDashHyphens", "En dashes between numbers", "hyphen that should be an en dash", "hyphens that should be en dashes");
+    public static CheckType EnDashSpaces { get; } = New(4, "EnDashSpaces", "Spaces around dashes", "inconsistently spaced dash", "inconsistently spaced dashes");
+    public static CheckType ConfusedWords { get; } = New(5, "ConfusedWords", "Confused words", "word often confused", "words often confused");
+    public static CheckType Wildcards { get; } = New(6, "Wildcards", "Find and replace", "match of the style's own terms", "matches of the style's own terms", isBespoke: true);
+    public static CheckType PreferredSpelling { get; } = New(7, "PreferredSpelling", "Preferred spellings", "spelling variant", "spelling variants");
+    public static CheckType IntlSpelling { get; } = New(8, "IntlSpelling", "International spelling", "spelling of another region", "spellings of another region");
+    public static CheckType Accents { get; } = New(9, "Accents", "Accents", "word with and without accents", "words with and without accents");
+    public static CheckType NumCharacters { get; } = New(10, "NumCharacters", "Numbers", "number written two ways", "numbers written two ways");
+    public static CheckType StylePoints { get; } = New(11, "StylePoints", "Style points", "style point", "style points");
+    public static CheckType CommonTypos { get; } = New(12, "CommonTypos", "Common typos", "possible typo", "possible typos");
+    public static CheckType WarningWords { get; } = New(13, "WarningWords", "Phrases to avoid", "phrase to avoid", "phrases to avoid", isBespoke: true);
+    public static CheckType Contractions { get; } = New(14, "Contractions", "Contractions", "contraction", "contractions");
+    public static CheckType CompoundWords { get; } = New(15, "CompoundWords", "Compound words", "compound word written two ways", "compound words written two ways");
+    public static CheckType Italics { get; } = New(16, "Italics", "Italics", "term italicised inconsistently", "terms italicised inconsistently");
+    public static CheckType AbbrevInTwoForms { get; } = New(17, "AbbrevInTwoForms", "Abbreviations in two forms", "abbreviation in two forms", "abbreviations in two forms");
+    public static CheckType AbbrevWithTwoDefinitions { get; } = New(18, "AbbrevWithTwoDefinitions", "Abbreviations with two definitions", "abbreviation with two definitions", "abbreviations with two definitions");
+    public static CheckType AbbrevUsedBeforeDefinition { get; } = New(19, "AbbrevUsedBeforeDefinition", "Abbreviations used before definition", "abbreviation used before its definition", "abbreviations used before their definitions");
+    public static CheckType AbbrevDefinedTwice { get; } = New(20, "AbbrevDefinedTwice", "Abbreviations defined twice", "abbreviation defined twice", "abbreviations defined twice");
+    public static CheckType AbbrevWithoutDefinitions { get; } = New(21, "AbbrevWithoutDefinitions", "Abbreviations without definitions", "abbreviation without a definition", "abbreviations without definitions", canFixAll: false);
+    public static CheckType AbbrevNotUsed { get; } = New(22, "AbbrevNotUsed", "Abbreviations defined but not used", "abbreviation defined but not used", "abbreviations defined but not used", canFixAll: false);
+    public static CheckType AbbrevUsedOnlyOnce { get; } = New(23, "AbbrevUsedOnlyOnce", "Abbreviations used only once", "abbreviation used only once", "abbreviations used only once", canFixAll: false);
+    public static CheckType CapOfPhrases { get; } = New(24, "CapOfPhrases", "Capitalisation of phrases", "phrase capitalised two ways", "phrases capitalised two ways");
+    public static CheckType CapOfHeadings { get; } = New(25, "CapOfHeadings", "Capitalisation of headings", "heading capitalised differently", "headings capitalised differently");
+    public static CheckType OxfordComma { get; } = New(26, "OxfordComma", "Comma before and/or", "list with a different serial comma", "lists with a different serial comma");
+    public static CheckType OpenBrackets { get; } = New(27, "OpenBrackets", "Brackets and quotes left open", "bracket or quote left open", "brackets or quotes left open", canFixAll: false);
+    public static CheckType Superscript { get; } = New(28, "Superscript", "Superscript ordinals", "ordinal formatted differently", "ordinals formatted differently");
+    public static CheckType BulletPuncWithinAList { get; } = New(29, "BulletPuncWithinAList", "Bullet punctuation within a list", "list item punctuated differently", "list items punctuated differently");
+    public static CheckType PuncWithinANoList { get; } = New(30, "PuncWithinANoList", "Punctuation within a numbered list", "numbered item punctuated differently", "numbered items punctuated differently");
+    public static CheckType BulletCapWithinAList { get; } = New(31, "BulletCapWithinAList", "Bullet capitalisation within a list", "list item capitalised differently", "list items capitalised differently");
+    public static CheckType CapWithinANoList { get; } = New(32, "CapWithinANoList", "Capitalisation within a numbered list", "numbered item capitalised differently", "numbered items capitalised differently");
+    public static CheckType TablePunc { get; } = New(33, "TablePunc", "Punctuation in tables", "table cell punctuated differently", "table cells punctuated differently");
+    public static CheckType CapInTbls { get; } = New(34, "CapInTbls", "Capitalisation in tables", "table cell capitalised differently", "table cells capitalised differently");
+    public static CheckType TableTitlesConsistency { get; } = New(35, "TableTitlesConsistency", "Table and figure titles", "title written differently", "titles written differently");
+    public static CheckType TableBoxFigureOrder { get; } = New(36, "TableBoxFigureOrder", "Table and figure numbering", "title out of order", "titles out of order", canFixAll: false);
+    public static CheckType TableTitlesMissing { get; } = New(37, "TableTitlesMissing", "Missing table and figure titles", "missing title", "missing titles", canFixAll: false);
+    public static CheckType EditorialComments { get; } = New(38, "EditorialComments", "Editorial comments", "editorial comment", "editorial comments", canFixAll: false);
+    public static CheckType LongSentences { get; } = New(39, "LongSentences", "Long sentences", "long sentence", "long sentences", canFixAll: false);
+    public static CheckType LongQuotes { get; } = New(40, "LongQuotes", "Long quotations", "long quotation", "long quotations", canFixAll: false);
+    public static CheckType Cleanup { get; } = New(60, "Cleanup", "Cleanup", "formatting fix", "formatting fixes", canFixAll: false);
+    public static CheckType AutoFix { get; } = New(61, "AutoFix", "AutoFix", "automatic fix", "automatic fixes", canFixAll: false);
+    public static CheckType AdditionalTasks { get; } = New(62, "AdditionalTasks", "Finalisation tasks", "task", "tasks", canFixAll: false);
+    public static CheckType Reports { get; } = New(63, "Reports", "Reports", "report", "reports", canFixAll: false);
+    public static CheckType GenerateAbbrevTable { get; } = New(CheckId.GenerateAbbrevTable, "GenerateAbbrevTable", "Table of abbreviations", "abbreviation", "abbreviations", canFixAll: false);
+
+    private static CheckType New(int id, string name, string displayName, string singular, string plural,
+        bool isBespoke = false, bool canFixAll = true) =>
+        New(CheckId.New(id), name, displayName, singular, plural, isBespoke, canFixAll);
+
+    private static CheckType New(CheckId id, string name, string displayName, string singular, string plural,
+        bool isBespoke = false, bool canFixAll = true) =>
+        new CheckType(id, name, displayName, CheckDescription.New(singular, plural), id.ToInt(),
+            displayName, default, canFixAll, null, isBespoke);
+
+    /// <summary>The document checks, in run order.</summary>
+    public static List<CheckType> All => new List<CheckType> { HyphenationSpaces, HyphenationWords, EnDashHyphens, EnDashSpaces, ConfusedWords, Wildcards, PreferredSpelling, IntlSpelling, Accents, NumCharacters, StylePoints, CommonTypos, WarningWords, Contractions, CompoundWords, Italics, AbbrevInTwoForms, AbbrevWithTwoDefinitions, AbbrevUsedBeforeDefinition, AbbrevDefinedTwice, AbbrevWithoutDefinitions, AbbrevNotUsed, AbbrevUsedOnlyOnce, CapOfPhrases, CapOfHeadings, OxfordComma, OpenBrackets, Superscript, BulletPuncWithinAList, PuncWithinANoList, BulletCapWithinAList, CapWithinANoList, TablePunc, CapInTbls, TableTitlesConsistency, TableBoxFigureOrder, TableTitlesMissing, EditorialComments, LongSentences, LongQuotes };
+
+    /// <summary>The jobs that are not document checks.</summary>
+    public static List<CheckType> OtherJobs => new List<CheckType> { Cleanup, AutoFix, AdditionalTasks, Reports, GenerateAbbrevTable };
+
+    /// <summary>The check with <paramref name="id"/>, if there is one.</summary>
+    public static Option<CheckType> GetById(CheckId id) =>
+        id is null ? Option<CheckType>.None : All.Concat(OtherJobs).Where(c => c.Id == id).HeadOrNone();
+
+    /// <summary>
+    /// The check whose name or display name is <paramref name="name"/> (letter case and spaces
+    /// ignored, so legacy style files that name checks either way are read alike).
+    /// </summary>
+    public static Option<CheckType> GetByDisplayName(string name)
+    {
+        if (string.IsNullOrWhiteSpace(name)) return Option<CheckType>.None;
+        string Key(string s) => new string((s ?? string.Empty).Where(char.IsLetterOrDigit).ToArray()).ToUpperInvariant();
+        var key = Key(name);
+        return All.Concat(OtherJobs).Where(c => Key(c.Name.Value) == key || Key(c.DisplayName.Value) == key).HeadOrNone();
+    }
+
+    /// <summary>
+    /// The checks selected when the user has chosen none: every document check except the ones
+    /// that list whole sentences (long sentences and quotations).
+    /// </summary>
+    public static List<CheckType> GetDefaultChecks() =>
+        All.Where(c => c != LongSentences && c != LongQuotes).ToList();
+}

@@ -1,0 +1,13 @@
+namespace TorvoTor.PerfectIt.Core.DataTypes;
+
+/// <summary>
+/// A sentence a check reports as a whole (e.g. a long sentence or quotation): its text, the
+/// paragraph it is in and its place in the document text.
+/// </summary>
+public class SentenceToInvestigate
+{
+    public string Text { get; set; }
+    public int Paragraph { get; set; }
+    public int Start { get; set; }
+    public int WordCount { get; set; }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using TorvoTor.PerfectIt.Core.DataTypes.Options;
+using TorvoTor.PerfectIt.Core.DataTypes.Reports;
+using TorvoTor.PerfectIt.Core.DataTypes.Tasks;
+using TorvoTor.PerfectIt.DataTypes.Checks;
+
+namespace TorvoTor.PerfectIt.Core;
+
+/// <summary>
+/// What the installed edition offers: its name, its checks, tasks, reports and options.
+/// </summary>
+public interface IFeaturesService
+{
+    string ApplicationName { get; }
+
+    /// <summary>The checks, in run order.</summary>
+    List<CheckType> AvailableTests { get; }
+
+    List<TaskType> AvailableAdditionalTasks { get; }
+
+    List<ReportType> AvailableReports { get; }
+
+    List<OptionCategoryType> AvailableOptions { get; }
+
+    FeatureFlags AvailableFeatures { get; }
+
+    bool IncludeEditorialCommentsRegex { get; }
+
+    /// <summary>The most results a search lists; -1 for no limit.</summary>
+    int MaxSearchResultsCount { get; }
+}

@@ -1,0 +1,11 @@
+namespace TorvoTor.PerfectIt.DataTypes.Sections;
+
+/// <summary>
+/// The key of a document section in <see cref="SectionsData"/>.
+/// </summary>
+public sealed class SectionKey : IndexKey<SectionKey>
+{
+    private SectionKey(int value) : base(value) { }
+
+    public static SectionKey New(int value) => new SectionKey(value);
+}
