@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using W = Microsoft.Office.Interop.Word;
+
+namespace TorvoTor.PerfectIt.Interop.Word
+{
+    /// <summary>The document statistics Word counts. Same values as Word's own enumeration.</summary>
+    public enum WdStatistic
+    {
+        wdStatisticWords = 0,
+        wdStatisticLines = 1,
+        wdStatisticPages = 2,
+        wdStatisticCharacters = 3,
+        wdStatisticParagraphs = 4
+    }
+}

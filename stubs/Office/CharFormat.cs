@@ -1,0 +1,26 @@
+// Stand-in for Word's character and paragraph formatting (part of Microsoft.Office.Interop.Word, not served here).
+// Each character of the in-memory document carries one of these; a paragraph's style name sits on its characters too.
+namespace Microsoft.Office.Interop.Word
+{
+    /// <summary>The formatting of one character: an immutable value, copied when a range changes it.</summary>
+    public sealed class CharFormat
+    {
+        public static readonly CharFormat Default = new CharFormat();
+
+        public bool Bold, Italic, Underline, Superscript, Subscript, AllCaps, SmallCaps, Hidden, StrikeThrough, DoubleStrikeThrough, NoProofing;
+        public string Name = "Calibri";
+        public float Size = 11;
+        public int ColorIndex;
+        public int Highlight;
+        public string Style = "Normal";
+        public bool Inserted, Deleted;
+        public string Author;
+
+        public CharFormat With(System.Action<CharFormat> change)
+        {
+            var copy = (CharFormat)MemberwiseClone();
+            change(copy);
+            return copy;
+        }
+    }
+}
