@@ -71,6 +71,15 @@ namespace Microsoft.Office.Interop.Word
             bool format = Given(Format) ? Convert.ToBoolean(Format) : this.Format;
             string replaceWith = Given(ReplaceWith) ? Convert.ToString(ReplaceWith) : Replacement.Text;
             var replace = Given(Replace) ? (WdReplace)Convert.ToInt32(Replace) : WdReplace.wdReplaceNone;
+            // As in Word, the arguments given stay on the Find for its next Execute.
+            Text = text;
+            this.MatchCase = matchCase;
+            this.MatchWholeWord = wholeWord;
+            this.MatchWildcards = wildcards;
+            this.Forward = forward;
+            this.Wrap = wrap;
+            this.Format = format;
+            Replacement.Text = replaceWith;
 
             var document = range.Document;
             bool continuing = lastHit.HasValue && lastHit.Value.Start == range.Start && lastHit.Value.End == range.End;
@@ -138,7 +147,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 if (m.Index + m.Length > to) continue;
                 if (useFormat && !MatchesFormat(m.Index, m.Index + m.Length)) continue;
-                if (m.Length == 0 && !MatchWildcards) continue;
+                if (m.Length == 0) continue;
                 best = (m.Index, m.Index + m.Length, m);
                 if (forward) break;
             }
