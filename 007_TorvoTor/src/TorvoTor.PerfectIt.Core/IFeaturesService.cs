@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using TorvoTor.PerfectIt.Core.DataTypes.Options;
-using TorvoTor.PerfectIt.Core.DataTypes.Reports;
-using TorvoTor.PerfectIt.Core.DataTypes.Tasks;
+using TorvoTor.PerfectIt.DataTypes.Reports;
+using TorvoTor.PerfectIt.DataTypes.Tasks;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 
 namespace TorvoTor.PerfectIt.Core;

@@ -1,16 +1,19 @@
 using System.Collections.Generic;
-using TorvoTor.PerfectIt.Core.DataTypes.Reports;
 
-namespace TorvoTor.PerfectIt.DataTypes.Reports;
-
-/// <summary>
-/// The reports, in the order the reports menu shows them.
-/// </summary>
-public static class ReportTypes
+namespace TorvoTor.PerfectIt.DataTypes.Reports
 {
-    public static ReportType ChangesReport { get; } = new ReportType(0, "Changes report");
-    public static ReportType TableOfAbbreviations { get; } = new ReportType(1, "Table of abbreviations");
-    public static ReportType TextInComments { get; } = new ReportType(2, "Text in comments");
+    /// <summary>
+    /// The reports the add-in offers.
+    /// </summary>
+    public static class ReportTypes
+    {
+        public static readonly ReportType ChangesReport = new ReportType("Changes report");
+        public static readonly ReportType TableOfAbbreviations = new ReportType("Table of abbreviations");
+        public static readonly ReportType TextInComments = new ReportType("List all comments");
 
-    public static List<ReportType> All => new List<ReportType> { ChangesReport, TableOfAbbreviations, TextInComments };
+        /// <summary>
+        /// Gets every report, in the order they are listed (a new list on each call).
+        /// </summary>
+        public static List<ReportType> All => new List<ReportType> { ChangesReport, TableOfAbbreviations, TextInComments };
+    }
 }

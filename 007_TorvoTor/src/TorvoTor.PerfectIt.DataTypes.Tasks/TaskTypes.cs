@@ -1,33 +1,41 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanguageExt;
-using TorvoTor.PerfectIt.Core.DataTypes.Tasks;
 
-namespace TorvoTor.PerfectIt.DataTypes.Tasks;
-
-/// <summary>
-/// The finalisation tasks, in the order the task list shows them; a task's id is its place in
-/// that list.
-/// </summary>
-public static class TaskTypes
+namespace TorvoTor.PerfectIt.DataTypes.Tasks
 {
-    public static TaskType AcceptTrackedChanges { get; } = New(0, "Accept tracked changes", "Accepts every tracked change in the document.");
-    public static TaskType ClearDocumentProperties { get; } = New(1, "Clear document properties", "Removes the author and other properties from the document.");
-    public static TaskType RemoveCommentBoxes { get; } = New(2, "Remove comment boxes", "Deletes every comment in the document.");
-    public static TaskType RemoveSpacesAtEndOfParagraphs { get; } = New(3, "Remove spaces at end of paragraphs", "Deletes spaces before each paragraph mark.");
-    public static TaskType RemoveSpacesBeforePunctuation { get; } = New(4, "Remove spaces before punctuation", "Deletes spaces before commas, full stops and other punctuation.");
-    public static TaskType TwoSpacesToOne { get; } = New(5, "Change two spaces to one", "Replaces double spaces with single spaces.");
-    public static TaskType UpdateCrossReferences { get; } = New(6, "Update cross-references", "Updates the cross-reference fields.");
-    public static TaskType UpdateToc { get; } = New(7, "Update tables of contents", "Updates the tables of contents.");
-
-    private static TaskType New(int id, string name, string description) =>
-        new TaskType(TaskId.New(id), name, description);
-
-    public static List<TaskType> All => new List<TaskType>
+    /// <summary>
+    /// The additional tasks, numbered in the order of <see cref="All"/>.
+    /// </summary>
+    public static class TaskTypes
     {
-        AcceptTrackedChanges, ClearDocumentProperties, RemoveCommentBoxes, RemoveSpacesAtEndOfParagraphs,
-        RemoveSpacesBeforePunctuation, TwoSpacesToOne, UpdateCrossReferences, UpdateToc,
-    };
+        public static readonly TaskType AcceptTrackedChanges = new TaskType(TaskId.New(0), "Accept tracked changes", "Accepts every tracked change in the document.");
+        public static readonly TaskType ClearDocumentProperties = new TaskType(TaskId.New(1), "Clear document properties", "Removes the author and other properties saved with the document.");
+        public static readonly TaskType RemoveCommentBoxes = new TaskType(TaskId.New(2), "Remove comment boxes", "Deletes every comment in the document.");
+        public static readonly TaskType RemoveSpacesAtEndOfParagraphs = new TaskType(TaskId.New(3), "Remove spaces at end of paragraphs", "Deletes spaces left at the end of paragraphs.");
+        public static readonly TaskType RemoveSpacesBeforePunctuation = new TaskType(TaskId.New(4), "Remove spaces before punctuation", "Deletes spaces placed before punctuation marks.");
+        public static readonly TaskType TwoSpacesToOne = new TaskType(TaskId.New(5), "Two spaces to one", "Replaces double spaces with single spaces.");
+        public static readonly TaskType UpdateCrossReferences = new TaskType(TaskId.New(6), "Update cross-references", "Updates the fields of the document, such as cross-references.");
+        public static readonly TaskType UpdateToc = new TaskType(TaskId.New(7), "Update table of contents", "Updates the tables of contents of the document.");
 
-    public static Option<TaskType> GetById(TaskId id) => All.Where(t => t.Id.Equals(id)).HeadOrNone();
+        /// <summary>
+        /// Gets every task, in the order they are listed (a new list on each call).
+        /// </summary>
+        public static List<TaskType> All => new List<TaskType>
+        {
+            AcceptTrackedChanges,
+            ClearDocumentProperties,
+            RemoveCommentBoxes,
+            RemoveSpacesAtEndOfParagraphs,
+            RemoveSpacesBeforePunctuation,
+            TwoSpacesToOne,
+            UpdateCrossReferences,
+            UpdateToc,
+        };
+
+        /// <summary>
+        /// Finds the task with the number, or None.
+        /// </summary>
+        public static Option<TaskType> GetById(TaskId id) => All.Find(t => t.Id == id) is TaskType task ? Prelude.Some(task) : Option<TaskType>.None;
+    }
 }
