@@ -1,34 +1,46 @@
 using System;
-using System.Globalization;
 
-namespace TorvoTor.PerfectIt.DataTypes.Checks
+namespace TorvoTor.PerfectIt.DataTypes.Checks;
+
+/// <summary>
+/// The number that identifies a check. It is stored as text (user preferences keep the ids as
+/// strings) and compares and converts as the number it holds.
+/// </summary>
+public sealed class CheckId : IEquatable<CheckId>, IComparable<CheckId>
 {
-    /// <summary>
-    /// Smallest declaration the style library needs (owned by the check-engine part): the number
-    /// that identifies a check, as text in <see cref="Value"/>.
-    /// </summary>
-    public sealed class CheckId : IEquatable<CheckId>
-    {
-        private CheckId(string value) => Value = value ?? string.Empty;
+    private CheckId(string value) => Value = value ?? string.Empty;
 
-        public string Value { get; }
+    /// <summary>The id as text, e.g. "12".</summary>
+    public string Value { get; }
 
-        public static CheckId New(int id) => new CheckId(id.ToString(CultureInfo.InvariantCulture));
+    /// <summary>The last id of the ordinary document checks.</summary>
+    public static CheckId MIS => New(56);
 
-        public static CheckId New(string id) => new CheckId(id);
+    /// <summary>The id of the table of abbreviations built from the abbreviation checks.</summary>
+    public static CheckId GenerateAbbrevTable => New(64);
 
-        public static explicit operator int(CheckId id) => int.TryParse(id?.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : -1;
+    public static CheckId New(int value) => new CheckId(value.ToString());
 
-        public bool Equals(CheckId other) => !(other is null) && Value == other.Value;
+    public static CheckId New(string value) => new CheckId(value?.Trim());
 
-        public override bool Equals(object obj) => Equals(obj as CheckId);
+    /// <summary>The id as a number; text that is not a number counts as 0.</summary>
+    public int ToInt() => int.TryParse(Value, out var n) ? n : 0;
 
-        public override int GetHashCode() => Value.GetHashCode();
+    public static implicit operator int(CheckId id) => id?.ToInt() ?? 0;
 
-        public static bool operator ==(CheckId a, CheckId b) => a is null ? b is null : a.Equals(b);
+    public static explicit operator CheckId(string value) => New(value);
 
-        public static bool operator !=(CheckId a, CheckId b) => !(a == b);
+    public static bool operator ==(CheckId a, CheckId b) => ReferenceEquals(a, b) || (a is not null && a.Equals(b));
 
-        public override string ToString() => Value;
-    }
+    public static bool operator !=(CheckId a, CheckId b) => !(a == b);
+
+    public bool Equals(CheckId other) => other is not null && ToInt() == other.ToInt();
+
+    public override bool Equals(object obj) => obj is CheckId other && Equals(other);
+
+    public override int GetHashCode() => ToInt();
+
+    public int CompareTo(CheckId other) => ToInt().CompareTo(other?.ToInt() ?? 0);
+
+    public override string ToString() => Value;
 }
