@@ -79,7 +79,7 @@ namespace Aspose.Words
             paragraphs = Load(buffer.ToArray(), null);
         }
 
-        /// <summary>Loads a .docx file, or a flat-OPC/WordprocessingML XML file.</summary>
+        /// <summary>Loads a .docx file, a flat-OPC/WordprocessingML XML file, or plain text.</summary>
         public Document(string fileName)
         {
             paragraphs = Load(File.ReadAllBytes(fileName), fileName);
@@ -112,6 +112,12 @@ namespace Aspose.Words
                 }
                 try { (body, styles) = Microsoft.Office.Interop.Word.DocxFile.FromPackage(path); }
                 finally { if (temporary) File.Delete(path); }
+            }
+            else if (!System.Text.Encoding.UTF8.GetString(bytes, 0, Math.Min(bytes.Length, 512)).TrimStart('\uFEFF', ' ', '\t', '\r', '\n').StartsWith("<"))
+            {
+                // Plain text: a paragraph a line.
+                using (var reader = new StreamReader(new MemoryStream(bytes), detectEncodingFromByteOrderMarks: true))
+                    return reader.ReadToEnd().Replace("\r\n", "\n").TrimEnd('\n').Split('\n').Select(line => new Paragraph(line, "Normal")).ToList();
             }
             else
             {

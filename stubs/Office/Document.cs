@@ -20,6 +20,8 @@ namespace Microsoft.Office.Interop.Word
         private readonly List<CharFormat> formats = new List<CharFormat>();
         private readonly List<WeakReference<Range>> liveRanges = new List<WeakReference<Range>>();
         private int version;
+        private string textCache;
+        private int textVersion = -1;
 
         internal Document(Application application, string fullName, IEnumerable<(string Text, string Style)> paragraphs)
         {
@@ -44,7 +46,18 @@ namespace Microsoft.Office.Interop.Word
         public string Path => System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(FullName)) ?? string.Empty;
 
         /// <summary>The whole text of the main story, paragraph marks as '\r'.</summary>
-        public string Text => text.ToString();
+        public string Text
+        {
+            get
+            {
+                if (textVersion != version || textCache == null)
+                {
+                    textCache = text.ToString();
+                    textVersion = version;
+                }
+                return textCache;
+            }
+        }
 
         /// <summary>Grows by one on every change of the text, so cached unit lists know when to rebuild.</summary>
         internal int Version => version;
