@@ -1,6 +1,6 @@
 // Part of the stand-in for Microsoft.Office.Interop.Word (Word's interop, not served here):
 // reads a .docx into the in-memory Document (paragraph text, paragraph style names, run formatting,
-// comments) and writes it back, and gives a range's paragraphs as a flat-OPC package (Word's WordOpenXML).
+// comments, inserted text as tracked insertions) and writes it back, and gives a range's paragraphs as a flat-OPC package (Word's WordOpenXML).
 // Packages are handled with the served DocumentFormat.OpenXml.
 using System;
 using System.Collections.Generic;
@@ -48,8 +48,10 @@ namespace Microsoft.Office.Interop.Word
                         else if (element.Name == W + "r")
                         {
                             var text = RunText(element);
+                            var inserted = element.Parent?.Name == W + "ins" ? element.Parent : null;
                             if (text.Length > 0)
-                                document.Append(text, RunFormat(element, style));
+                                document.Append(text, inserted == null ? RunFormat(element, style)
+                                    : RunFormat(element, style).With(f => { f.Inserted = true; f.Author = (string)inserted.Attribute(W + "author"); }));
                         }
                     }
                     document.Append("\r", CharFormat.Default.With(f => f.Style = style));
