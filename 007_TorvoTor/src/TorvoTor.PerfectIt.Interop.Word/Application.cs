@@ -16,7 +16,7 @@ namespace TorvoTor.PerfectIt.Interop.Word
         /// <summary>Wraps the host's Word application.</summary>
         public Application(W.Application application)
         {
-            this.application = application ?? throw new ArgumentNullException(nameof(application));
+            this.application = application;
         }
 
         /// <summary>The wrapped Word application.</summary>
