@@ -45,9 +45,12 @@ namespace TorvoTor.PerfectIt.Styles.Database.PerfectIt5
                 Create(configurationFolder);
         }
 
-        /// <summary>The Configuration-Files folder next to this assembly.</summary>
+        /// <summary>
+        /// The Configuration-Files folder next to this assembly where it was installed (its
+        /// CodeBase, as a shadow-copied assembly's Location is elsewhere).
+        /// </summary>
         public static string DefaultConfigurationFolder =>
-            Path.Combine(Path.GetDirectoryName(typeof(StyleEventSqlLiteRepository).Assembly.Location) ?? ".", "Configuration-Files");
+            Path.Combine(Path.GetDirectoryName(Uri.UnescapeDataString(new UriBuilder(typeof(StyleEventSqlLiteRepository).Assembly.CodeBase).Path)) ?? ".", "Configuration-Files");
 
         public Either<Failure, Lst<StyleDefinition>> GetStyles()
         {
