@@ -1,4 +1,5 @@
 using TorvoTor.Logging.NLog.Tracer.Adapters;
+using PerfectIt.Properties;
 using System.Windows.Forms;
 
 namespace PerfectIt.TaskPaneUI
