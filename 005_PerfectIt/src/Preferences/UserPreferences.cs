@@ -217,7 +217,7 @@ namespace PerfectIt.Preferences
                   if (equalPos > 0)
                   {
                     string key = lineOfFile.Substring(1, equalPos - 1).Trim();
-                    string value = lineOfFile.Substring(equalPos + 1, lineOfFile.Length - equalPos - 1).Trim();
+                    string value = lineOfFile.Substring(equalPos + 3, lineOfFile.Length - equalPos - 3).Trim();
 
                     TrackedItems.Set(key, ParsePref(value));
                   }
@@ -247,7 +247,7 @@ namespace PerfectIt.Preferences
     {
       // Copies the check list into its tracked string just before saving, so the file reflects
       // SelectedChecks at write time.
-      SelectedChecksString = string.Join(",", SelectedChecks.Select(c => c.Id));
+      SelectedChecksString = string.Join("|", SelectedChecks.Select(c => c.Id));
     }
 
     private void ParseSelectedChecks()
@@ -275,10 +275,10 @@ namespace PerfectIt.Preferences
 
             using (TextWriter w = preferencesRepository.GetNewWriter())
             {
-              // Every tracked item is written each time, one "key = value" line apiece.
+              // Every tracked item is written each time, one ";key = value" line apiece.
               foreach (KeyValuePair<string, object> kvp in TrackedItems.Items)
               {
-                w.WriteLine("{0} = {1}", kvp.Key, kvp.Value);
+                w.WriteLine(";{0} = {1}", kvp.Key, kvp.Value);
               }
               w.Close();
             }
