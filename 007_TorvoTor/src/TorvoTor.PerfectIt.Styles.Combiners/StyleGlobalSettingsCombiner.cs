@@ -1,0 +1,18 @@
+using System.Linq;
+using LanguageExt;
+using TorvoTor.PerfectIt.DataTypes.Styles;
+using TorvoTor.PerfectIt.Styles.DataTypes;
+using TorvoTor.PerfectIt.Styles.DataTypes.Extensions;
+using TorvoTor.PerfectIt.Styles.Helpers;
+
+namespace TorvoTor.PerfectIt.Styles.Combiners
+{
+    /// <summary>
+    /// Carries the source's global settings onto the target (the target keeps its licence locks).
+    /// </summary>
+    public static class StyleGlobalSettingsCombiner
+    {
+        public static StyleDefinition Combine(StyleDefinition target, StyleDefinition source) =>
+            target.With(GlobalSettings: source.GlobalSettings.Values.Fold(target.GlobalSettings, (g, kv) => g.Set(kv.Key, kv.Value)));
+    }
+}
