@@ -13,6 +13,8 @@ using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.StyleSheetEditor;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
+using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
+using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.Database.PerfectIt5;
 using Xunit;
@@ -125,5 +127,17 @@ namespace Tests.Editor
             readBack.Read();
             Assert.Equal(chosen, readBack.SelectedChecks);
         }
-    }
+    
+        [Fact]
+        public void CleanupPresenterStoresTheChosenPreferenceKeyInEditableStylesOnly()
+        {
+            var service = new StyleService(new StyleEventSqlLiteRepository(DbPath));
+            var option = new CheckOptionType(7, "RemoveDoubleSpace", Prelude.List(new CheckPreferenceType(0, "Off"), new CheckPreferenceType(1, "On")));
+
+            Assert.True(new CleanupPresenter(service, StyleId.New("MyStyle")).Update(option, true).IsRight);
+            Assert.Equal("1", service.GetStyle(StyleId.New("MyStyle")).Bind(s => s.Rules.Find(CheckTypes.Cleanup.Id))
+                .Bind(r => r.Options.Find(o => o.Key == "7")).Map(o => o.Value).IfNone(""));
+            Assert.True(new CleanupPresenter(service, StyleId.New("UK English")).Update(option, false).IsLeft);
+        }
+}
 }
