@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using TorvoTor.PerfectIt.Core.DataTypes;
+using TorvoTor.PerfectIt.DataTypes.Sections;
+
+namespace TorvoTor.PerfectIt.Core.Checks;
+
+/// <summary>
+/// The gathered paragraphs as the checks read them: text, type and the words in each.
+/// </summary>
+public sealed class TextScanner
+{
+    /// <summary>A word: letters, with inner hyphens and apostrophes.</summary>
+    public static readonly Regex WordPattern = new Regex(@"\p{L}[\p{L}\p{M}]*(?:['’\-][\p{L}\p{M}]+)*", RegexOptions.Compiled);
+
+    public TextScanner(GatherData gatherData)
+    {
+        var strings = gatherData?.arrParagraphStrings ?? new string[0];
+        var types = gatherData?.arrExpectedParaTypes ?? new int[0];
+        for (int i = 0; i < strings.Length; i++)
+        {
+            var text = strings[i] ?? string.Empty;
+            int type = i < types.Length ? types[i] : SectionParagraphTypes.Body;
+            if (text.Length == 0 && type == SectionParagraphTypes.None) continue;
+            Paragraphs.Add(new ScannedParagraph(i, text, type));
+        }
+    }
+
+    public List<ScannedParagraph> Paragraphs { get; } = new List<ScannedParagraph>();
+
+    /// <summary>The paragraphs of ordinary text (not headings, titles, tables or references).</summary>
+    public IEnumerable<ScannedParagraph> BodyParagraphs =>
+        Paragraphs.Where(p => p.Type == SectionParagraphTypes.Body || SectionParagraphTypes.IsList(p.Type) || p.Type == SectionParagraphTypes.None);
+
+    /// <summary>Every word of every paragraph, in document order.</summary>
+    public IEnumerable<(ScannedParagraph Paragraph, Match Word)> Words =>
+        Paragraphs.SelectMany(p => WordPattern.Matches(p.Text).Cast<Match>().Select(m => (p, m)));
+
+    /// <summary>Occurrences of <paramref name="pattern"/> in every paragraph, in document order.</summary>
+    public IEnumerable<(ScannedParagraph Paragraph, Match Match)> Find(Regex pattern, IEnumerable<ScannedParagraph> paragraphs = null) =>
+        (paragraphs ?? Paragraphs).SelectMany(p => pattern.Matches(p.Text).Cast<Match>().Select(m => (p, m)));
+
+    /// <summary>How often each word occurs, by its exact spelling.</summary>
+    public Dictionary<string, int> WordCounts(StringComparer comparer)
+    {
+        var counts = new Dictionary<string, int>(comparer);
+        foreach (var (_, word) in Words)
+        {
+            counts.TryGetValue(word.Value, out var n);
+            counts[word.Value] = n + 1;
+        }
+        return counts;
+    }
+
+    /// <summary>How often <paramref name="phrase"/> occurs as whole words.</summary>
+    public int CountPhrase(string phrase, bool matchCase) =>
+        Find(new Regex(@"(?<![\p{L}\p{N}])" + Regex.Escape(phrase) + @"(?![\p{L}\p{N}])", matchCase ? RegexOptions.None : RegexOptions.IgnoreCase)).Count();
+}
