@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using TorvoTor.PerfectIt.Core.Helpers;
 using TorvoTor.PerfectIt.DataTypes.Helpers;
 
 namespace PerfectIt.Helpers
