@@ -258,15 +258,15 @@ namespace PerfectIt.Helpers
         /// </summary>
         /// <param name="license">the license</param>
         /// <param name="style">the style</param>
-        /// <param name="success">success callback</param>
-        /// <param name="fail">fail callback</param>
+        /// <param name="onNotLockedAction">callback when the style is not locked</param>
+        /// <param name="onAccessToProFeatureDeniedAction">callback when the style is locked</param>
         public static void StyleLockedGuard(
             PerfectIt.Licensing.LicenseDataModel license,
             StyleDefinition style,
-            Action success,
-            Action fail)
+            Action onNotLockedAction,
+            Action onAccessToProFeatureDeniedAction)
         {
-            logger.TraceEnter(new { license, style, success, fail });
+            logger.TraceEnter(new { license, style, onNotLockedAction, onAccessToProFeatureDeniedAction });
             var stopwatch = System.Diagnostics.Stopwatch.GetTimestamp();
             try
             {
@@ -274,11 +274,11 @@ namespace PerfectIt.Helpers
                 // traced and rethrown.
                 if (IsStyleLocked(license, style))
                 {
-                    fail();
+                    onAccessToProFeatureDeniedAction();
                 }
                 else
                 {
-                    success();
+                    onNotLockedAction();
                 }
             }
             catch (Exception ex)
