@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using TorvoTor.Controls;
 using TorvoTor.Licensing.Core;
 using PerfectIt.Licensing;
+using Label = System.Windows.Forms.Label;
 
 namespace PerfectIt
 {
