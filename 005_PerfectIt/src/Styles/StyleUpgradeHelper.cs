@@ -595,7 +595,7 @@ namespace PerfectIt.Styles
             // A null, empty or missing checksum file means nothing has been imported yet, so every
             // style in the folder is a candidate.
             if (string.IsNullOrEmpty(checksumsFile) || !System.IO.File.Exists(checksumsFile))
-                return Seq<PftChecksum>.Empty;
+                return LanguageExt.Seq<PftChecksum>.Empty;
 
 
             // Each line of the file is one checksum, matching the format that
