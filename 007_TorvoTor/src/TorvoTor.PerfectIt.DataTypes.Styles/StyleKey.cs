@@ -19,6 +19,9 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
 
         public static implicit operator string(StyleKey key) => key?.Value;
 
+        /// <summary>A check option's number as a key.</summary>
+        public static implicit operator StyleKey(int value) => new StyleKey(value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
         public bool Equals(StyleKey other) => !(other is null) && string.Equals(Value, other.Value, StringComparison.OrdinalIgnoreCase);
 
         public override bool Equals(object obj) => obj is string s ? Equals(New(s)) : Equals(obj as StyleKey);
