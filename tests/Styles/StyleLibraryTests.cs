@@ -5,8 +5,6 @@ using LanguageExt;
 using TorvoTor.Licensing.DataTypes;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Styles;
-using TorvoTor.PerfectIt.Styles;
-using TorvoTor.PerfectIt.Styles.Database.PerfectIt5;
 using TorvoTor.PerfectIt.Styles.DataTypes;
 using TorvoTor.PerfectIt.Styles.Helpers;
 using Xunit;
@@ -16,20 +14,14 @@ namespace Tests.Styles
     /// <summary>The style library over its SQLite repository, with the shipped styles.</summary>
     public class StyleLibraryTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "styles-" + Guid.NewGuid().ToString("N"));
+        private readonly StyleTestFolder temp = new StyleTestFolder();
 
-        private string DbPath => Path.Combine(folder, "PerfectItStyles.database.sqlite");
-
-        public void Dispose()
-        {
-            Mono.Data.Sqlite.SqliteConnection.ClearAllPools();
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
-        }
+        public void Dispose() => temp.Dispose();
 
         [Fact]
         public void ChangesPersistAcrossReopen()
         {
-            var service = new StyleService(new StyleEventSqlLiteRepository(DbPath));
+            var service = temp.NewService();
             var copy = StyleId.New("House");
             var check = CheckId.New(13);
 
@@ -42,7 +34,7 @@ namespace Tests.Styles
             Assert.True(service.ProcessCommand(service.NewCreateStyleChoiceCommand(StyleChoiceGroup.Empty, StyleId.New("UK English"), check,
                 SearchTerm.New("x"), ReplaceTerm.Empty, StyleInstructions.Empty, false, false, true, StyleAnnotations.Empty)).IsLeft);
 
-            var reopened = new StyleService(new StyleEventSqlLiteRepository(DbPath));
+            var reopened = temp.NewService();
             var house = reopened.GetStyle(copy).IfNone(() => throw new Exception("copy lost"));
             Assert.Equal(StyleId.New("UK English", 1), house.ParentId.IfNone(StyleId.Empty));
             var choice = house.Rules[check].Choices.Single(c => c.Find.Value == "utilise");
@@ -52,12 +44,18 @@ namespace Tests.Styles
             Assert.True(reopened.GetStyle(StyleId.New("Mine")).IsSome);
             Assert.False(reopened.IsCurrentStyleReadOnly(copy));
             Assert.True(reopened.IsCurrentStyleReadOnly(StyleId.New("UK English")));
+
+            // The checks read the style's rules as tables: the never-find term and the merged instructions.
+            var results = house.MergeExceptTermsToStyleInstructionsAndConvert(check);
+            Assert.Equal("utilise", results.FindReplace[results.FindReplace.GetUpperBound(0), 0]);
+            Assert.Equal("1", results.FindReplace[results.FindReplace.GetUpperBound(0), 4]);
+            Assert.Contains("utilise", results.Instructions);
         }
 
         [Fact]
         public void AvailableStylesFollowTheLicenceUnlocks()
         {
-            var service = new StyleService(new StyleEventSqlLiteRepository(DbPath));
+            var service = temp.NewService();
             var uk = service.GetStyle(StyleId.New("UK English")).IfNone(() => throw new Exception("shipped style missing"));
             service.ProcessCommand(service.NewCreateStyleCommand(uk.With(Id: StyleId.New("Locked", 1), GlobalSettings: uk.GlobalSettings.WithLocks(StyleLocks.LockedStyles))));
             service.ProcessCommand(service.NewCreateStyleCommand(uk.With(Id: StyleId.New("UK English", 2))));
@@ -74,5 +72,13 @@ namespace Tests.Styles
             Assert.DoesNotContain(StyleId.New("MyStyle"), service.GetAvailableStyles(StyleLocks.None, false, false));
             Assert.Equal(StyleId.New("UK English", 2), service.GetStyle(StyleId.New("UK English")).Map(s => s.Id).IfNone(StyleId.Empty));
         }
+    }
+
+    internal static class StyleResultsTestExtensions
+    {
+        public static TorvoTor.PerfectIt.Styles.Legacy.DataTypes.StyleResults MergeExceptTermsToStyleInstructionsAndConvert(this StyleDefinition style, CheckId check) =>
+            TorvoTor.PerfectIt.Styles.DataTypes.Extensions.StyleDefinitionExtensions.MergeExceptTermsToStyleInstructions(style)
+                .ToStyleResults(TorvoTor.PerfectIt.Core.Checks.Configuration.CheckTypes.GetById(check).IfNone(() => throw new Exception("no check")))
+                .IfNone(() => throw new Exception("no results"));
     }
 }

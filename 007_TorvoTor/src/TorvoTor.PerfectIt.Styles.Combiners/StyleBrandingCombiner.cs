@@ -8,15 +8,13 @@ using TorvoTor.PerfectIt.Styles.Helpers;
 namespace TorvoTor.PerfectIt.Styles.Combiners
 {
     /// <summary>
-    /// The branding (logo and name shown with the style) stays the target's: puts back the target's
-    /// branding settings over whatever the combiners before it carried across.
+    /// A branded target keeps its branding; an unbranded one takes the source's branding
+    /// settings (logo and name shown with the style).
     /// </summary>
     public static class StyleBrandingCombiner
     {
-        private static readonly string[] BrandingKeys = { StyleGlobalSettingExtensions.PoweredByLogo, StyleGlobalSettingExtensions.BrandingName };
-
         public static StyleDefinition Combine(StyleDefinition target, StyleDefinition source) =>
-            target.With(GlobalSettings: BrandingKeys.Aggregate(target.GlobalSettings, (g, key) =>
-                target.GlobalSettings.Get(key).Match(v => g.Set(key, v), () => g.Remove(key))));
+            target.With(GlobalSettings: StyleGlobalSettingExtensions.BrandingKeys.Aggregate(target.GlobalSettings, (g, key) =>
+                target.GlobalSettings.Get(key).IsSome ? g : source.GlobalSettings.Get(key).Match(v => g.Set(key, v), () => g)));
     }
 }

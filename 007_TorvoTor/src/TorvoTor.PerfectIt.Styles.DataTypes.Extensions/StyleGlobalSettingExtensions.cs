@@ -23,6 +23,9 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes.Extensions
         public const string PoweredByLogo = "PoweredByLogo";
         public const string BrandingName = "BrandingName";
 
+        /// <summary>The settings that brand a style (the logo and name shown with it).</summary>
+        public static readonly string[] BrandingKeys = { PoweredByLogo, BrandingName };
+
         public static bool GetIgnoreFootnotes(this StyleGlobalSettings s) => s.GetBool(IgnoreFootnotes);
         public static bool GetIgnoreReferences(this StyleGlobalSettings s) => s.GetBool(IgnoreReferences);
         public static bool GetIgnoreItalics(this StyleGlobalSettings s) => s.GetBool(IgnoreItalics);
