@@ -7,6 +7,8 @@ using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes;
 using TorvoTor.PerfectIt.Styles.Helpers;
+using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
+using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using Xunit;
 
 namespace Tests.Styles
@@ -50,6 +52,14 @@ namespace Tests.Styles
             Assert.Equal("utilise", results.FindReplace[results.FindReplace.GetUpperBound(0), 0]);
             Assert.Equal("1", results.FindReplace[results.FindReplace.GetUpperBound(0), 4]);
             Assert.Contains("utilise", results.Instructions);
+
+            // A change to a read-only style goes into the user's custom style, made when missing.
+            var uk = reopened.GetStyle(StyleId.New("UK English")).IfNone(() => throw new Exception("missing"));
+            Assert.IsType<NoStyleChange>(new StyleCustomizationPreparer(reopened, StyleId.New("Mine")).Prepare(house).IfLeft(f => throw new Exception(f.Message)));
+            Assert.IsType<ExistingCustomStyle>(new StyleCustomizationPreparer(reopened, StyleId.New("Mine")).Prepare(uk).IfLeft(f => throw new Exception(f.Message)));
+            var made = new StyleCustomizationPreparer(reopened, StyleId.New("Fresh")).Prepare(uk).IfLeft(f => throw new Exception(f.Message));
+            Assert.IsType<NewCustomStyle>(made);
+            Assert.False(reopened.IsCurrentStyleReadOnly(made.GetStyle().Id));
         }
 
         [Fact]
