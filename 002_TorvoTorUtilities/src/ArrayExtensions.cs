@@ -235,7 +235,7 @@ namespace TorvoTor.Utilities
 		/// </summary>
 		public static T ElementAtOrError<T>(this T[] array
 			, int index
-			, string memberName
+			, string memberName = null
 			, [CallerLineNumber] int lineNumber = 0
 			, [CallerFilePath] string file = ""
 		)
@@ -259,7 +259,7 @@ namespace TorvoTor.Utilities
 		public static T ElementAtOrError<T>(this T[,] array
 			, int row
 			, int column
-			, string memberName
+			, string memberName = null
 			, [CallerLineNumber] int lineNumber = 0
 			, [CallerFilePath] string file = ""
 		)
@@ -282,7 +282,7 @@ namespace TorvoTor.Utilities
 		public static void SetElementAtOrError<T>(this T[] array
 			, int index
 			, T value
-			, string memberName
+			, string memberName = null
 			, [CallerLineNumber] int lineNumber = 0
 			, [CallerFilePath] string file = ""
 		)
@@ -306,7 +306,7 @@ namespace TorvoTor.Utilities
 			, int row
 			, int column
 			, T value
-			, string memberName
+			, string memberName = null
 			, [CallerLineNumber] int lineNumber = 0
 			, [CallerFilePath] string file = ""
 		)

@@ -425,7 +425,7 @@ namespace PerfectIt
 				switch (foundMatches.ElementAtOrError(i))
 				{
 					case 6:
-						if (colourIndex.ElementAtOrError(i) == WdListType.wdListBullet)
+						if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet)
 						{
 						}
 						else if (colourIndex.ElementAtOrError(i) == 6)
@@ -454,7 +454,7 @@ namespace PerfectIt
 					case 10:
 						if (tableCount.ElementAtOrError(i) > 0)
 							doContinue = false;
-						else if (colourIndex.ElementAtOrError(i) == WdListType.wdListBullet)
+						else if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet)
 							doContinue = false;
 						else if (isBlank.ElementAtOrError(i))
 							doContinue = false;
@@ -530,7 +530,7 @@ namespace PerfectIt
 						if (isBlank.ElementAtOrError(i)) foundMatches.SetElementAtOrError(i, 17);
 					}
 
-					if (colourIndex.ElementAtOrError(i) == WdListType.wdListBullet) foundMatches.SetElementAtOrError(i, 6);
+					if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet) foundMatches.SetElementAtOrError(i, 6);
 					else if (colourIndex.ElementAtOrError(i) == 6) foundMatches.SetElementAtOrError(i, 6);
 
 					if (foundMatches.ElementAtOrError(i) < 1)

@@ -18,6 +18,7 @@ using static TorvoTor.PerfectIt.Core.Checks.Configuration.CheckTypes;
 using static TorvoTor.PerfectIt.Core.Gather.GatherFromString;
 using static TorvoTor.PerfectIt.Styles.DataTypes.Extensions.StyleGlobalSettingExtensions;
 using static LanguageExt.Prelude;
+using Map = LanguageExt.Map;
 
 namespace PerfectIt.Helpers
 {

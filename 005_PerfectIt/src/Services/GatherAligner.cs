@@ -5,6 +5,7 @@ using TorvoTor.PerfectIt.DataTypes.Sections;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Interop.Word;
 using TorvoTor.Logging;
+using PerfectIt.Properties;
 using LanguageExt;
 using System;
 using System.Linq;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Checks;
+using TorvoTor.PerfectIt.DataTypes.Styles;
+using TorvoTor.PerfectIt.Styles.DataTypes.Extensions;
 
 namespace TorvoTor.PerfectIt.Core.Checks.Configuration;
 
@@ -97,4 +99,16 @@ public static class CheckTypes
     /// </summary>
     public static List<CheckType> GetDefaultChecks() =>
         All.Where(c => c != LongSentences && c != LongQuotes).ToList();
+
+    /// <summary>Whether the style skips the reference list.</summary>
+    public static bool GetIgnoreReferences(StyleGlobalSettings settings) => settings?.GetIgnoreReferences() ?? false;
+
+    /// <summary>Whether the style skips text in tables.</summary>
+    public static bool GetIgnoreTables(StyleGlobalSettings settings) => settings?.GetBool("IgnoreTables") ?? false;
+
+    /// <summary>Whether the style skips the titles of tables, boxes and figures.</summary>
+    public static bool GetIgnoreTableBoxFigureTitles(StyleGlobalSettings settings) => settings?.GetBool("IgnoreTableBoxFigureTitles") ?? false;
+
+    /// <summary>Whether the style skips abstracts.</summary>
+    public static bool GetIgnoreAbstracts(StyleGlobalSettings settings) => settings?.GetBool("IgnoreAbstracts") ?? false;
 }

@@ -150,7 +150,7 @@ public sealed class SectionsData
             ReferenceKey.New));
 
     private bool InsideChecked(TextBounds bounds) =>
-        bounds.HasStart && bounds.HasEnd && (int)bounds.Start >= Start.Value && (int)bounds.End <= End.Value;
+        bounds.HasStart && bounds.HasEnd && bounds.StartValue >= Start.Value && bounds.EndValue <= End.Value;
 
     private static bool Clear<K>(Map<K, TextBounds> map, TextBounds bounds) => !map.Values.Any(r => r.Overlaps(bounds));
 

@@ -9,37 +9,45 @@ namespace TorvoTor.PerfectIt.DataTypes.Sections;
 /// </summary>
 public sealed class TextBounds
 {
-    private TextBounds(Option<int> start, Option<int> end)
+    private TextBounds(Option<TextPosition> start, Option<TextPosition> end)
     {
         Start = start;
         End = end;
     }
 
-    public Option<int> Start { get; }
+    public Option<TextPosition> Start { get; }
 
-    public Option<int> End { get; }
+    public Option<TextPosition> End { get; }
+
+    /// <summary>The start as a number (0 when missing).</summary>
+    public int StartValue => Start.Match(p => p.Value, () => 0);
+
+    /// <summary>The end as a number (0 when missing).</summary>
+    public int EndValue => End.Match(p => p.Value, () => 0);
 
     public bool HasStart => Start.IsSome;
 
     public bool HasEnd => End.IsSome;
 
-    public static TextBounds New(int start, int end) => new TextBounds(Some(start), Some(end));
+    public static TextBounds New(int start, int end) => new TextBounds(Some(TextPosition.New(start)), Some(TextPosition.New(end)));
 
-    public static TextBounds New(Option<int> start, Option<int> end) => new TextBounds(start, end);
+    public static TextBounds New(Option<int> start, Option<int> end) => new TextBounds(start.Map(TextPosition.New), end.Map(TextPosition.New));
 
-    public TextBounds WithStart(int start) => new TextBounds(Some(start), End);
+    public static TextBounds New(Option<TextPosition> start, Option<TextPosition> end) => new TextBounds(start, end);
 
-    public TextBounds WithEnd(int end) => new TextBounds(Start, Some(end));
+    public TextBounds WithStart(int start) => new TextBounds(Some(TextPosition.New(start)), End);
+
+    public TextBounds WithEnd(int end) => new TextBounds(Start, Some(TextPosition.New(end)));
 
     /// <summary>Whether both bounds are known and the two stretches share at least one character.</summary>
     public bool Overlaps(TextBounds other) =>
         HasStart && HasEnd && other is not null && other.HasStart && other.HasEnd
-        && (int)Start < (int)other.End && (int)other.Start < (int)End;
+        && StartValue < other.EndValue && other.StartValue < EndValue;
 
     /// <summary>Whether both bounds are known and <paramref name="other"/> lies wholly inside.</summary>
     public bool Contains(TextBounds other) =>
         HasStart && HasEnd && other is not null && other.HasStart && other.HasEnd
-        && (int)Start <= (int)other.Start && (int)other.End <= (int)End;
+        && StartValue <= other.StartValue && other.EndValue <= EndValue;
 
     public override string ToString() =>
         $"{Start.Match(s => s.ToString(), () => "?")}-{End.Match(e => e.ToString(), () => "?")}";
