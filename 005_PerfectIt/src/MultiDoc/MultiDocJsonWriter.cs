@@ -83,6 +83,15 @@ namespace PerfectIt.MultiDoc
             return result;
         }
 
+        /// <summary>
+        /// Replaces any earlier gathered data with the draft made from this one.
+        /// </summary>
+        public IMultiDocWriter AddGatherResults(GatherData gatherData)
+        {
+            m_definition.GatherData = gatherData.TransformToDraftData();
+            return this;
+        }
+
         public IMultiDocWriter AddSections(SectionsData sections)
         {
             // ReSharper disable once ExplicitCallerInfoArgument
