@@ -140,12 +140,12 @@ namespace AddinExpress.MSO
         {
             HostApplication = hostApplication ?? throw new ArgumentNullException(nameof(hostApplication));
             CurrentInstance = this;
-            OnHostApplicationInitialized();
-            AddinInitialize?.Invoke(this, EventArgs.Empty);
-            OnRibbonBeforeCreate?.Invoke(this, "Microsoft.Word.Document");
+            RunHandler(OnHostApplicationInitialized);
+            RunHandler(() => AddinInitialize?.Invoke(this, EventArgs.Empty));
+            RunHandler(() => OnRibbonBeforeCreate?.Invoke(this, "Microsoft.Word.Document"));
             hostWindow = new HostWindow(this);
             hostWindow.Show();
-            AddinStartupComplete?.Invoke(this, EventArgs.Empty);
+            RunHandler(() => AddinStartupComplete?.Invoke(this, EventArgs.Empty));
             return hostWindow;
         }
 
@@ -157,14 +157,27 @@ namespace AddinExpress.MSO
 
         internal HostWindow Host => hostWindow;
 
-        internal void RaiseBeginShutdown() => AddinBeginShutdown?.Invoke(this, EventArgs.Empty);
+        internal void RaiseBeginShutdown() => RunHandler(() => AddinBeginShutdown?.Invoke(this, EventArgs.Empty));
+
+        /// <summary>Runs an add-in handler as the host does: what it throws goes to OnError.</summary>
+        internal void RunHandler(Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (Exception e)
+            {
+                RaiseError(e);
+            }
+        }
 
         /// <summary>Passes a key to OnKeyDown; true when a handler marked it handled.</summary>
         internal bool RaiseKeyDown(Keys keyData)
         {
             if (!HandleShortcuts || OnKeyDown == null) return false;
             var e = new ADXKeyDownEventArgs((int)(keyData & Keys.KeyCode), (keyData & Keys.Control) != 0, (keyData & Keys.Shift) != 0);
-            OnKeyDown(this, e);
+            RunHandler(() => OnKeyDown(this, e));
             return e.Handled;
         }
 

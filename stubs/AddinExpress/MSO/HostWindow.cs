@@ -86,7 +86,7 @@ namespace AddinExpress.MSO
             OnUiThread(() =>
             {
                 foreach (var events in Components.OfType<ADXWordAppEvents>())
-                    events.RaiseDocumentOpen(document);
+                    Module.RunHandler(() => events.RaiseDocumentOpen(document));
             });
 
         private void OnDocumentChange(Word.Document document) =>
@@ -96,8 +96,8 @@ namespace AddinExpress.MSO
                 // Word shows a window's panes again when the window comes to the front.
                 foreach (var item in Components.OfType<ADXWordTaskPanesManager>().SelectMany(m => m.Items))
                 {
-                    if (item.Enabled)
-                        item.CurrentTaskPaneInstance?.ShowInHost();
+                    if (item.Enabled && item.CurrentTaskPaneInstance != null)
+                        Module.RunHandler(item.CurrentTaskPaneInstance.ShowInHost);
                 }
             });
 
@@ -126,7 +126,9 @@ namespace AddinExpress.MSO
                 {
                     foreach (var events in Components.OfType<ADXWordAppEvents>())
                     {
-                        if (events.RaiseDocumentBeforeClose(document))
+                        var cancel = false;
+                        Module.RunHandler(() => cancel = events.RaiseDocumentBeforeClose(document));
+                        if (cancel)
                         {
                             e.Cancel = true;
                             return;
@@ -158,8 +160,8 @@ namespace AddinExpress.MSO
             {
                 foreach (var group in tab.Controls.OfType<ADXRibbonGroup>())
                 {
-                    var box = new GroupBox { Text = group.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Name = group.Id };
-                    var row = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
+                    var box = new GroupBox { Text = group.Caption, Height = 72, Name = group.Id ?? string.Empty };
+                    var row = new FlowLayoutPanel { Location = new Point(6, 18), AutoSize = true, WrapContents = false };
                     box.Controls.Add(row);
                     group.Changed += (s, e) => OnUiThread(() => box.Text = group.Caption);
                     foreach (var control in group.Controls)
@@ -169,6 +171,7 @@ namespace AddinExpress.MSO
                         else if (control is ADXRibbonDropDown dropDown)
                             row.Controls.Add(MakeDropDown(dropDown));
                     }
+                    box.Width = Math.Max(row.PreferredSize.Width + 12, TextRenderer.MeasureText(box.Text ?? string.Empty, box.Font).Width + 20);
                     ribbon.Controls.Add(box);
                 }
             }
@@ -176,22 +179,9 @@ namespace AddinExpress.MSO
 
         private IRibbonControl Context(ADXRibbonControl control) => new RibbonControlContext(control.Id, ActiveWordWindow);
 
-        /// <summary>Runs an add-in handler; what it throws goes to the module's OnError.</summary>
-        private void RunHandler(Action handler)
-        {
-            try
-            {
-                handler();
-            }
-            catch (Exception e)
-            {
-                Module.RaiseError(e);
-            }
-        }
-
         private Control MakeButton(ADXRibbonButton button)
         {
-            var view = new Button { Name = button.Id, AutoSize = true, TextImageRelation = TextImageRelation.ImageAboveText };
+            var view = new Button { Name = button.Id ?? string.Empty, AutoSize = true, TextImageRelation = TextImageRelation.ImageAboveText };
             void Show()
             {
                 // The caption is always shown: the stand-in's images may be blank.
@@ -201,7 +191,7 @@ namespace AddinExpress.MSO
             }
             Show();
             button.Changed += (s, e) => OnUiThread(Show);
-            view.Click += (s, e) => RunHandler(() => button.RaiseClick(Context(button)));
+            view.Click += (s, e) => Module.RunHandler(() => button.RaiseClick(Context(button)));
             return view;
         }
 
@@ -209,7 +199,7 @@ namespace AddinExpress.MSO
         {
             var panel = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
             var label = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
-            var combo = new ComboBox { Name = dropDown.Id, DropDownStyle = ComboBoxStyle.DropDownList };
+            var combo = new ComboBox { Name = dropDown.Id ?? string.Empty, DropDownStyle = ComboBoxStyle.DropDownList };
             if (!string.IsNullOrEmpty(dropDown.SizeString))
                 combo.Width = TextRenderer.MeasureText(dropDown.SizeString, combo.Font).Width + SystemInformation.VerticalScrollBarWidth;
             panel.Controls.Add(label);
@@ -234,7 +224,7 @@ namespace AddinExpress.MSO
             combo.SelectionChangeCommitted += (s, e) =>
             {
                 if (!updating && combo.SelectedIndex >= 0)
-                    RunHandler(() => dropDown.RaiseAction(Context(dropDown), combo.SelectedIndex));
+                    Module.RunHandler(() => dropDown.RaiseAction(Context(dropDown), combo.SelectedIndex));
             };
             return panel;
         }
