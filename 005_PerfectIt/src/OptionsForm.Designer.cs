@@ -316,7 +316,7 @@ namespace PerfectIt
          this._ok_button.TabIndex = 4;
          this._ok_button.Text = "OK";
          this._ok_button.UseVisualStyleBackColor = true;
-         this._ok_button.Click += new System.EventHandler( this._ok_button_Click );
+         this._ok_button.Click += new System.EventHandler( this.Button2_Click );
 
 
          this._cancel_button.Anchor = ( ( System.Windows.Forms.AnchorStyles ) ( ( System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left ) ) );
@@ -327,7 +327,7 @@ namespace PerfectIt
          this._cancel_button.TabIndex = 3;
          this._cancel_button.Text = "Cancel";
          this._cancel_button.UseVisualStyleBackColor = true;
-         this._cancel_button.Click += new System.EventHandler( this.Button2_Click );
+         this._cancel_button.Click += new System.EventHandler( this._ok_button_Click );
 
 
          this._help_button.Anchor = ( ( System.Windows.Forms.AnchorStyles ) ( ( System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left ) ) );
