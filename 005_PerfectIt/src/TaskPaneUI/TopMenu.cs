@@ -8,7 +8,7 @@ namespace PerfectIt.TaskPaneUI {
     /// Hidden from COM so that the add-in host does not expose this control to COM clients.
     /// </summary>
     [global::System.Runtime.InteropServices.ComVisible(false)]
-    public class TopMenu : global::System.Windows.Forms.UserControl {
+    public partial class TopMenu : global::System.Windows.Forms.UserControl {
         /// <summary> 
         /// Required designer variable.
         /// </summary>
@@ -281,6 +281,7 @@ namespace PerfectIt.TaskPaneUI {
             this.components = null;
             try {
                 this.InitializeComponent();
+                this.InitializeMenuItems();
             }
             catch (System.Exception en0) {
                 object exception = en0;
