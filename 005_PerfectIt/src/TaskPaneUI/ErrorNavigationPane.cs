@@ -7,7 +7,7 @@ namespace PerfectIt.TaskPaneUI
     /// <summary>
     /// Pane holding the buttons used to move between errors.
     /// </summary>
-    public class ErrorNavigationPane : UserControl
+    public partial class ErrorNavigationPane : UserControl
 	{
 		/// <summary>
 		/// Required designer variable.
@@ -37,6 +37,7 @@ namespace PerfectIt.TaskPaneUI
 			try
 			{
 				InitializeComponent();
+				InitializeExtraControls();
 			}
 			catch (System.Exception exception)
 			{
