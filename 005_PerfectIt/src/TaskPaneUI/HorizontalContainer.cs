@@ -6,7 +6,7 @@ namespace PerfectIt.TaskPaneUI
     /// <summary>
     /// Scrollable panel with a header panel above a horizontally laid out grid.
     /// </summary>
-    public class HorizontalContainer : UserControl
+    public partial class HorizontalContainer : UserControl
 	{
 		/// <summary>
 		/// Required designer variable.

@@ -9,7 +9,7 @@ namespace PerfectIt.TaskPaneUI
     /// <summary>
     /// Panel which can be shown when there are results, or there are errors, or both.
     /// </summary>
-    public class IndicatorsPane : UserControl
+    public partial class IndicatorsPane : UserControl
 	{
 		/// <summary>
 		/// Message posted to the pane when an indicator is hidden. When the pane receives it,

@@ -8,7 +8,7 @@ using PerfectIt.MultiDoc;
 
 namespace PerfectIt.TaskPaneUI
 {
-    public class MultiCheckContainerPane : UserControl
+    public partial class MultiCheckContainerPane : UserControl
     {
         private static readonly LoggerAdapter Logger = LogManagerAdapter.GetLogger(typeof(MultiCheckContainerPane));
         private readonly MultiDocSettingsModel _model;

@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace PerfectIt.TaskPaneUI
+{
+    /// <summary>
+    /// The names the task pane uses for the multi-document pane's controls.
+    /// </summary>
+    public partial class MultiCheckContainerPane
+    {
+        /// <summary>Opens the multi-document settings.</summary>
+        internal Button btnApplyMultiCheck => firstButton;
+
+        /// <summary>Starts the multi-document run.</summary>
+        internal Button tleOpenMultiCheck => secondButton;
+
+        /// <summary>The kind of checks the run does (its text goes into the run's record).</summary>
+        internal Label fad => testTypeLabel;
+    }
+}
