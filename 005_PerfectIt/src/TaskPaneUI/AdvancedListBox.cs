@@ -23,6 +23,9 @@ namespace PerfectIt.TaskPaneUI
         /// <summary>Raised when the action of an item is asked for.</summary>
         internal event EventHandler<ErrorSelectedEventArgs> ErrorSelected;
 
+        /// <summary>True when the list has no items.</summary>
+        public bool IsEmpty() => Items.Count == 0;
+
         /// <summary>The text of the action button.</summary>
         public string ButtonText { get; set; } = "Fix";
 

@@ -9,7 +9,7 @@ namespace PerfectIt.TaskPaneUI {
     /// select-all boxes, a progress bar and a cancel link. Every list box fills the same area, so
     /// only the visible or topmost one is seen.
     /// </summary>
-    public class TaskListContainerPane : global::System.Windows.Forms.UserControl {
+    public partial class TaskListContainerPane : global::System.Windows.Forms.UserControl {
         /// <summary> 
         /// Required designer variable.
         /// </summary>
@@ -243,6 +243,7 @@ namespace PerfectIt.TaskPaneUI {
             this.components = null;
             try {
                 this.InitializeComponent();
+                this.InitializeExtraControls();
                 // The hand cursor is set after InitializeComponent because the link must exist
                 // first, and the cursor is picked for the current DPI, which the designer cannot
                 // do.

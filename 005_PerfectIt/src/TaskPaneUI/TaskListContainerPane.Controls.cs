@@ -1,0 +1,161 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace PerfectIt.TaskPaneUI
+{
+    /// <summary>
+    /// The task list's controls under the names the task pane uses. The five stacked result
+    /// lists of the designer hold, from front to back, the tasks, the extra reverse forms, the
+    /// extra main forms, the reverse forms and the main forms of the current group; the lists
+    /// for special checks, the filters, the fix choices and the footer buttons are added here.
+    /// </summary>
+    public partial class TaskListContainerPane
+    {
+        // The five result lists, each under all the names the pane gives it.
+        internal AdvancedListBox fck => VisibleListBox;
+        internal AdvancedListBox MainListBox => VisibleListBox;
+        internal AdvancedListBox mainListBox => VisibleListBox;
+        internal AdvancedListBox MainMatchesFixesListBox => VisibleListBox;
+        internal AdvancedListBox MainMatchesList => VisibleListBox;
+        internal AdvancedListBox lstResults => VisibleListBox;
+
+        internal AdvancedListBox fcl => QuaternaryListBox;
+        internal AdvancedListBox ReverseListBox => QuaternaryListBox;
+        internal AdvancedListBox mainReversedListBox => QuaternaryListBox;
+        internal AdvancedListBox ReverseMatchesFixesListBox => QuaternaryListBox;
+        internal AdvancedListBox ReverseRangesList => QuaternaryListBox;
+
+        internal AdvancedListBox fcj => TertiaryListBox;
+        internal AdvancedListBox ExtraMainListBox => TertiaryListBox;
+        internal AdvancedListBox additionalMainListBox => TertiaryListBox;
+        internal AdvancedListBox ExtraMainMatchListbox => TertiaryListBox;
+
+        internal AdvancedListBox fci => SecondaryListBox;
+        internal AdvancedListBox ExtraReverseListBox => SecondaryListBox;
+        internal AdvancedListBox additionalReversedListBox => SecondaryListBox;
+        internal AdvancedListBox ReverseExtraListbox => SecondaryListBox;
+        internal AdvancedListBox LastListbox => SecondaryListBox;
+
+        internal AdvancedListBox fch => PrimaryListBox;
+        internal AdvancedListBox TaskListBox => PrimaryListBox;
+        internal AdvancedListBox listBoxAdditionalTasks => PrimaryListBox;
+
+        // Lists of the special checks and of the fix choices, stacked with the result lists.
+        internal AdvancedListBox matchListBox;
+        internal AdvancedListBox lexStrFPLB;
+        internal AdvancedListBox lexStrSPLB;
+        internal AdvancedListBox textCorrectnessLB;
+        internal AdvancedListBox initialsLB;
+        internal AdvancedListBox PreferredListBox;
+        internal AdvancedListBox AlternativeListBox;
+        internal AdvancedListBox CategoryListBox;
+        internal AdvancedListBox fixListAlternatives;
+        internal AdvancedListBox fixListOriginalText;
+
+        // Footer: selection boxes, progress, links and buttons.
+        internal System.Windows.Forms.CheckBox PrimaryCheckBox => OptionCheckBox;
+        internal System.Windows.Forms.CheckBox SecondaryCheckBox => AlternateCheckBox;
+        internal TorvoTor.Controls.ProgressBar ProgressBar => ProgressIndicator;
+        internal TorvoTor.Controls.ProgressBar ProgressBarCheck => ProgressIndicator;
+        internal TorvoTor.Controls.ProgressBar radioButtonTimer => ProgressIndicator;
+
+        /// <summary>Cancels a run of all checks (shown while one runs).</summary>
+        internal TorvoTor.Controls.LinkLabel fco => ActionLink;
+
+        /// <summary>Fixes all issues of the group.</summary>
+        internal System.Windows.Forms.LinkLabel LinkError1;
+        internal System.Windows.Forms.LinkLabel fcp => LinkError1;
+
+        internal System.Windows.Forms.CheckBox PreferredFromCombobox;
+        internal System.Windows.Forms.CheckBox AlternativeFromCombobox;
+        internal System.Windows.Forms.CheckBox checkBeforeBreaks;
+        internal System.Windows.Forms.CheckBox checkAfterBreaks;
+        internal System.Windows.Forms.Button ApplyButton;
+        internal System.Windows.Forms.Button buttonMainTakenToHere;
+        internal System.Windows.Forms.Button buttonReversedCHecTakenToHere;
+        internal System.Windows.Forms.Button buttonAdditionalMainTakenToHere;
+
+        /// <summary>Notice that the group holds more than one change.</summary>
+        internal System.Windows.Forms.Label fcn;
+
+        // Header: the summary of the check's results and the filters of the task list.
+        internal System.Windows.Forms.Label resultsSummaryForThisFunction;
+        internal FilterComboBox TaskFilterComboBox;
+        internal FilterComboBox TaskSortTypeFilterComboBox;
+        internal FilterComboBox GroupFilterComboBox;
+        internal FilterComboBox SeverityFilterComboBox;
+        internal FilterComboBox CategoryFilterComboBox;
+
+        private FlowLayoutPanel headerPanel;
+        private FlowLayoutPanel footerButtons;
+
+        /// <summary>The height the instruction banner (the results summary and filters) takes above the lists.</summary>
+        internal int InstructionBannerHeight() => headerPanel.Visible ? headerPanel.Height : 0;
+
+        private static AdvancedListBox StackedList(string name) => new AdvancedListBox
+        {
+            Name = name,
+            BorderStyle = BorderStyle.None,
+            Dock = DockStyle.Fill,
+            IntegralHeight = false,
+            ItemHeight = 32,
+            Visible = false,
+            TabStop = false
+        };
+
+        private static FilterComboBox Filter(string name) => new FilterComboBox { Name = name, Width = 140, Visible = false };
+
+        private static System.Windows.Forms.Button FooterButton(string name, string text) =>
+            new System.Windows.Forms.Button { Name = name, Text = text, AutoSize = true, Visible = false };
+
+        private static System.Windows.Forms.CheckBox FooterCheck(string name, string text) =>
+            new System.Windows.Forms.CheckBox { Name = name, Text = text, AutoSize = true, Visible = false };
+
+        private void InitializeExtraControls()
+        {
+            matchListBox = StackedList("matchListBox");
+            lexStrFPLB = StackedList("lexStrFPLB");
+            lexStrSPLB = StackedList("lexStrSPLB");
+            textCorrectnessLB = StackedList("textCorrectnessLB");
+            initialsLB = StackedList("initialsLB");
+            PreferredListBox = StackedList("PreferredListBox");
+            AlternativeListBox = StackedList("AlternativeListBox");
+            CategoryListBox = StackedList("CategoryListBox");
+            fixListAlternatives = StackedList("fixListAlternatives");
+            fixListOriginalText = StackedList("fixListOriginalText");
+            // Added behind the designer's lists, so the result lists stay in front until the
+            // pane brings one of these forward.
+            foreach (var list in new[] { matchListBox, lexStrFPLB, lexStrSPLB, textCorrectnessLB, initialsLB,
+                         PreferredListBox, AlternativeListBox, CategoryListBox, fixListAlternatives, fixListOriginalText })
+                ListContainerPanel.Controls.Add(list);
+
+            resultsSummaryForThisFunction = new System.Windows.Forms.Label { Name = "resultsSummaryForThisFunction", AutoSize = true, Margin = new Padding(4, 4, 4, 0) };
+            TaskFilterComboBox = Filter("TaskFilterComboBox");
+            TaskSortTypeFilterComboBox = Filter("TaskSortTypeFilterComboBox");
+            GroupFilterComboBox = Filter("GroupFilterComboBox");
+            SeverityFilterComboBox = Filter("SeverityFilterComboBox");
+            CategoryFilterComboBox = Filter("CategoryFilterComboBox");
+            headerPanel = new FlowLayoutPanel { Name = "headerPanel", Dock = DockStyle.Top, AutoSize = true, WrapContents = true };
+            headerPanel.Controls.AddRange(new Control[] { resultsSummaryForThisFunction, TaskFilterComboBox, TaskSortTypeFilterComboBox,
+                GroupFilterComboBox, SeverityFilterComboBox, CategoryFilterComboBox });
+            Controls.Add(headerPanel);
+            headerPanel.SendToBack();
+
+            LinkError1 = new System.Windows.Forms.LinkLabel { Name = "LinkError1", Text = "Fix all", AutoSize = true };
+            fcn = new System.Windows.Forms.Label { Name = "fcn", Text = "This group has more than one change.", AutoSize = true, Visible = false };
+            PreferredFromCombobox = FooterCheck("PreferredFromCombobox", "Preferred");
+            AlternativeFromCombobox = FooterCheck("AlternativeFromCombobox", "Alternative");
+            checkBeforeBreaks = FooterCheck("checkBeforeBreaks", "Before breaks");
+            checkAfterBreaks = FooterCheck("checkAfterBreaks", "After breaks");
+            ApplyButton = FooterButton("ApplyButton", "Apply");
+            buttonMainTakenToHere = FooterButton("buttonMainTakenToHere", "Go to");
+            buttonReversedCHecTakenToHere = FooterButton("buttonReversedCHecTakenToHere", "Go to");
+            buttonAdditionalMainTakenToHere = FooterButton("buttonAdditionalMainTakenToHere", "Go to");
+            footerButtons = new FlowLayoutPanel { Name = "footerButtons", Dock = DockStyle.Bottom, AutoSize = true, WrapContents = true };
+            footerButtons.Controls.AddRange(new Control[] { LinkError1, fcn, PreferredFromCombobox, AlternativeFromCombobox,
+                checkBeforeBreaks, checkAfterBreaks, ApplyButton, buttonMainTakenToHere, buttonReversedCHecTakenToHere, buttonAdditionalMainTakenToHere });
+            Controls.Add(footerButtons);
+            footerButtons.SendToBack();
+        }
+    }
+}
