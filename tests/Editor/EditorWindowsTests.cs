@@ -97,7 +97,7 @@ namespace Tests.Editor
             }
 
             var check = CheckId.New(4);
-            Assert.Equal(StyleId.New("UK English (custom)"), renamed);
+            Assert.Equal(StyleId.New("UK English (Custom)"), renamed);
             var reopened = new StyleService(new StyleEventSqlLiteRepository(DbPath));
             Assert.Equal("Unspaced en dash", reopened.GetStyle(renamed).Map(s => s.Rules[check].Options.First().Value).IfNone(""));
             Assert.Equal("Spaced en dash", reopened.GetStyle(StyleId.New("UK English")).Map(s => s.Rules[check].Options.First().Value).IfNone(""));

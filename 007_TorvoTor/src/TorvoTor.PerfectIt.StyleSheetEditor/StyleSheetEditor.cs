@@ -11,6 +11,7 @@ using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
+using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes;
 
@@ -20,8 +21,8 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
     /// The style sheet editor: lists the settings of a style's rules (each check's options,
     /// custom options and checks to include) and saves the values the user changed into the
     /// style through <see cref="IStyleService"/>, so the next check reads them. A read-only
-    /// (built-in) style is not changed in place: its changes go into a new custom copy, which
-    /// <see cref="StyleNameChanged"/> announces.
+    /// (built-in) style is not changed in place: its changes go into its custom style (made by
+    /// <see cref="StyleCustomizationPreparer"/>), which <see cref="StyleNameChanged"/> announces.
     /// </summary>
     public class StyleSheetEditor : Form
     {
@@ -174,7 +175,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
         }
 
         /// <summary>
-        /// Writes the changed values into the style (a new custom copy of a read-only style) and
+        /// Writes the changed values into the style (the custom style of a read-only one) and
         /// keeps it in the library. Nothing changed leaves the library as it is.
         /// </summary>
         private Either<Failure, StyleDefinition> Save()
@@ -187,7 +188,10 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
             if (changes.Count == 0)
                 return style;
 
-            var target = styleService.IsCurrentStyleReadOnly(style.Id) ? CreateCustomCopy() : styleService.GetStyleAsEither(style.Id);
+            // A read-only style takes no change in place: the changes go into its custom style.
+            var target = styleService.GetStyleAsEither(style.Id)
+                .Bind(latest => new StyleCustomizationPreparer(styleService, StyleId.Empty).Prepare(latest))
+                .Map(state => state.GetStyle());
 
             var saved = target.Bind(t => styleService.ProcessCommand(styleService.NewReplaceStyleCommand(
                 t.With(Rules: changes.Aggregate(t.Rules, (rules, c) => rules.Find(c.Row.CheckId)
@@ -213,19 +217,6 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
                 SettingKind.CustomOption => rules.With(CustomOptions: rules.CustomOptions.Map(o => row.IsFor(o.Key, o.UniqueId) ? o.With(Value: value) : o)),
                 _ => rules.With(FineTunings: rules.FineTunings.Map(f => row.IsFor(f.Key, f.UniqueId) ? f.With(Value: value) : f))
             };
-
-        /// <summary>
-        /// Copies the read-only style into a new custom style, named after it with the first
-        /// free " (custom)" suffix.
-        /// </summary>
-        private Either<Failure, StyleDefinition> CreateCustomCopy()
-        {
-            var name = style.Id.Name + " (custom)";
-            for (var n = 2; styleService.GetStyle(StyleId.New(name)).IsSome; n++)
-                name = style.Id.Name + " (custom " + n + ")";
-
-            return styleService.ProcessCommand(styleService.NewCopyStyleCommand(style.Id, StyleId.New(name)));
-        }
 
         /// <summary>
         /// Tells the user the change was saved, while the preference asks for it; answering No
