@@ -19,7 +19,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
 {
     /// <summary>
     /// The style sheet editor: lists the settings of a style's rules (each check's options,
-    /// custom options and checks to include) and saves the values the user changed into the
+    /// custom options and fine tunings) and saves the values the user changed into the
     /// style through <see cref="IStyleService"/>, so the next check reads them. A read-only
     /// (built-in) style is not changed in place: its changes go into its custom style (made by
     /// <see cref="StyleCustomizationPreparer"/>), which <see cref="StyleNameChanged"/> announces.
@@ -31,7 +31,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
         {
             Option,
             CustomOption,
-            CheckToInclude
+            FineTuning
         }
 
         /// <summary>What a grid row edits: the setting's check, kind, key and unique id, and its value when shown.</summary>
@@ -45,6 +45,8 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
 
             public bool IsFor(StyleKey key, int uniqueId) => UniqueId != 0 ? uniqueId == UniqueId : key == Key;
         }
+
+        private static readonly string[] KindNames = { "Option", "Custom option", "Fine tuning" };
 
         private readonly IStyleService styleService;
         private readonly ILoggerService logger;
@@ -118,7 +120,10 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
         /// <summary>True when the editor met an error; the caller shows its error form.</summary>
         public bool HitError { get; private set; }
 
-        /// <summary>True when the saved changes include a change to the checks to include.</summary>
+        /// <summary>
+        /// True when the saved changes include a change to the checks to include: a fine tuning
+        /// that names a check.
+        /// </summary>
         public bool IsChecksToIncludeChanged { get; private set; }
 
         /// <summary>The colour behind the style's name at the top, matching the pane.</summary>
@@ -141,13 +146,13 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
                 foreach (var option in rules.CustomOptions)
                     AddRow(checkName, new SettingRow { CheckId = rules.CheckId, Kind = SettingKind.CustomOption, Key = option.Key, UniqueId = option.UniqueId, Original = option.Value });
                 foreach (var fineTuning in rules.FineTunings)
-                    AddRow(checkName, new SettingRow { CheckId = rules.CheckId, Kind = SettingKind.CheckToInclude, Key = fineTuning.Key, UniqueId = fineTuning.UniqueId, Original = fineTuning.Value });
+                    AddRow(checkName, new SettingRow { CheckId = rules.CheckId, Kind = SettingKind.FineTuning, Key = fineTuning.Key, UniqueId = fineTuning.UniqueId, Original = fineTuning.Value });
             }
         }
 
         private void AddRow(string checkName, SettingRow row)
         {
-            var index = grid.Rows.Add(checkName, row.Kind.ToString(), row.Key.Value, row.Original);
+            var index = grid.Rows.Add(checkName, KindNames[(int)row.Kind], row.Key.Value, row.Original);
             grid.Rows[index].Tag = row;
         }
 
@@ -200,7 +205,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
 
             saved.IfRight(s =>
             {
-                IsChecksToIncludeChanged = changes.Any(c => c.Row.Kind == SettingKind.CheckToInclude);
+                IsChecksToIncludeChanged = changes.Any(c => c.Row.Kind == SettingKind.FineTuning && CheckTypes.GetByDisplayName(c.Row.Key.Value).IsSome);
                 if (s.Id != style.Id)
                     StyleNameChanged?.Invoke(this, new StyleNameChangedEventArgs(s.Id));
                 style = s;
