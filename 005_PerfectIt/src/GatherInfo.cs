@@ -274,7 +274,7 @@ public class GatherInfo : ADXAddinAdditionalModule
                         {
                             // Alignment maps Aspose results onto Word ranges. The quote ranges to
                             // skip are stored on this instance for later checks.
-                            var visitor = new PerfectIt.Services.GatherAligner(WordApp, currentStyle, blnSelectionSearch)
+                            var visitor = new PerfectIt.Services.GatherAligner(WordApp, currentStyle, blnSelectionSearch, loggerService)
                                 .Align(e)
                                 .ToDocument(document);
 

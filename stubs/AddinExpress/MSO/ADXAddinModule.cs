@@ -240,5 +240,8 @@ namespace AddinExpress.MSO
     public class ADXAddinAdditionalModule : Component
     {
         public string ModuleName { get; set; }
+
+        /// <summary>The container of the module's components (a module overrides it to give its own).</summary>
+        public virtual System.ComponentModel.IContainer GetContainer() => Container;
     }
 }

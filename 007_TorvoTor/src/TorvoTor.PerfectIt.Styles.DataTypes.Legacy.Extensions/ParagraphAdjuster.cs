@@ -4,7 +4,7 @@ using TorvoTor.PerfectIt.Core.DataTypes;
 using TorvoTor.PerfectIt.Core.Gather.DataTypes;
 using TorvoTor.PerfectIt.DataTypes.Sections;
 
-namespace TorvoTor.PerfectIt.Core.Gather.Dynamic;
+namespace TorvoTor.PerfectIt.Styles.DataTypes.Legacy.Extensions;
 
 /// <summary>
 /// Brings the gather data up to date with a document edited since the gather: the adjuster
