@@ -211,7 +211,9 @@ namespace PerfectIt.Services
             {
                 var alignment = FinalAlignments[i];
                 newGatherData.arrExpectedParaTypes[i] = alignment.expectedParagraphType;
-                newGatherData.WordCountInEachParaFromSplit[i] = alignment.vstoStyleWordCount;
+                // The count of breaks between words ("A big dog" gives 2), as the paragraph
+                // adjuster measures the document's paragraphs when it matches them to these.
+                newGatherData.WordCountInEachParaFromSplit[i] = alignment.simpleWordCount;
                 newGatherData.arrStrUcaseFirstWordsSplit[i] = alignment.firstWord;
                 newGatherData.arrParagraphStrings[i] = alignment.text;
 

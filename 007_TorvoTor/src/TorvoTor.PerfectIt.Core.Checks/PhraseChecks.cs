@@ -66,7 +66,7 @@ public static class PhraseChecks
     }
 
     private static readonly Regex SerialList = new Regex(
-        @"\b(?:[\p{L}\-]+(?: [\p{L}\-]+){0,2}, ){1,}[\p{L}\-]+(?: [\p{L}\-]+){0,2}(,?) (and|or) [\p{L}\-]+", RegexOptions.Compiled);
+        @"\b[\p{L}\-]+, (?:[\p{L}\-]+(?: [\p{L}\-]+){0,2}, )*[\p{L}\-]+(?: [\p{L}\-]+){0,2}?(,?) (and|or) [\p{L}\-]+", RegexOptions.Compiled);
 
     /// <summary>
     /// Lists of three or more items written with a comma before the last "and"/"or" in one

@@ -21,7 +21,7 @@ public sealed class TextScanner
         var types = gatherData?.arrExpectedParaTypes ?? new int[0];
         for (int i = 0; i < strings.Length; i++)
         {
-            var text = strings[i] ?? string.Empty;
+            var text = Services.TextAdjuster.CleanUpParaText(strings[i]);
             int type = i < types.Length ? types[i] : SectionParagraphTypes.Body;
             if (text.Length == 0 && type == SectionParagraphTypes.None) continue;
             Paragraphs.Add(new ScannedParagraph(i, text, type));
