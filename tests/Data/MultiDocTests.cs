@@ -32,6 +32,9 @@ namespace Tests.Data
                 File.WriteAllText(settingsFile, saved);
             }
 
+            // without MONO_IOMAP the writer's "folder\\name" paths are files beside the folder
+            File.Delete(folder + "\\doc.UK English.v5.json");
+            File.Delete(folder + "\\doc.UK English.v5.txt");
             Directory.Delete(folder, true);
         }
 
