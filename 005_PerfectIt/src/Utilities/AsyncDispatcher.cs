@@ -51,7 +51,8 @@ namespace PerfectIt.Utilities
             }
             try
             {
-                createParams = new CreateParams();
+                // An empty caption: Mono's window layer cannot create a window with none.
+                createParams = new CreateParams { Caption = string.Empty };
                 // Creating the handle here ties message handling to the constructing thread, so
                 // construct this on the user-interface thread.
                 CreateHandle(createParams);
