@@ -2,6 +2,7 @@ using TorvoTor.Controls;
 using TorvoTor.Controls.Utilities;
 using TorvoTor.Logging.NLog.Tracer.Adapters;
 using PerfectIt.Styles;
+using PerfectIt.Properties;
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
