@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PerfectIt;
+using PerfectIt.Configuration;
+using PerfectIt.DataTypes;
+using PerfectIt.Licensing;
+using TorvoTor.Controls.WinForms;
+using TorvoTor.Licensing.Core.Repositories;
+using TorvoTor.Licensing.DataTypes;
+using TorvoTor.Logging.NLog;
+using TorvoTor.PerfectIt.DataTypes.Styles;
+using TorvoTor.PerfectIt.Styles;
+using TorvoTor.PerfectIt.Styles.Database.PerfectIt5;
+using Xunit;
+
+namespace Tests.Controls
+{
+    public sealed class LicenceFormsTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly MemoryLoggerService logger = new MemoryLoggerService();
+        private readonly StyleService styles;
+        private readonly Registration registration;
+        private readonly LicenseDataModel model = new LicenseDataModel();
+
+        public LicenceFormsTests()
+        {
+            Directory.CreateDirectory(folder);
+            styles = new StyleService(new StyleEventSqlLiteRepository(Path.Combine(folder, "styles.sqlite")));
+            // nothing listens on port 9: no licensing server can be reached
+            registration = new Registration(logger, new FileLicenseStorageRepository(logger, Path.Combine(folder, "user")),
+                new FileLicenseStorageRepository(logger, Path.Combine(folder, "install")), "http://127.0.0.1:9");
+        }
+
+        public void Dispose()
+        {
+            Mono.Data.Sqlite.SqliteConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void NagScreenShowsTheStateOfItsNagType()
+        {
+            model.Trial = new TrialData(DateTime.Now.AddDays(10.5));
+            using (var nag = new NagScreen(NagType.ActiveTrial, logger, new ProFeaturesService(), styles, new LicenseActivationService(logger), registration, model))
+            {
+                nag.Show();
+                Assert.Contains("expires in 10 days", nag.Field<Label>("LblDaysLeft").Text);
+                Assert.True(nag.Field<Button>("btnActivate").Enabled);
+            }
+
+            using (var nag = new NagScreen(NagType.ExpiredTrial, logger, new ProFeaturesService(), styles, new LicenseActivationService(logger), registration, model))
+            {
+                nag.Show();
+                Assert.Contains("has expired", nag.Field<Label>("LblDaysLeft").Text);
+                Assert.False(nag.Field<Button>("btnActivate").Enabled);
+            }
+        }
+
+        [Fact]
+        public void ActivationWithAnEmptyNameIsRefusedBeforeAnyRequest()
+        {
+            using (var form = new ActivationForm(logger, new ProFeaturesService(), styles, new LicenseActivationService(logger), registration, model, StyleId.Empty))
+            {
+                form.Show();
+                form.Field<TorvoTor.Controls.ExTextBox>("m_emailTextbox").Text = "someone@example.com";
+                form.Field<TorvoTor.Controls.ExTextBox>("m_licenseKeyTextbox").Text = "KEY-1234";
+
+                // The refusal is a message box; note its caption and close it.
+                string caption = null, message = null;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                        if (open is FlexiMessageBox box)
+                        {
+                            caption = box.Text;
+                            message = box.Controls.OfType<TextBox>().First().Text;
+                            box.Close();
+                            timer.Stop();
+                            return;
+                        }
+                };
+                timer.Start();
+                form.Field<Button>("m_registerButton").PerformClick();
+                timer.Dispose();
+
+                Assert.Equal("Enter Licensing Details", caption);
+                Assert.Contains("enter your name", message);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.False(form.HitError);
+                Assert.Null(model.CurrentLicense);
+                Assert.Null(registration.ReadInstalledLicense());
+            }
+        }
+    }
+}
