@@ -1133,7 +1133,7 @@ namespace PerfectIt
         {
             try
             {
-                using (new DPIHelpers.DpiContextBlock(DPIHelpers.DpiHelper.DPI_AWARENESS_CONTEXT_PER_MONITOR_AWARE))
+                using (new TorvoTor.Controls.DPIHelpers.DpiContextBlock(TorvoTor.Controls.DPIHelpers.DpiHelper.DPI_AWARENESS_CONTEXT_PER_MONITOR_AWARE))
                 {
 
                     using (var frmStyleBuilder = new TorvoTor.PerfectIt.StyleSheetEditor.StyleSheetEditor(styleService, logger, featureService, () => helpService.BuildingAStyle(),
