@@ -33,4 +33,8 @@ public static class CheckTypeExtensions
         return (gatherData?.arrParagraphStrings ?? new string[0]).Any(s => !string.IsNullOrWhiteSpace(s))
                || !string.IsNullOrWhiteSpace(gatherData?.DocumentText);
     }
+
+    /// <summary>Whether result group <paramref name="group"/> comes from the style's own terms.</summary>
+    public static bool IsItBespoke(CheckType checkType, int[,] resultsCount, int group) =>
+        checkType != null && checkType.IsItBespoke(resultsCount, group);
 }

@@ -22,6 +22,7 @@ public class TestData
     public bool HitError { get; set; }
     public bool logOfFix { get; set; }
     public bool inAspose { get; set; }
+    public AppTestType AppType { get; set; }
     public string ErrorLog { get; set; }
 
     /// <summary>The document text the regex-based checks search.</summary>

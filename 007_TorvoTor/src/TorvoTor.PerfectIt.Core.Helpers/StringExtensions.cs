@@ -35,4 +35,9 @@ public static class StringExtensions
         var joined = string.Join("|", kept);
         return joined.Length == 0 ? string.Empty : "|" + joined + "|";
     }
+
+    /// <summary>Whether the text stands in brackets in <paramref name="sentence"/> ("(WHO)").</summary>
+    public static bool IsBracketed(this string text, string sentence) =>
+        !string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(sentence)
+        && (sentence.IndexOf("(" + text + ")", System.StringComparison.Ordinal) >= 0 || sentence.IndexOf("[" + text + "]", System.StringComparison.Ordinal) >= 0);
 }

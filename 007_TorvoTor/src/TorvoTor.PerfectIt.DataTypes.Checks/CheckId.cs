@@ -30,6 +30,8 @@ public sealed class CheckId : IEquatable<CheckId>, IComparable<CheckId>
 
     public static explicit operator CheckId(string value) => New(value);
 
+    public static explicit operator CheckId(int value) => New(value);
+
     public static bool operator ==(CheckId a, CheckId b) => ReferenceEquals(a, b) || (a is not null && a.Equals(b));
 
     public static bool operator !=(CheckId a, CheckId b) => !(a == b);

@@ -1,0 +1,10 @@
+namespace TorvoTor.PerfectIt.Core.DataTypes;
+
+/// <summary>
+/// Where the checked text was read: from the Word host, or by the fast document library.
+/// </summary>
+public enum AppTestType
+{
+    Word = 0,
+    Aspose = 1,
+}
