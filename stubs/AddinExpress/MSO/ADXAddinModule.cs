@@ -240,5 +240,8 @@ namespace AddinExpress.MSO
     public class ADXAddinAdditionalModule : Component
     {
         public string ModuleName { get; set; }
+
+        /// <summary>The container holding the module's components.</summary>
+        public virtual IContainer GetContainer() => null;
     }
 }
