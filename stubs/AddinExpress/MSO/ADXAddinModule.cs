@@ -241,7 +241,7 @@ namespace AddinExpress.MSO
     {
         public string ModuleName { get; set; }
 
-        /// <summary>The container holding the module's components.</summary>
-        public virtual IContainer GetContainer() => null;
+        /// <summary>The container of the module's components (a module overrides it to give its own).</summary>
+        public virtual System.ComponentModel.IContainer GetContainer() => Container;
     }
 }
