@@ -9,7 +9,6 @@ namespace PerfectIt {
 	using TorvoTor.Controls.Helpers;
 	using TorvoTor.Logging;
 	using TorvoTor.Logging.NLog.Tracer.Adapters;
-	using TorvoTor.PerfectIt.Checks;
 	using TorvoTor.PerfectIt.Core;
 	using TorvoTor.PerfectIt.DataTypes.Checks;
 	using TorvoTor.PerfectIt.DataTypes.Styles;
@@ -20,19 +19,12 @@ namespace PerfectIt {
 	using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
 	using TorvoTor.PerfectIt.StyleSheetEditor.Helpers;
 	using TorvoTor.PerfectIt.Styles.Helpers;
-	using TorvoTor.PerfectIt.Styles.StyleUpgrading;
 	using LanguageExt;
 	using PerfectIt.Configuration;
-	using PerfectIt.DataHandlers;
-	using PerfectIt.Details;
 	using PerfectIt.Helpers;
 	using PerfectIt.Licensing;
-	using PerfectIt.ModelHelpers;
 	using PerfectIt.Models;
 	using PerfectIt.Preferences;
-	using PerfectIt.Results;
-	using PerfectIt.StartupHandlers;
-	using PerfectIt.StyleMarkupToolTip;
 	using PerfectIt.Styles;
 	using System;
 	using System.ComponentModel;

@@ -8,7 +8,7 @@ using TorvoTor.PerfectIt.Core.Gather;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using LanguageExt;
 using PerfectIt.Helpers;
-using TorvoTor.Controls.Balloons;
+using static TorvoTor.Controls.Balloons;
 using TorvoTor.PerfectIt.Interop.Word;
 using Application = TorvoTor.PerfectIt.Interop.Word.Application;
 using TorvoTor.Controls;

@@ -9,7 +9,6 @@ using PerfectIt.MultiDoc;
 using TorvoTor.Controls.Forms;
 using TorvoTor.Controls.Helpers;
 using TorvoTor.PerfectIt.Core.DataTypes;
-using TorvoTor.PerfectIt.Core.DataTypes.Tasks;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.DataTypes.Tasks;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using AddinExpress.WD;
 
-using TorvoTor.PerfectIt.Core.AdjustArrays;
 using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Core.DataTypes;

@@ -9,14 +9,11 @@ using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using PerfectIt.Configuration;
 using PerfectIt.Models;
-using PerfectIt.Sessions;
-using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using static LanguageExt.Prelude;
 using static TorvoTor.Controls.Helpers.FormExtension;
 using static TorvoTor.Controls.Helpers.ThreadSafeHelpers;
 using static TorvoTor.Controls.Helpers.ThreadSafeLabelHelpers;
 using static TorvoTor.Controls.Helpers.ThreadSafeToolStripStatusLabelHelpers;
-using FindOptions = PerfectIt.Settings.FindOptions;
 
 namespace PerfectIt
 {

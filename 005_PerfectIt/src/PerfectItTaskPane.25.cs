@@ -2,7 +2,7 @@
 
 using System;
 using AddinExpress.WD;
-using TorvoTor.Controls.Balloons;
+using static TorvoTor.Controls.Balloons;
 using TorvoTor.PerfectIt.Core.DataTypes.Configuration;
 using TorvoTor.PerfectIt.Core.Services;
 using PerfectIt.Models;

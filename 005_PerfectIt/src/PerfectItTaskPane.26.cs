@@ -6,8 +6,6 @@ namespace PerfectIt
     using TorvoTor.DataTypes;
     using TorvoTor.Licensing.Core;
     using TorvoTor.PerfectIt.AsposeSupport;
-    using TorvoTor.PerfectIt.Core.CheckHandlers.Wrapper;
-    using TorvoTor.PerfectIt.Core.CheckHandlers.Wrapper.Interfaces;
     using TorvoTor.PerfectIt.Core.DataTypes.Wrappers;
     using TorvoTor.PerfectIt.DataTypes.Checks;
     using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
@@ -15,11 +13,9 @@ namespace PerfectIt
     using NLog;
     using PerfectIt.DataTypes;
     using PerfectIt.ExceptionHandling;
-    using PerfectIt.Extensions;
     using TracerAttributes;
     using PerfectIt.Licensing;
     using PerfectIt.Models;
-    using PerfectIt.Models.Check;
     using PerfectIt.MultiDoc.Results;
     using PerfectIt.Properties;
     using System;
@@ -31,8 +27,6 @@ namespace PerfectIt
     using DataTypes;
     using static TorvoTor.PerfectIt.UI.Winforms.Helpers.StyleDetailedExplanationHelpers;
     using LanguageExt.Common;
-    using LanguageExt.Pipes;
-    using PerfectIt.MultiDoc.Results.ScoresMetric;
     using TorvoTor.PerfectIt.Core.DataTypes.Checks;
 
     public partial class PerfectItTaskPane : AddinExpress.WD.ADXWordTaskPane, ITaskPaneHost

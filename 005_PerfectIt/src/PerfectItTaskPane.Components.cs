@@ -7,7 +7,6 @@ using TorvoTor.Controls.Utilities;
 using TorvoTor.Logging;
 using TorvoTor.PerfectIt.UI.Winforms.Views;
 using PerfectIt.DataTypes;
-using PerfectIt.Logging;
 using PerfectIt.TaskPaneUI;
 // ReSharper disable RedundantAssignment
 

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using AddinExpress.WD;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -21,7 +20,6 @@ namespace AddinExpress.MSO
         private readonly FlowLayoutPanel ribbon = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, WrapContents = true };
         private readonly Panel documentArea = new Panel { Dock = DockStyle.Fill };
         private readonly Dictionary<ADXWordTaskPane, PaneRegion> regions = new Dictionary<ADXWordTaskPane, PaneRegion>();
-        private readonly Timer dispatcherPump = new Timer { Interval = 50 };
 
         public HostWindow(ADXAddinModule module)
         {
@@ -41,11 +39,6 @@ namespace AddinExpress.MSO
                 word.DocumentBeforeClose += OnDocumentClosing;
             }
             ShowActiveDocument();
-
-            // Work the add-in queues on this thread's WPF dispatcher runs between window messages, as it
-            // does inside Word.
-            dispatcherPump.Tick += (s, e) => RunDispatcherQueue();
-            dispatcherPump.Start();
         }
 
         public ADXAddinModule Module { get; }
@@ -57,13 +50,6 @@ namespace AddinExpress.MSO
             Module.GetContainer()?.Components.Cast<object>() ?? Enumerable.Empty<object>();
 
         public void RemoveRibbon() => ribbon.Controls.Clear();
-
-        private static void RunDispatcherQueue()
-        {
-            var frame = new DispatcherFrame();
-            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
-            Dispatcher.PushFrame(frame);
-        }
 
         private void OnUiThread(Action action)
         {
@@ -141,7 +127,6 @@ namespace AddinExpress.MSO
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            dispatcherPump.Stop();
             if (word != null)
             {
                 word.DocumentOpen -= OnDocumentOpen;

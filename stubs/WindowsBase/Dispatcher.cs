@@ -1,0 +1,117 @@
+// Stand-in for WPF's System.Windows.Threading.Dispatcher (WindowsBase). Mono's WindowsBase has no
+// Invoke(Action) and leaves Invoke/BeginInvoke unimplemented, so the add-in's calls would fail there.
+// This one runs work on the thread that created it, through that thread's Windows Forms message queue.
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace System.Windows.Threading
+{
+    /// <summary>Runs work on the thread it belongs to.</summary>
+    public sealed class Dispatcher
+    {
+        [ThreadStatic]
+        private static Dispatcher current;
+
+        private readonly SynchronizationContext context;
+
+        private Dispatcher()
+        {
+            Thread = Thread.CurrentThread;
+            context = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
+        }
+
+        /// <summary>The dispatcher of the calling thread, made on first use.</summary>
+        public static Dispatcher CurrentDispatcher => current ?? (current = new Dispatcher());
+
+        public Thread Thread { get; }
+
+        public bool CheckAccess() => Thread == Thread.CurrentThread;
+
+        /// <summary>Runs the action on the dispatcher's thread and waits for it; its exception is rethrown here.</summary>
+        public void Invoke(Action action)
+        {
+            if (CheckAccess())
+            {
+                action();
+                return;
+            }
+
+            ExceptionDispatchInfo error = null;
+            context.Send(_ =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    error = ExceptionDispatchInfo.Capture(ex);
+                }
+            }, null);
+            error?.Throw();
+        }
+
+        public T Invoke<T>(Func<T> callback)
+        {
+            var result = default(T);
+            Invoke(() => { result = callback(); });
+            return result;
+        }
+
+        /// <summary>Queues the action on the dispatcher's thread; the operation completes when it has run.</summary>
+        public DispatcherOperation InvokeAsync(Action action)
+        {
+            var operation = InvokeAsync(() =>
+            {
+                action();
+                return true;
+            });
+            return new DispatcherOperation(operation.Task);
+        }
+
+        public DispatcherOperation<T> InvokeAsync<T>(Func<T> callback)
+        {
+            var completion = new TaskCompletionSource<T>();
+            context.Post(_ =>
+            {
+                try
+                {
+                    completion.SetResult(callback());
+                }
+                catch (Exception ex)
+                {
+                    completion.SetException(ex);
+                }
+            }, null);
+            return new DispatcherOperation<T>(completion.Task);
+        }
+    }
+
+    /// <summary>Work queued on a dispatcher; awaiting it waits for the work.</summary>
+    public class DispatcherOperation
+    {
+        public DispatcherOperation(Task task)
+        {
+            Task = task;
+        }
+
+        public Task Task { get; }
+
+        public System.Runtime.CompilerServices.TaskAwaiter GetAwaiter() => Task.GetAwaiter();
+    }
+
+    /// <summary>Work queued on a dispatcher that gives a result.</summary>
+    public class DispatcherOperation<T>
+    {
+        public DispatcherOperation(Task<T> task)
+        {
+            Task = task;
+        }
+
+        public Task<T> Task { get; }
+
+        public System.Runtime.CompilerServices.TaskAwaiter<T> GetAwaiter() => Task.GetAwaiter();
+    }
+}
