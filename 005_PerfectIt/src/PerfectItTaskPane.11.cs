@@ -33,7 +33,6 @@ namespace PerfectIt {
 	using System.Linq;
 	using System.Runtime.InteropServices;
 	using System.Windows.Forms;
-	using System.Windows.Interop;
 	using static TorvoTor.Controls.DPIHelpers.DpiHelper;
 	using Application = TorvoTor.PerfectIt.Interop.Word.Application;
 	using Environment = System.Environment;

@@ -272,11 +272,6 @@ namespace PerfectIt
             }
         }
 
-        private async void OnTaskPaneShown(object sender, EventArgs e)
-        {
-            await RefreshAsync();
-        }
-
         public async Task<Either<Failure, Unit>> ExecuteCommand(string fileName)
         {
             CheckApplier context = new CheckApplier();

@@ -139,14 +139,6 @@ namespace PerfectIt
             await InvokeWithHandlerAsync(linkContext.RunFixAllPromptAsync, () => { });
         }
 
-        private async Task<Either<Failure, Unit>> InvokeWithHandlerAsync(Func<Task> work, Action onFailure)
-        {
-            var dispatchContext = new DispatchContext { Owner = this, OnError = onFailure };
-            // Any exception thrown by the work is sent to HandleError and returned as a Failure
-            // instead of being rethrown to the caller.
-            Either<Failure, Unit> result = await ExceptionHelpers.TryDispatcherInvoke(new Action<Exception>(dispatchContext.HandleError), uiDispatcher, work);
-            return result;
-        }
 
         private sealed class ErrorReporter<T>
         {

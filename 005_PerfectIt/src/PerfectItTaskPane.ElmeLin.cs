@@ -15,15 +15,6 @@ namespace PerfectIt
 {
     public partial class PerfectItTaskPane
     {
-        /// <summary>
-        /// Runs the work through InvokeWithHandlerAsync, with OnTaskPaneShownAsync passed as the
-        /// handler, and returns either a Failure or Unit.
-        /// </summary>
-        private async Task<Either<Failure, Unit>> ExecuteSafelyAsync(Func<Task> work)
-        {
-            return await InvokeWithHandlerAsync(work, OnTaskPaneShownAsync);
-        }
-
         private sealed class MenuBuildContext
         {
             public PerfectItTaskPane owner;

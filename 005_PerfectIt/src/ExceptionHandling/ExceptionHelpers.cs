@@ -66,6 +66,22 @@ namespace PerfectIt.ExceptionHandling
             var result = await dispatcher.InvokeAsync(() => TryRunProcess(exceptionHandler, process));
             return result;
         }
+
+        /// <summary>
+        /// Queues the asynchronous work on the dispatcher; the result arrives when the work has
+        /// run there and its task has completed.
+        /// </summary>
+        public async static Task<Either<Failure, Unit>> TryDispatcherInvokeAsync(Action<Exception> exceptionHandler, Dispatcher dispatcher, Func<Task> process)
+        {
+            var result = await await dispatcher.InvokeAsync(() => TryRunProcess(exceptionHandler, process));
+            return result;
+        }
+
+        public async static Task<Either<Failure, T>> TryDispatcherInvokeAsync<T>(Action<Exception> exceptionHandler, Dispatcher dispatcher, Func<Task<T>> process)
+        {
+            var result = await await dispatcher.InvokeAsync(() => TryRunProcess(exceptionHandler, process));
+            return result;
+        }
         #endregion
 
         #region TryTaskRun         
