@@ -8,10 +8,11 @@ public sealed class CheckPreferenceType
     public CheckPreferenceType(int key, string value)
     {
         Key = key;
-        Value = CheckText.New(value);
+        Value = (CheckPreferenceTypeKey.New(key), value ?? string.Empty);
     }
 
     public int Key { get; }
 
-    public CheckText Value { get; }
+    /// <summary>The preference's number (as a style stores it) and its text.</summary>
+    public (CheckPreferenceTypeKey Key, string Value) Value { get; }
 }
