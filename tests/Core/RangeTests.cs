@@ -1,0 +1,70 @@
+using System.IO;
+using LanguageExt;
+using PerfectIt;
+using PerfectIt.Configuration;
+using PerfectIt.Models;
+using TorvoTor.PerfectIt.Core.Checks.Configuration;
+using TorvoTor.PerfectIt.DataTypes.Styles;
+using TorvoTor.PerfectIt.Styles.Legacy.DataTypes;
+using Xunit;
+
+namespace Tests.Core
+{
+    public class RangeTests
+    {
+        [Fact]
+        public void GetRangeArraysMapsResultsToTheirDocumentRanges()
+        {
+            using var doc = new CoreTestDocument("Send an email today.", "The email arrived.", "Reply by e-mail.");
+            var (gatherData, sections) = doc.Gathered();
+            var result = doc.Check(CheckTypes.HyphenationWords).ToCheckDataModel();
+            using var styles = new Styles.StyleTestFolder();
+            var ranges = new Ranges(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService(), doc.App, 16, doc.Document);
+
+            var located = ranges.GetRangeArrays(new ProFeaturesService(), StyleId.New("Test style"), CheckTypes.HyphenationWords, null,
+                result, gatherData.arrExpectedParaTypes, sections, false, "test", string.Empty, gatherData.DocumentText);
+
+            var text = doc.Document.Range().Text;
+            Assert.Equal(2, located.arrResultsCount[0, 0]);
+            Assert.Equal(1, located.arrResultsCount[0, 1]);
+            Assert.Equal("email", located.arrMainMatches[0, 1].Text);
+            Assert.Equal(text.IndexOf("The email") + 4, located.arrMainMatches[0, 1].Start);
+            Assert.Equal("e-mail", located.arrReverseRanges[0, 0].Text);
+            Assert.Equal(text.IndexOf("e-mail"), located.arrReverseRanges[0, 0].Start);
+
+            // A location outside the checked range is left out.
+            var firstParagraphOnly = sections.With(TorvoTor.PerfectIt.DataTypes.Sections.TextPosition.New(0),
+                TorvoTor.PerfectIt.DataTypes.Sections.TextPosition.New(text.IndexOf("The email")));
+            located = ranges.GetRangeArrays(new ProFeaturesService(), StyleId.New("Test style"), CheckTypes.HyphenationWords, null,
+                doc.Check(CheckTypes.HyphenationWords).ToCheckDataModel(), gatherData.arrExpectedParaTypes, firstParagraphOnly, false, "test", string.Empty, gatherData.DocumentText);
+            Assert.Equal(1, located.arrResultsCount[0, 0]);
+            Assert.Equal(0, located.arrResultsCount[0, 1]);
+        }
+
+        [Fact]
+        public void WildcardFindAndReplaceFindsThenFixesMatches()
+        {
+            using var doc = new CoreTestDocument("It rose 50 percent in May.", "Then 7 percent more.", "No change here.");
+            using var styles = new Styles.StyleTestFolder();
+            var finder = new WildcardFR(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService())
+            {
+                WordApp = doc.App,
+                docTesting = doc.Document,
+                docRange = doc.Document.Range(),
+                arrExpected = new int[10],
+                FunctionChooser = CheckTypes.Wildcards,
+                oStyle = new StyleResults { BespokeExists = true, FindReplace = new[,] { { "([0-9]@) percent", @"\1%", string.Empty, "0", "0" } } },
+            };
+
+            finder.FindMatches(false, false, "test");
+            Assert.Equal(2, finder.arrCountResults[0, 0]);
+            Assert.Equal("50 percent", finder.arrMainMatches[0, 0].Text);
+            Assert.Equal("7 percent", finder.arrMainMatches[0, 1].Text);
+            Assert.Equal("It rose 50 percent in May.\rThen 7 percent more.\rNo change here.\r", doc.Document.Range().Text);
+
+            finder.FunctionChooser = CheckTypes.AutoFix;
+            finder.FindMatches(false, false, "test");
+            Assert.Equal("It rose 50% in May.\rThen 7% more.\rNo change here.\r", doc.Document.Range().Text);
+        }
+    }
+}
