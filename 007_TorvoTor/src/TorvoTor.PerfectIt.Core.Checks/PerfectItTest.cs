@@ -1,6 +1,8 @@
+using System.Linq;
 using TorvoTor.Logging;
 using TorvoTor.PerfectIt.Core.DataTypes;
 using TorvoTor.PerfectIt.DataTypes.Checks;
+using TorvoTor.PerfectIt.Styles.Legacy.DataTypes;
 using TorvoTor.Spelling;
 
 namespace TorvoTor.PerfectIt.Core.Checks;
@@ -9,7 +11,7 @@ namespace TorvoTor.PerfectIt.Core.Checks;
 /// The base of a check: what it runs on (the gathered document and the run's data) and the
 /// progress callback it reports to.
 /// </summary>
-public abstract class PerfectItTest
+public class PerfectItTest
 {
     /// <summary>Progress of a step: <paramref name="count"/> of <paramref name="topValue"/> done.</summary>
     public delegate void ProgressUpdateHandler(int count = 0, int topValue = 0, int proportionOfBar = 0, int countDirect = 0);
@@ -28,6 +30,17 @@ public abstract class PerfectItTest
 
     public string docTextForRegex { get; set; }
 
+    /// <summary>The text the check reads, paragraphs ended by '\r'.</summary>
+    public string InputText { get; set; }
+
+    /// <summary>The style's instructions for the check.</summary>
+    public StyleResults StyleData { get; set; }
+
+    /// <summary>The text the check reads, as gathered paragraphs (paragraph n at index n).</summary>
+    protected TextScanner ScanInputText() =>
+        new TextScanner(new GatherData { arrParagraphStrings = new[] { string.Empty }.Concat((InputText ?? string.Empty).Split('\r')).ToArray() });
+
     /// <summary>Finds this check's inconsistencies and writes them into <paramref name="testData"/>.</summary>
-    public abstract void Run(GatherData gatherData, TestData testData);
+    public virtual void Run(GatherData gatherData, TestData testData) =>
+        ResultTable.Write(testData, CheckRunner.Run(CheckType, new TextScanner(gatherData), StyleData ?? testData?.StyleResults, Spelling));
 }
