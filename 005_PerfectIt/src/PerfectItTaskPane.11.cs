@@ -9,6 +9,7 @@ namespace PerfectIt {
 	using TorvoTor.Controls.Helpers;
 	using TorvoTor.Logging;
 	using TorvoTor.Logging.NLog.Tracer.Adapters;
+	using TorvoTor.PerfectIt.Checks;
 	using TorvoTor.PerfectIt.Core;
 	using TorvoTor.PerfectIt.DataTypes.Checks;
 	using TorvoTor.PerfectIt.DataTypes.Styles;

@@ -5,6 +5,7 @@ using TorvoTor.Controls.Helpers;
 using TorvoTor.DataTypes;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
+using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using LanguageExt;
 using PerfectIt.DataTypes;
 using PerfectIt.ExceptionHandling;

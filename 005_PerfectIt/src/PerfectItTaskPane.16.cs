@@ -5,6 +5,7 @@ using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
 using TorvoTor.PerfectIt.StyleSheetEditor.Helpers;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
+using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using PerfectIt.Configuration;
 using PerfectIt.Models;
 using AddinExpress.WD;

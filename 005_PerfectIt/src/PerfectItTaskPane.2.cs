@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 
+using TorvoTor.PerfectIt.Core.AdjustArrays;
 using AddinExpress.WD;
 
 using TorvoTor.PerfectIt.Core.Checks;

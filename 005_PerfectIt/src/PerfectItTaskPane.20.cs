@@ -12,6 +12,7 @@ using TorvoTor.PerfectIt.DataTypes.Sections;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Interop.Word;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
+using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using LanguageExt;
 using PerfectIt.DataTypes;
 using PerfectIt.Models;

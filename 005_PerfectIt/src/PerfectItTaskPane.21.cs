@@ -9,6 +9,7 @@ using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using PerfectIt.Configuration;
 using PerfectIt.Models;
+using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using static LanguageExt.Prelude;
 using static TorvoTor.Controls.Helpers.FormExtension;
 using static TorvoTor.Controls.Helpers.ThreadSafeHelpers;

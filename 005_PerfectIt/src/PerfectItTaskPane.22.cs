@@ -1,6 +1,7 @@
 using AddinExpress.WD;
 using TorvoTor.Controls.Helpers;
 using TorvoTor.PerfectIt.Core.Checks;
+using TorvoTor.PerfectIt.Core.Checks.Abbreviations;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Core.DataTypes;
 using TorvoTor.PerfectIt.Core.DataTypes.Checks;

@@ -6,6 +6,7 @@ using AddinExpress.WD;
 using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Core.DataTypes;
+using TorvoTor.PerfectIt.Core.DataTypes.Reports;
 using TorvoTor.PerfectIt.DataTypes.Reports;
 using TorvoTor.PerfectIt.DataTypes.Tasks;
 using LanguageExt;
