@@ -1,12 +1,14 @@
 namespace PerfectIt
 {
     /// <summary>
-    /// How the module brings up a document's task pane when Word is about to show one: show the
-    /// pane that belongs to the document, or only activate it.
+    /// How the add-in brings up the task pane of a document when Word switches documents.
     /// </summary>
     public enum Scenario
     {
+        /// <summary>Show the related pane and hide the others.</summary>
         ShowRelatedTaskPane,
-        ActivateRelatedTaskPane
+
+        /// <summary>Leave the panes shown and activate the related one.</summary>
+        ActivateRelatedTaskPane,
     }
 }
