@@ -74,6 +74,21 @@ namespace TorvoTor.Logging.NLog.Tracer.Adapters
         /// </summary>
         public void Error(object tag, Exception exception) => Write(TracerLevel.Error, tag?.ToString(), exception);
 
+        /// <summary>
+        /// Logs a message at information level.
+        /// </summary>
+        public void Info(string message) => Write(TracerLevel.Info, message);
+
+        /// <summary>
+        /// Logs an error message.
+        /// </summary>
+        public void Error(string message) => Write(TracerLevel.Error, message);
+
+        /// <summary>
+        /// Logs an error the add-in can't go on from.
+        /// </summary>
+        public void Fatal(string message) => Write(TracerLevel.Error, "Fatal " + message);
+
         private void Write(TracerLevel level, string what, params object[] values)
         {
             if (level < TracerConfiguration.Level)

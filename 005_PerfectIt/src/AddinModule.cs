@@ -449,7 +449,7 @@ namespace PerfectIt
                 {
                     var taskPane = (PerfectItTaskPane)perfectItTaskPane.CurrentTaskPaneInstance;
 
-                    result = await taskPane.KeyDownMessage(sender, e);
+                    result = await taskPane.HandleKeyDownAsync(sender, e);
                     taskPane = null;
                 }
                 else
@@ -1443,7 +1443,7 @@ namespace PerfectIt
                                     thisTaskPane.reviewTextToolStripMenuItem_Click(control, null);
                                     break;
                                 case RibbonFunctions.TypeOfRibbonFunction.TableOfAbbrevs:
-                                    thisTaskPane.tableOfAbbreviationsToolStripMenuItem_Click(control, null);
+                                    thisTaskPane.GenerateAbbreviationTable_Click(control, null);
                                     break;
                                 case RibbonFunctions.TypeOfRibbonFunction.CompileComments:
                                     thisTaskPane.CompileTextInComments_Click(control, null);

@@ -21,6 +21,7 @@ using LanguageExt;
 using TorvoTor.DataTypes;
 using PerfectIt.Helpers;
 using PerfectIt.ExceptionHandling;
+using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
 using TorvoTor.PerfectIt.StyleSheetEditor;
 using TorvoTor.PerfectIt.StyleSheetEditor.Resources;
 
@@ -218,7 +219,7 @@ namespace PerfectIt
 
         private void ShowStartView()
         {
-            FillListOfStyles(setControls: false);
+            FillListOfStyles(restoreFromTextfile: false);
 
             MakeScreen(CurrentViews.Start);
         }

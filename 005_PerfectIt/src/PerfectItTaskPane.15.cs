@@ -9,6 +9,7 @@ using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using LanguageExt;
 using PerfectIt.DataTypes;
 using PerfectIt.ExceptionHandling;
+using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
 using TracerAttributes;
 
 namespace PerfectIt
@@ -186,7 +187,7 @@ namespace PerfectIt
 
         private async void OnReloadChecksClick(object sender, EventArgs e)
         {
-            await this.ExecuteSafelyAsync(this.ReloadChecksAsync);
+            await this.ExecuteSafelyAsync(this.StopCyclingTestsAsync);
         }
 
 		private async Task<Either<Failure, Unit>> ExecuteSafelyAsync(Func<Task> action)

@@ -60,11 +60,11 @@ namespace PerfectIt
 					switch (multiDocSettings.TestType)
 					{
 						case MultiDocTestType.Fix:
-							await HandleVisibleAsync(e);
+							await ButtonRunCheckClick(e);
 							break;
 						case MultiDocTestType.Gather:
 							SetDetailText(GetDetailText() + "&lt");
-							await HandleShownAsync(e);
+							await StartSpellCheck();
 							break;
 						case MultiDocTestType.Dynamic:
 							// Results are threaded through each call, so each document's entries

@@ -18,6 +18,7 @@ using PerfectIt.DataTypes;
 using PerfectIt.Models;
 using PerfectIt.Properties;
 using PerfectIt.Services;
+using Application = TorvoTor.PerfectIt.Interop.Word.Application;
 
 namespace PerfectIt;
 
@@ -213,7 +214,7 @@ public partial class PerfectItTaskPane
 					}
 					// Any other failure shows the log text and the loop goes on with the next
 					// check.
-					ShowErrorFormAndContinue(Logger.ToText(), isFromPrecheck: true, delegate
+					ShowErrorFormAndContinue(Logger.ToText(), showContinue: true, delegate
 					{
 					});
 				}

@@ -86,7 +86,7 @@ namespace PerfectIt
 				{
 					ShowErrorFormAndContinue(Logger.ToText(), true, async delegate
 					{
-						await HandleTestComplete(null, new EventArgs());
+						await MoveToNextCheckAndProcessAsync();
 					});
 					return;
 				}
@@ -127,7 +127,7 @@ namespace PerfectIt
 					{
 						// Unlike the range error above, execution carries on after this form, and
 						// the form resumes through OnStyleChangedAsync.
-						ShowErrorFormAndContinue(Logger.ToText(), true, OnStyleChangedAsync);
+						ShowErrorFormAndContinue(Logger.ToText(), true, RefreshOnUiThread);
 					}
 				}
 				// In multi-document error mode, a check with a null or empty results array appends
@@ -323,7 +323,7 @@ namespace PerfectIt
 			await RefreshAsync();
 		}
 
-		private async void GenerateAbbreviationTable_Click(object sender, EventArgs e)
+		internal async void GenerateAbbreviationTable_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -361,7 +361,7 @@ namespace PerfectIt
 				}
 				else
 				{
-					RunAsyncHandler(sender, e);
+					GenerateAbbreviationTableClick(sender, e);
 				}
 			}
 			catch (Exception ex)

@@ -30,6 +30,7 @@ using Timer = System.Windows.Forms.Timer;
 using TorvoTor.PerfectIt.DataTypes.Sections;
 using PerfectIt.DataTypes;
 using PerfectIt.ExceptionHandling;
+using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
 using PerfectIt.Helpers;
 using PerfectIt.Models;
 

@@ -13,6 +13,7 @@ namespace PerfectIt
     using NLog;
     using PerfectIt.DataTypes;
     using PerfectIt.ExceptionHandling;
+    using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
     using TracerAttributes;
     using PerfectIt.Licensing;
     using PerfectIt.Models;

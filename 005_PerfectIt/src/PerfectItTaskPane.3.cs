@@ -155,7 +155,7 @@ namespace PerfectIt
 
 			if (type == ReportTypes.TableOfAbbreviations)
 			{
-				return RunAsyncHandler;
+				return GenerateAbbreviationTableClick;
 			}
 
 			if (type == ReportTypes.TextInComments)

@@ -201,7 +201,7 @@ namespace PerfectIt
                 CheckDetailsHolder.HideDetailedExplanation();
                 PerfectIt.DataTypes.CurrentViews oldView = currentView;
                 //Set PerfectIt status text
-                EnsureLoadingPane().Message = GetMessage(Status, "PerfectIt");
+                EnsureLoadingPane().Message = Status.GetMessage("PerfectIt");
                 // While copied styles are still loading, the pane stays on Loading. When the load
                 // task finishes, the start view is shown, marshalled back to the UI thread.
                 if (SingletonServices.StyleDbCopied && !addinModule.LoadingStyles.IsCompleted)

@@ -299,7 +299,7 @@ namespace PerfectIt
                     Visible = false
                 };
                 multiCheckPane.btnApplyMultiCheck.Click += OnPaneLoaded;
-                multiCheckPane.tleOpenMultiCheck.Click += OnAsyncEvent;
+                multiCheckPane.tleOpenMultiCheck.Click += MultiDocButton_Click;
             }
 
             return multiCheckPane;
@@ -377,7 +377,7 @@ namespace PerfectIt
                     checkDetailsHolder.CurrentCheckInfo.buttonSeeMore.Click += OnSeeMoreClick;
                     checkDetailsHolder.FixContainer.PreferredRadioButton.Click +=(OnPaneEventAsync);
                     checkDetailsHolder.FixContainer.AlternativeRadioButton.Click +=(OnPaneActivatedAsync);
-                    checkDetailsHolder.DetailedExplanation.BrowserNavigating += OnDetailedExplanationNavigating;
+                    checkDetailsHolder.DetailedExplanation.BrowserNavigating += WebBrowser1Navigating;
                 }
 
                 return checkDetailsHolder;
@@ -412,13 +412,13 @@ namespace PerfectIt
                 {
                     Logger.LogUserActionDetails(LoggingEvents.ChangedTaskFilter,taskListContainer.TaskFilterComboBox.Text);
                 };
-                taskListContainer.checkAfterBreaks.CheckedChanged += OnPaneEvent2;
-                taskListContainer.checkBeforeBreaks.CheckedChanged += OnPaneEvent2;
-                taskListContainer.TaskFilterComboBox.ApplyStandardHighLighting(RunDeferred);
-                taskListContainer.TaskSortTypeFilterComboBox.ApplyStandardHighLighting(RunDeferred);
-                taskListContainer.GroupFilterComboBox.ApplyStandardHighLighting(RunDeferred);
-                taskListContainer.SeverityFilterComboBox.ApplyStandardHighLighting(RunDeferred);
-                taskListContainer.CategoryFilterComboBox.ApplyStandardHighLighting(RunDeferred);
+                taskListContainer.checkAfterBreaks.CheckedChanged += ClientFormResize_Event;
+                taskListContainer.checkBeforeBreaks.CheckedChanged += ClientFormResize_Event;
+                taskListContainer.TaskFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
+                taskListContainer.TaskSortTypeFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
+                taskListContainer.GroupFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
+                taskListContainer.SeverityFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
+                taskListContainer.CategoryFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
             }
 
             return taskListContainer;

@@ -79,7 +79,7 @@ namespace PerfectIt
         /// codes are ASCII capitals, 112 is F1, 97 and 98 are the numpad 1 and 2, and 37 to 40 are
         /// the arrow keys.
         /// </summary>
-        private async Task<bool> HandleKeyDownAsync(object sender, ADXKeyDownEventArgs e)
+        internal async Task<bool> HandleKeyDownAsync(object sender, ADXKeyDownEventArgs e)
         {
             bool handled = true;
             switch (e.VirtualKey)

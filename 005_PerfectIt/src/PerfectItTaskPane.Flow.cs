@@ -6,6 +6,7 @@ using TorvoTor.Controls.Helpers;
 using TorvoTor.DataTypes;
 using TorvoTor.Logging.NLog.Tracer.Adapters;
 using TorvoTor.PerfectIt.Core.Checks;
+using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.Core.DataTypes;
 using TorvoTor.PerfectIt.Core.DataTypes.Reports;
 using TorvoTor.PerfectIt.DataTypes.Reports;
@@ -47,7 +48,7 @@ namespace PerfectIt
         /// <summary>What to tell the user once the style has been changed from a never-find entry.</summary>
         private Action OnChangesToRepairWindowComplete;
 
-        private Icon PerfectItIcon => Icon;
+        private System.Drawing.Icon PerfectItIcon => Icon;
 
         #region Starting and running checks
 

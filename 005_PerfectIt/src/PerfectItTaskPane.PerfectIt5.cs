@@ -178,7 +178,7 @@ namespace PerfectIt
 
         private async void MultiDocButton_Click(object sender, EventArgs e)
         {
-            await InvokeWithHandlerAsync(() => RunMultiDocTestsAsync(e), () => { });
+            await InvokeWithHandlerAsync(() => MultiDocOpenAndCheckFiles(e), () => { });
         }
     }
 }

@@ -249,8 +249,8 @@ namespace PerfectIt
                 var v = r.Map(t =>
                 {
                     nagType = t.Item2;
-                    showTrialNag = t.OfDetails;
-                    return t.Details;
+                    showTrialNag = t.Item3;
+                    return t.Item1.CurrentLicense;
                 });
 
                 // On success the title shows the licence holder. On failure the error is logged,
@@ -415,7 +415,7 @@ namespace PerfectIt
 
         private void AddCheckMenuItem(ToolStripItemCollection menuItems, TreeNodeCollection rootNodes, CheckType item)
         {
-            AddMenuItem(menuItems, rootNodes, item.Name.Value, item.DisplayName.Value, OnSelectionChangedAsync);
+            AddMenuItem(menuItems, rootNodes, item.Name.Value, item.DisplayName.Value, OnCommandItemClick);
         }
 
 

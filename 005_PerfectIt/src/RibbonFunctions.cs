@@ -43,7 +43,7 @@ namespace PerfectIt
 	/// Entry points for ribbon commands. Each one logs any exception through the trace scope. All
 	/// of them rethrow, except ActivatePerfectIt, which returns it as a Failure.
 	/// </summary>
-	public static class RibbonFunctions
+	public static partial class RibbonFunctions
 	{
         private static readonly LoggerAdapter Logger = LogManager.GetLogger(typeof(RibbonFunctions));
 
@@ -92,7 +92,7 @@ namespace PerfectIt
                 }
 
                 var image = WinFormsAddins.Resources.AddinResources.white64.GetImage(Utils.DPI);
-                using DpiContextBlock _ = new(DPI_AWARENESS_CONTEXT_PER_MONITOR_AWARE);
+                using DpiContextBlock dpiContext = new(DPI_AWARENESS_CONTEXT_PER_MONITOR_AWARE);
                 using var form = new AboutForm(AboutFormViewModel.New(
                     FeaturesService.ApplicationName,
                     image,
@@ -116,7 +116,7 @@ namespace PerfectIt
                 licenseActivationService, licenseModel, currentStyle);
             try
             {
-                using DpiContextBlock _ = new(DPI_AWARENESS_CONTEXT_PER_MONITOR_AWARE);
+                using DpiContextBlock dpiContext = new(DPI_AWARENESS_CONTEXT_PER_MONITOR_AWARE);
                 DialogResult dialogResult;
                 bool hitError;
                 // Does the specified style require activation, when it was accessible it wasn't activated and
@@ -159,7 +159,7 @@ namespace PerfectIt
             using ITraceScope trace = Logger.TraceMethod();
             try
             {
-                Help.GettingStarted();
+                Configuration.SingletonServices.Help.GettingStarted();
             } catch (Exception ex) {
                 trace.Error(ex);
                 throw;
@@ -171,7 +171,7 @@ namespace PerfectIt
             using ITraceScope trace = Logger.TraceMethod();
             try
             {
-                Help.UsingPerfectIt();
+                Configuration.SingletonServices.Help.UsingPerfectIt();
             } catch (Exception ex) {
                 trace.Error(ex);
                 throw;
@@ -185,7 +185,7 @@ namespace PerfectIt
             {
                 bool bRetVal = false;
                 using var optionsForm = 
-                    new OptionsForm(FeaturesService, FeaturesService.ApplicationName, UserPreferencesService, Help) { StartPosition = FormStartPosition.CenterParent };
+                    new OptionsForm(FeaturesService, FeaturesService.ApplicationName, UserPreferencesService, Configuration.SingletonServices.Help) { StartPosition = FormStartPosition.CenterParent };
                 if (DialogHelper.IsYesOrOK(optionsForm.ShowDialog()))
                 {
                     bRetVal = true;
@@ -208,7 +208,7 @@ namespace PerfectIt
             {
                 bool bRetVal = false;
                 using var chooseChecks = 
-                    new ChooseChecks(styleService, featuresService, oPreferences, currentStyle, strProgName, Help) { StartPosition = FormStartPosition.CenterParent };
+                    new ChooseChecks(styleService, featuresService, oPreferences, currentStyle, strProgName, Configuration.SingletonServices.Help) { StartPosition = FormStartPosition.CenterParent };
                 if (DialogHelper.IsYesOrOK(chooseChecks.ShowDialog()))
                 {
                     bRetVal = true;

@@ -50,6 +50,8 @@ namespace Microsoft.Office.Interop.Word
 
         public bool ScreenUpdating { get; set; } = true;
 
+        public Options Options { get; } = new Options();
+
         public bool Visible { get; set; } = true;
 
         public string Version => "16.0";

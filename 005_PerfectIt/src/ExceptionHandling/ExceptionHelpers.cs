@@ -185,7 +185,7 @@ namespace PerfectIt.ExceptionHandling
         #endregion
 
         #region Error Form Display
-        public static ExceptionFormResult ShowErrorForm(IFeaturesService featuresService, ILoggerService logger, MultiDocWriterCollection multiDocWriter, TorvoTor.PerfectIt.Interop.Word.Application wordApp, string documentName, StyleId currentStyle, CheckType currentCheck, bool? selectionSearch, Exception exception, object sender, bool showContinue)
+        public static ExceptionFormResult ShowErrorForm(IFeaturesService featuresService, ILoggerService logger, MultiDocWriterCollection multiDocWriter, TorvoTor.PerfectIt.Interop.Word.Application wordApp, string documentName, StyleId currentStyle, CheckType currentCheck, bool? selectionSearch, Exception exception, object sender, bool showContinue = false)
         {
             // Check for certain error messages that likely to cause an app crash or be happening wildly frequently
             // The logger won't manage to communicate with Word in those cases, so don't try asking it for info
@@ -234,7 +234,7 @@ namespace PerfectIt.ExceptionHandling
             return retval;
         }
 
-        public static ExceptionFormResult ShowErrorForm(IFeaturesService featuresService, ILoggerService logger, MultiDocWriterCollection multiDocWriter, TorvoTor.PerfectIt.Interop.Word.Application wordApp, string documentName, StyleId currentStyle, CheckType currentCheck, bool? selectionSearch, string message, bool showContinue)
+        public static ExceptionFormResult ShowErrorForm(IFeaturesService featuresService, ILoggerService logger, MultiDocWriterCollection multiDocWriter, TorvoTor.PerfectIt.Interop.Word.Application wordApp, string documentName, StyleId currentStyle, CheckType currentCheck, bool? selectionSearch, string message, bool showContinue = false)
         {
             // The default is Exit. If anything in the try block throws, the caller gets Exit and
             // no dialog, because the outer catch swallows everything.

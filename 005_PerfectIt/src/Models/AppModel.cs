@@ -14,7 +14,7 @@ namespace PerfectIt.Models
     /// Working state of the add-in, held in one place so views and checks read and update the same
     /// values.
     /// </summary>
-    public class AppModel
+    public partial class AppModel
     {
         public AppModel()
         {

@@ -18,7 +18,7 @@ namespace PerfectIt.TaskPaneUI
         private readonly ToolTip _toolTip = new ToolTip();
 
         /// <summary>True while the choices are being filled; clicks in that time are not the user's.</summary>
-        internal bool Updating { get; private set; }
+        internal bool Updating { get; set; }
 
         public FixContainerPane()
         {

@@ -22,6 +22,9 @@ namespace TorvoTor.PerfectIt.Interop.Word
         /// <summary>The wrapped Word application.</summary>
         public W.Application VSTOApplicationObject => application;
 
+        /// <summary>The add-in's name, as it captions its messages in Word.</summary>
+        public static string AppName => global::PerfectIt.Configuration.SingletonServices.ProductName;
+
         /// <summary>The selection in the active document, or null when no document is open.</summary>
         public Selection Selection => application.Selection == null ? null : new Selection(application.Selection);
 
@@ -37,6 +40,9 @@ namespace TorvoTor.PerfectIt.Interop.Word
 
         /// <summary>The window in front, or null.</summary>
         public Window ActiveWindow => application.ActiveWindow == null ? null : new Window(application.ActiveWindow);
+
+        /// <summary>Word's application-wide settings.</summary>
+        public Options Options => new Options(application.Options);
 
         /// <summary>Word's version number, e.g. "16.0".</summary>
         public string Version => application.Version;

@@ -23,6 +23,9 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor.DataTypes
 
         public static StyleListItem New(StyleId styleId, bool disabled = false) => new StyleListItem(styleId, disabled);
 
+        /// <summary>An available style's item, by the style's name.</summary>
+        public static StyleListItem New(string styleName) => New(StyleId.New(styleName));
+
         public static explicit operator string(StyleListItem item) => item?.ToString();
 
         public bool Equals(StyleListItem other) => !(other is null) && StyleId == other.StyleId && Disabled == other.Disabled;

@@ -1,4 +1,4 @@
-namespace TorvoTor.PerfectIt.Resources.Strings
+namespace PerfectIt.Strings
 {
     /// <summary>
     /// Words the task pane puts into the texts of its fix options.
