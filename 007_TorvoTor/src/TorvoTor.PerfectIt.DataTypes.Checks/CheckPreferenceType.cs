@@ -1,17 +1,20 @@
+using System.Collections.Generic;
+using TorvoTor.PerfectIt.Core.DataTypes.Checks;
+
 namespace TorvoTor.PerfectIt.DataTypes.Checks;
 
 /// <summary>
-/// One preference of a check option (e.g. "Hyphenate", "Always", "Off"), with its number.
+/// One preference of a check option ("Off", "On", "All"…): its number (Value.Key) and its text
+/// (Value.Value).
 /// </summary>
 public sealed class CheckPreferenceType
 {
     public CheckPreferenceType(int key, string value)
     {
-        Key = key;
-        Value = CheckText.New(value);
+        Value = new KeyValuePair<CheckPreferenceTypeKey, string>(CheckPreferenceTypeKey.New(key), value ?? string.Empty);
     }
 
-    public int Key { get; }
+    public KeyValuePair<CheckPreferenceTypeKey, string> Value { get; }
 
-    public CheckText Value { get; }
+    public override string ToString() => Value.Value;
 }

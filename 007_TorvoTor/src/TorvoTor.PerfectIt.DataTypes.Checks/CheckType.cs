@@ -50,6 +50,9 @@ public sealed class CheckType
     /// <summary>The options a style can set for this check, each with its preferences.</summary>
     public Lst<CheckOptionType> Options { get; }
 
+    /// <summary>The preferences of whether a style runs the check.</summary>
+    public Lst<CheckPreferenceType> IncludeCheckPreferences => TorvoTor.PerfectIt.Core.DataTypes.Checks.CheckPreferenceTypes.IncludeCheckPreferences;
+
     /// <summary>Whether all issues of one group may be fixed at once.</summary>
     public bool CanFixAll { get; }
 

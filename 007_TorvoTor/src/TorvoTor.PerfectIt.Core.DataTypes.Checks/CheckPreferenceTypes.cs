@@ -1,0 +1,23 @@
+using LanguageExt;
+using TorvoTor.PerfectIt.DataTypes.Checks;
+
+namespace TorvoTor.PerfectIt.Core.DataTypes.Checks;
+
+/// <summary>
+/// The lists of preferences check options share.
+/// </summary>
+public static class CheckPreferenceTypes
+{
+    /// <summary>Off or on.</summary>
+    public static Lst<CheckPreferenceType> OnOffStylePreferences { get; } =
+        Prelude.List(new CheckPreferenceType(0, "Off"), new CheckPreferenceType(1, "On"));
+
+    /// <summary>Which highlighting to remove: none, all, or all but the usual review colours.</summary>
+    public static Lst<CheckPreferenceType> HighlightStylePreferences { get; } =
+        Prelude.List(new CheckPreferenceType(0, "Off"), new CheckPreferenceType(1, "All"), new CheckPreferenceType(2, "All except yellow"),
+            new CheckPreferenceType(3, "All except yellow and green"));
+
+    /// <summary>Whether a check is run with the style.</summary>
+    public static Lst<CheckPreferenceType> IncludeCheckPreferences { get; } =
+        Prelude.List(new CheckPreferenceType(0, "Exclude"), new CheckPreferenceType(1, "Include"));
+}
