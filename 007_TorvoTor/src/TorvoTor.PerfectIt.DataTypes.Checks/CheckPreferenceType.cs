@@ -16,5 +16,8 @@ public sealed class CheckPreferenceType
 
     public KeyValuePair<CheckPreferenceTypeKey, string> Value { get; }
 
+    /// <summary>The preference's number.</summary>
+    public int Key => Value.Key.Value;
+
     public override string ToString() => Value.Value;
 }
