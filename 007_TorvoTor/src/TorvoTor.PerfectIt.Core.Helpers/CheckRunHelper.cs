@@ -21,15 +21,17 @@ public static class CheckRunHelper
 {
     /// <summary>
     /// Runs <paramref name="checkType"/> over the gathered data of <paramref name="document"/>
-    /// with an empty style, as a single-document run; the licence's style locks apply.
+    /// with an empty style, as a single-document run; the licence's style locks apply. Gives the
+    /// gather data after the run, the working copy the check read, and the results.
     /// </summary>
-    public static Task<Either<Failure, (GatherData, SectionsData, TestData)>> RunCheckAsync(Document document, CheckType checkType,
+    public static async Task<Either<Failure, (GatherData, GatherData, TestData)>> RunCheckAsync(Document document, CheckType checkType,
         GatherData gatherData, SectionsData sections, GatherInfo gatherInfo, LicenseDataModel license)
     {
         var logger = new MemoryLoggerService();
         var testData = new TestData { TestType = checkType, docTextForRegex = gatherData?.DocumentText };
-        return CheckRunnerService.RunCheck(s => s, _ => { }, (a, b, c, d) => { }, logger, global::PerfectIt.Configuration.SingletonServices.SpellingService, gatherInfo,
+        var result = await CheckRunnerService.RunCheckImpl(s => s, _ => { }, (a, b, c, d) => { }, logger, global::PerfectIt.Configuration.SingletonServices.SpellingService, gatherInfo,
             gatherData, sections, testData, StyleDefinition.Empty, document, document.Range(), 16, false, string.Empty,
             new MultiDocSettingsModel(), _ => { }, license);
+        return result.Map(x => (x.Item1, x.Item4, x.Item3));
     }
 }
