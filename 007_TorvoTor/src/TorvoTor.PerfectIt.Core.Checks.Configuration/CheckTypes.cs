@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Checks;
+using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes.Extensions;
 
@@ -69,7 +70,23 @@ public static class CheckTypes
     private static CheckType New(CheckId id, string name, string displayName, string singular, string plural,
         bool isBespoke = false, bool canFixAll = true) =>
         new CheckType(id, name, displayName, CheckDescription.New(singular, plural), id.ToInt(),
-            displayName, default, canFixAll, null, isBespoke);
+            displayName, default, canFixAll, null, isBespoke, TermModeOf(name));
+
+    // Properties, not fields: the check properties above are made first, before any field
+    // initializer below them would run.
+    private static string[] PairChecks => new[]
+    {
+        "HyphenationWords", "CompoundWords", "PreferredSpelling", "IntlSpelling", "Accents", "NumCharacters", "CapOfPhrases", "AbbrevInTwoForms", "Superscript", "Italics",
+    };
+
+    private static string[] PatternChecks => new[]
+    {
+        "Wildcards", "StylePoints", "EditorialComments", "CapOfHeadings", "OxfordComma", "EnDashHyphens", "EnDashSpaces", "HyphenationSpaces",
+    };
+
+    /// <summary>How a check's own style terms are written (see <see cref="CheckType.TermMode"/>).</summary>
+    private static EditorMode TermModeOf(string name) =>
+        PairChecks.Contains(name) ? EditorMode.MatchReverse : PatternChecks.Contains(name) ? EditorMode.MatchWildcards : EditorMode.MatchOnly;
 
     /// <summary>The document checks, in run order.</summary>
     public static List<CheckType> All => new List<CheckType> { HyphenationSpaces, HyphenationWords, EnDashHyphens, EnDashSpaces, ConfusedWords, Wildcards, PreferredSpelling, IntlSpelling, Accents, NumCharacters, StylePoints, CommonTypos, WarningWords, Contractions, CompoundWords, Italics, AbbrevInTwoForms, AbbrevWithTwoDefinitions, AbbrevUsedBeforeDefinition, AbbrevDefinedTwice, AbbrevWithoutDefinitions, AbbrevNotUsed, AbbrevUsedOnlyOnce, CapOfPhrases, CapOfHeadings, OxfordComma, OpenBrackets, Superscript, BulletPuncWithinAList, PuncWithinANoList, BulletCapWithinAList, CapWithinANoList, TablePunc, CapInTbls, TableTitlesConsistency, TableBoxFigureOrder, TableTitlesMissing, EditorialComments, LongSentences, LongQuotes };

@@ -1,4 +1,5 @@
 using LanguageExt;
+using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
 
 namespace TorvoTor.PerfectIt.DataTypes.Checks;
 
@@ -11,8 +12,9 @@ public sealed class CheckType
 {
     public CheckType(CheckId id, string name, string displayName, CheckDescription description, int order,
         string workingAreaTitle = null, Lst<CheckOptionType> options = default, bool canFixAll = true,
-        string bonusLocationsDescription = null, bool isBespoke = false)
+        string bonusLocationsDescription = null, bool isBespoke = false, EditorMode termMode = EditorMode.MatchOnly)
     {
+        TermMode = termMode;
         Id = id;
         Name = CheckText.New(name);
         DisplayName = CheckText.New(displayName);
@@ -60,6 +62,15 @@ public sealed class CheckType
     public bool IsBespokeCheck { get; }
 
     private string BonusLocationsDescription { get; }
+
+    /// <summary>
+    /// How the style's own terms for this check are written: a text to find (MatchOnly), a pair
+    /// of forms (MatchReverse) or a wildcard pattern (MatchWildcards).
+    /// </summary>
+    public EditorMode TermMode { get; }
+
+    /// <summary>Whether the style's own terms for this check are written the <paramref name="mode"/> way.</summary>
+    public bool TestBespoke(EditorMode mode) => TermMode == mode;
 
     /// <summary>Whether the "fix all" button may be offered for this check.</summary>
     public bool ActivateFixAll() => CanFixAll;
