@@ -73,6 +73,10 @@ namespace Tests.Core
                 Found(CheckTypes.BulletPuncWithinAList, "Intro:", "• apples;", "• pears", "• plums;", "• figs."));
             Assert.Empty(Found(CheckTypes.BulletPuncWithinAList, "Intro:", "• apples;", "• plums;", "• figs."));
 
+            Assert.Equal(new[] { "Table 1: Costs / Table 2. Income" },
+                Found(CheckTypes.TableTitlesConsistency, "Caption|Table 1: Costs", "Text.", "Caption|Table 2. Income", "Caption|Table 3: Sales"));
+            Assert.Equal(new[] { "Table 3: Sales / Table 2" }, Found(CheckTypes.TableBoxFigureOrder, "Caption|Table 1: Costs", "Caption|Table 3: Sales"));
+
             Assert.Equal(new[] { "• Apples / • pears" },
                 Found(CheckTypes.BulletCapWithinAList, "Intro:", "• Apples", "• Plums", "• pears"));
         }
@@ -87,6 +91,8 @@ namespace Tests.Core
             Assert.Empty(Found(CheckTypes.OxfordComma, "We like cats, dogs, and fish.", "They had tea, milk, and sugar."));
             Assert.Equal(new[] { "( / )" }, Found(CheckTypes.OpenBrackets, "This (is open.", "This (is closed)."));
             Assert.Equal(new[] { "[TBC] / " }, Found(CheckTypes.EditorialComments, "The date is [TBC] for now."));
+            Assert.Equal(new[] { "20000 / 20,000" }, Found(CheckTypes.StylePoints, "We sold 10,000 cars.", "They sold 15,000 vans.", "Then 20000 bikes."));
+            Assert.Empty(Found(CheckTypes.StylePoints, "We sold 10,000 cars.", "They sold 15,000 vans."));
         }
 
         [Fact]
