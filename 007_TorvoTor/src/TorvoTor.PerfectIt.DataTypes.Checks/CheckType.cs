@@ -69,9 +69,6 @@ public sealed class CheckType
     /// </summary>
     public EditorMode TermMode { get; }
 
-    /// <summary>Whether the style's own terms for this check are written the <paramref name="mode"/> way.</summary>
-    public bool TestBespoke(EditorMode mode) => TermMode == mode;
-
     /// <summary>Whether the "fix all" button may be offered for this check.</summary>
     public bool ActivateFixAll() => CanFixAll;
 
