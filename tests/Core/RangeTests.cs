@@ -42,6 +42,32 @@ namespace Tests.Core
         }
 
         [Fact]
+        public void FixesTurnEachLocationIntoTheOtherForm()
+        {
+            using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Heading 1|Results of the Survey",
+                "Heading 1|Background and Scope", "Heading 1|Methods used here");
+            var fix = new TorvoTor.PerfectIt.Core.Checks.Fix(doc.Spelling, doc.Logger);
+            var words = doc.Check(CheckTypes.HyphenationWords);
+            var data = new TorvoTor.PerfectIt.Core.DataTypes.FixData
+            {
+                TestType = CheckTypes.HyphenationWords, arrStringResults = words.arrResultsString, arrCountResults = words.arrResultsCount,
+                arrTextFromRanges = new[,] { { "Email", "email" } },
+            };
+            Assert.Equal(new[,] { { "E-mail", "e-mail" } }, fix.BuildFixArray(data));
+            data.arrTextFromRanges = new[,] { { "e-mail", null } };
+            Assert.Equal("email", fix.BuildFixArray(data, 1)[0, 0]);
+            Assert.Equal("email", fix.BuildOptionButtonArray(data, null)[0, 0]);
+
+            var headings = doc.Check(CheckTypes.CapOfHeadings);
+            data = new TorvoTor.PerfectIt.Core.DataTypes.FixData
+            {
+                TestType = CheckTypes.CapOfHeadings, arrStringResults = headings.arrResultsString, arrCountResults = headings.arrResultsCount,
+                arrTextFromRanges = new[,] { { "Methods used here" } },
+            };
+            Assert.Equal("Methods Used Here", fix.BuildFixArray(data, 1)[0, 0]);
+        }
+
+        [Fact]
         public void WildcardFindAndReplaceFindsThenFixesMatches()
         {
             using var doc = new CoreTestDocument("It rose 50 percent in May.", "Then 7 percent more.", "No change here.");

@@ -11,6 +11,16 @@ namespace TorvoTor.PerfectIt.Core.Checks;
 /// </summary>
 public static class VariantGrouping
 {
+    /// <summary>
+    /// The spelling that stands for a form written in several letter cases: the one used most,
+    /// and of equals the one in lower case (a capital may only start a sentence).
+    /// </summary>
+    private static string Representative(IEnumerable<string> spellings) =>
+        spellings.GroupBy(s => s, StringComparer.Ordinal)
+            .OrderByDescending(g => g.Count())
+            .ThenBy(g => g.Key.Length > 0 && char.IsUpper(g.Key[0]) ? 1 : 0)
+            .First().Key;
+
     public static List<ResultGroup> Build(IEnumerable<(string Key, string Form, int Paragraph)> occurrences, bool matchCase, int code = 0)
     {
         var result = new List<ResultGroup>();
@@ -18,7 +28,7 @@ public static class VariantGrouping
         foreach (var byKey in occurrences.GroupBy(o => o.Key, StringComparer.OrdinalIgnoreCase))
         {
             var forms = byKey.GroupBy(o => o.Form, comparer)
-                .Select(f => (Form: f.First().Form, Count: f.Count(), Paragraphs: f.Select(x => x.Paragraph).ToList(), First: f.Min(x => x.Paragraph)))
+                .Select(f => (Form: Representative(f.Select(x => x.Form)), Count: f.Count(), Paragraphs: f.Select(x => x.Paragraph).ToList(), First: f.Min(x => x.Paragraph)))
                 .OrderByDescending(f => f.Count).ThenBy(f => f.First).ToList();
             if (forms.Count < 2) continue;
             var main = forms[0];
