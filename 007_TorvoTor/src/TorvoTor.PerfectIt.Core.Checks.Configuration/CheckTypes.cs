@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Collections;
 using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
@@ -70,7 +71,19 @@ public static class CheckTypes
     private static CheckType New(CheckId id, string name, string displayName, string singular, string plural,
         bool isBespoke = false, bool canFixAll = true) =>
         new CheckType(id, name, displayName, CheckDescription.New(singular, plural), id.ToInt(),
-            displayName, default, canFixAll, null, isBespoke, TermModeOf(name));
+            displayName, default, canFixAll, null, isBespoke, TermModeOf(name), CategoryOf(name));
+
+    /// <summary>The group a check is listed under in the checks menu.</summary>
+    private static string CategoryOf(string name)
+    {
+        if (name.StartsWith("Abbrev")) return "Abbreviations";
+        if (name.StartsWith("Hyphenation") || name.StartsWith("EnDash") || name == "CompoundWords") return "Hyphens and dashes";
+        if (name == "ConfusedWords" || name.EndsWith("Spelling") || name == "Accents" || name == "CommonTypos" || name == "Contractions") return "Spelling";
+        if (name.Contains("List")) return "Lists";
+        if (name.StartsWith("Table") || name == "CapInTbls") return "Tables and figures";
+        if (name.StartsWith("CapOf")) return "Capitalisation";
+        return string.Empty;
+    }
 
     // Properties, not fields: the check properties above are made first, before any field
     // initializer below them would run.

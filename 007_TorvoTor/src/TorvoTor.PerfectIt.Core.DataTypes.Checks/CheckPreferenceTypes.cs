@@ -17,7 +17,7 @@ public static class CheckPreferenceTypes
         Prelude.List(new CheckPreferenceType(0, "Off"), new CheckPreferenceType(1, "All"), new CheckPreferenceType(2, "All except yellow"),
             new CheckPreferenceType(3, "All except yellow and green"));
 
-    /// <summary>Whether a check is run with the style.</summary>
-    public static Lst<CheckPreferenceType> IncludeCheckPreferences { get; } =
-        Prelude.List(new CheckPreferenceType(0, "Exclude"), new CheckPreferenceType(1, "Include"));
+    /// <summary>Whether a check is run with the style; the include preference bears the add-in's own name for it.</summary>
+    public static Lst<CheckPreferenceType> IncludeCheckPreferences =>
+        Prelude.List(new CheckPreferenceType(0, "Exclude"), new CheckPreferenceType(1, StringResources.GetString(564429642)));
 }

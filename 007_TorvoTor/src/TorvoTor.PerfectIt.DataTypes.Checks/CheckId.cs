@@ -32,6 +32,8 @@ public sealed class CheckId : IEquatable<CheckId>, IComparable<CheckId>
 
     public static explicit operator CheckId(int value) => New(value);
 
+    public static explicit operator WdsCheckTypes(CheckId id) => (WdsCheckTypes)(id?.ToInt() ?? 0);
+
     public static bool operator ==(CheckId a, CheckId b) => ReferenceEquals(a, b) || (a is not null && a.Equals(b));
 
     public static bool operator !=(CheckId a, CheckId b) => !(a == b);

@@ -12,8 +12,10 @@ public sealed class CheckType
 {
     public CheckType(CheckId id, string name, string displayName, CheckDescription description, int order,
         string workingAreaTitle = null, Lst<CheckOptionType> options = default, bool canFixAll = true,
-        string bonusLocationsDescription = null, bool isBespoke = false, EditorMode termMode = EditorMode.MatchOnly)
+        string bonusLocationsDescription = null, bool isBespoke = false, EditorMode termMode = EditorMode.MatchOnly,
+        string selectionCategory = null)
     {
+        SelectionCategory = selectionCategory ?? string.Empty;
         TermMode = termMode;
         Id = id;
         Name = CheckText.New(name);
@@ -42,6 +44,9 @@ public sealed class CheckType
     public CheckText DisplayName { get; }
 
     public CheckDescription Description { get; }
+
+    /// <summary>The group the check is listed under in the checks menu (empty: listed on its own).</summary>
+    public string SelectionCategory { get; }
 
     /// <summary>The place of the check in a run of all checks.</summary>
     public int Order { get; }
