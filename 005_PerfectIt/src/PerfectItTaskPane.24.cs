@@ -11,6 +11,7 @@ using TorvoTor.Controls.WinForms;
 using TorvoTor.DataTypes;
 using TorvoTor.Logging.NLog.Tracer.Adapters;
 using TorvoTor.PerfectIt.Core;
+using TorvoTor.PerfectIt.Core.CheckConditional;
 using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Core.DataTypes;
