@@ -1,20 +1,18 @@
-using System.Collections.Generic;
-using TorvoTor.PerfectIt.Core.DataTypes.Checks;
-
 namespace TorvoTor.PerfectIt.DataTypes.Checks;
 
 /// <summary>
-/// One preference of a check option ("Off", "On", "All"…): its number (Value.Key) and its text
-/// (Value.Value).
+/// One preference of a check option (e.g. "Hyphenate", "Always", "Off"), with its number.
 /// </summary>
 public sealed class CheckPreferenceType
 {
     public CheckPreferenceType(int key, string value)
     {
-        Value = new KeyValuePair<CheckPreferenceTypeKey, string>(CheckPreferenceTypeKey.New(key), value ?? string.Empty);
+        Key = key;
+        Value = (CheckPreferenceTypeKey.New(key), value ?? string.Empty);
     }
 
-    public KeyValuePair<CheckPreferenceTypeKey, string> Value { get; }
+    public int Key { get; }
 
-    public override string ToString() => Value.Value;
+    /// <summary>The preference's number (as a style stores it) and its text.</summary>
+    public (CheckPreferenceTypeKey Key, string Value) Value { get; }
 }
