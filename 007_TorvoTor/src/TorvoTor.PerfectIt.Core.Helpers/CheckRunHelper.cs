@@ -28,7 +28,7 @@ public static class CheckRunHelper
     {
         var logger = new MemoryLoggerService();
         var testData = new TestData { TestType = checkType, docTextForRegex = gatherData?.DocumentText };
-        return CheckRunnerService.RunCheck(s => s, _ => { }, (a, b, c, d) => { }, logger, PerfectIt.Configuration.SingletonServices.SpellingService, gatherInfo,
+        return CheckRunnerService.RunCheck(s => s, _ => { }, (a, b, c, d) => { }, logger, global::PerfectIt.Configuration.SingletonServices.SpellingService, gatherInfo,
             gatherData, sections, testData, StyleDefinition.Empty, document, document.Range(), 16, false, string.Empty,
             new MultiDocSettingsModel(), _ => { }, license);
     }
