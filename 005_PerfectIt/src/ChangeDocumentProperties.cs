@@ -73,8 +73,8 @@ namespace PerfectIt
             }
             finally
             {
-                if (objProperty != null) Marshal.ReleaseComObject(objProperty);
-                if (colProperties != null) Marshal.ReleaseComObject(colProperties);
+                if (objProperty != null && Marshal.IsComObject(objProperty)) Marshal.ReleaseComObject(objProperty);
+                if (colProperties != null && Marshal.IsComObject(colProperties)) Marshal.ReleaseComObject(colProperties);
             }
         }
 
@@ -105,7 +105,7 @@ namespace PerfectIt
                 catch { }
             }
 
-            if (colProperties != null) Marshal.ReleaseComObject(colProperties);
+            if (colProperties != null && Marshal.IsComObject(colProperties)) Marshal.ReleaseComObject(colProperties);
             return returnString;
         }
 

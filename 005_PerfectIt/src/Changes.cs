@@ -12,6 +12,7 @@ using PerfectIt.ExceptionHandling;
 using PerfectIt.Helpers;
 using PerfectIt.Properties;
 using TorvoTor.Spelling;
+using Application = TorvoTor.PerfectIt.Interop.Word.Application;
 
 namespace PerfectIt
 {

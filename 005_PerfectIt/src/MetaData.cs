@@ -38,7 +38,7 @@ namespace PerfectIt
             }
             // Releases the COM wrapper for the collection here rather than waiting for garbage
             // collection.
-            if (docproperties != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(docproperties);
+            if (docproperties != null && System.Runtime.InteropServices.Marshal.IsComObject(docproperties)) System.Runtime.InteropServices.Marshal.ReleaseComObject(docproperties);
         }
         public void DeleteOldVersions()
         {
