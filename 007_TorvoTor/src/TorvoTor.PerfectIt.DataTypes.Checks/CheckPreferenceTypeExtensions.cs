@@ -25,4 +25,9 @@ public static class CheckPreferenceTypeExtensions
     /// <summary>The preference whose number a style stores as <paramref name="key"/>.</summary>
     public static CheckPreferenceType FromKey(this IEnumerable<CheckPreferenceType> preferences, string key) =>
         preferences.FromKey(CheckPreferenceTypeKey.New(int.Parse(key, NumberStyles.Integer, CultureInfo.InvariantCulture)));
+
+    /// <summary>The option whose name is <paramref name="value"/> (case ignored), else an option of that name with no preferences.</summary>
+    public static CheckOptionType FromValue(this LanguageExt.Lst<CheckOptionType> options, string value) =>
+        options.Find(o => string.Equals(o.Value, value, StringComparison.OrdinalIgnoreCase))
+            .IfNone(() => new CheckOptionType(-1, value, default));
 }
