@@ -198,7 +198,7 @@ namespace PerfectIt
 
             var bindingSource1 = new BindingSource
             {
-                DataSource = choices
+                DataSource = choices.ToList()
             };
 
             dataGridView1.DataSource = bindingSource1;
