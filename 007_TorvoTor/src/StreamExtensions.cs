@@ -1,18 +1,16 @@
-using System;
 using System.IO;
 using System.Text;
 
 /// <summary>
-/// Writing text lines straight to a stream.
+/// Writing lines of text to a stream.
 /// </summary>
 public static class StreamExtensions
 {
-    /// <summary>
-    /// Writes <paramref name="text"/> as UTF-8 followed by a line terminator; the stream is left open.
-    /// </summary>
+    /// <summary>Writes the text as UTF-8 followed by a line terminator, and flushes.</summary>
     public static void WriteWithTerminator(Stream stream, string text)
     {
-        var bytes = Encoding.UTF8.GetBytes(text + Environment.NewLine);
+        var bytes = Encoding.UTF8.GetBytes((text ?? string.Empty) + "\r\n");
         stream.Write(bytes, 0, bytes.Length);
+        stream.Flush();
     }
 }

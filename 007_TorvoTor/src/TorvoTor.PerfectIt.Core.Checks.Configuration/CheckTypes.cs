@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Collections;
 using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Checks;
+using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes.Extensions;
 
@@ -69,7 +71,35 @@ public static class CheckTypes
     private static CheckType New(CheckId id, string name, string displayName, string singular, string plural,
         bool isBespoke = false, bool canFixAll = true) =>
         new CheckType(id, name, displayName, CheckDescription.New(singular, plural), id.ToInt(),
-            displayName, default, canFixAll, null, isBespoke);
+            displayName, default, canFixAll, null, isBespoke, TermModeOf(name), CategoryOf(name));
+
+    /// <summary>The group a check is listed under in the checks menu.</summary>
+    private static string CategoryOf(string name)
+    {
+        if (name.StartsWith("Abbrev")) return "Abbreviations";
+        if (name.StartsWith("Hyphenation") || name.StartsWith("EnDash") || name == "CompoundWords") return "Hyphens and dashes";
+        if (name == "ConfusedWords" || name.EndsWith("Spelling") || name == "Accents" || name == "CommonTypos" || name == "Contractions") return "Spelling";
+        if (name.Contains("List")) return "Lists";
+        if (name.StartsWith("Table") || name == "CapInTbls") return "Tables and figures";
+        if (name.StartsWith("CapOf")) return "Capitalisation";
+        return string.Empty;
+    }
+
+    // Properties, not fields: the check properties above are made first, before any field
+    // initializer below them would run.
+    private static string[] PairChecks => new[]
+    {
+        "HyphenationWords", "CompoundWords", "PreferredSpelling", "IntlSpelling", "Accents", "NumCharacters", "CapOfPhrases", "AbbrevInTwoForms", "Superscript", "Italics",
+    };
+
+    private static string[] PatternChecks => new[]
+    {
+        "Wildcards", "StylePoints", "EditorialComments", "CapOfHeadings", "OxfordComma", "EnDashHyphens", "EnDashSpaces", "HyphenationSpaces",
+    };
+
+    /// <summary>How a check's own style terms are written (see <see cref="CheckType.TermMode"/>).</summary>
+    private static EditorMode TermModeOf(string name) =>
+        PairChecks.Contains(name) ? EditorMode.MatchReverse : PatternChecks.Contains(name) ? EditorMode.MatchWildcards : EditorMode.MatchOnly;
 
     /// <summary>The document checks, in run order.</summary>
     public static List<CheckType> All => new List<CheckType> { HyphenationSpaces, HyphenationWords, EnDashHyphens, EnDashSpaces, ConfusedWords, Wildcards, PreferredSpelling, IntlSpelling, Accents, NumCharacters, StylePoints, CommonTypos, WarningWords, Contractions, CompoundWords, Italics, AbbrevInTwoForms, AbbrevWithTwoDefinitions, AbbrevUsedBeforeDefinition, AbbrevDefinedTwice, AbbrevWithoutDefinitions, AbbrevNotUsed, AbbrevUsedOnlyOnce, CapOfPhrases, CapOfHeadings, OxfordComma, OpenBrackets, Superscript, BulletPuncWithinAList, PuncWithinANoList, BulletCapWithinAList, CapWithinANoList, TablePunc, CapInTbls, TableTitlesConsistency, TableBoxFigureOrder, TableTitlesMissing, EditorialComments, LongSentences, LongQuotes };

@@ -26,6 +26,11 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor.Helpers
                 case EditorMode.StyleSheetEditor:
                 case EditorMode.BespokeNoStyleId:
                     return hasOptions;
+                // How the check's own terms are written: a text, a pair of forms, a pattern.
+                case EditorMode.MatchOnly:
+                case EditorMode.MatchReverse:
+                case EditorMode.MatchWildcards:
+                    return checkType.TermMode == mode;
                 default:
                     return false;
             }
