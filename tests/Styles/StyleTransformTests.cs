@@ -1,3 +1,4 @@
+using TorvoTor.PerfectIt.Core.DataTypes.Checks;
 using System.Linq;
 using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Checks;

@@ -1,4 +1,4 @@
-namespace TorvoTor.PerfectIt.Styles
+namespace TorvoTor.PerfectIt.Core.DataTypes.Checks
 {
     /// <summary>
     /// Whether a style lets a check's results be shown: always, only the results the style's own

@@ -1,3 +1,4 @@
+using TorvoTor.PerfectIt.Core.DataTypes.Checks;
 using System;
 using System.Globalization;
 using System.Linq;

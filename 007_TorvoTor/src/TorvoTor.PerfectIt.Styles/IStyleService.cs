@@ -1,3 +1,4 @@
+using TorvoTor.PerfectIt.Core.DataTypes.Checks;
 using LanguageExt;
 using TorvoTor.DataTypes;
 using TorvoTor.Licensing.DataTypes;
