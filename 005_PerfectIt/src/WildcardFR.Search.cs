@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.DataTypes.Sections;
 using Word = TorvoTor.PerfectIt.Interop.Word;
@@ -22,29 +21,98 @@ namespace PerfectIt
         /// <paramref name="resultRow"/> (at most <paramref name="maxMatches"/>), counted in
         /// arrCountResults and named in arrStringResults (found text, replacement, pattern). For
         /// Cleanup and AutoFix the match is replaced at once with the style's replacement
-        /// (replacements "paraMark" and empty mark the place only); column 3 counts the changes.
+        /// by Word (replacements "paraMark" and empty mark the place only); column 3 counts the changes.
         /// </summary>
         private void SearchLoop(Ranges ranges, string findPattern, int resultRow, int findRow, string[,] formatPatterns, bool allowUserVerify,
             int maxMatches, string strTitle, Word.Range storyRange)
         {
             if (string.IsNullOrEmpty(findPattern) || storyRange == null) return;
-            bool isCleanup = FunctionChooser != null && FunctionChooser == CheckTypes.Cleanup;
-            bool replaceNow = isCleanup || (FunctionChooser != null && FunctionChooser == CheckTypes.AutoFix);
-            int row = isCleanup ? cleanupIndex : resultRow;
-            string replacement = oStyle.FindReplace.GetUpperBound(1) >= 1 ? oStyle.FindReplace[findRow, 1] ?? string.Empty : string.Empty;
-            bool matchCase = oStyle.FindReplace.GetUpperBound(1) >= 3 && oStyle.FindReplace[findRow, 3] == "1";
-            Regex replacer = null;
-            if (replaceNow && replacement.Length > 0 && replacement != "paraMark")
+            // Word's wildcards have no alternation, so a style pattern written with "a|b" is
+            // searched once for each alternative.
+            foreach (var pattern in searchWild ? ExpandAlternatives(findPattern) : new List<string> { findPattern })
             {
                 try
                 {
-                    replacer = new Regex(searchWild ? StyleTermChecks.WildcardToRegex(findPattern) : Regex.Escape(findPattern), matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+                    SearchOne(pattern, resultRow, findRow, formatPatterns, maxMatches, storyRange);
                 }
-                catch (ArgumentException)
+                catch (ArgumentException ex)
                 {
-                    replacer = null;
+                    // A pattern Word can't read is skipped; the others still run.
+                    loggerService.LogDebug(ex);
                 }
             }
+        }
+
+        /// <summary>
+        /// The alternatives of a pattern: a top-level "a|b" gives "a" and "b"; a group "(a|b)"
+        /// gives the pattern with "(a)" and with "(b)", so group numbers stay the same.
+        /// </summary>
+        internal static List<string> ExpandAlternatives(string pattern)
+        {
+            var result = new List<string>();
+            var pending = new Stack<string>();
+            pending.Push(pattern);
+            while (pending.Count > 0 && result.Count < 64)
+            {
+                var p = pending.Pop();
+                var split = SplitAt(p);
+                if (split.Count > 1)
+                {
+                    for (int i = split.Count - 1; i >= 0; i--) pending.Push(split[i]);
+                    continue;
+                }
+                int open = -1, depth = 0, expanded = 0;
+                for (int i = 0; i < p.Length && expanded == 0; i++)
+                {
+                    char c = p[i];
+                    if (c == '\\') { i++; continue; }
+                    if (c == '[') { int close = p.IndexOf(']', i + 1); if (close > 0) i = close; continue; }
+                    if (c == '(') { if (depth == 0) open = i; depth++; }
+                    else if (c == ')' && depth > 0 && --depth == 0)
+                    {
+                        var parts = SplitAt(p.Substring(open + 1, i - open - 1));
+                        if (parts.Count > 1)
+                        {
+                            for (int k = parts.Count - 1; k >= 0; k--) pending.Push(p.Substring(0, open + 1) + parts[k] + p.Substring(i));
+                            expanded = 1;
+                        }
+                    }
+                }
+                if (expanded == 0) result.Add(p);
+            }
+            return result;
+        }
+
+        /// <summary>The parts of a pattern between its '|' marks outside brackets and nested groups.</summary>
+        private static List<string> SplitAt(string pattern)
+        {
+            var parts = new List<string>();
+            int depth = 0, from = 0;
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                if (c == '\\') { i++; continue; }
+                if (c == '[') { int close = pattern.IndexOf(']', i + 1); if (close > 0) i = close; continue; }
+                if (c == '(') depth++;
+                else if (c == ')') depth--;
+                else if (c == '|' && depth == 0)
+                {
+                    parts.Add(pattern.Substring(from, i - from));
+                    from = i + 1;
+                }
+            }
+            parts.Add(pattern.Substring(from));
+            return parts;
+        }
+
+        private void SearchOne(string findPattern, int resultRow, int findRow, string[,] formatPatterns, int maxMatches, Word.Range storyRange)
+        {
+            bool isCleanup = FunctionChooser != null && FunctionChooser == CheckTypes.Cleanup;
+            bool replaceNow = isCleanup || (FunctionChooser != null && FunctionChooser == CheckTypes.AutoFix);
+            int row = isCleanup ? findRow : resultRow;
+            string replacement = oStyle.FindReplace.GetUpperBound(1) >= 1 ? oStyle.FindReplace[findRow, 1] ?? string.Empty : string.Empty;
+            bool matchCase = oStyle.FindReplace.GetUpperBound(1) >= 3 && oStyle.FindReplace[findRow, 3] == "1";
+            bool replace = replaceNow && replacement.Length > 0 && replacement != "paraMark";
 
             int end = storyRange.End;
             var rng = storyRange.Duplicate;
@@ -56,7 +124,8 @@ namespace PerfectIt
             rng.Find.MatchCase = matchCase;
             rng.Find.Forward = true;
             rng.Find.Wrap = Word.WdFindWrap.wdFindStop;
-            int found = 0, lastStart = -1;
+            int found = arrMainMatches != null && row <= arrMainMatches.GetUpperBound(0) ? Enumerable.Range(0, arrMainMatches.GetLength(1)).Count(k => arrMainMatches[row, k] != null) : 0;
+            int lastStart = -1;
             while (rng.Find.Execute())
             {
                 if (rng.Start <= lastStart || rng.Start >= limit) break;
@@ -80,15 +149,18 @@ namespace PerfectIt
                             }
                         }
                     }
-                    if (replacer != null)
+                    if (replace)
                     {
-                        var changed = replacer.Replace(rng.Text, replacement.Replace(@"\", "$"), 1);
-                        if (changed != rng.Text)
+                        // Word replaces the hit itself, so its replacement codes (\1, ^45, ^+…) keep
+                        // their meaning; the search limit moves by the change in length.
+                        int start = rng.Start, before = docTesting.Range().End, length = rng.End - rng.Start;
+                        var hit = rng.Duplicate;
+                        if (hit.Find.Execute(findPattern, matchCase, false, searchWild, false, false, true, Word.WdFindWrap.wdFindStop, false,
+                                replacement, Word.WdReplace.wdReplaceOne))
                         {
-                            int start = rng.Start;
-                            limit += changed.Length - rng.Text.Length;
-                            rng.Text = changed;
-                            rng.SetRange(start, start + changed.Length);
+                            int delta = docTesting.Range().End - before;
+                            limit += delta;
+                            rng.SetRange(start, start + length + delta);
                             if (arrCountResults != null && row <= arrCountResults.GetUpperBound(0) && arrCountResults.GetUpperBound(1) >= 3)
                                 arrCountResults[row, 3]++;
                         }
