@@ -36,7 +36,8 @@ public static class StyleTermChecks
 
     /// <summary>
     /// A Word wildcard pattern as a .NET regex: ? one character, * any run, @ one or more of the
-    /// previous, {n,m} counts, &lt; and &gt; word starts and ends, [!…] negated sets, \( \) plain brackets.
+    /// previous, {n,m} counts, &lt; and &gt; word starts and ends, [!…] negated sets, \( \) plain
+    /// brackets, ^-codes, and "a|b" alternatives as style patterns write them.
     /// </summary>
     public static string WildcardToRegex(string pattern)
     {
@@ -53,6 +54,7 @@ public static class StyleTermChecks
                 case '>': sb.Append(@"\b(?<=\w)"); break;
                 case '(':
                 case ')':
+                case '|':
                 case '{':
                 case '}': sb.Append(c); break;
                 case '[':
@@ -67,11 +69,22 @@ public static class StyleTermChecks
                     else sb.Append(@"\\");
                     break;
                 case '^':
-                    // Word's special characters: ^p paragraph mark, ^t tab, ^# a digit, ^$ a letter.
+                    // Word's special characters: ^p paragraph mark, ^t tab, ^s non-breaking space,
+                    // ^# a digit, ^$ a letter, ^nnn the character with that code.
                     if (i + 1 < pattern.Length)
                     {
                         char s = pattern[++i];
-                        sb.Append(s == 'p' ? @"\r" : s == 't' ? @"\t" : s == '#' ? @"\d" : s == '$' ? @"\p{L}" : Regex.Escape(s.ToString()));
+                        if (char.IsDigit(s))
+                        {
+                            int j = i;
+                            while (j < pattern.Length && char.IsDigit(pattern[j]) && j - i < 5) j++;
+                            sb.Append(Regex.Escape(((char)int.Parse(pattern.Substring(i, j - i))).ToString()));
+                            i = j - 1;
+                        }
+                        else
+                        {
+                            sb.Append(s == 'p' ? @"\r" : s == 't' ? @"\t" : s == 's' ? @"\u00A0" : s == '#' ? @"\d" : s == '$' ? @"\p{L}" : Regex.Escape(s.ToString()));
+                        }
                     }
                     break;
                 default: sb.Append(Regex.Escape(c.ToString())); break;
