@@ -11,6 +11,7 @@ namespace Tests.Core
     /// Each check family finds its kind of inconsistency in a short document (gathered by
     /// GatherInfo, checked through CheckRunnerService) and finds nothing where it is absent.
     /// </summary>
+    [Collection("Word stand-in documents")]
     public class CheckFamilyTests
     {
         private static string[] Found(TorvoTor.PerfectIt.DataTypes.Checks.CheckType check, params string[] lines) => Found(check, null, lines);
@@ -60,6 +61,12 @@ namespace Tests.Core
             Assert.Equal(new[] { "NATO / " }, Found(CheckTypes.AbbrevWithoutDefinitions, text));
             Assert.Equal(new[] { "GDP / " }, Found(CheckTypes.AbbrevNotUsed, text));
             Assert.Empty(Found(CheckTypes.AbbrevUsedBeforeDefinition, "The World Health Organization (WHO) spoke.", "The WHO met."));
+
+            // The table of abbreviations, as the pane asks for it: from the document text alone.
+            var table = TorvoTor.PerfectIt.Core.Checks.CheckRunner.StartTest(null, null, null,
+                new TorvoTor.PerfectIt.Core.DataTypes.GatherData { DocumentText = string.Join("\r", text) },
+                new TorvoTor.PerfectIt.Core.DataTypes.TestData { TestType = CheckTypes.GenerateAbbrevTable });
+            Assert.Equal("GDP\tgross domestic product\r\nNATO\t\r\nWHO\tWorld Health Organization", table.RegexPattern.Replace(System.Environment.NewLine, "\r\n"));
         }
 
         [Fact]

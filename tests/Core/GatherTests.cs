@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Tests.Core
 {
+    [Collection("Word stand-in documents")]
     public class GatherTests
     {
         [Fact]

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests.Core
 {
+    [Collection("Word stand-in documents")]
     public class RangeTests
     {
         [Fact]

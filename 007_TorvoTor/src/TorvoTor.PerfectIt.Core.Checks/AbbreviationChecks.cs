@@ -158,4 +158,22 @@ public static class AbbreviationChecks
         VariantGrouping.Build(
             scanner.Find(AbbreviationForms).Select(m => (new string(m.Match.Value.Where(char.IsLetter).ToArray()).ToUpperInvariant(), m.Match.Value, m.Paragraph.Index)),
             true);
+
+    /// <summary>
+    /// The table of abbreviations: every abbreviation the text uses, in alphabetical order, with
+    /// its first definition (string column 3; empty where the text defines it nowhere).
+    /// </summary>
+    public static List<ResultGroup> Table(TextScanner scanner)
+    {
+        var definitions = Definitions(scanner);
+        return scanner.Find(Capitals, scanner.BodyParagraphs)
+            .Where(m => !m.Match.Value.AllRomanNumerals() && m.Paragraph.Text.Any(char.IsLower))
+            .Select(m => m.Match.Value.TrimEnd('s'))
+            .Concat(definitions.Select(d => d.Abbreviation.TrimEnd('s')))
+            .Distinct()
+            .OrderBy(a => a, StringComparer.OrdinalIgnoreCase)
+            .Select(a => Group(a, definitions.Where(d => d.Abbreviation.TrimEnd('s') == a).Select(d => d.Definition).FirstOrDefault() ?? string.Empty,
+                Uses(scanner, a, definitions).Count, -1, Enumerable.Empty<int>()))
+            .ToList();
+    }
 }

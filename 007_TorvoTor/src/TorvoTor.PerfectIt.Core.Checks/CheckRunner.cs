@@ -39,6 +39,12 @@ public static class CheckRunner
             var groups = Run(testData.TestType, scanner, testData.StyleResults, spelling);
             ResultTable.Write(testData, groups);
             testData.arrExtraCountResults = testData.arrResultsCount == null ? null : new int[testData.arrResultsCount.GetLength(0), 2];
+            if (testData.TestType == CheckTypes.GenerateAbbrevTable)
+            {
+                // The table of abbreviations is the run's text: one line per abbreviation, with
+                // its definition after a tab.
+                testData.RegexPattern = string.Join(Environment.NewLine, groups.Select(g => g.Main + "\t" + g.Extra2));
+            }
             if (testData.TestType == CheckTypes.CapOfPhrases)
             {
                 // The phrases the document writes in capitals, kept for the fixes of this check.
@@ -101,6 +107,7 @@ public static class CheckRunner
         if (checkType == CheckTypes.TableTitlesConsistency) return ParagraphChecks.TitleConsistency(scanner);
         if (checkType == CheckTypes.TableBoxFigureOrder) return ParagraphChecks.TitleOrder(scanner);
         if (checkType == CheckTypes.TableTitlesMissing) return ParagraphChecks.MissingTitles(scanner);
+        if (checkType == CheckTypes.GenerateAbbrevTable) return AbbreviationChecks.Table(scanner);
         return new List<ResultGroup>();
     }
 

@@ -17,7 +17,10 @@ public sealed class TextScanner
 
     public TextScanner(GatherData gatherData)
     {
-        var strings = gatherData?.arrParagraphStrings ?? new string[0];
+        // Without gathered paragraphs the document text is read, one paragraph per '\r'
+        // (paragraph n at index n, as in the gather).
+        var strings = gatherData?.arrParagraphStrings
+                      ?? (string.IsNullOrEmpty(gatherData?.DocumentText) ? new string[0] : new[] { string.Empty }.Concat(gatherData.DocumentText.Split('\r')).ToArray());
         var types = gatherData?.arrExpectedParaTypes ?? new int[0];
         for (int i = 0; i < strings.Length; i++)
         {
