@@ -161,14 +161,13 @@ public sealed class SectionsData
     public bool IsRangeOutsideOfReferences(TextBounds bounds) => Clear(ReferenceRanges, bounds) && Clear(FieldRanges, bounds);
 
     /// <summary>
-    /// Whether a found stretch may be reported: it lies inside the checked range, inside a
-    /// bookmarked check region where there are any, and outside the quotes, abstracts, tables,
-    /// figure titles and references the style skips.
+    /// Whether a found stretch may be reported: it lies inside the checked range and outside the
+    /// quotes, abstracts, tables, figure titles and references the style skips. (Bookmarked
+    /// ranges mark captions or regions for the callers that read them; they don't limit this.)
     /// </summary>
     public bool IsRangeAllowed(TextBounds bounds)
     {
         if (bounds == null || !InsideChecked(bounds)) return false;
-        if (!BookmarkRanges.IsEmpty && !BookmarkRanges.Values.Any(r => r.Contains(bounds))) return false;
         return Clear(QuoteRanges, bounds)
                && Clear(AbstractRanges, bounds)
                && Clear(TableRanges, bounds)
