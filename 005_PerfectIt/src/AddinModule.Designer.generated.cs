@@ -96,7 +96,7 @@ namespace PerfectIt
             this.perfectItTaskPane.SplitterSize = 6;
             // This string names the control class created for each Word window, so renaming that
             // class means changing this string too.
-            this.perfectItTaskPane.TaskPaneClassName = "PerfectItWordHarness.Plugin.PerfectIt";
+            this.perfectItTaskPane.TaskPaneClassName = "PerfectIt.PerfectItTaskPane";
             // 
             // globalGroup
             // 

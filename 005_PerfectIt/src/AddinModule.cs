@@ -932,11 +932,11 @@ namespace PerfectIt
                 {
                     // The COM reference is released on every path, but the field still holds it;
                     // _Document must be assigned again before it is used.
-                    if (_Document != null)
+                    if (_Document != null && Marshal.IsComObject(_Document))
                         Marshal.ReleaseComObject(_Document);
                 }
             }
-            else
+            else if (Marshal.IsComObject(_Document))
                 Marshal.ReleaseComObject(_Document);
         }
 
@@ -959,7 +959,7 @@ namespace PerfectIt
                     var pane = taskPaneInstance as ITaskPaneHost;
                     if (pane != null)
                     {
-                        var searchString = pane.DocName().ToLower();
+                        var searchString = Path.GetFileNameWithoutExtension(pane.DocName()).ToLower();
                         var toSearch = documentName.ToLower();
 
                         // Revision words are removed before comparing, so "Report revised" and
@@ -1076,7 +1076,7 @@ namespace PerfectIt
                                     }
                                     finally
                                     {
-                                        if (document != null)
+                                        if (document != null && Marshal.IsComObject(document))
                                         {
                                             Marshal.ReleaseComObject(document);
                                         }
@@ -1132,7 +1132,7 @@ namespace PerfectIt
                                 }
                                 finally
                                 {
-                                    if (document != null)
+                                    if (document != null && Marshal.IsComObject(document))
                                     {
                                         Marshal.ReleaseComObject(document);
                                     }

@@ -250,7 +250,7 @@ namespace PerfectIt
                 {
                     nagType = t.Item2;
                     showTrialNag = t.Item3;
-                    return t.Item1.CurrentLicense;
+                    return t.Item1.CurrentLicense ?? new LicenseData();
                 });
 
                 // On success the title shows the licence holder. On failure the error is logged,

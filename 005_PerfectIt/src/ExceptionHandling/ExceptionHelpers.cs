@@ -224,9 +224,9 @@ namespace PerfectIt.ExceptionHandling
             }
 
             // BuildErrorInfo and the logger run only after the checks above. For those exception
-            // types Word may not answer, and querying it could hang or crash. sender must not be
-            // null here, because ToString is called on it directly.
-            string message = BuildErrorInfo(logger, wordApp, documentName, currentStyle, currentCheck, selectionSearch, sender.ToString(), string.Empty);
+            // types Word may not answer, and querying it could hang or crash. A null sender, as the
+            // module's own error handlers pass, names no sender.
+            string message = BuildErrorInfo(logger, wordApp, documentName, currentStyle, currentCheck, selectionSearch, sender?.ToString() ?? string.Empty, string.Empty);
             logger?.LogCritical(message, exception);
             // Call the main ShowErrorForm routine
             ExceptionFormResult retval = ShowErrorForm(featuresService, logger, multiDocWriter, wordApp, documentName, currentStyle, currentCheck, selectionSearch, logger?.ToText(), showContinue);

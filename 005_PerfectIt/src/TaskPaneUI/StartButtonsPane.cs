@@ -24,6 +24,9 @@ namespace PerfectIt.TaskPaneUI
         /// <summary>Starts the check of the document.</summary>
         internal readonly TorvoTor.Controls.BlueButton StartButton;
 
+        /// <summary>Opens the choice of the checks to run.</summary>
+        internal readonly TorvoTor.Controls.SimpleButton btnStartProof;
+
         /// <summary>Opens the choice of the fix (anchor of the fix balloon).</summary>
         internal readonly TorvoTor.Controls.SimpleButton buttonChooseFix;
 
@@ -43,7 +46,6 @@ namespace PerfectIt.TaskPaneUI
         internal ComboBox StyleComboBox => StyleNames;
         internal ComboBox presetPicker => StyleNames;
         internal TorvoTor.Controls.BlueButton btnStart => StartButton;
-        internal TorvoTor.Controls.BlueButton btnStartProof => StartButton;
         internal TorvoTor.Controls.BlueButton yesButton => StartButton;
         internal TorvoTor.Controls.BlueButton fav => StartButton;
 
@@ -60,6 +62,7 @@ namespace PerfectIt.TaskPaneUI
             stylePicture = new PictureBox { Name = "stylePicture", Location = new Point(8, 40), Size = new Size(48, 48), SizeMode = PictureBoxSizeMode.Zoom };
             styleLabel = new System.Windows.Forms.Label { Name = "styleLabel", Location = new Point(64, 40), Size = new Size(228, 48), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
             StartButton = new TorvoTor.Controls.BlueButton { Name = "StartButton", Text = "Start", Location = new Point(8, 96), Size = new Size(136, 30) };
+            btnStartProof = new TorvoTor.Controls.SimpleButton { Name = "btnStartProof", Text = "Choose checks", Location = new Point(156, 96), Size = new Size(136, 30) };
             buttonChooseFix = new TorvoTor.Controls.SimpleButton { Name = "buttonChooseFix", Text = "Choose fix", Location = new Point(156, 96), Size = new Size(136, 30), Visible = false };
             linkManagePresets = new System.Windows.Forms.LinkLabel { Name = "linkManagePresets", Text = "Manage styles", AutoSize = true, Location = new Point(8, 134) };
             unregisteredLabel = new System.Windows.Forms.LinkLabel { Name = "unregisteredLabel", Text = "Unregistered: activate", AutoSize = true, Location = new Point(156, 134), Visible = false };
@@ -67,7 +70,7 @@ namespace PerfectIt.TaskPaneUI
             StartButton.Click += async (s, e) => await StartAsync();
             unregisteredLabel.LinkClicked += (s, e) => _activate?.Invoke();
 
-            Controls.AddRange(new Control[] { StyleNames, stylePicture, styleLabel, StartButton, buttonChooseFix, linkManagePresets, unregisteredLabel });
+            Controls.AddRange(new Control[] { StyleNames, stylePicture, styleLabel, StartButton, btnStartProof, buttonChooseFix, linkManagePresets, unregisteredLabel });
             Name = "StartButtonsPane";
             Size = new Size(300, 158);
         }
