@@ -86,7 +86,12 @@ namespace PerfectIt.Utilities
             var t = Stopwatch.GetTimestamp();
             try
             {
-                DestroyHandle();
+                // Mono's window layer can't destroy a window that isn't a control's; there the
+                // handle is only released, and the window goes with the process.
+                if (Type.GetType("Mono.Runtime") != null)
+                    ReleaseHandle();
+                else
+                    DestroyHandle();
             }
             catch (Exception ex)
             {

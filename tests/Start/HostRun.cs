@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AddinExpress.WD;
+using PerfectIt;
+
+namespace Tests.Start
+{
+    /// <summary>
+    /// Starts the add-in as example/WordHost does: the Word stand-in opens the document and the
+    /// module runs in the host window. Clicks go to the window's controls, as a user's would.
+    /// </summary>
+    public sealed class HostRun : IDisposable
+    {
+        public HostRun(string documentPath)
+        {
+            Word = new Microsoft.Office.Interop.Word.Application();
+            Word.Documents.Open(documentPath);
+            Module = new AddinModule();
+            Window = Module.StartInHost(Word);
+            Pump(500);
+        }
+
+        public Microsoft.Office.Interop.Word.Application Word { get; }
+
+        public AddinModule Module { get; }
+
+        public Form Window { get; }
+
+        /// <summary>The task pane of the active document, once Start has opened it.</summary>
+        public PerfectItTaskPane Pane => Application.OpenForms.OfType<PerfectItTaskPane>().FirstOrDefault();
+
+        /// <summary>A control of the host window or its pane, by name (ribbon controls are named by their ids).</summary>
+        public T Find<T>(Control root, string name) where T : Control =>
+            root.Controls.Find(name, true).OfType<T>().FirstOrDefault();
+
+        /// <summary>Clicks a ribbon button by its id and lets the add-in work.</summary>
+        public void ClickRibbon(string id, int milliseconds = 1000)
+        {
+            Find<Button>(Window, id).PerformClick();
+            Pump(milliseconds);
+        }
+
+        /// <summary>Runs the window messages for a while, or until the condition holds.</summary>
+        public static bool Pump(int milliseconds, Func<bool> until = null)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                if (until != null && until())
+                    return true;
+                System.Threading.Thread.Sleep(20);
+            }
+
+            return until?.Invoke() ?? true;
+        }
+
+        /// <summary>A copy of a test document next to the test, so a run may change it.</summary>
+        public static string CopyOf(string sourcePath)
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(sourcePath));
+            File.Copy(sourcePath, path);
+            return path;
+        }
+
+        public void Dispose()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != Window).ToList())
+                form.Dispose();
+            Window.Close();
+            Window.Dispose();
+        }
+    }
+}
