@@ -119,6 +119,7 @@ namespace PerfectIt
                 Owner.Model.CommonCheckData.arrHyphenMatches = null;
                 Owner.Model.CommonCheckData.preventDuplicates = string.Empty;
                 Owner.Model.CommonCheckData.Sentences = null;
+                Owner.Model.CommonCheckData.arrTestsPassed = new bool[59];
 
                 // Cycling through all tests shows the task list pane instead of rebuilding the
                 // screen, which has already happened above.

@@ -70,15 +70,16 @@ public class Fix
     }
 
     /// <summary>
-    /// Which parts of a check's description the pane shows: the description of the issue, the
-    /// list of the other form's locations, and the list of further locations.
+    /// Which parts of the fix area the pane shows, by slot: 1 the preferred option, 2 the
+    /// alternative option, 3 the fix description, 4 the description at the alternative's row.
+    /// A check without another form to choose shows its fix as a description alone.
     /// </summary>
     public bool[] DescriptionToDisplay(CheckType checkType)
     {
         bool hasReverse = !(checkType == CheckTypes.EditorialComments || checkType == CheckTypes.LongSentences || checkType == CheckTypes.LongQuotes
                             || checkType == CheckTypes.AbbrevWithoutDefinitions || checkType == CheckTypes.AbbrevNotUsed
                             || checkType == CheckTypes.AbbrevUsedOnlyOnce || checkType == CheckTypes.TableTitlesMissing);
-        return new[] { true, hasReverse, false };
+        return new[] { true, hasReverse, hasReverse, !hasReverse, false };
     }
 
     private static bool IsParagraphPunctuation(CheckType t) =>
