@@ -31,6 +31,7 @@ namespace PerfectIt
             ADXAfterTaskPaneShow += OnAfterTaskPaneShow;
             ADXAfterTaskPaneShow += OnTaskPaneShown;
             ADXSplitterMove += OnSplitterMove;
+            Load += OnApplyLicense;
             SizeChanged += UpdatePoweredByVisibility;
             ResumeLayout(false);
 
