@@ -1,6 +1,6 @@
 // Stand-in for WPF's System.Windows.Threading.Dispatcher (WindowsBase). Mono's WindowsBase has no
 // Invoke(Action) and leaves Invoke/BeginInvoke unimplemented, so the add-in's calls would fail there.
-// This one runs work on the thread that created it, through that thread's Windows Forms message queue.
+// This one runs work on the thread that created it, through a window of its own on that thread.
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,12 +14,13 @@ namespace System.Windows.Threading
         [ThreadStatic]
         private static Dispatcher current;
 
-        private readonly SynchronizationContext context;
+        /// <summary>A window of the dispatcher's own on its thread, through whose messages work reaches the thread.</summary>
+        private readonly Control marshal = new Control();
 
         private Dispatcher()
         {
             Thread = Thread.CurrentThread;
-            context = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
+            marshal.CreateControl();
         }
 
         /// <summary>The dispatcher of the calling thread, made on first use.</summary>
@@ -39,7 +40,7 @@ namespace System.Windows.Threading
             }
 
             ExceptionDispatchInfo error = null;
-            context.Send(_ =>
+            marshal.Invoke(new Action(() =>
             {
                 try
                 {
@@ -49,7 +50,7 @@ namespace System.Windows.Threading
                 {
                     error = ExceptionDispatchInfo.Capture(ex);
                 }
-            }, null);
+            }));
             error?.Throw();
         }
 
@@ -74,7 +75,7 @@ namespace System.Windows.Threading
         public DispatcherOperation<T> InvokeAsync<T>(Func<T> callback)
         {
             var completion = new TaskCompletionSource<T>();
-            context.Post(_ =>
+            marshal.BeginInvoke(new Action(() =>
             {
                 try
                 {
@@ -84,7 +85,7 @@ namespace System.Windows.Threading
                 {
                     completion.SetException(ex);
                 }
-            }, null);
+            }));
             return new DispatcherOperation<T>(completion.Task);
         }
     }

@@ -23,6 +23,7 @@ namespace Tests.Start
             using (var run = new HostRun(HostRun.CopyOf(Sample)))
             {
                 var styles = run.Find<ComboBox>(run.Window, "250");
+                HostRun.Pump(10000, () => styles.Items.Count > 0);
                 Assert.Contains(styles.Items.Cast<object>(), item => item.ToString() == "UK English");
                 Assert.StartsWith("PerfectIt", run.Find<GroupBox>(run.Window, "startGroup").Text);
 
