@@ -1,0 +1,90 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PerfectIt;
+using PerfectIt.Configuration;
+using Tests.Controls;
+using Tests.Start;
+using TorvoTor.Controls.WinForms;
+using Xunit;
+
+namespace Tests.Jobs11
+{
+    public class RibbonJobsTests
+    {
+        [Fact]
+        public void AboutShowsTheVersionAndTheLicenceState()
+        {
+            using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
+            {
+                string text = null;
+                using (new Answer(run.Window, form => { text = Answer.Texts(form); form.Close(); }))
+                    run.ClickRibbon("[564407230]", 2000);
+                Assert.Contains("Version: ", text);
+                Assert.Contains("Licence: No license", text);
+                Assert.Contains("Trial", text);
+            }
+        }
+
+        [Fact]
+        public void ActivationIsRefusedByTheServerAndTheFormSaysSo()
+        {
+            var server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LicenseServer.exe") + "\" --seconds 60") { UseShellExecute = false });
+            try
+            {
+                using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
+                {
+                    string refusal = null;
+                    using (new Answer(run.Window, form =>
+                    {
+                        if (form is ActivationForm activation)
+                        {
+                            activation.Field<TorvoTor.Controls.ExTextBox>("m_nameTextbox").Text = "A User";
+                            activation.Field<TorvoTor.Controls.ExTextBox>("m_emailTextbox").Text = "someone@example.com";
+                            activation.Field<TorvoTor.Controls.ExTextBox>("m_licenseKeyTextbox").Text = "KEY-1234";
+                            activation.Field<Button>("m_registerButton").PerformClick();
+                            activation.Field<Button>("m_cancelButton").PerformClick();
+                        }
+                        else
+                        {
+                            refusal = Answer.Texts(form);
+                            form.Close();
+                        }
+                    }))
+                        run.ClickRibbon("[564407175]", 5000);
+                    // the stand-in refuses the key's verification: the form asks for a valid key
+                    Assert.Contains("must enter a valid key", refusal);
+                    Assert.Null(SingletonServices.LicenseModel.CurrentLicense);
+                    Assert.False(SingletonServices.LicenseModel.IsRegistered);
+                    Assert.Null(SingletonServices.LicenseRegistrationService.ReadInstalledLicense());
+                }
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+
+        [Fact]
+        public void AnErrorTheHostReportsShowsTheErrorFormAndIsWrittenToTheDebugLog()
+        {
+            var debugLog = Path.Combine(SingletonServices.LocalFolder, "DebugLog.txt");
+            using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
+            {
+                string report = null;
+                var marker = "job11-" + Guid.NewGuid().ToString("N");
+                using (new Answer(run.Window, form => { report = form.GetType().Name + Answer.Texts(form); form.Close(); }))
+                {
+                    typeof(AddinExpress.MSO.ADXAddinModule).GetMethod("RaiseError", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(run.Module, new object[] { new InvalidOperationException(marker) });
+                    HostRun.Pump(2000, () => report != null);
+                }
+                Assert.StartsWith("ExceptionForm", report);
+                Assert.Contains(marker, report);
+                Assert.Contains(marker, File.ReadAllText(debugLog));
+            }
+        }
+    }
+}
