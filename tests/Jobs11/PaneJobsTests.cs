@@ -42,14 +42,17 @@ namespace Tests.Jobs11
         }
 
         [Fact]
-        public void OptionsFromThePaneMenuShowsTheSavedPreferences()
+        public void OptionsFromThePaneMenuShowTheSavedPreferencesAndSaveTheChange()
         {
             using (var run = Started())
             {
-                string shown = null;
+                var preferences = SingletonServices.UserPreferencesService;
+                var before = preferences.JumpError;
+                bool? shown = null;
                 using (new Answer(run.Window, form =>
                 {
-                    shown = form.GetType().Name;
+                    shown = form.Field<CheckBox>("_jump_error_check_box").Checked;
+                    form.Field<CheckBox>("_jump_error_check_box").Checked = !before;
                     form.Field<Button>("_ok_button").PerformClick();
                     form.Close();
                 }))
@@ -57,7 +60,10 @@ namespace Tests.Jobs11
                     run.Pane.Field<object>("topMenu").Field<ToolStripItem>("FirstMenuSecondItem").PerformClick();
                     HostRun.Pump(3000, () => shown != null);
                 }
-                Assert.Equal("OptionsForm", shown);
+                Assert.Equal(before, shown);
+                Assert.Equal(!before, preferences.JumpError);
+                preferences.JumpError = before;
+                preferences.Write();
             }
         }
 
