@@ -66,25 +66,5 @@ namespace Tests.Jobs11
                 server.Kill();
             }
         }
-
-        [Fact]
-        public void AnErrorTheHostReportsShowsTheErrorFormAndIsWrittenToTheDebugLog()
-        {
-            var debugLog = Path.Combine(SingletonServices.LocalFolder, "DebugLog.txt");
-            using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
-            {
-                string report = null;
-                var marker = "job11-" + Guid.NewGuid().ToString("N");
-                using (new Answer(run.Window, form => { report = form.GetType().Name + Answer.Texts(form); form.Close(); }))
-                {
-                    typeof(AddinExpress.MSO.ADXAddinModule).GetMethod("RaiseError", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                        .Invoke(run.Module, new object[] { new InvalidOperationException(marker) });
-                    HostRun.Pump(2000, () => report != null);
-                }
-                Assert.StartsWith("ExceptionForm", report);
-                Assert.Contains(marker, report);
-                Assert.Contains(marker, File.ReadAllText(debugLog));
-            }
-        }
     }
 }

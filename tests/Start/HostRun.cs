@@ -16,11 +16,16 @@ namespace Tests.Start
     {
         public HostRun(string documentPath)
         {
+            // Windows other tests left open would stand before the host's as the application's window.
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Dispose();
             Word = new Microsoft.Office.Interop.Word.Application();
             Word.Documents.Open(documentPath);
             Module = new AddinModule();
             Window = Module.StartInHost(Word);
-            Pump(500);
+            // Start-up goes on in the background (licence, styles); a user acts once it's done.
+            Pump(30000, () => Module.LoadingStyles?.IsCompleted == true);
+            Pump(300);
         }
 
         public Microsoft.Office.Interop.Word.Application Word { get; }
@@ -30,7 +35,7 @@ namespace Tests.Start
         public Form Window { get; }
 
         /// <summary>The task pane of the active document, once Start has opened it.</summary>
-        public PerfectItTaskPane Pane => Application.OpenForms.OfType<PerfectItTaskPane>().FirstOrDefault();
+        public PerfectItTaskPane Pane => Application.OpenForms.OfType<PerfectItTaskPane>().LastOrDefault(pane => !pane.IsDisposed && pane.TopLevelControl == Window);
 
         /// <summary>A control of the host window or its pane, by name (ribbon controls are named by their ids).</summary>
         public T Find<T>(Control root, string name) where T : Control =>
