@@ -8,8 +8,8 @@ namespace PerfectIt
         /// <summary>An issue found by a check.</summary>
         Check = 0,
 
-        /// <summary>An issue that the fix button can correct.</summary>
-        Fixable,
+        /// <summary>An issue that the fix button can correct: every issue a check lists.</summary>
+        Fixable = Check,
 
         /// <summary>A report the user can run.</summary>
         Report,
