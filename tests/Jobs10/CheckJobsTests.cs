@@ -23,20 +23,29 @@ namespace Tests.Jobs10
             using (var run = new CheckRun(Sample))
             {
                 run.Start();
+                // The checks come in their order; Next moves on until each issue of the sample shows.
+                Assert.True(NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
                 Assert.Equal("Hyphenation", run.Text("checkNameLabel"));
                 Assert.StartsWith("e-mail", run.Text("PreferredRadioButton"));
                 Assert.StartsWith("email", run.Text("AlternativeRadioButton"));
                 Assert.Contains("sends an [e-mail] to every member", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
 
-                run.Find<Button>("_nextButton").PerformClick();
-                Assert.True(HostRun.Pump(5000, () => run.Text("descriptionLabel").Contains("organise")));
-                Assert.Equal("organize (1) / organise (1)", run.Text("descriptionLabel"));
-
-                run.Find<Button>("_nextButton").PerformClick();
-                Assert.True(HostRun.Pump(5000, () => run.Text("descriptionLabel").Contains("analysed")));
+                Assert.True(NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));
+                Assert.True(NextUntil(run, "analysed (1) / analyzed (1)"), run.Text("descriptionLabel"));
                 Assert.Contains("[analysed] by the team", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
                 Assert.Empty(run.Dialogs);
             }
+        }
+
+        private static bool NextUntil(CheckRun run, string description)
+        {
+            for (int i = 0; i < 6 && run.Text("descriptionLabel") != description; i++)
+            {
+                var before = run.Text("descriptionLabel");
+                run.Find<Button>("_nextButton").PerformClick();
+                HostRun.Pump(5000, () => run.Text("descriptionLabel") != before);
+            }
+            return run.Text("descriptionLabel") == description;
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace Tests.Jobs10
             Host.ClickRibbon("StartButtonId");
             HostRun.Pump(10000, () => Pane?.Visible == true);
             Host.Find<Button>(Pane, "StartButton").PerformClick();
-            HostRun.Pump(30000, () => Find<Control>("FixContainerPane")?.Visible == true && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible));
+            HostRun.Pump(30000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible));
         }
 
         private static string Short(string text) => text.Length > 300 ? text.Substring(0, 150) + " ... " + text.Substring(text.Length - 150) : text;
