@@ -20,6 +20,13 @@ namespace Tests.Jobs10
 
         public CheckRun(string sample)
         {
+            // A run that still blocks after two minutes (a wait nothing answers) ends the test
+            // host, so the test run fails instead of hanging.
+            watchdog = new System.Threading.Timer(_ =>
+            {
+                Console.Error.WriteLine("Jobs10 run blocked; open forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
+                Environment.Exit(3);
+            }, null, 120000, System.Threading.Timeout.Infinite);
             Host = new HostRun(HostRun.CopyOf(sample));
             answer.Tick += (s, e) =>
             {
@@ -44,6 +51,8 @@ namespace Tests.Jobs10
             };
             answer.Start();
         }
+
+        private readonly System.Threading.Timer watchdog;
 
         public HostRun Host { get; }
 
@@ -77,6 +86,7 @@ namespace Tests.Jobs10
 
         public void Dispose()
         {
+            watchdog.Dispose();
             answer.Stop();
             answer.Dispose();
             Host.Dispose();
