@@ -435,7 +435,7 @@ namespace PerfectIt
                 topMenu.menuTaskPaneHorizontal.Click += OnHideRequested;
                 topMenu.menuTaskPaneVertical.Click += (OnPaneRefreshAsync);
                 topMenu.menuRefreshSettings.Click += (OnPaneClosedAsync);
-                topMenu.menuReset.Click += OnPaneResizedAsync;
+                topMenu.menuReset.Click += ResetButton_Click;
                 topMenu.menuLaunchInSituQA.Click += HandlePaneEventOneAsync;
                 topMenu.menuLaunchSharedQA.Click += HandlePaneEventTwoAsync;
                 topMenu.menuLaunchPresetManagement.Click += HandlePaneEventThreeAsync;
