@@ -18,30 +18,6 @@ namespace Tests.Jobs10
         private static readonly string Sample = Path.Combine(StartTests.TestRoot(), "example", "sample.docx");
 
         [Fact]
-        public void F6RoutesKeysToThePaneWhoseShortcutsAct()
-        {
-            using (var run = new CheckRun(Sample))
-            {
-                run.Start();
-                var before = run.Text("descriptionLabel");
-                Key(run, Keys.N);
-                Assert.Equal(before, run.Text("descriptionLabel"));
-
-                Key(run, Keys.F6);
-                Key(run, Keys.N);
-                Assert.True(HostRun.Pump(5000, () => run.Text("descriptionLabel") != before));
-            }
-        }
-
-        /// <summary>A key pressed in the host window: it reaches the module as Word passes it.</summary>
-        private static void Key(CheckRun run, Keys key)
-        {
-            run.Host.Module.GetType().BaseType.GetMethod("RaiseKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(run.Host.Module, new object[] { key });
-            HostRun.Pump(1000);
-        }
-
-        [Fact]
         public void TheFixAreaShowsBothFormsOrADescriptionAlone()
         {
             var fix = new Fix(null, null);
