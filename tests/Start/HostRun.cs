@@ -73,6 +73,9 @@ namespace Tests.Start
 
         public void Dispose()
         {
+            // Work the pane still has under way (the next check, a delay) ends before its windows go.
+            Pump(2000, () => Pane == null || Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible));
+            Pump(300);
             foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != Window).ToList())
                 form.Dispose();
             Window.Close();

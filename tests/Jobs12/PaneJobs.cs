@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.Jobs12
+{
+    /// <summary>
+    /// The pane's Tasks and Reports views reached as a user reaches them: Start, the pane's start
+    /// button, then the checks menu's "Misc" entry (and the view's forward button for Reports).
+    /// Every modal box is answered Yes/OK by a timer and its text kept.
+    /// </summary>
+    public class PaneJobs
+    {
+        private static readonly string Sample = Path.Combine(StartTests.TestRoot(), "example", "sample.docx");
+
+        internal static object Member(object owner, string name)
+        {
+            const BindingFlags all = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            for (var type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, all);
+                if (field != null) return field.GetValue(owner);
+                var property = type.GetProperty(name, all);
+                if (property != null) return property.GetValue(owner);
+                var method = type.GetMethod(name, all, null, Type.EmptyTypes, null);
+                if (method != null) return method.Invoke(owner, null);
+            }
+            throw new MissingMemberException(owner.GetType().Name, name);
+        }
+
+        /// <summary>Answers every modal box with its Yes or OK button (else closes it) and keeps its text.</summary>
+        internal static Timer AnswerBoxes(List<string> seen)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    var texts = Descendants(form).Select(c => c.Text);
+                    seen.Add(form.GetType().Name + ": " + string.Join("|", texts));
+                    var yes = Descendants(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK);
+                    if (yes != null && !new[] { "NagScreen", "ExceptionForm" }.Contains(form.GetType().Name)) yes.PerformClick();
+                    else form.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static IEnumerable<Control> Descendants(Control root) =>
+            root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        /// <summary>Starts the pane's checks and opens the Tasks view from the checks menu.</summary>
+        internal static void OpenTasks(HostRun run)
+        {
+            run.ClickRibbon("StartButtonId");
+            Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
+            run.Find<Button>(run.Pane, "StartButton").PerformClick();
+            var menu = (ToolStripMenuItem)Member(Member(run.Pane, "EnsureTopMenu"), "buttonRunSubsystems");
+            Assert.True(HostRun.Pump(30000, () => menu.DropDownItems.Count > 0));
+            HostRun.Pump(1000);
+            menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Misc").PerformClick();
+            HostRun.Pump(500);
+            Assert.Equal("Tasks", Member(run.Pane, "currentView").ToString());
+        }
+
+        /// <summary>Chooses an entry of a pane list by keyboard (select, Enter), as the list's button does.</summary>
+        internal static void Choose(ListBox list, string text)
+        {
+            list.SelectedIndex = list.Items.Cast<object>().Select(i => Member(i, "ShowText").ToString()).ToList().IndexOf(text);
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
+            HostRun.Pump(500);
+        }
+
+        [Fact]
+        public void FinalisationTasksChangeTheDocument()
+        {
+            var seen = new List<string>();
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(HostRun.CopyOf(Sample)))
+            {
+                var doc = run.Word.ActiveDocument;
+                doc.BuiltInDocumentProperties["Author"].Value = "Someone";
+                doc.TrackRevisions = true;
+                doc.Content.InsertAfter(" Added later.");
+                doc.TrackRevisions = false;
+                OpenTasks(run);
+                var tasks = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "TaskListBox");
+
+                Assert.True(doc.Revisions.Count > 0);
+                Choose(tasks, "Accept tracked changes");
+                Assert.Equal(0, doc.Revisions.Count);
+                Assert.Contains("Added later.", doc.Content.Text);
+
+                Assert.Equal(1, doc.Comments.Count);
+                Choose(tasks, "Remove comment boxes");
+                Assert.Equal(0, doc.Comments.Count);
+
+                Choose(tasks, "Clear document properties");
+                Assert.True(string.IsNullOrEmpty(doc.BuiltInDocumentProperties["Author"].Value as string));
+
+                Choose(tasks, "Update table of contents");
+                Assert.Contains(seen, s => s.Contains("There are no tables of contents"));
+            }
+        }
+
+        [Fact]
+        public void ChangesReportIsReachedFromTheTasksView()
+        {
+            var seen = new List<string>();
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(HostRun.CopyOf(Sample)))
+            {
+                OpenTasks(run);
+                var forward = (Button)Member(Member(run.Pane, "EnsureErrorNavigationPane"), "forwardButton");
+                // The check run's error form (issue 10) closes the pane, and a hidden button takes no
+                // PerformClick, so its click is raised as the button would raise it.
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(forward, new object[] { EventArgs.Empty });
+                HostRun.Pump(500);
+                Assert.True("Reports" == Member(run.Pane, "currentView").ToString(), Member(run.Pane, "currentView") + " " + forward.Text + " " + forward.Enabled + " " + string.Join("\n", seen));
+                var reports = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "MainListBox");
+                Assert.Contains(reports.Items.Cast<object>(), i => Member(i, "ShowText").ToString() == "Changes report");
+            }
+        }
+
+        [Fact]
+        public void ResetAndHideReturnToTheStartView()
+        {
+            var seen = new List<string>();
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(HostRun.CopyOf(Sample)))
+            {
+                OpenTasks(run);
+                var top = Member(run.Pane, "EnsureTopMenu");
+                ((ToolStripItem)Member(top, "menuReset")).PerformClick();
+                HostRun.Pump(500);
+                Assert.Equal("Start", Member(run.Pane, "currentView").ToString());
+
+                menuPaneHide(top).PerformClick();
+                HostRun.Pump(500);
+                Assert.False(run.Pane.Visible);
+            }
+        }
+
+        private static ToolStripItem menuPaneHide(object top) => (ToolStripItem)Member(top, "menuTaskPaneHorizontal");
+    }
+}
