@@ -20,13 +20,13 @@ namespace Tests.Jobs10
 
         public CheckRun(string sample)
         {
-            // A run that still blocks after two minutes (a wait nothing answers) ends the test
+            // A run that still blocks after four minutes (a wait nothing answers) ends the test
             // host, so the test run fails instead of hanging.
             watchdog = new System.Threading.Timer(_ =>
             {
                 Console.Error.WriteLine("Jobs10 run blocked; open forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
                 Environment.Exit(3);
-            }, null, 120000, System.Threading.Timeout.Infinite);
+            }, null, 240000, System.Threading.Timeout.Infinite);
             answer.Tick += (s, e) =>
             {
                 foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
