@@ -1742,9 +1742,9 @@ namespace PerfectIt
                                     WordApp.Selection.Find.MatchWildcards = true;
                                 }
                                 rng.Find.MatchWildcards = true;
-                                // Pass 0 matches one character other than '¦', then optional
-                                // spaces or tabs, the list separator, and further spaces or tabs.
-                                strFind = "([!¦])( |\t)*" + listSeparator + "( |\t)#";
+                                // Pass 0 matches a run of two or more spaces or tabs (Word's
+                                // {n,} takes the list separator); its first character stays.
+                                strFind = "[ \t]{2" + listSeparator + "}";
                                 strFind2 = strFind;
                                 num3 = SearchExecute(rng, strFind2);
                             }
@@ -2131,7 +2131,7 @@ namespace PerfectIt
                                 num3 = 0;
                                 if (!blnSelectionSearch)
                                 {
-                                    flag = rng.Find.Execute("(\\/s |[a-z])" + listSeparator + "( |\t)");
+                                    flag = rng.Find.Execute("[ \t]{1" + listSeparator + "}[.,;:]");
                                     if (flag)
                                     {
                                         num3 = rng.End;
@@ -2144,7 +2144,7 @@ namespace PerfectIt
                                     {
                                         case 0:
                                             WordApp.Selection.Find.MatchWildcards = true;
-                                            strFind = "(\\/s |[a-z])" + listSeparator + "( |\t)";
+                                            strFind = "[ \t]{1" + listSeparator + "}[.,;:]";
                                             break;
                                         case 1:
                                             WordApp.Selection.Find.MatchWildcards = false;

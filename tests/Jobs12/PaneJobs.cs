@@ -110,6 +110,26 @@ namespace Tests.Jobs12
         }
 
         [Fact]
+        public void SpaceTasksCleanTheText()
+        {
+            var seen = new List<string>();
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(path, "One  two   three , four ; five .\r\n  Indented line stays.  \r\n");
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(path))
+            {
+                var doc = run.Word.ActiveDocument;
+                OpenTasks(run);
+                var tasks = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "TaskListBox");
+                Choose(tasks, "Two spaces to one");
+                Choose(tasks, "Remove spaces before punctuation");
+                Choose(tasks, "Remove spaces at end of paragraphs");
+                Assert.Equal("One two three, four; five.\r  Indented line stays.\r", doc.Content.Text);
+                Assert.Equal(2, seen.Count(s => s.Contains("replaced: 3 spaces")));
+            }
+        }
+
+        [Fact]
         public void ChangesReportIsReachedFromTheTasksView()
         {
             var seen = new List<string>();
@@ -124,7 +144,11 @@ namespace Tests.Jobs12
                 HostRun.Pump(500);
                 Assert.True("Reports" == Member(run.Pane, "currentView").ToString(), Member(run.Pane, "currentView") + " " + forward.Text + " " + forward.Enabled + " " + string.Join("\n", seen));
                 var reports = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "MainListBox");
-                Assert.Contains(reports.Items.Cast<object>(), i => Member(i, "ShowText").ToString() == "Changes report");
+                Choose(reports, "Changes report");
+                var report = Application.OpenForms.OfType<PerfectIt.ReportDisplay>().SingleOrDefault();
+                Assert.True(report != null, string.Join("\n", seen));
+                var text = run.Find<TextBox>(report, "txt_Report").Text;
+                Assert.True(text.Length > 0, text);
             }
         }
 
