@@ -63,7 +63,9 @@ namespace Tests.Jobs12
             run.Find<Button>(run.Pane, "StartButton").PerformClick();
             var menu = (ToolStripMenuItem)Member(Member(run.Pane, "EnsureTopMenu"), "buttonRunSubsystems");
             Assert.True(HostRun.Pump(30000, () => menu.DropDownItems.Count > 0));
+            // The run ends (the pane takes clicks again) before the user picks from the menu.
             HostRun.Pump(1000);
+            Assert.True(HostRun.Pump(30000, () => run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)));
             menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Misc").PerformClick();
             HostRun.Pump(500);
             Assert.Equal("Tasks", Member(run.Pane, "currentView").ToString());
@@ -121,6 +123,7 @@ namespace Tests.Jobs12
                 var doc = run.Word.ActiveDocument;
                 OpenTasks(run);
                 var tasks = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "TaskListBox");
+                Assert.True(tasks.Visible && tasks.Items.Count == 8, tasks.Visible + " " + tasks.Items.Count + " " + run.Pane.Visible + string.Join("\n", seen));
                 Choose(tasks, "Two spaces to one");
                 Choose(tasks, "Remove spaces before punctuation");
                 Choose(tasks, "Remove spaces at end of paragraphs");
@@ -143,12 +146,16 @@ namespace Tests.Jobs12
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(forward, new object[] { EventArgs.Empty });
                 HostRun.Pump(500);
                 Assert.True("Reports" == Member(run.Pane, "currentView").ToString(), Member(run.Pane, "currentView") + " " + forward.Text + " " + forward.Enabled + " " + string.Join("\n", seen));
-                var reports = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "MainListBox");
+                var reports = (ListBox)Member(Member(run.Pane, "EnsureTaskListContainerPane"), "TaskListBox");
+                Assert.True(reports.Visible);
                 Choose(reports, "Changes report");
                 var report = Application.OpenForms.OfType<PerfectIt.ReportDisplay>().SingleOrDefault();
                 Assert.True(report != null, string.Join("\n", seen));
                 var text = run.Find<TextBox>(report, "txt_Report").Text;
                 Assert.True(text.Length > 0, text);
+                run.Find<Button>(report, "button_Save").PerformClick();
+                HostRun.Pump(500);
+                Assert.Equal(text, Clipboard.GetText());
             }
         }
 

@@ -39,12 +39,12 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox fch => PrimaryListBox;
         internal AdvancedListBox TaskListBox => PrimaryListBox;
         internal AdvancedListBox listBoxAdditionalTasks => PrimaryListBox;
+        internal AdvancedListBox textCorrectnessLB => PrimaryListBox;
 
         // Lists of the special checks and of the fix choices, stacked with the result lists.
         internal AdvancedListBox matchListBox;
         internal AdvancedListBox lexStrFPLB;
         internal AdvancedListBox lexStrSPLB;
-        internal AdvancedListBox textCorrectnessLB;
         internal AdvancedListBox initialsLB;
         internal AdvancedListBox PreferredListBox;
         internal AdvancedListBox AlternativeListBox;
@@ -116,7 +116,6 @@ namespace PerfectIt.TaskPaneUI
             matchListBox = StackedList("matchListBox");
             lexStrFPLB = StackedList("lexStrFPLB");
             lexStrSPLB = StackedList("lexStrSPLB");
-            textCorrectnessLB = StackedList("textCorrectnessLB");
             initialsLB = StackedList("initialsLB");
             PreferredListBox = StackedList("PreferredListBox");
             AlternativeListBox = StackedList("AlternativeListBox");
@@ -125,7 +124,7 @@ namespace PerfectIt.TaskPaneUI
             fixListOriginalText = StackedList("fixListOriginalText");
             // Added behind the designer's lists, so the result lists stay in front until the
             // pane brings one of these forward.
-            foreach (var list in new[] { matchListBox, lexStrFPLB, lexStrSPLB, textCorrectnessLB, initialsLB,
+            foreach (var list in new[] { matchListBox, lexStrFPLB, lexStrSPLB, initialsLB,
                          PreferredListBox, AlternativeListBox, CategoryListBox, fixListAlternatives, fixListOriginalText })
                 ListContainerPanel.Controls.Add(list);
 
