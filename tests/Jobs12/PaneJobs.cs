@@ -152,7 +152,7 @@ namespace Tests.Jobs12
                 var report = Application.OpenForms.OfType<PerfectIt.ReportDisplay>().SingleOrDefault();
                 Assert.True(report != null, string.Join("\n", seen));
                 var text = run.Find<TextBox>(report, "txt_Report").Text;
-                Assert.True(text.Length > 0, text);
+                Assert.Contains("Hyphenation", text);
                 run.Find<Button>(report, "button_Save").PerformClick();
                 HostRun.Pump(500);
                 Assert.Equal(text, Clipboard.GetText());
@@ -175,6 +175,32 @@ namespace Tests.Jobs12
                 menuPaneHide(top).PerformClick();
                 HostRun.Pump(500);
                 Assert.False(run.Pane.Visible);
+                run.ClickRibbon("StartButtonId");
+                Assert.True(run.Pane.Visible && Member(run.Pane, "currentView").ToString() == "Start");
+            }
+        }
+
+        [Fact]
+        public void PaneKeepsItsSizeLimitsAndTakesTheTheme()
+        {
+            var seen = new List<string>();
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(HostRun.CopyOf(Sample)))
+            {
+                OpenTasks(run);
+                var splitter = run.Window.Controls.OfType<Splitter>().Single();
+                int width = run.Pane.Width;
+                foreach (var (by, expected) in new[] { (-300, width), (-100, width + 100), (250, width + 100) })
+                {
+                    foreach (var (name, x) in new[] { ("OnMouseDown", 1), ("OnMouseMove", 1 + by), ("OnMouseUp", 1 + by) })
+                        typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(splitter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0) });
+                    HostRun.Pump(300);
+                    Assert.Equal(expected, run.Pane.Width);
+                }
+
+                run.Find<ComboBox>(run.Window, "OfficeTheme").SelectedItem = "Black";
+                HostRun.Pump(300);
+                Assert.Equal(System.Drawing.Color.FromArgb(68, 68, 68).ToArgb(), run.Pane.BackColor.ToArgb());
             }
         }
 

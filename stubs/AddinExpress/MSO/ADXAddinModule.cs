@@ -80,7 +80,7 @@ namespace AddinExpress.MSO
 
         public ADXOfficeHostApp SupportedApps { get; set; }
 
-        /// <summary>The host's theme; the stand-in host is always Colorful.</summary>
+        /// <summary>The host's theme (Colorful until the host window's Office Theme is changed).</summary>
         public OfficeColorScheme OfficeColorScheme { get; private set; } = OfficeColorScheme.Colorful;
 
         public event EventHandler AddinInitialize;
@@ -173,6 +173,14 @@ namespace AddinExpress.MSO
         }
 
         /// <summary>Passes a key to OnKeyDown; true when a handler marked it handled.</summary>
+        /// <summary>The user chose another Office theme: the module hears of it as Word tells it.</summary>
+        internal void ChangeColorScheme(OfficeColorScheme scheme)
+        {
+            if (scheme == OfficeColorScheme) return;
+            OfficeColorScheme = scheme;
+            RunHandler(() => OfficeColorSchemeChanged?.Invoke(this, scheme));
+        }
+
         internal bool RaiseKeyDown(Keys keyData)
         {
             if (!HandleShortcuts || OnKeyDown == null) return false;

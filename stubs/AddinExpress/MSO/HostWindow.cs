@@ -1,6 +1,7 @@
 // Part of the Add-in Express stand-in: the window the stand-in host shows in place of Word's main window
 // (Word and Add-in Express are not available here). Above the document it shows the module's ribbon tabs
-// as groups of plain buttons and dropdowns whose use raises OnClick/OnAction; beside it the task panes;
+// as groups of plain buttons and dropdowns whose use raises OnClick/OnAction, and an Office Theme choice;
+// beside it the task panes;
 // it passes keys to the module's OnKeyDown and asks DocumentBeforeClose before it closes.
 using System;
 using System.Collections.Generic;
@@ -160,6 +161,15 @@ namespace AddinExpress.MSO
                     ribbon.Controls.Add(box);
                 }
             }
+            // Word's Office Theme (File > Options); choosing one raises OfficeColorSchemeChanged.
+            var themes = new ComboBox { Name = "OfficeTheme", DropDownStyle = ComboBoxStyle.DropDownList, Width = 110 };
+            themes.Items.AddRange(Enum.GetNames(typeof(OfficeColorScheme)));
+            themes.SelectedItem = Module.OfficeColorScheme.ToString();
+            themes.SelectedIndexChanged += (s, e) => Module.ChangeColorScheme((OfficeColorScheme)Enum.Parse(typeof(OfficeColorScheme), (string)themes.SelectedItem));
+            var theme = new GroupBox { Text = "Office Theme", Height = 72, Width = 124 };
+            themes.Location = new Point(6, 24);
+            theme.Controls.Add(themes);
+            ribbon.Controls.Add(theme);
         }
 
         private IRibbonControl Context(ADXRibbonControl control) => new RibbonControlContext(control.Id, ActiveWordWindow);
@@ -284,14 +294,18 @@ namespace AddinExpress.MSO
             r.Splitter.SplitterMoving += (s, e) => { if (oldSize == 0) oldSize = vertical ? r.Region.Width : r.Region.Height; };
             r.Splitter.SplitterMoved += (s, e) =>
             {
-                if (pane.RaiseSplitterMove(r.Region.Size))
+                // As in Word, the pane is asked at its old size whether it takes the new one.
+                var newSize = r.Region.Size;
+                if (oldSize != 0)
                 {
                     if (vertical) r.Region.Width = oldSize;
                     else r.Region.Height = oldSize;
                 }
-                else if (pane.RegionState == ADXRegionState.Normal)
+                if (!pane.RaiseSplitterMove(newSize))
                 {
-                    r.Size = vertical ? r.Region.Width : r.Region.Height;
+                    r.Region.Size = newSize;
+                    if (pane.RegionState == ADXRegionState.Normal)
+                        r.Size = vertical ? r.Region.Width : r.Region.Height;
                 }
                 oldSize = 0;
             };
