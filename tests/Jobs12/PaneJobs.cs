@@ -204,6 +204,54 @@ namespace Tests.Jobs12
             }
         }
 
+        /// <summary>The texts of the tooltips and balloons on screen.</summary>
+        private static IEnumerable<string> Tips()
+        {
+            var hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            var windows = (System.Collections.Hashtable)hwnd.GetField("windows", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var shown = new List<string>();
+            foreach (var h in windows.Values.Cast<object>().ToList())
+                try
+                {
+                    var c = Control.FromHandle((IntPtr)hwnd.GetProperty("Handle").GetValue(h));
+                    if (c != null && c.Visible && c.GetType().Name.Contains("ToolTip")) shown.Add(c.Text);
+                }
+                catch (InvalidCastException) { } // a window no control owns
+            return shown;
+        }
+
+        [Fact]
+        public void LegalTipAndSeeMoreShow()
+        {
+            var seen = new List<string>();
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(path, "Whereas the plaintiff v. Smith sent an e-mail, the defendant sent an email.\r\nHereinafter the statute in Section 4 applies to the color of the centre.\r\n");
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(path))
+            {
+                run.ClickRibbon("StartButtonId");
+                var prefs = (PerfectIt.Preferences.UserPreferences)Member(run.Pane, "PreferencesService");
+                prefs.BalloonHelp = true;
+                prefs.TrackedItems.Set("NumberDisplayed", 2);
+                prefs.TrackedItems.Set("BalloonInstanceActive", false);
+                menuPaneHide(Member(run.Pane, "EnsureTopMenu")).PerformClick();
+                run.ClickRibbon("StartButtonId");
+                Assert.True(HostRun.Pump(12000, () => Tips().Any(t => t.Contains("legal document"))), string.Join("|", Tips()));
+
+                OpenTasks(run);
+                var menu = (ToolStripMenuItem)Member(Member(run.Pane, "EnsureTopMenu"), "buttonRunSubsystems");
+                Func<ToolStripItemCollection, IEnumerable<ToolStripItem>> all = null;
+                all = items => items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripMenuItem m ? all(m.DropDownItems) : new ToolStripItem[0]));
+                all(menu.DropDownItems).First(i => i.Text == "Preferred spellings").PerformClick();
+                var info = (PerfectIt.TaskPaneUI.CurrentCheckInfoPane)Member(run.Pane, "CurrentCheckInfo");
+                var seeMore = (Button)Member(info, "buttonSeeMore");
+                Assert.True(HostRun.Pump(20000, () => seeMore.Visible), string.Join("\n", seen));
+                seeMore.PerformClick();
+                var explanation = (Control)Member(run.Pane, "DetailedExplanation");
+                Assert.True(explanation.Visible && Descendants(explanation).Any(c => c.Text.Contains("British")));
+            }
+        }
+
         private static ToolStripItem menuPaneHide(object top) => (ToolStripItem)Member(top, "menuTaskPaneHorizontal");
     }
 }

@@ -18,12 +18,15 @@ namespace TorvoTor.Controls
             LearnButtonToSelectScope,
             FixButton,
             LearnWithDefinedTerms,
-            PreferOtherOption,
-            Abbreviations,
-            NavigateResults,
-            Contractions,
-            BalloonDiscoverLegalStyle,
-            BalloonForSwitchToLegalStyle
+
+            // The names the pane's callers give the same balloons: the pane shows each value beside
+            // its control (start pane for the legal style, fix options, result summary, navigation).
+            PreferOtherOption = TheFixTypeOfReferenceMatching,
+            Abbreviations = LearnWithColumns,
+            NavigateResults = LearnButtonToSelectScope,
+            Contractions = LearnWithBracketsMultipleAttempts,
+            BalloonDiscoverLegalStyle = FixButton,
+            BalloonForSwitchToLegalStyle = LearnWithDefinedTerms
         }
 
         private static readonly int Count = Enum.GetValues(typeof(BalloonPurpose)).Length;
@@ -41,18 +44,6 @@ namespace TorvoTor.Controls
         {
             Set(BalloonPurpose.LearnWithComments, "Comments",
                 "Click here to see the issues as comments in the document.");
-            Set(BalloonPurpose.LearnWithColumns, "Results",
-                "Each line lists a term found and how often it appears. Select one to see where it is.");
-            Set(BalloonPurpose.TheFixTypeOfReferenceMatching, "Fix options",
-                "Choose which form the other occurrences are changed to.");
-            Set(BalloonPurpose.LearnWithBracketsMultipleAttempts, "Brackets",
-                "Select a line to see the bracket or quote that has no partner.");
-            Set(BalloonPurpose.LearnButtonToSelectScope, "Choose checks",
-                "Use this button to choose another check or group of checks.");
-            Set(BalloonPurpose.FixButton, "Fix",
-                "Click Fix to change the text in the document to the selected form.");
-            Set(BalloonPurpose.LearnWithDefinedTerms, "Defined terms",
-                "Click Fix to use the defined form of the term here.");
             Set(BalloonPurpose.PreferOtherOption, "Preferred form",
                 "Choose the other option to prefer that form instead.");
             Set(BalloonPurpose.Abbreviations, "Abbreviations",
