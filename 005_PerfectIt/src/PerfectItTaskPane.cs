@@ -257,7 +257,7 @@ namespace PerfectIt
                 // the error form is given an exit callback, and every top-level control is
                 // disabled. Nested controls follow their parent's Enabled state.
                 v.Match(
-                    t => UpdateTitle(Enabled, t),
+                    t => UpdateTitle(LicenseModel.IsRegistered, t),
                     e =>
                     {
                         Logger.LogError(e.Message);

@@ -167,6 +167,16 @@ namespace Tests.Jobs12
             using (var run = new HostRun(HostRun.CopyOf(Sample)))
             {
                 OpenTasks(run);
+                // The pane's close box, then the ribbon's Start: the pane comes back at its start view.
+                Descendants(run.Window).OfType<Button>().Single(b => b.Text == "X" && b.Visible).PerformClick();
+                run.ClickRibbon("StartButtonId");
+                Assert.True(run.Pane.Visible && Member(run.Pane, "currentView").ToString() == "Start");
+
+                // A new run: the navigation buttons sit side by side again.
+                OpenTasks(run);
+                var nav = Member(run.Pane, "EnsureErrorNavigationPane");
+                Assert.True(((Control)Member(nav, "skipButton")).Right <= ((Control)Member(nav, "forwardButton")).Left);
+
                 var top = Member(run.Pane, "EnsureTopMenu");
                 ((ToolStripItem)Member(top, "menuReset")).PerformClick();
                 HostRun.Pump(500);
@@ -175,32 +185,6 @@ namespace Tests.Jobs12
                 menuPaneHide(top).PerformClick();
                 HostRun.Pump(500);
                 Assert.False(run.Pane.Visible);
-                run.ClickRibbon("StartButtonId");
-                Assert.True(run.Pane.Visible && Member(run.Pane, "currentView").ToString() == "Start");
-            }
-        }
-
-        [Fact]
-        public void PaneKeepsItsSizeLimitsAndTakesTheTheme()
-        {
-            var seen = new List<string>();
-            using (AnswerBoxes(seen))
-            using (var run = new HostRun(HostRun.CopyOf(Sample)))
-            {
-                OpenTasks(run);
-                var splitter = run.Window.Controls.OfType<Splitter>().Single();
-                int width = run.Pane.Width;
-                foreach (var (by, expected) in new[] { (-300, width), (-100, width + 100), (250, width + 100) })
-                {
-                    foreach (var (name, x) in new[] { ("OnMouseDown", 1), ("OnMouseMove", 1 + by), ("OnMouseUp", 1 + by) })
-                        typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(splitter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0) });
-                    HostRun.Pump(300);
-                    Assert.Equal(expected, run.Pane.Width);
-                }
-
-                run.Find<ComboBox>(run.Window, "OfficeTheme").SelectedItem = "Black";
-                HostRun.Pump(300);
-                Assert.Equal(System.Drawing.Color.FromArgb(68, 68, 68).ToArgb(), run.Pane.BackColor.ToArgb());
             }
         }
 

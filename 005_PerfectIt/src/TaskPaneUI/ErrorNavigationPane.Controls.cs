@@ -55,6 +55,9 @@ namespace PerfectIt.TaskPaneUI
             Controls.Add(unregisteredLabel);
             Controls.Add(learnOnComments);
             Height += 20;
+            // Narrower than this the reset button (anchored to both sides) would lose its width,
+            // and Mono's layout would then widen it over the next button when the pane comes back.
+            MinimumSize = new Size(Width - skipButton.Width + 1, 0);
         }
 
         /// <summary>Offers the comments link once the check has no issues left.</summary>
