@@ -29,8 +29,11 @@ namespace Tests.Jobs10
                 Assert.StartsWith("e-mail", run.Text("PreferredRadioButton"));
                 Assert.StartsWith("email", run.Text("AlternativeRadioButton"));
                 Assert.Contains("sends an [e-mail] to every member", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
+                // The Word selection moves to the issue shown.
+                Assert.Equal("e-mail", run.Host.Word.Selection.Text);
 
                 Assert.True(NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));
+                Assert.Equal("organize", run.Host.Word.Selection.Text);
                 Assert.True(NextUntil(run, "analysed (1) / analyzed (1)"), run.Text("descriptionLabel"));
                 Assert.Contains("[analysed] by the team", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
                 Assert.Empty(run.Dialogs);
