@@ -7,7 +7,7 @@ namespace PerfectIt.TaskPaneUI
     /// The task list's controls under the names the task pane uses. The five stacked result
     /// lists of the designer hold, from front to back, the tasks, the extra reverse forms, the
     /// extra main forms, the reverse forms and the main forms of the current group; the lists
-    /// of the fix choices, the filters the fix choices and the footer buttons are added here.
+    /// of the fix choices, the filters and the footer buttons are added here.
     /// </summary>
     public partial class TaskListContainerPane
     {
