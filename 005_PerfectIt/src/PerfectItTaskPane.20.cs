@@ -199,7 +199,14 @@ public partial class PerfectItTaskPane
 				Either<Failure, Unit> result = (await CheckRunnerService.RunCheck(ErrorInfo, ShowProgress, ProgressUpdateService.TrackProgress, Logger, SpellingService, GetGatherInfo(), Model.CurrentGatherData, Model.Sections, Model.CommonCheckData.ToTestData(lastFileName, Model.CurrentCheck), tmpStyle, Model.docTesting, Model.docRange, currentPage, Settings.Default.MultiDoc, EnsureMultiCheckPane().fad.Text, multiDocSettings, delegate(TestData td)
 				{
 					GetReportedTestItems(stringBuilder, "    ", td);
-				}, LicenseModel)).Bind((ValueTuple<GatherData, SectionsData, TestData> _) => StyleService.PrepareStyleExportAsCsv(Model.CurrentCheck)).Map((string _) => default(Unit));
+				}, LicenseModel)).Bind((ValueTuple<GatherData, SectionsData, TestData> run) =>
+				{
+					// Outside a multi-document run the check hands its results back instead of
+					// writing them, so they are reported here.
+					if (!Settings.Default.MultiDoc)
+						GetReportedTestItems(stringBuilder, "    ", run.Item3);
+					return StyleService.PrepareStyleExportAsCsv(Model.CurrentCheck);
+				}).Map((string _) => default(Unit));
 				if (result.IsLeft)
 				{
 					// On the Left branch IfRight yields the contained failure, so the fallback

@@ -52,6 +52,19 @@ namespace Tests.Jobs10
         }
 
         [Fact]
+        public void SummaryListsWhatEveryCheckFoundInOnePass()
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Host.ClickRibbon("SummaryId");
+                Assert.True(HostRun.Pump(120000, () => run.Dialogs.Any(d => d.Contains(" results:"))), string.Join("\n", run.Dialogs));
+                var summary = run.Dialogs.Single(d => d.Contains(" results:"));
+                Assert.Contains("e-mail", summary);
+                Assert.True(summary.Contains("organise"), summary);
+            }
+        }
+
+        [Fact]
         public void F6RoutesKeysToThePaneWhoseShortcutsAct()
         {
             using (var run = new CheckRun(Sample))

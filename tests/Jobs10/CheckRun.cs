@@ -42,7 +42,7 @@ namespace Tests.Jobs10
                         Answered.Add(form);
                         form.BeginInvoke((Action)(() =>
                         {
-                            Dialogs.Add(form.GetType().Name + ": " + Short(string.Join(" ", Texts(form))).Replace("\r", "").Replace("\n", "\\n"));
+                            Dialogs.Add(form.GetType().Name + ": " + (string.Join(" ", Texts(form))).Replace("\r", "").Replace("\n", "\\n"));
                             form.DialogResult = Accept ? DialogResult.OK : DialogResult.Cancel;
                         }));
                     }
@@ -80,10 +80,10 @@ namespace Tests.Jobs10
             HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible));
         }
 
-        private static string Short(string text) => text.Length > 300 ? text.Substring(0, 150) + " ... " + text.Substring(text.Length - 150) : text;
-
+        /// <summary>The texts of a window and its controls; Mono's message box draws its text itself.</summary>
         public static IEnumerable<string> Texts(Control c) =>
-            new[] { c.Text }.Concat(c.Controls.Cast<Control>().SelectMany(Texts)).Where(t => !string.IsNullOrEmpty(t));
+            new[] { c.Text, c.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(c) as string }
+                .Concat(c.Controls.Cast<Control>().SelectMany(Texts)).Where(t => !string.IsNullOrEmpty(t));
 
         public void Dispose()
         {
