@@ -36,6 +36,9 @@ namespace Tests.Jobs10
                 Assert.Equal("organize", run.Host.Word.Selection.Text);
                 Assert.True(NextUntil(run, "analysed (1) / analyzed (1)"), run.Text("descriptionLabel"));
                 Assert.Contains("[analysed] by the team", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
+                // Back returns to the check's previous group.
+                run.Find<Button>("_prevButton").PerformClick();
+                Assert.True(HostRun.Pump(30000, () => run.Text("descriptionLabel") == "organize (1) / organise (1)"), run.Text("descriptionLabel"));
                 Assert.Empty(run.Dialogs);
             }
         }
