@@ -74,5 +74,18 @@ namespace Tests.Data
             Assert.Equal("pre-war", (string)fixes[1]["reverseLocations"][0]["fixed"]);
             Assert.Equal("no table found", File.ReadAllText(folder + "\\doc.UK English.v5.txt").Trim());
         }
+
+        [Fact]
+        public void WriterCollectionWritesEachDocumentOnceThroughEveryWriter()
+        {
+            // A writer added twice gets each result once; Clear between documents keeps the writers.
+            var json = new MultiDocJsonWriter();
+            var writers = new MultiDocWriterCollection().Add(json).Add(json);
+            writers.AddError("first").SaveError("doc", "UK English", "v5", folder);
+            Assert.Equal(new[] { "first" }, File.ReadAllLines(folder + "\\doc.UK English.v5.txt"));
+
+            writers.Clear().AddError("second").SaveError("doc", "UK English", "v5", folder);
+            Assert.Equal(new[] { "second" }, File.ReadAllLines(folder + "\\doc.UK English.v5.txt"));
+        }
     }
 }
