@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PerfectIt;
@@ -13,7 +12,6 @@ using PerfectIt.MultiDoc;
 using PerfectIt.Properties;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.DataTypes.Checks;
-using TorvoTor.PerfectIt.DataTypes.Styles;
 using Tests.Jobs12;
 using Tests.Start;
 using Xunit;
@@ -98,8 +96,8 @@ namespace Tests.Jobs12Multi
 
             Assert.DoesNotContain("Another e-mail", File.ReadAllText(Path.Combine(folder, "report[564418535][564418438][564400451]")));
             Assert.Contains("\"Text\": \"Another e-mail here.\"", File.ReadAllText(Path.Combine(folder, "report[564418303][564418438][564418263]")));
-            Assert.Contains("\"mainLocationsCount\": 1", File.ReadAllText(Path.Combine(folder, "report.MyStyle.[564418438][564418527].json")));
-            Assert.Contains("\"mainLocationsCount\": 2", File.ReadAllText(Path.Combine(folder, "report.MyStyle.[564418438][564418537].json")));
+            Assert.Contains("\"mainLocationsCount\": 1", File.ReadAllText(folder + "\\report.MyStyle.[564418438][564418527].json"));
+            Assert.Contains("\"mainLocationsCount\": 2", File.ReadAllText(folder + "\\report.MyStyle.[564418438][564418537].json"));
         }
     }
 }
