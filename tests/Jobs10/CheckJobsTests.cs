@@ -79,7 +79,7 @@ namespace Tests.Jobs10
 
                 Key(run, Keys.F6);
                 Key(run, Keys.N);
-                Assert.True(HostRun.Pump(30000, () => run.Text("descriptionLabel") != before));
+                Assert.True(HostRun.Pump(30000, () => run.Text("descriptionLabel") != before), before + string.Join("\n", run.Dialogs));
             }
         }
 

@@ -37,12 +37,13 @@ namespace Tests.Jobs10
                         if (cont.Enabled)
                             nag.BeginInvoke((Action)cont.PerformClick);
                     }
-                    else if (!form.Disposing && !Answered.Contains(form))
+                    else if (!form.Disposing)
                     {
-                        Answered.Add(form);
+                        // Answered on every tick until it closes; its texts are kept once.
                         form.BeginInvoke((Action)(() =>
                         {
-                            Dialogs.Add(form.GetType().Name + ": " + (string.Join(" ", Texts(form))).Replace("\r", "").Replace("\n", "\\n"));
+                            if (Answered.Add(form))
+                                Dialogs.Add(form.GetType().Name + ": " + (string.Join(" ", Texts(form))).Replace("\r", "").Replace("\n", "\\n"));
                             form.DialogResult = Accept ? DialogResult.OK : DialogResult.Cancel;
                         }));
                     }
@@ -65,7 +66,7 @@ namespace Tests.Jobs10
         /// <summary>The answered dialogs: their type and texts.</summary>
         public List<string> Dialogs { get; } = new List<string>();
 
-        private List<Form> Answered { get; } = new List<Form>();
+        private HashSet<Form> Answered { get; } = new HashSet<Form>();
 
         public T Find<T>(string name) where T : Control => Host.Find<T>(Pane, name);
 
@@ -77,7 +78,7 @@ namespace Tests.Jobs10
             Host.ClickRibbon("StartButtonId");
             HostRun.Pump(10000, () => Pane?.Visible == true);
             Host.Find<Button>(Pane, "StartButton").PerformClick();
-            HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible));
+            Xunit.Assert.True(HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible)), "no issues listed; " + string.Join("\n", Dialogs));
         }
 
         /// <summary>The texts of a window and its controls; Mono's message box draws its text itself.</summary>
