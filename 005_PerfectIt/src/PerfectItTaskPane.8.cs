@@ -257,7 +257,8 @@ namespace PerfectIt
                     if (instance > (listBoxWithInfo?.arrListBoxCurrentText?.GetUpperBound(1) ?? -1)) continue;
                     string listBoxData = listBoxWithInfo?.arrListBoxCurrentText?[Model.PointInFunctionOnScreen, instance] ?? string.Empty;
                     string preceed = listBoxData;
-                    // Items showing these fix labels are left as they are.
+                    // Items showing these fix labels, or fixed here (their old text kept for Undo), are left as they are.
+                    if (preceed == Properties.Resources.LANG26) continue;
                     switch (preceed)
                     {
                         case "Add specified heading":

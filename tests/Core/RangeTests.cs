@@ -57,7 +57,9 @@ namespace Tests.Core
             Assert.Equal(new[,] { { "E-mail", "e-mail" } }, fix.BuildFixArray(data));
             data.arrTextFromRanges = new[,] { { "e-mail", null } };
             Assert.Equal("email", fix.BuildFixArray(data, 1)[0, 0]);
-            Assert.Equal("email", fix.BuildOptionButtonArray(data, null)[0, 0]);
+            // The option a direction offers is the form its fixes write.
+            Assert.Equal("e-mail", fix.BuildOptionButtonArray(data, null)[0, 0]);
+            Assert.Equal("email", fix.BuildOptionButtonArray(data, null, 1)[0, 0]);
 
             var headings = doc.Check(CheckTypes.CapOfHeadings);
             data = new TorvoTor.PerfectIt.Core.DataTypes.FixData
@@ -66,6 +68,20 @@ namespace Tests.Core
                 arrTextFromRanges = new[,] { { "Methods used here" } },
             };
             Assert.Equal("Methods Used Here", fix.BuildFixArray(data, 1)[0, 0]);
+        }
+
+        [Fact]
+        public void ReplaceFunctionFixesARangeAndWritesTheOldTextBack()
+        {
+            using var doc = new CoreTestDocument("Send an e-mail today.");
+            using var styles = new Styles.StyleTestFolder();
+            var ranges = new Ranges(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService(), doc.App, 16, doc.Document);
+            var range = doc.Document.Range(8, 14);
+            ranges.ReplaceFunction(CheckTypes.HyphenationWords, ref range, "email");
+            Assert.Equal("Send an email today.\r", doc.Document.Range().Text);
+            Assert.Equal("email", range.Text);
+            ranges.ReplaceFunction(CheckTypes.HyphenationWords, ref range, "e-mail");
+            Assert.Equal("Send an e-mail today.\r", doc.Document.Range().Text);
         }
 
         [Fact]

@@ -26,8 +26,9 @@ namespace Tests.Jobs10
                 // The checks come in their order; Next moves on until each issue of the sample shows.
                 Assert.True(NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel") + string.Join("\n", run.Dialogs));
                 Assert.Equal("Hyphenation", run.Text("checkNameLabel"));
-                Assert.StartsWith("e-mail", run.Text("PreferredRadioButton"));
-                Assert.StartsWith("email", run.Text("AlternativeRadioButton"));
+                // The preferred form is the one the listed location becomes.
+                Assert.StartsWith("email", run.Text("PreferredRadioButton"));
+                Assert.StartsWith("e-mail", run.Text("AlternativeRadioButton"));
                 Assert.Contains("sends an [e-mail] to every member", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
 
                 Assert.True(NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));
@@ -85,6 +86,42 @@ namespace Tests.Jobs10
                 var report = Application.OpenForms.OfType<ReportDisplay>().Single();
                 Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", CheckRun.Texts(report)));
             }
+        }
+
+        [Fact]
+        public void FixChangesTheTextAndUndoRestoresIt()
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Start();
+                Assert.True(NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
+                var list = run.Find<ListBox>("lbSpellingHyphenationList");
+                string Line(int i) => run.Host.Word.ActiveDocument.Content.Text.Split('\r')[i];
+                // The row's Fix button (Enter on the row) fixes it; on the fixed row it undoes.
+                list.SelectedIndex = 0;
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Contains("sends an email to", Line(1));
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Contains("sends an e-mail to", Line(1));
+                Key(run, Keys.F6);
+                Key(run, Keys.F);
+                Assert.Contains("sends an email to", Line(1));
+                Key(run, Keys.U);
+                Assert.Contains("sends an e-mail to", Line(1));
+
+                // The alternative form lists the other form's locations and fixes them to it.
+                Press(run.Find<CheckBox>("AlternativeRadioButton"), "OnClick", System.EventArgs.Empty);
+                Key(run, Keys.F);
+                Assert.Contains("will e-mail a summary", Line(2));
+                Assert.Empty(run.Dialogs);
+            }
+        }
+
+        /// <summary>A click or key on a control, as a user gives it.</summary>
+        private static void Press(Control control, string handler, System.EventArgs e)
+        {
+            control.GetType().GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { e });
+            HostRun.Pump(1000);
         }
 
         [Fact]

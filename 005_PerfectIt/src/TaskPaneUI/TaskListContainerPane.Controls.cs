@@ -6,8 +6,9 @@ namespace PerfectIt.TaskPaneUI
     /// <summary>
     /// The task list's controls under the names the task pane uses. The five stacked result
     /// lists of the designer hold, from front to back, the tasks, the extra reverse forms, the
-    /// extra main forms, the reverse forms and the main forms of the current group; the lists
-    /// for special checks, the filters, the fix choices and the footer buttons are added here.
+    /// extra main forms, the reverse forms and the main forms of the current group (the pane's
+    /// *ListboxVisible methods bring them forward under their match-list names); the lists of the
+    /// fix choices, the filters and the footer buttons are added here.
     /// </summary>
     public partial class TaskListContainerPane
     {
@@ -18,34 +19,34 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox MainMatchesFixesListBox => VisibleListBox;
         internal AdvancedListBox MainMatchesList => VisibleListBox;
         internal AdvancedListBox lstResults => VisibleListBox;
+        internal AdvancedListBox matchListBox => VisibleListBox;
 
         internal AdvancedListBox fcl => QuaternaryListBox;
         internal AdvancedListBox ReverseListBox => QuaternaryListBox;
         internal AdvancedListBox mainReversedListBox => QuaternaryListBox;
         internal AdvancedListBox ReverseMatchesFixesListBox => QuaternaryListBox;
         internal AdvancedListBox ReverseRangesList => QuaternaryListBox;
+        internal AdvancedListBox lexStrSPLB => QuaternaryListBox;
 
         internal AdvancedListBox fcj => TertiaryListBox;
         internal AdvancedListBox ExtraMainListBox => TertiaryListBox;
         internal AdvancedListBox additionalMainListBox => TertiaryListBox;
         internal AdvancedListBox ExtraMainMatchListbox => TertiaryListBox;
+        internal AdvancedListBox lexStrFPLB => TertiaryListBox;
 
         internal AdvancedListBox fci => SecondaryListBox;
         internal AdvancedListBox ExtraReverseListBox => SecondaryListBox;
         internal AdvancedListBox additionalReversedListBox => SecondaryListBox;
         internal AdvancedListBox ReverseExtraListbox => SecondaryListBox;
         internal AdvancedListBox LastListbox => SecondaryListBox;
+        internal AdvancedListBox initialsLB => SecondaryListBox;
 
         internal AdvancedListBox fch => PrimaryListBox;
         internal AdvancedListBox TaskListBox => PrimaryListBox;
         internal AdvancedListBox listBoxAdditionalTasks => PrimaryListBox;
+        internal AdvancedListBox textCorrectnessLB => PrimaryListBox;
 
-        // Lists of the special checks and of the fix choices, stacked with the result lists.
-        internal AdvancedListBox matchListBox;
-        internal AdvancedListBox lexStrFPLB;
-        internal AdvancedListBox lexStrSPLB;
-        internal AdvancedListBox textCorrectnessLB;
-        internal AdvancedListBox initialsLB;
+        // Lists of the fix choices, stacked with the result lists.
         internal AdvancedListBox PreferredListBox;
         internal AdvancedListBox AlternativeListBox;
         internal AdvancedListBox CategoryListBox;
@@ -113,11 +114,6 @@ namespace PerfectIt.TaskPaneUI
 
         private void InitializeExtraControls()
         {
-            matchListBox = StackedList("matchListBox");
-            lexStrFPLB = StackedList("lexStrFPLB");
-            lexStrSPLB = StackedList("lexStrSPLB");
-            textCorrectnessLB = StackedList("textCorrectnessLB");
-            initialsLB = StackedList("initialsLB");
             PreferredListBox = StackedList("PreferredListBox");
             AlternativeListBox = StackedList("AlternativeListBox");
             CategoryListBox = StackedList("CategoryListBox");
@@ -125,8 +121,7 @@ namespace PerfectIt.TaskPaneUI
             fixListOriginalText = StackedList("fixListOriginalText");
             // Added behind the designer's lists, so the result lists stay in front until the
             // pane brings one of these forward.
-            foreach (var list in new[] { matchListBox, lexStrFPLB, lexStrSPLB, textCorrectnessLB, initialsLB,
-                         PreferredListBox, AlternativeListBox, CategoryListBox, fixListAlternatives, fixListOriginalText })
+            foreach (var list in new[] { PreferredListBox, AlternativeListBox, CategoryListBox, fixListAlternatives, fixListOriginalText })
                 ListContainerPanel.Controls.Add(list);
 
             resultsSummaryForThisFunction = new System.Windows.Forms.Label { Name = "resultsSummaryForThisFunction", AutoSize = true, Margin = new Padding(4, 4, 4, 0) };

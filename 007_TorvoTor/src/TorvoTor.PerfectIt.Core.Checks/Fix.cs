@@ -64,7 +64,7 @@ public class Fix
         var result = new string[Math.Max(groups.Count, fixArray?.GetLength(0) ?? 0), 1];
         for (int g = 0; g < groups.Count; g++)
         {
-            result[g, 0] = direction == 0 ? groups[g].Main : groups[g].Reverse;
+            result[g, 0] = direction == 0 ? groups[g].Reverse : groups[g].Main;
         }
         return result;
     }
