@@ -125,6 +125,28 @@ namespace Tests.Jobs10
         }
 
         [Fact]
+        public void FixAllChangesEveryOccurrenceAndCountsThoseItCouldNot()
+        {
+            var path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(path, new[] { "Send an e-mail today.", "The e-mail arrived late.", "Reply by e-mail soon.", "An email came back." });
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                Assert.Equal("e-mail (3) / email (1)", run.Text("descriptionLabel"));
+                // A location the user changed by hand meanwhile can't be fixed: the summary counts it.
+                var doc = run.Host.Word.ActiveDocument;
+                var at = doc.Content.Text.IndexOf("by e-mail") + 3;
+                doc.Range(at, at + 6).Text = "email";
+                Press(run.Find<LinkLabel>("LinkError1"), "OnLinkClicked", new LinkLabelLinkClickedEventArgs(null));
+                HostRun.Pump(10000, () => run.Dialogs.Count > 1);
+                Assert.Equal("Send an email today.\rThe email arrived late.\rReply by email soon.\rAn email came back.\r", doc.Content.Text);
+                Assert.StartsWith("ConfirmBox", run.Dialogs[0]);
+                Assert.Equal("FlexiMessageBox: PerfectIt[564439382]1[564439398][564439364] OK", run.Dialogs[1]);
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void TheFixAreaShowsBothFormsOrADescriptionAlone()
         {
             var fix = new Fix(null, null);
