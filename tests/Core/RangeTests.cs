@@ -57,8 +57,8 @@ namespace Tests.Core
             Assert.Equal(new[,] { { "E-mail", "e-mail" } }, fix.BuildFixArray(data));
             data.arrTextFromRanges = new[,] { { "e-mail", null } };
             Assert.Equal("email", fix.BuildFixArray(data, 1)[0, 0]);
-            // The option a direction offers is the form its fixes write.
-            Assert.Equal("e-mail", fix.BuildOptionButtonArray(data, null)[0, 0]);
+            // The option a direction offers is the form its fixes write, for each location.
+            Assert.Equal(new[,] { { "e-mail", "e-mail" } }, fix.BuildOptionButtonArray(data, new string[1, 2]));
             Assert.Equal("email", fix.BuildOptionButtonArray(data, null, 1)[0, 0]);
 
             var headings = doc.Check(CheckTypes.CapOfHeadings);

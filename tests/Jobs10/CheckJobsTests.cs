@@ -96,6 +96,8 @@ namespace Tests.Jobs10
                 run.Start();
                 Assert.True(NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
                 var list = run.Find<ListBox>("lbSpellingHyphenationList");
+                // Each group shows with the preferred form chosen, its locations listed.
+                Assert.True(run.Find<CheckBox>("PreferredRadioButton").Checked);
                 string Line(int i) => run.Host.Word.ActiveDocument.Content.Text.Split('\r')[i];
                 // The row's Fix button (Enter on the row) fixes it; on the fixed row it undoes.
                 list.SelectedIndex = 0;

@@ -30,6 +30,8 @@ namespace PerfectIt.TaskPaneUI
             // The two forms exclude each other, as radio buttons do.
             PreferredRadioButton.CheckedChanged += (s, e) => { if (PreferredRadioButton.Checked) AlternativeRadioButton.Checked = false; };
             AlternativeRadioButton.CheckedChanged += (s, e) => { if (AlternativeRadioButton.Checked) PreferredRadioButton.Checked = false; };
+            // Selected from code while the choices are filled, an option is chosen, as a radio button is when it gets the focus.
+            PreferredRadioButton.Enter += (s, e) => { if (Updating) PreferredRadioButton.Checked = true; };
             Group.Controls.AddRange(new Control[] { PreferredRadioButton, AlternativeRadioButton, DescriptionOfFix, labelBespokeDescription });
             Controls.Add(Group);
             Name = "FixContainerPane";

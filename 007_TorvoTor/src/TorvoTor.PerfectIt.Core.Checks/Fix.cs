@@ -57,14 +57,18 @@ public class Fix
         return result;
     }
 
-    /// <summary>The texts of the fix buttons of each group: the form a fix in that direction writes.</summary>
+    /// <summary>
+    /// The texts of the fix buttons of each group, one for each location of <paramref name="fixArray"/>
+    /// (the pane reads the one of the selected location): the form a fix in that direction writes.
+    /// </summary>
     public string[,] BuildOptionButtonArray(FixData data, string[,] fixArray, int direction = 0)
     {
         var groups = ResultTable.Read(data?.arrStringResults, data?.arrCountResults);
-        var result = new string[Math.Max(groups.Count, fixArray?.GetLength(0) ?? 0), 1];
+        var result = new string[Math.Max(groups.Count, fixArray?.GetLength(0) ?? 0), Math.Max(1, fixArray?.GetLength(1) ?? 1)];
         for (int g = 0; g < groups.Count; g++)
         {
-            result[g, 0] = direction == 0 ? groups[g].Reverse : groups[g].Main;
+            for (int k = 0; k < result.GetLength(1); k++)
+                result[g, k] = direction == 0 ? groups[g].Reverse : groups[g].Main;
         }
         return result;
     }
