@@ -6,8 +6,9 @@ namespace PerfectIt.TaskPaneUI
     /// <summary>
     /// The task list's controls under the names the task pane uses. The five stacked result
     /// lists of the designer hold, from front to back, the tasks, the extra reverse forms, the
-    /// extra main forms, the reverse forms and the main forms of the current group; the lists
-    /// of the fix choices, the filters and the footer buttons are added here.
+    /// extra main forms, the reverse forms and the main forms of the current group (the pane's
+    /// *ListboxVisible methods bring them forward under their match-list names); the lists of the
+    /// fix choices, the filters and the footer buttons are added here.
     /// </summary>
     public partial class TaskListContainerPane
     {
