@@ -26,13 +26,20 @@ namespace Tests.Jobs10
                 // The checks come in their order; Next moves on until each issue of the sample shows.
                 Assert.True(NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel") + string.Join("\n", run.Dialogs));
                 Assert.Equal("Hyphenation", run.Text("checkNameLabel"));
-                Assert.StartsWith("e-mail", run.Text("PreferredRadioButton"));
-                Assert.StartsWith("email", run.Text("AlternativeRadioButton"));
+                // The preferred form is the one the listed location becomes.
+                Assert.StartsWith("email", run.Text("PreferredRadioButton"));
+                Assert.StartsWith("e-mail", run.Text("AlternativeRadioButton"));
                 Assert.Contains("sends an [e-mail] to every member", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
+                // The Word selection moves to the issue shown.
+                Assert.Equal("e-mail", run.Host.Word.Selection.Text);
 
                 Assert.True(NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));
+                Assert.Equal("organize", run.Host.Word.Selection.Text);
                 Assert.True(NextUntil(run, "analysed (1) / analyzed (1)"), run.Text("descriptionLabel"));
                 Assert.Contains("[analysed] by the team", run.Find<ListBox>("lbSpellingHyphenationList").Items[0].ToString());
+                // Back returns to the check's previous group.
+                run.Find<Button>("_prevButton").PerformClick();
+                Assert.True(HostRun.Pump(30000, () => run.Text("descriptionLabel") == "organize (1) / organise (1)"), run.Text("descriptionLabel"));
                 Assert.Empty(run.Dialogs);
             }
         }
@@ -49,6 +56,19 @@ namespace Tests.Jobs10
         }
 
         [Fact]
+        public void SummaryListsWhatEveryCheckFoundInOnePass()
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Host.ClickRibbon("SummaryId");
+                Assert.True(HostRun.Pump(120000, () => run.Dialogs.Any(d => d.Contains(" results:"))), string.Join("\n", run.Dialogs));
+                var summary = run.Dialogs.Single(d => d.Contains(" results:"));
+                Assert.Contains("e-mail", summary);
+                Assert.True(summary.Contains("organise"), summary);
+            }
+        }
+
+        [Fact]
         public void F6RoutesKeysToThePaneWhoseShortcutsAct()
         {
             using (var run = new CheckRun(Sample))
@@ -60,7 +80,7 @@ namespace Tests.Jobs10
 
                 Key(run, Keys.F6);
                 Key(run, Keys.N);
-                Assert.True(HostRun.Pump(30000, () => run.Text("descriptionLabel") != before));
+                Assert.True(HostRun.Pump(30000, () => run.Text("descriptionLabel") != before), before + string.Join("\n", run.Dialogs));
             }
         }
 
@@ -85,6 +105,66 @@ namespace Tests.Jobs10
                 var report = Application.OpenForms.OfType<ReportDisplay>().Single();
                 Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", CheckRun.Texts(report)));
             }
+        }
+
+        [Fact]
+        public void FixChangesTheTextAndUndoRestoresIt()
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Start();
+                Assert.True(NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
+                var list = run.Find<ListBox>("lbSpellingHyphenationList");
+                // Each group shows with the preferred form chosen, its locations listed.
+                Assert.True(run.Find<CheckBox>("PreferredRadioButton").Checked);
+                string Line(int i) => run.Host.Word.ActiveDocument.Content.Text.Split('\r')[i];
+                // The row's Fix button (Enter on the row) fixes it; on the fixed row it undoes.
+                list.SelectedIndex = 0;
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Contains("sends an email to", Line(1));
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Contains("sends an e-mail to", Line(1));
+                Key(run, Keys.F6);
+                Key(run, Keys.F);
+                Assert.Contains("sends an email to", Line(1));
+                Key(run, Keys.U);
+                Assert.Contains("sends an e-mail to", Line(1));
+
+                // The alternative form lists the other form's locations and fixes them to it.
+                Press(run.Find<CheckBox>("AlternativeRadioButton"), "OnClick", System.EventArgs.Empty);
+                Key(run, Keys.F);
+                Assert.Contains("will e-mail a summary", Line(2));
+                Assert.Empty(run.Dialogs);
+            }
+        }
+
+        /// <summary>A click or key on a control, as a user gives it.</summary>
+        private static void Press(Control control, string handler, System.EventArgs e)
+        {
+            control.GetType().GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { e });
+            HostRun.Pump(1000);
+        }
+
+        [Fact]
+        public void FixAllChangesEveryOccurrenceAndCountsThoseItCouldNot()
+        {
+            var path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(path, new[] { "Send an e-mail today.", "The e-mail arrived late.", "Reply by e-mail soon.", "An email came back." });
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                Assert.Equal("e-mail (3) / email (1)", run.Text("descriptionLabel"));
+                // A location the user changed by hand meanwhile can't be fixed: the summary counts it.
+                var doc = run.Host.Word.ActiveDocument;
+                var at = doc.Content.Text.IndexOf("by e-mail") + 3;
+                doc.Range(at, at + 6).Text = "email";
+                Press(run.Find<LinkLabel>("LinkError1"), "OnLinkClicked", new LinkLabelLinkClickedEventArgs(null));
+                HostRun.Pump(10000, () => run.Dialogs.Count > 1);
+                Assert.Equal("Send an email today.\rThe email arrived late.\rReply by email soon.\rAn email came back.\r", doc.Content.Text);
+                Assert.StartsWith("ConfirmBox", run.Dialogs[0]);
+                Assert.Equal("FlexiMessageBox: PerfectIt[564439382]1[564439398][564439364] OK", run.Dialogs[1]);
+            }
+            File.Delete(path);
         }
 
         [Fact]
