@@ -440,6 +440,10 @@ namespace PerfectIt
                 topMenu.menuLaunchSharedQA.Click += HandlePaneEventTwoAsync;
                 topMenu.menuLaunchPresetManagement.Click += HandlePaneEventThreeAsync;
                 topMenu.menuLaunchStyleManagement.Click += this.ManageStylesClick;
+                topMenu.menuAlwaysPreferFirst.Click += AlwaysPreferFirstClicked;
+                topMenu.menuAlwaysPreferSecond.Click += ShowAccessibleDescriptionClicked;
+                topMenu.menuNeverFind.Click += (sender, e) => GetCurrentCheckDescription();
+                topMenu.CheckDropDownButton.DropDownOpening += (sender, e) => ShowTeachChoices();
 
                 topMenu.menuHelp.Click += OnGettingStartedClicked;
                 topMenu.menuDebug.Click += OnUnderstandingTestsClicked;

@@ -98,10 +98,25 @@ namespace PerfectIt
                 sections.ParagraphRanges.Find(ParagraphKey.New(p)).IfSome(bounds =>
                 {
                     int start = bounds.StartValue, end = Math.Max(bounds.StartValue, bounds.EndValue - 1);
-                    if (start >= sections.Start.Value && end <= sections.End.Value) result.Add(docTesting.Range(start, end));
+                    if (start >= sections.Start.Value && end <= sections.End.Value && !IsInSkippedSection(docTesting.Range(start, end))) result.Add(docTesting.Range(start, end));
                 });
             }
             return result;
+        }
+
+        /// <summary>
+        /// Whether the sections the style skips hold the range, as <see cref="SearchRange"/> reads
+        /// them: text marked not to be proofed, italics, or a paragraph style to ignore.
+        /// </summary>
+        private bool IsInSkippedSection(Range rng)
+        {
+            var sections = oStyle?.TextSectionPreferences;
+            if (sections == null) return false;
+            var delimiter = StringResources.GetString(564407993);
+            return sections.IgnoreSectionsWithDoNotCheckSpelling && rng.NoProofing == -1
+                || sections.IgnoreItalics && rng.Font.Italic == -1
+                || !string.IsNullOrEmpty(sections.StyleToIgnore) && sections.StyleToIgnore != StringResources.GetString(564455763)
+                   && (delimiter + sections.StyleToIgnore.ToUpper() + delimiter).IndexOf(delimiter + rng.Style.NameLocal.ToUpper() + delimiter) > -1;
         }
 
         /// <summary>The places <paramref name="find"/> stands in the text, as document ranges.</summary>
@@ -114,7 +129,7 @@ namespace PerfectIt
             foreach (Match m in Regex.Matches(text, pattern, matchCase ? RegexOptions.None : RegexOptions.IgnoreCase))
             {
                 if (result.Count >= MaxLocationsPerGroup) break;
-                if (!sections.IsRangeAllowed(TextBounds.New(m.Index, m.Index + m.Length))) continue;
+                if (!sections.IsRangeAllowed(TextBounds.New(m.Index, m.Index + m.Length)) || IsInSkippedSection(docTesting.Range(m.Index, m.Index + m.Length))) continue;
                 result.Add(docTesting.Range(m.Index, m.Index + m.Length));
             }
             return result;

@@ -51,6 +51,11 @@ namespace PerfectIt.TaskPaneUI
         internal readonly MainStripMenuItemEx fdg = Check("fdg", string.Empty);
         internal readonly MainStripMenuItemEx fdh = Check("fdh", string.Empty);
 
+        // Teaching the style from the issue on screen (texts set when the menu opens)
+        internal readonly MainStripMenuItemEx menuAlwaysPreferFirst = Item("menuAlwaysPreferFirst", "Always prefer");
+        internal readonly MainStripMenuItemEx menuAlwaysPreferSecond = Item("menuAlwaysPreferSecond", "Always prefer");
+        internal readonly MainStripMenuItemEx menuNeverFind = Item("menuNeverFind", "Never find");
+
         // Labels on the strip
         internal readonly ToolStripLabel labelMainTreeView = new ToolStripLabel { Name = "labelMainTreeView" };
         internal readonly ToolStripLabel DocumentNameLabel = new ToolStripLabel { Name = "DocumentNameLabel", Alignment = ToolStripItemAlignment.Right };
@@ -78,7 +83,8 @@ namespace PerfectIt.TaskPaneUI
             {
                 buttonPreviousCheck, buttonNextCheck, buttonRunSubsystems, buttonRunReport,
                 new ToolStripSeparator(), buttonBatchEditing, buttonBatchEditingAll,
-                new ToolStripSeparator(), chkFix, chkMatchExtra, chkReverseExtra, fdf, fdg, fdh
+                new ToolStripSeparator(), chkFix, chkMatchExtra, chkReverseExtra, fdf, fdg, fdh,
+                new ToolStripSeparator(), menuAlwaysPreferFirst, menuAlwaysPreferSecond, menuNeverFind
             });
             MainStrip.Items.Insert(2, CheckDropDownButton);
             MainStrip.Items.Add(labelMainTreeView);

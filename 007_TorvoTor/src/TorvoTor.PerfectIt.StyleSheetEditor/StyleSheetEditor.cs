@@ -14,6 +14,7 @@ using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes;
+using TorvoTor.PerfectIt.Styles.DataTypes.Extensions;
 
 namespace TorvoTor.PerfectIt.StyleSheetEditor
 {
@@ -31,7 +32,8 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
         {
             Option,
             CustomOption,
-            FineTuning
+            FineTuning,
+            Section
         }
 
         /// <summary>What a grid row edits: the setting's check, kind, key and unique id, and its value when shown.</summary>
@@ -46,7 +48,14 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
             public bool IsFor(StyleKey key, int uniqueId) => UniqueId != 0 ? uniqueId == UniqueId : key == Key;
         }
 
-        private static readonly string[] KindNames = { "Option", "Custom option", "Fine tuning" };
+        /// <summary>The global settings that choose the sections of a document the checks skip.</summary>
+        private static readonly string[] SectionKeys =
+        {
+            StyleGlobalSettingExtensions.IgnoreFootnotes, StyleGlobalSettingExtensions.IgnoreReferences, StyleGlobalSettingExtensions.IgnoreItalics,
+            StyleGlobalSettingExtensions.IgnoreDoNotCheckSpelling, StyleGlobalSettingExtensions.StyleToIgnore
+        };
+
+        private static readonly string[] KindNames = { "Option", "Custom option", "Fine tuning", "Section" };
 
         private readonly IStyleService styleService;
         private readonly ILoggerService logger;
@@ -56,6 +65,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
         private readonly Panel logoPanel;
         private readonly Label styleLabel;
         private readonly DataGridView grid;
+        private readonly EditorMode mode;
         private StyleDefinition style;
 
         public StyleSheetEditor(IStyleService styleService, ILoggerService logger, IFeaturesService featuresService, Action showHelp,
@@ -67,6 +77,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
             this.showHelp = showHelp ?? (() => { });
             this.getShowAutosaveNotification = getShowAutosaveNotification ?? (() => false);
             this.setShowAutosaveNotification = setShowAutosaveNotification ?? (_ => { });
+            this.mode = mode;
 
             // With no current style the editor opens on the user's own default style.
             style = styleService.GetStyle(currentStyle).IfNone(() => styleService.GetStyle(defaultMyStyle).IfNone(StyleDefinition.Empty));
@@ -137,6 +148,12 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
             styleLabel.Text = style.Id.Name;
             grid.Rows.Clear();
 
+            // Opened to choose the sections (EditorMode.Edit), the editor lists first the style's
+            // settings for every check that name the parts of a document the checks skip.
+            if (mode == EditorMode.Edit)
+                foreach (var key in SectionKeys)
+                    AddRow("Sections", new SettingRow { Kind = SettingKind.Section, Key = key, Original = style.GlobalSettings.Get(key).IfNone(string.Empty) });
+
             foreach (var rules in style.Rules.OrderBy(r => r.CheckId.ToInt()))
             {
                 var checkName = CheckTypes.GetById(rules.CheckId).Map(c => c.DisplayName.Value).IfNone(rules.CheckId.Value);
@@ -199,7 +216,8 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
                 .Map(state => state.GetStyle());
 
             var saved = target.Bind(t => styleService.ProcessCommand(styleService.NewReplaceStyleCommand(
-                t.With(Rules: changes.Aggregate(t.Rules, (rules, c) => rules.Find(c.Row.CheckId)
+                t.With(GlobalSettings: changes.Where(c => c.Row.Kind == SettingKind.Section).Aggregate(t.GlobalSettings, (g, c) => g.Set(c.Row.Key, c.Value)),
+                    Rules: changes.Where(c => c.Row.Kind != SettingKind.Section).Aggregate(t.Rules, (rules, c) => rules.Find(c.Row.CheckId)
                     .Map(r => rules.AddOrUpdate(Change(r, c.Row, c.Value)))
                     .IfNone(rules))))));
 
