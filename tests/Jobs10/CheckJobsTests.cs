@@ -37,7 +37,7 @@ namespace Tests.Jobs10
             }
         }
 
-        private static bool NextUntil(CheckRun run, string description)
+        internal static bool NextUntil(CheckRun run, string description)
         {
             for (int i = 0; i < 6 && run.Text("descriptionLabel") != description; i++)
             {

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PerfectIt.Configuration;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.Jobs10
+{
+    /// <summary>
+    /// Teaching the style from an issue, choosing the checks and choosing the sections, each
+    /// followed by the next run. What they change in the per-user folder (MyStyle, the current
+    /// style, the chosen checks) is put back afterwards.
+    /// </summary>
+    public class TeachAndChooseTests
+    {
+        private static readonly string Sample = Path.Combine(StartTests.TestRoot(), "example", "sample.docx");
+
+        private static void KeepUserState(Action job)
+        {
+            var styles = SingletonServices.StyleService;
+            var prefs = SingletonServices.UserPreferencesService;
+            var myStyle = styles.GetStyle(SingletonServices.DefaultMyStyle);
+            var (current, standard, checks) = (prefs.CurrentStyle, prefs.DefaultStyle, prefs.SelectedChecks);
+            try
+            {
+                job();
+            }
+            finally
+            {
+                myStyle.IfSome(s => styles.ProcessCommand(styles.NewReplaceStyleCommand(s)));
+                (prefs.CurrentStyle, prefs.DefaultStyle, prefs.SelectedChecks) = (current, standard, checks);
+                prefs.Write();
+            }
+        }
+
+        /// <summary>Opens a dialog and fills it in as a user would, before the run's timer answers the rest.</summary>
+        private static void InDialog<T>(CheckRun run, Action open, Action<T> fill) where T : Form
+        {
+            var answer = (Timer)typeof(CheckRun).GetField("answer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(run);
+            answer.Stop();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (form == null) return;
+                    timer.Stop();
+                    answer.Start();
+                    fill(form);
+                };
+                timer.Start();
+                open();
+                HostRun.Pump(2000);
+            }
+            answer.Start();
+        }
+
+        private static ToolStripItem CheckMenu(CheckRun run, string item)
+        {
+            var menu = (ToolStripDropDownItem)run.Find<ToolStrip>("mainStrip").Items["Check_dropdown"];
+            menu.ShowDropDown();
+            menu.HideDropDown();
+            return menu.DropDownItems[item];
+        }
+
+        private static void Repeat(CheckRun run)
+        {
+            var before = run.Text("descriptionLabel");
+            run.Find<Button>("buttonRepeat").PerformClick();
+            // The check's introduction shows first, then its first issue.
+            HostRun.Pump(30000, () => run.Text("descriptionLabel") != before && run.Text("descriptionLabel") != StringResources.GetString(564439040));
+        }
+
+        private static void StartAgain(CheckRun run) => run.Host.Find<Button>(run.Pane, "StartButton").PerformClick();
+
+        [Fact]
+        public void AlwaysPreferAndNeverFindGoIntoTheStyleAndTheNextRunFollowsThem() => KeepUserState(() =>
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Start();
+                Assert.True(CheckJobsTests.NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
+                Assert.Equal("Always prefer \"email\"", CheckMenu(run, "menuAlwaysPreferSecond").Text);
+                CheckMenu(run, "menuAlwaysPreferFirst").PerformClick();
+                HostRun.Pump(1000);
+                Assert.Contains(run.Dialogs, d => d.Contains("'always prefer' choice") && d.Contains("suggestion e-mail"));
+                Assert.False(SingletonServices.StyleService.IsCurrentStyleReadOnly(run.Pane.Model.CurrentStyle));
+
+                // The re-run offers only the preferred form.
+                Repeat(run);
+                Assert.Equal("email (1) / e-mail (1)", run.Text("descriptionLabel"));
+                Assert.False(run.Find<Control>("AlternativeRadioButton").Visible);
+
+                Assert.True(CheckJobsTests.NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));
+                Assert.Equal("Never find \"organize\"", CheckMenu(run, "menuNeverFind").Text);
+                CheckMenu(run, "menuNeverFind").PerformClick();
+                HostRun.Pump(1000);
+                Repeat(run);
+                Assert.Equal("analysed (1) / analyzed (1)", run.Text("descriptionLabel"));
+            }
+        });
+
+        [Fact]
+        public void TheNextRunGoesThroughTheChosenChecksOnly() => KeepUserState(() =>
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Host.ClickRibbon("StartButtonId");
+                HostRun.Pump(10000, () => run.Pane?.Visible == true);
+                InDialog<TorvoTor.PerfectIt.Core.ChooseChecks>(run, run.Find<Button>("btnStartProof").PerformClick, dialog =>
+                {
+                    var list = run.Host.Find<CheckedListBox>(dialog, "lstChecks");
+                    run.Host.Find<Button>(dialog, "btnClearAll").PerformClick();
+                    list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Preferred spellings"), true);
+                    run.Host.Find<Button>(dialog, "btnOK").PerformClick();
+                });
+                StartAgain(run);
+                HostRun.Pump(90000, () => run.Text("descriptionLabel") == "organize (1) / organise (1)");
+                Assert.True(CheckJobsTests.NextUntil(run, "analysed (1) / analyzed (1)"));
+                Assert.Equal("Preferred spellings", run.Text("checkNameLabel"));
+                run.Find<Button>("_nextButton").PerformClick();
+                HostRun.Pump(5000, () => run.Text("checkNameLabel") != "Preferred spellings");
+                Assert.DoesNotContain(run.Text("checkNameLabel"), new[] { "International spelling", "Abbreviations defined twice" });
+            }
+        });
+
+        [Fact]
+        public void TheNextRunLeavesOutTheSectionsTheStyleSkips() => KeepUserState(() =>
+        {
+            using (var run = new CheckRun(Sample))
+            {
+                run.Host.ClickRibbon("StartButtonId");
+                HostRun.Pump(10000, () => run.Pane?.Visible == true);
+                Jobs11.StyleChoiceTests.Pick(run.Host.Find<ComboBox>(run.Host.Window, "250"), "MyStyle");
+                HostRun.Pump(500);
+                InDialog<TorvoTor.PerfectIt.StyleSheetEditor.StyleSheetEditor>(run, () => run.Host.ClickRibbon("SectionsId"), editor =>
+                {
+                    var rows = run.Host.Find<DataGridView>(editor, "gridSettings").Rows.Cast<DataGridViewRow>();
+                    rows.Single(r => r.Cells["Check"].Value.ToString() == "Sections" && r.Cells["Setting"].Value.ToString() == "StyleToIgnore").Cells["Value"].Value = "Normal";
+                    run.Host.Find<Button>(editor, "btnOK").PerformClick();
+                });
+                StartAgain(run);
+                // The body text is left out: the first issue is the headings'.
+                Assert.True(HostRun.Pump(90000, () => run.Text("checkNameLabel") == "Capitalisation of headings"), run.Text("checkNameLabel") + " " + run.Text("descriptionLabel"));
+            }
+        });
+    }
+}
