@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PerfectIt.Configuration;
+using PerfectIt.Models;
 using Tests.Start;
 using Xunit;
 
@@ -146,5 +147,30 @@ namespace Tests.Jobs10
                 Assert.True(HostRun.Pump(90000, () => run.Text("checkNameLabel") == "Capitalisation of headings"), run.Text("checkNameLabel") + " " + run.Text("descriptionLabel"));
             }
         });
+
+        [Fact]
+        public void TheRangeSearchLeavesOutTheSectionsTheStyleSkips()
+        {
+            using var doc = new Core.CoreTestDocument("Send an email today.", "Heading 1|The email arrived", "Reply by e-mail.", "Our email.");
+            var (gatherData, sections) = doc.Gathered();
+            using var styles = new Styles.StyleTestFolder();
+            var ranges = new PerfectIt.Ranges(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService(), doc.App, 16, doc.Document);
+            var text = doc.Document.Range().Text;
+            doc.Document.Range(text.IndexOf("email today"), text.IndexOf(" today")).Font.Italic = -1;
+            doc.HostApp.ActiveDocument.Range(text.IndexOf("email."), text.IndexOf("email.") + 5).NoProofing = -1;
+            int Found(bool italics, bool noProofing, string style)
+            {
+                ranges.oStyle = new TorvoTor.PerfectIt.Styles.Legacy.DataTypes.StyleResults();
+                (ranges.oStyle.TextSectionPreferences.IgnoreItalics, ranges.oStyle.TextSectionPreferences.IgnoreSectionsWithDoNotCheckSpelling, ranges.oStyle.TextSectionPreferences.StyleToIgnore) = (italics, noProofing, style);
+                return ranges.GetRangeArrays(new ProFeaturesService(), TorvoTor.PerfectIt.DataTypes.Styles.StyleId.New("Test"), TorvoTor.PerfectIt.Core.Checks.Configuration.CheckTypes.HyphenationWords, null,
+                    doc.Check(TorvoTor.PerfectIt.Core.Checks.Configuration.CheckTypes.HyphenationWords).ToCheckDataModel(), gatherData.arrExpectedParaTypes, sections, false, "test", string.Empty, gatherData.DocumentText).arrResultsCount[0, 0];
+            }
+
+            Assert.Equal(3, Found(false, false, string.Empty));
+            Assert.Equal(2, Found(true, false, string.Empty));
+            Assert.Equal(2, Found(false, true, string.Empty));
+            Assert.Equal(2, Found(false, false, "Heading 1"));
+            Assert.Equal(1, Found(false, false, "Normal"));
+        }
     }
 }
