@@ -124,6 +124,7 @@ namespace PerfectIt
 								MessageBoxButtons.OK,
 								MessageBoxIcon.Information);
 						};
+						this.CompleteCustomStyleChange();
 					},
 					Left: failure => this.ShowFailureDialog(failure));
 		}
@@ -157,10 +158,22 @@ namespace PerfectIt
 											MessageBoxButtons.OK,
 											MessageBoxIcon.Information);
 									};
+									this.CompleteCustomStyleChange();
 								},
 								Left: failure => this.ShowFailureDialog(failure));
 					},
 					Left: failure => this.ShowFailureDialog(failure));
+        }
+
+        /// <summary>
+        /// Once a user-defined entry is in the style: the style it went into becomes current (the
+        /// pane and its lists follow), then the deferred confirmation is shown.
+        /// </summary>
+        private void CompleteCustomStyleChange()
+        {
+            this.ShowStyleReturnBalloon(this.lastCustomStyleResult);
+            this.UpdateStyleOnUiThread(this.lastCustomStyleResult.GetStyle().Id);
+            this.OnChangesToRepairWindowComplete?.Invoke();
         }
 
         private async void OnExportReportClick(object sender, EventArgs e)

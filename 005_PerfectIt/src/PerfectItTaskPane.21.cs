@@ -110,8 +110,9 @@ namespace PerfectIt
             topMenu.menuAlwaysPreferFirst.Text = "Always prefer \"" + GetStatusText() + "\"";
             topMenu.menuAlwaysPreferSecond.Text = "Always prefer \"" + GetDebugText() + "\"";
             topMenu.menuNeverFind.Text = "Never find \"" + GetStatusText() + "\"";
+            topMenu.menuNeverFindEither.Text = "Never find \"" + GetStatusText() + "\" or \"" + GetDebugText() + "\"";
             topMenu.menuAlwaysPreferFirst.Enabled = topMenu.menuNeverFind.Enabled = onIssue && !string.IsNullOrEmpty(GetStatusText());
-            topMenu.menuAlwaysPreferSecond.Enabled = onIssue && !string.IsNullOrEmpty(GetDebugText());
+            topMenu.menuAlwaysPreferSecond.Enabled = topMenu.menuNeverFindEither.Enabled = onIssue && !string.IsNullOrEmpty(GetDebugText());
         }
 
         /// <summary>

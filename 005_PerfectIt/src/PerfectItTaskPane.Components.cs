@@ -443,6 +443,7 @@ namespace PerfectIt
                 topMenu.menuAlwaysPreferFirst.Click += AlwaysPreferFirstClicked;
                 topMenu.menuAlwaysPreferSecond.Click += ShowAccessibleDescriptionClicked;
                 topMenu.menuNeverFind.Click += (sender, e) => GetCurrentCheckDescription();
+                topMenu.menuNeverFindEither.Click += OnViewUserDefinedList;
                 topMenu.CheckDropDownButton.DropDownOpening += (sender, e) => ShowTeachChoices();
 
                 topMenu.menuHelp.Click += OnGettingStartedClicked;

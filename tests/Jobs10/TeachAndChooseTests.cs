@@ -100,6 +100,14 @@ namespace Tests.Jobs10
                 HostRun.Pump(1000);
                 Repeat(run);
                 Assert.Equal("analysed (1) / analyzed (1)", run.Text("descriptionLabel"));
+
+                // Neither form: both go into the user-defined list, and the check has nothing left.
+                Assert.Equal("Never find \"analysed\" or \"analyzed\"", CheckMenu(run, "menuNeverFindEither").Text);
+                CheckMenu(run, "menuNeverFindEither").PerformClick();
+                HostRun.Pump(1000);
+                Assert.Contains(run.Dialogs, d => d.Contains("]analyzed[") && d.Contains("]analysed["));
+                Repeat(run);
+                Assert.NotEqual("Preferred spellings", run.Text("checkNameLabel"));
             }
         });
 

@@ -55,6 +55,7 @@ namespace PerfectIt.TaskPaneUI
         internal readonly MainStripMenuItemEx menuAlwaysPreferFirst = Item("menuAlwaysPreferFirst", "Always prefer");
         internal readonly MainStripMenuItemEx menuAlwaysPreferSecond = Item("menuAlwaysPreferSecond", "Always prefer");
         internal readonly MainStripMenuItemEx menuNeverFind = Item("menuNeverFind", "Never find");
+        internal readonly MainStripMenuItemEx menuNeverFindEither = Item("menuNeverFindEither", "Never find either");
 
         // Labels on the strip
         internal readonly ToolStripLabel labelMainTreeView = new ToolStripLabel { Name = "labelMainTreeView" };
@@ -84,7 +85,7 @@ namespace PerfectIt.TaskPaneUI
                 buttonPreviousCheck, buttonNextCheck, buttonRunSubsystems, buttonRunReport,
                 new ToolStripSeparator(), buttonBatchEditing, buttonBatchEditingAll,
                 new ToolStripSeparator(), chkFix, chkMatchExtra, chkReverseExtra, fdf, fdg, fdh,
-                new ToolStripSeparator(), menuAlwaysPreferFirst, menuAlwaysPreferSecond, menuNeverFind
+                new ToolStripSeparator(), menuAlwaysPreferFirst, menuAlwaysPreferSecond, menuNeverFind, menuNeverFindEither
             });
             MainStrip.Items.Insert(2, CheckDropDownButton);
             MainStrip.Items.Add(labelMainTreeView);
