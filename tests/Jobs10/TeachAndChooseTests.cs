@@ -70,8 +70,13 @@ namespace Tests.Jobs10
         {
             var before = run.Text("descriptionLabel");
             run.Find<Button>("buttonRepeat").PerformClick();
-            // The check's introduction shows first, then its first issue.
-            HostRun.Pump(30000, () => run.Text("descriptionLabel") != before && run.Text("descriptionLabel") != StringResources.GetString(564439040));
+            // The check's introduction shows first, then its first issue (on Next, when the introduction waits).
+            var intro = StringResources.GetString(564439040);
+            if (!HostRun.Pump(10000, () => run.Text("descriptionLabel") != before && run.Text("descriptionLabel") != intro) && run.Text("descriptionLabel") == intro)
+            {
+                run.Find<Button>("_nextButton").PerformClick();
+                HostRun.Pump(30000, () => run.Text("descriptionLabel") != intro);
+            }
         }
 
         private static void StartAgain(CheckRun run) => run.Host.Find<Button>(run.Pane, "StartButton").PerformClick();
