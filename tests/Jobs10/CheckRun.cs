@@ -78,7 +78,7 @@ namespace Tests.Jobs10
             Host.ClickRibbon("StartButtonId");
             HostRun.Pump(10000, () => Pane?.Visible == true);
             Host.Find<Button>(Pane, "StartButton").PerformClick();
-            Xunit.Assert.True(HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible)), "no issues listed; " + string.Join("\n", Dialogs));
+            Xunit.Assert.True(HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible)), "no issues listed; " + Text("descriptionLabel") + "; " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "+" : "-") + string.Join(" ", Texts(f)))) + "; " + string.Join("\n", Dialogs));
         }
 
         /// <summary>The texts of a window and its controls; Mono's message box draws its text itself.</summary>

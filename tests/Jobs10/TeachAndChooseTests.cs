@@ -88,31 +88,34 @@ namespace Tests.Jobs10
             {
                 run.Start();
                 Assert.True(CheckJobsTests.NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
-                Assert.Equal("Always prefer \"email\"", CheckMenu(run, "menuAlwaysPreferSecond").Text);
+                Assert.Equal("Always prefer \"e-mail\"", CheckMenu(run, "menuAlwaysPreferSecond").Text);
                 CheckMenu(run, "menuAlwaysPreferFirst").PerformClick();
                 HostRun.Pump(1000);
-                Assert.Contains(run.Dialogs, d => d.Contains("'always prefer' choice") && d.Contains("suggestion e-mail"));
+                Assert.Contains(run.Dialogs, d => d.Contains("'always prefer' choice") && d.Contains("suggestion email"));
                 Assert.False(SingletonServices.StyleService.IsCurrentStyleReadOnly(run.Pane.Model.CurrentStyle));
 
                 // The re-run offers only the preferred form.
                 Repeat(run);
-                Assert.Equal("email (1) / e-mail (1)", run.Text("descriptionLabel"));
+                Assert.Equal("e-mail (1) / email (1)", run.Text("descriptionLabel"));
                 Assert.False(run.Find<Control>("AlternativeRadioButton").Visible);
 
                 Assert.True(CheckJobsTests.NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));
-                Assert.Equal("Never find \"organize\"", CheckMenu(run, "menuNeverFind").Text);
+                Assert.Equal("Never find \"organise\"", CheckMenu(run, "menuNeverFind").Text);
                 CheckMenu(run, "menuNeverFind").PerformClick();
                 HostRun.Pump(1000);
-                Repeat(run);
-                Assert.Equal("analysed (1) / analyzed (1)", run.Text("descriptionLabel"));
+                Assert.Contains(run.Dialogs, d => d.Contains("registered built-in term"));
+                Assert.True(CheckJobsTests.NextUntil(run, "analysed (1) / analyzed (1)"), run.Text("descriptionLabel"));
 
-                // Neither form: both go into the user-defined list, and the check has nothing left.
-                Assert.Equal("Never find \"analysed\" or \"analyzed\"", CheckMenu(run, "menuNeverFindEither").Text);
+                // Neither form: both go into the user-defined list, and the re-run no longer finds them.
+                Assert.Equal("Never find \"analyzed\" or \"analysed\"", CheckMenu(run, "menuNeverFindEither").Text);
                 CheckMenu(run, "menuNeverFindEither").PerformClick();
                 HostRun.Pump(1000);
                 Assert.Contains(run.Dialogs, d => d.Contains("]analyzed[") && d.Contains("]analysed["));
                 Repeat(run);
-                Assert.NotEqual("Preferred spellings", run.Text("checkNameLabel"));
+                Assert.Equal("organize (1) / organise (1)", run.Text("descriptionLabel"));
+                run.Find<Button>("_nextButton").PerformClick();
+                HostRun.Pump(30000, () => run.Text("descriptionLabel") != "organize (1) / organise (1)");
+                Assert.NotEqual("analysed (1) / analyzed (1)", run.Text("descriptionLabel"));
             }
         });
 

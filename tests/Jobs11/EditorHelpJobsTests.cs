@@ -16,6 +16,9 @@ namespace Tests.Jobs11
             {
                 run.ClickRibbon("StartButtonId");
                 Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
+                // A built-in style is read-only; the user's own style is the one that opens for editing.
+                StyleChoiceTests.Pick(run.Find<ComboBox>(run.Window, "250"), "MyStyle");
+                HostRun.Pump(500);
                 string editor = null;
                 using (new Answer(run.Window, form => { editor = form.GetType().Name + "|" + Answer.Texts(form); form.Close(); }))
                     run.ClickRibbon("ManageStyleSheetId", 3000);

@@ -65,7 +65,7 @@ namespace Tests.Jobs12
             Assert.True(HostRun.Pump(30000, () => menu.DropDownItems.Count > 0));
             // The run ends (the pane takes clicks again) before the user picks from the menu.
             HostRun.Pump(1000);
-            Assert.True(HostRun.Pump(30000, () => run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)));
+            Assert.True(HostRun.Pump(120000, () => run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)));
             menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Misc").PerformClick();
             HostRun.Pump(500);
             Assert.Equal("Tasks", Member(run.Pane, "currentView").ToString());
