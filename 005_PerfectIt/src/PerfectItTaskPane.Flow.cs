@@ -178,12 +178,11 @@ namespace PerfectIt
 
         private void SetUiState(UiState state)
         {
+            // Before a run of all checks (idle) and once its summary is listed, the pane takes
+            // clicks again and no wait form stands over it.
             Enabled = true;
             Cursor.Current = Cursors.Default;
-            if (state == UiState.Idle)
-            {
-                waitForm?.Hide();
-            }
+            waitForm?.Hide();
         }
 
         /// <summary>

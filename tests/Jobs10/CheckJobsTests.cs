@@ -65,6 +65,8 @@ namespace Tests.Jobs10
                 var summary = run.Dialogs.Single(d => d.Contains(" results:"));
                 Assert.Contains("e-mail", summary);
                 Assert.True(summary.Contains("organise"), summary);
+                // Once the summary is shown the run's wait form is gone.
+                Assert.True(HostRun.Pump(5000, () => !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)));
             }
         }
 
