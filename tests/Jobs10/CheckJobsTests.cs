@@ -150,8 +150,7 @@ namespace Tests.Jobs10
         [Fact]
         public void FixAllChangesEveryOccurrenceAndCountsThoseItCouldNot()
         {
-            var path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllLines(path, new[] { "Send an e-mail today.", "The e-mail arrived late.", "Reply by e-mail soon.", "An email came back." });
+            var path = HostRun.TextDocument(string.Join(System.Environment.NewLine, "Send an e-mail today.", "The e-mail arrived late.", "Reply by e-mail soon.", "An email came back.") + System.Environment.NewLine);
             using (var run = new CheckRun(path))
             {
                 run.Start();

@@ -16,7 +16,8 @@ namespace Tests.Jobs10
     /// </summary>
     internal sealed class CheckRun : IDisposable
     {
-        private readonly Timer answer = new Timer { Interval = 100 };
+        /// <summary>Answers the modal dialogs; a test that fills one in itself stops it meanwhile.</summary>
+        internal readonly Timer answer = new Timer { Interval = 100 };
 
         public CheckRun(string sample)
         {

@@ -39,7 +39,7 @@ namespace Tests.Jobs10
         /// <summary>Opens a dialog and fills it in as a user would, before the run's timer answers the rest.</summary>
         private static void InDialog<T>(CheckRun run, Action open, Action<T> fill) where T : Form
         {
-            var answer = (Timer)typeof(CheckRun).GetField("answer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(run);
+            var answer = run.answer;
             answer.Stop();
             using (var timer = new Timer { Interval = 50 })
             {

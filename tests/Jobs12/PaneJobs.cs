@@ -115,8 +115,7 @@ namespace Tests.Jobs12
         public void SpaceTasksCleanTheText()
         {
             var seen = new List<string>();
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(path, "One  two   three , four ; five .\r\n  Indented line stays.  \r\n");
+            var path = HostRun.TextDocument("One  two   three , four ; five .\r\n  Indented line stays.  \r\n");
             using (AnswerBoxes(seen))
             using (var run = new HostRun(path))
             {
@@ -208,8 +207,7 @@ namespace Tests.Jobs12
         public void LegalTipAndSeeMoreShow()
         {
             var seen = new List<string>();
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(path, "Whereas the plaintiff v. Smith sent an e-mail, the defendant sent an email.\r\nHereinafter the statute in Section 4 applies to the color of the centre.\r\n");
+            var path = HostRun.TextDocument("Whereas the plaintiff v. Smith sent an e-mail, the defendant sent an email.\r\nHereinafter the statute in Section 4 applies to the color of the centre.\r\n");
             using (AnswerBoxes(seen))
             using (var run = new HostRun(path))
             {

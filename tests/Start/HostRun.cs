@@ -71,6 +71,14 @@ namespace Tests.Start
             return path;
         }
 
+        /// <summary>A plain-text document holding <paramref name="text"/>, for a run that needs its own.</summary>
+        public static string TextDocument(string text)
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(path, text);
+            return path;
+        }
+
         public void Dispose()
         {
             // Work the pane still has under way (the next check, a delay) ends before its windows go.
