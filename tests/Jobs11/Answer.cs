@@ -7,7 +7,7 @@ namespace Tests.Jobs11
 {
     /// <summary>
     /// Answers the dialogs a job opens, as a user would: each new visible form other than the host
-    /// window is handed once to the handler (which must close it); a form the handler leaves
+    /// window, the pane and the run's wait form is handed once to the handler (which must close it); a form the handler leaves
     /// open is closed after the given time, so no test hangs.
     /// </summary>
     internal sealed class Answer : IDisposable
@@ -21,7 +21,7 @@ namespace Tests.Jobs11
             deadline = DateTime.Now.AddSeconds(seconds);
             timer.Tick += (s, e) =>
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != host && !(f is PerfectIt.PerfectItTaskPane) && f.Visible).ToList())
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != host && !(f is PerfectIt.PerfectItTaskPane) && !(f is TorvoTor.Controls.Forms.WaitForm) && f.Visible).ToList())
                 {
                     if (DateTime.Now > deadline)
                         form.Close();
