@@ -91,6 +91,7 @@ namespace Tests.Jobs11
         public void TraceEnableInTheLocalFolderTurnsFileLoggingOn()
         {
             var setting = Path.Combine(SingletonServices.LocalFolder, "Trace.Enable");
+            Directory.CreateDirectory(SingletonServices.LocalFolder);
             File.WriteAllText(setting, string.Empty);
             try
             {

@@ -63,7 +63,8 @@ namespace Tests.Jobs11
             }
             finally
             {
-                server.Kill();
+                if (!server.HasExited) // it leaves when the port is already served (a started add-in's stand-in)
+                    server.Kill();
             }
         }
     }
