@@ -55,7 +55,7 @@ namespace Tests.Core
                 "The Gross Domestic Plan (GDP) failed.",
                 "NATO was not defined.",
             };
-            Assert.Equal(new[] { "WHO / " }, Found(CheckTypes.AbbrevDefinedTwice, text));
+            Assert.Equal(new[] { "World Health Organization (WHO) / WHO" }, Found(CheckTypes.AbbrevDefinedTwice, text));
             Assert.Equal(new[] { "WHO / " }, Found(CheckTypes.AbbrevUsedBeforeDefinition, text));
             Assert.Equal(new[] { "GDP / Gross Domestic Plan" }, Found(CheckTypes.AbbrevWithTwoDefinitions, text));
             Assert.Equal(new[] { "NATO / " }, Found(CheckTypes.AbbrevWithoutDefinitions, text));

@@ -136,6 +136,13 @@ namespace Tests.Jobs10
                 Press(run.Find<CheckBox>("AlternativeRadioButton"), "OnClick", System.EventArgs.Empty);
                 Key(run, Keys.F);
                 Assert.Contains("will e-mail a summary", Line(2));
+
+                // Of an abbreviation defined twice the later definition becomes the abbreviation alone.
+                Assert.True(NextUntil(run, "World Health Organization (WHO) (2) / WHO (2)"), run.Text("descriptionLabel"));
+                Key(run, Keys.F);
+                Assert.StartsWith("The WHO also asks", Line(2));
+                Key(run, Keys.U);
+                Assert.StartsWith("The World Health Organization (WHO) also asks", Line(2));
                 Assert.Empty(run.Dialogs);
             }
         }

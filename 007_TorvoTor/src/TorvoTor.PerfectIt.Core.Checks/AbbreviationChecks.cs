@@ -82,11 +82,16 @@ public static class AbbreviationChecks
             Display = string.IsNullOrEmpty(definition) ? abbreviation : abbreviation + " (" + definition + ")",
         };
 
-    /// <summary>Abbreviations defined more than once with the same words.</summary>
+    /// <summary>
+    /// Abbreviations defined more than once with the same words. The pane's fix reads them as
+    /// its locations (main form: each definition with its bracket), the abbreviation a later
+    /// definition becomes (string column 1) and the definition (column 4).
+    /// </summary>
     public static List<ResultGroup> DefinedTwice(TextScanner scanner) =>
         Definitions(scanner).GroupBy(d => (d.Abbreviation, d.Definition.ToLowerInvariant()))
             .Where(g => g.Count() > 1)
-            .Select(g => Group(g.Key.Abbreviation, g.First().Definition, g.Count(), g.ElementAt(1).Paragraph, g.Select(d => d.Paragraph)))
+            .Select(g => Group(g.First().Definition + " (" + g.Key.Abbreviation + ")", g.First().Definition, g.Count(), g.ElementAt(1).Paragraph, g.Select(d => d.Paragraph), g.Key.Abbreviation))
+            .Select(group => { group.Display = group.Extra2; return group; })
             .ToList();
 
     /// <summary>Abbreviations defined with different words in different places.</summary>

@@ -81,7 +81,7 @@ public class Fix
     public bool[] DescriptionToDisplay(CheckType checkType)
     {
         bool hasReverse = !(checkType == CheckTypes.EditorialComments || checkType == CheckTypes.LongSentences || checkType == CheckTypes.LongQuotes
-                            || checkType == CheckTypes.AbbrevWithoutDefinitions || checkType == CheckTypes.AbbrevNotUsed
+                            || checkType == CheckTypes.AbbrevWithoutDefinitions || checkType == CheckTypes.AbbrevNotUsed || checkType == CheckTypes.AbbrevDefinedTwice
                             || checkType == CheckTypes.AbbrevUsedOnlyOnce || checkType == CheckTypes.TableTitlesMissing);
         return new[] { true, hasReverse, hasReverse, !hasReverse, false };
     }
