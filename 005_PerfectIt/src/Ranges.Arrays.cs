@@ -67,6 +67,12 @@ namespace PerfectIt
                     bool wholeWord = SearchFunctions.AllowWholeWordSearch(checkType);
                     main[g] = TextRanges(text, group.Main, group.MatchCase, wholeWord, oSections);
                     reverse[g] = TextRanges(text, group.Reverse, group.MatchCase, wholeWord, oSections);
+                    // An abbreviation used before its definition: the uses before the first definition, then that definition.
+                    if (checkType == CheckTypes.AbbrevUsedBeforeDefinition && reverse[g].Count > 0)
+                    {
+                        main[g] = main[g].Where(r => r.Start < reverse[g][0].Start).Concat(reverse[g].Take(1)).ToList();
+                        reverse[g].Clear();
+                    }
                 }
             }
 

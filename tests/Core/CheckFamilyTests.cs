@@ -56,7 +56,7 @@ namespace Tests.Core
                 "NATO was not defined.",
             };
             Assert.Equal(new[] { "World Health Organization (WHO) / WHO" }, Found(CheckTypes.AbbrevDefinedTwice, text));
-            Assert.Equal(new[] { "WHO / " }, Found(CheckTypes.AbbrevUsedBeforeDefinition, text));
+            Assert.Equal(new[] { "WHO / World Health Organization (WHO)" }, Found(CheckTypes.AbbrevUsedBeforeDefinition, text));
             Assert.Equal(new[] { "GDP / Gross Domestic Plan" }, Found(CheckTypes.AbbrevWithTwoDefinitions, text));
             Assert.Equal(new[] { "NATO / " }, Found(CheckTypes.AbbrevWithoutDefinitions, text));
             Assert.Equal(new[] { "GDP / " }, Found(CheckTypes.AbbrevNotUsed, text));

@@ -176,6 +176,29 @@ namespace Tests.Jobs10
         }
 
         [Fact]
+        public void FixMovesAnAbbreviationsDefinitionToItsFirstUse()
+        {
+            var path = HostRun.TextDocument(string.Join(System.Environment.NewLine, "The WHO met.", "The World Health Organization (WHO) said so.") + System.Environment.NewLine);
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                Assert.Equal("WHO (2) / World Health Organization (WHO) (0)", run.Text("descriptionLabel"));
+                var list = run.Find<ListBox>("lbSpellingHyphenationList");
+                string Text() => run.Host.Word.ActiveDocument.Content.Text;
+                // The use takes the definition; the definition, the last line, becomes the abbreviation alone.
+                foreach (var row in new[] { 0, 1 })
+                {
+                    list.SelectedIndex = row;
+                    Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                }
+                Assert.Equal("The World Health Organization (WHO) met.\rThe WHO said so.\r", Text());
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("The World Health Organization (WHO) met.\rThe World Health Organization (WHO) said so.\r", Text());
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void TheFixAreaShowsBothFormsOrADescriptionAlone()
         {
             var fix = new Fix(null, null);

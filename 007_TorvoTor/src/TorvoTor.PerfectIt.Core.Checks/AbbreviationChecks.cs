@@ -107,7 +107,12 @@ public static class AbbreviationChecks
                 return group;
             }).ToList();
 
-    /// <summary>Abbreviations used before the place they are defined.</summary>
+    /// <summary>
+    /// Abbreviations used before the place they are defined. The pane lists the uses before the
+    /// first definition (main form: the abbreviation), fixed to the definition with its bracket
+    /// (reverse form), and that definition as the last line, fixed to the abbreviation alone; its
+    /// fix reads the abbreviation from string column 3 and the definition from column 4.
+    /// </summary>
     public static List<ResultGroup> UsedBeforeDefinition(TextScanner scanner)
     {
         var definitions = Definitions(scanner);
@@ -116,7 +121,9 @@ public static class AbbreviationChecks
         {
             var early = Uses(scanner, first.Abbreviation, definitions).Where(u => u.CompareTo(first.Position) < 0).ToList();
             if (early.Count == 0) continue;
-            result.Add(Group(first.Abbreviation, first.Definition, early.Count, early[0].Paragraph, early.Select(u => u.Paragraph)));
+            var group = Group(first.Abbreviation, first.Abbreviation, early.Count, early[0].Paragraph, early.Select(u => u.Paragraph), first.Definition + " (" + first.Abbreviation + ")");
+            group.Display = first.Definition;
+            result.Add(group);
         }
         return result;
     }

@@ -81,7 +81,7 @@ public class Fix
     public bool[] DescriptionToDisplay(CheckType checkType)
     {
         bool hasReverse = !(checkType == CheckTypes.EditorialComments || checkType == CheckTypes.LongSentences || checkType == CheckTypes.LongQuotes
-                            || checkType == CheckTypes.AbbrevWithoutDefinitions || checkType == CheckTypes.AbbrevNotUsed || checkType == CheckTypes.AbbrevDefinedTwice
+                            || checkType == CheckTypes.AbbrevWithoutDefinitions || checkType == CheckTypes.AbbrevNotUsed || checkType == CheckTypes.AbbrevDefinedTwice || checkType == CheckTypes.AbbrevUsedBeforeDefinition
                             || checkType == CheckTypes.AbbrevUsedOnlyOnce || checkType == CheckTypes.TableTitlesMissing);
         return new[] { true, hasReverse, hasReverse, !hasReverse, false };
     }
@@ -115,6 +115,8 @@ public class Fix
             if (trimmed.EndsWith("; and") || trimmed.EndsWith("; or")) stripped = trimmed.Substring(0, trimmed.LastIndexOf(';'));
             return stripped + wanted + found.Substring(trimmed.Length);
         }
+        // An abbreviation used before its definition takes the definition; the definition becomes the abbreviation alone.
+        if (checkType == CheckTypes.AbbrevUsedBeforeDefinition) return found == group.Reverse ? group.Main : group.Reverse;
         var replacement = direction == 1 ? group.Main : group.Reverse;
         return string.IsNullOrEmpty(replacement) ? found : MatchCapitals(found, replacement);
     }
