@@ -130,11 +130,12 @@ namespace PerfectIt
         /// <summary>Runs the current check again from its start.</summary>
         private Task RefreshAsync() => SetAnimation();
 
-        /// <summary>Reads the styles again and runs the current check with them.</summary>
+        /// <summary>Reads the styles again, lists them and returns to the start view.</summary>
         private Task ReloadStylesAsync()
         {
             StyleService.RebuildCache();
-            return RefreshAsync();
+            FillListOfStyles();
+            return ResetCheckAsync();
         }
 
         private Task ResetCheckAsync()
@@ -235,7 +236,7 @@ namespace PerfectIt
 
         private async void OnPaneActivatedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(InitializeAsync3);
 
-        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
+        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(IssueClick);
 
         private async void OnPaneRefreshAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
 

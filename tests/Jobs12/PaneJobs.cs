@@ -187,6 +187,29 @@ namespace Tests.Jobs12
             }
         }
 
+        [Fact]
+        public void RepeatAndRefreshSettingsReturnToTheStartView()
+        {
+            var seen = new List<string>();
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(HostRun.CopyOf(Sample)))
+            {
+                // The current check's Repeat button: the passes are cleared and the pane is back home.
+                run.ClickRibbon("StartButtonId");
+                Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
+                run.Find<Button>(run.Pane, "StartButton").PerformClick();
+                var repeat = (Button)Member(Member(run.Pane, "CurrentCheckInfo"), "buttonRepeat");
+                Assert.True(HostRun.Pump(120000, () => repeat.Visible && run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)), string.Join("\n", seen));
+                repeat.PerformClick();
+                Assert.True(HostRun.Pump(5000, () => Member(run.Pane, "currentView").ToString() == "Start"));
+
+                // The menu's Refresh settings from the Tasks view: the styles read and listed again, the start view.
+                OpenTasks(run);
+                ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
+                Assert.True(HostRun.Pump(5000, () => Member(run.Pane, "currentView").ToString() == "Start"));
+            }
+        }
+
         /// <summary>The texts of the tooltips and balloons on screen.</summary>
         private static IEnumerable<string> Tips()
         {
