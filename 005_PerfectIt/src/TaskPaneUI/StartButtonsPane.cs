@@ -27,7 +27,10 @@ namespace PerfectIt.TaskPaneUI
         /// <summary>Opens the choice of the checks to run.</summary>
         internal readonly TorvoTor.Controls.SimpleButton btnStartProof;
 
-        /// <summary>Opens the choice of the fix (anchor of the fix balloon).</summary>
+        /// <summary>
+        /// Opens the choice of the fix (anchor of the start view's balloons). The pane offsets those
+        /// balloons by its left edge, so it sits at the left and they stay on the pane.
+        /// </summary>
         internal readonly TorvoTor.Controls.SimpleButton buttonChooseFix;
 
         /// <summary>Opens the management of the styles (presets).</summary>
@@ -63,16 +66,18 @@ namespace PerfectIt.TaskPaneUI
             styleLabel = new System.Windows.Forms.Label { Name = "styleLabel", Location = new Point(64, 40), Size = new Size(228, 48), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
             StartButton = new TorvoTor.Controls.BlueButton { Name = "StartButton", Text = "Start", Location = new Point(8, 96), Size = new Size(136, 30) };
             btnStartProof = new TorvoTor.Controls.SimpleButton { Name = "btnStartProof", Text = "Choose checks", Location = new Point(156, 96), Size = new Size(136, 30) };
-            buttonChooseFix = new TorvoTor.Controls.SimpleButton { Name = "buttonChooseFix", Text = "Choose fix", Location = new Point(156, 96), Size = new Size(136, 30), Visible = false };
+            buttonChooseFix = new TorvoTor.Controls.SimpleButton { Name = "buttonChooseFix", Text = "Choose fix", Location = new Point(8, 96), Size = new Size(136, 30), Visible = false };
             linkManagePresets = new System.Windows.Forms.LinkLabel { Name = "linkManagePresets", Text = "Manage styles", AutoSize = true, Location = new Point(8, 134) };
             unregisteredLabel = new System.Windows.Forms.LinkLabel { Name = "unregisteredLabel", Text = "Unregistered: activate", AutoSize = true, Location = new Point(156, 134), Visible = false };
 
             StartButton.Click += async (s, e) => await StartAsync();
             unregisteredLabel.LinkClicked += (s, e) => _activate?.Invoke();
 
+            // The size comes first: the right-anchored controls keep their distance to the edge of
+            // the size they were added at.
+            Size = new Size(300, 158);
             Controls.AddRange(new Control[] { StyleNames, stylePicture, styleLabel, StartButton, btnStartProof, buttonChooseFix, linkManagePresets, unregisteredLabel });
             Name = "StartButtonsPane";
-            Size = new Size(300, 158);
         }
 
         private async Task StartAsync()

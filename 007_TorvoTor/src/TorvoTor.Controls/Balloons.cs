@@ -4,7 +4,8 @@ namespace TorvoTor.Controls
 {
     /// <summary>
     /// The one-time help balloons of the task pane: a title and a text for each purpose, and
-    /// whether it has been shown in this session.
+    /// whether it has been shown in this session. A balloon is as wide as its longest line, so the
+    /// texts come in lines short enough for the task pane.
     /// </summary>
     public class Balloons
     {
@@ -53,9 +54,9 @@ namespace TorvoTor.Controls
             Set(BalloonPurpose.Contractions, "Contractions",
                 "These contractions may be out of place in formal writing.");
             Set(BalloonPurpose.BalloonDiscoverLegalStyle, "Legal style",
-                "A style for legal documents is available from the style list.");
+                "A style for legal documents is\navailable from the style list.");
             Set(BalloonPurpose.BalloonForSwitchToLegalStyle, "Legal document",
-                "This looks like a legal document. Switch to the legal style for checks suited to it.");
+                "This looks like a legal document.\nSwitch to the legal style for\nchecks suited to it.");
         }
 
         private void Set(BalloonPurpose purpose, string title, string text)
