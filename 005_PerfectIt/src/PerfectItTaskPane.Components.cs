@@ -434,7 +434,7 @@ namespace PerfectIt
                 topMenu.menuOptions.Click += OptionsMenuItemClick;
                 topMenu.menuTaskPaneHorizontal.Click += OnHideRequested;
                 topMenu.menuTaskPaneVertical.Click += (OnPaneRefreshAsync);
-                topMenu.menuRefreshSettings.Click += async (sender, e) => await ExecuteSafelyAsync(UpdateClick);
+                topMenu.menuRefreshSettings.Click += (OnPaneClosedAsync);
                 topMenu.menuReset.Click += ResetButton_Click;
                 topMenu.menuLaunchInSituQA.Click += HandlePaneEventOneAsync;
                 topMenu.menuLaunchSharedQA.Click += HandlePaneEventTwoAsync;

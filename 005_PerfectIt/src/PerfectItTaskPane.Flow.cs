@@ -130,12 +130,11 @@ namespace PerfectIt
         /// <summary>Runs the current check again from its start.</summary>
         private Task RefreshAsync() => SetAnimation();
 
-        /// <summary>Reads the styles again, lists them and returns to the start view.</summary>
+        /// <summary>Reads the styles again and runs the current check with them.</summary>
         private Task ReloadStylesAsync()
         {
             StyleService.RebuildCache();
-            FillListOfStyles();
-            return ResetCheckAsync();
+            return RefreshAsync();
         }
 
         private Task ResetCheckAsync()
@@ -236,7 +235,8 @@ namespace PerfectIt
 
         private async void OnPaneActivatedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(InitializeAsync3);
 
-        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(IssueClick);
+        /// <summary>The current check's Repeat button and the menu's Refresh settings: reads the styles again and runs the check again with them.</summary>
+        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(UpdateClick);
 
         private async void OnPaneRefreshAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
 

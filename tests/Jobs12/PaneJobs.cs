@@ -188,25 +188,29 @@ namespace Tests.Jobs12
         }
 
         [Fact]
-        public void RepeatAndRefreshSettingsReturnToTheStartView()
+        public void RefreshSettingsReadsTheStylesAgainAndRepeatsTheCheck()
         {
             var seen = new List<string>();
             using (AnswerBoxes(seen))
             using (var run = new HostRun(HostRun.CopyOf(Sample)))
             {
-                // The current check's Repeat button: the passes are cleared and the pane is back home.
                 run.ClickRibbon("StartButtonId");
                 Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
                 run.Find<Button>(run.Pane, "StartButton").PerformClick();
                 var repeat = (Button)Member(Member(run.Pane, "CurrentCheckInfo"), "buttonRepeat");
-                Assert.True(HostRun.Pump(120000, () => repeat.Visible && run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)), string.Join("\n", seen));
-                repeat.PerformClick();
-                Assert.True(HostRun.Pump(5000, () => Member(run.Pane, "currentView").ToString() == "Start"));
+                Func<bool> idle = () => repeat.Visible && run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible);
+                Assert.True(HostRun.Pump(120000, idle), string.Join("\n", seen));
+                var check = run.Pane.Model.CurrentCheck;
 
-                // The menu's Refresh settings from the Tasks view: the styles read and listed again, the start view.
-                OpenTasks(run);
+                // Another window's add-in deletes a style from the shared library: Refresh settings
+                // (the Repeat button's handler too) reads the library again and runs the check again.
+                var styles = PerfectIt.Configuration.SingletonServices.StyleService;
+                var other = styles.GetAllStyles().First(s => s.Id.Name == "US English").Id;
+                PerfectIt.Configuration.SingletonServices.StyleRepository.Delete("DeleteStyle", other);
                 ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
-                Assert.True(HostRun.Pump(5000, () => Member(run.Pane, "currentView").ToString() == "Start"));
+                Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));
+                Assert.Equal(check, run.Pane.Model.CurrentCheck);
+                Assert.Equal("TestInfo", Member(run.Pane, "currentView").ToString());
             }
         }
 
