@@ -235,7 +235,8 @@ namespace PerfectIt
 
         private async void OnPaneActivatedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(InitializeAsync3);
 
-        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
+        /// <summary>The current check's Repeat button and the menu's Refresh settings: reads the styles again and runs the check again with them.</summary>
+        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(UpdateClick);
 
         private async void OnPaneRefreshAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
 

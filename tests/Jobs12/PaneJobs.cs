@@ -187,6 +187,33 @@ namespace Tests.Jobs12
             }
         }
 
+        [Fact]
+        public void RefreshSettingsReadsTheStylesAgainAndRepeatsTheCheck()
+        {
+            var seen = new List<string>();
+            using (AnswerBoxes(seen))
+            using (var run = new HostRun(HostRun.CopyOf(Sample)))
+            {
+                run.ClickRibbon("StartButtonId");
+                Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
+                run.Find<Button>(run.Pane, "StartButton").PerformClick();
+                var repeat = (Button)Member(Member(run.Pane, "CurrentCheckInfo"), "buttonRepeat");
+                Func<bool> idle = () => repeat.Visible && run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible);
+                Assert.True(HostRun.Pump(120000, idle), string.Join("\n", seen));
+                var check = run.Pane.Model.CurrentCheck;
+
+                // Another window's add-in deletes a style from the shared library: Refresh settings
+                // (the Repeat button's handler too) reads the library again and runs the check again.
+                var styles = PerfectIt.Configuration.SingletonServices.StyleService;
+                var other = styles.GetAllStyles().First(s => s.Id.Name == "US English").Id;
+                PerfectIt.Configuration.SingletonServices.StyleRepository.Delete("DeleteStyle", other);
+                ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
+                Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));
+                Assert.Equal(check, run.Pane.Model.CurrentCheck);
+                Assert.Equal("TestInfo", Member(run.Pane, "currentView").ToString());
+            }
+        }
+
         /// <summary>The texts of the tooltips and balloons on screen.</summary>
         private static IEnumerable<string> Tips()
         {
