@@ -55,18 +55,28 @@ namespace Tests.Jobs12
         private static IEnumerable<Control> Descendants(Control root) =>
             root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
-        /// <summary>Starts the pane's checks and opens the Tasks view from the checks menu.</summary>
-        internal static void OpenTasks(HostRun run)
+        /// <summary>The pane takes clicks: no run's wait form is showing.</summary>
+        private static bool Idle(HostRun run) =>
+            run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible);
+
+        /// <summary>Starts the pane's checks and waits until the run ends and the pane takes clicks again.</summary>
+        private static ToolStripMenuItem StartChecks(HostRun run)
         {
             run.ClickRibbon("StartButtonId");
             Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
             run.Find<Button>(run.Pane, "StartButton").PerformClick();
             var menu = (ToolStripMenuItem)Member(Member(run.Pane, "EnsureTopMenu"), "buttonRunSubsystems");
             Assert.True(HostRun.Pump(30000, () => menu.DropDownItems.Count > 0));
-            // The run ends (the pane takes clicks again) before the user picks from the menu.
             HostRun.Pump(1000);
-            Assert.True(HostRun.Pump(120000, () => run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)));
-            menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Misc").PerformClick();
+            Assert.True(HostRun.Pump(120000, () => Idle(run)));
+            return menu;
+        }
+
+        /// <summary>Starts the pane's checks and opens the Tasks view from the checks menu.</summary>
+        internal static void OpenTasks(HostRun run)
+        {
+            // The run ends (the pane takes clicks again) before the user picks from the menu.
+            StartChecks(run).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Misc").PerformClick();
             HostRun.Pump(500);
             Assert.Equal("Tasks", Member(run.Pane, "currentView").ToString());
         }
@@ -194,11 +204,9 @@ namespace Tests.Jobs12
             using (AnswerBoxes(seen))
             using (var run = new HostRun(HostRun.CopyOf(Sample)))
             {
-                run.ClickRibbon("StartButtonId");
-                Assert.True(HostRun.Pump(10000, () => run.Pane?.Visible == true));
-                run.Find<Button>(run.Pane, "StartButton").PerformClick();
+                StartChecks(run);
                 var repeat = (Button)Member(Member(run.Pane, "CurrentCheckInfo"), "buttonRepeat");
-                Func<bool> idle = () => repeat.Visible && run.Pane.Enabled && !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible);
+                Func<bool> idle = () => repeat.Visible && Idle(run);
                 Assert.True(HostRun.Pump(120000, idle), string.Join("\n", seen));
                 var check = run.Pane.Model.CurrentCheck;
 

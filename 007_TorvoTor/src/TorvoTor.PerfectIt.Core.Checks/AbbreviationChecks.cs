@@ -90,9 +90,12 @@ public static class AbbreviationChecks
     public static List<ResultGroup> DefinedTwice(TextScanner scanner) =>
         Definitions(scanner).GroupBy(d => (d.Abbreviation, d.Definition.ToLowerInvariant()))
             .Where(g => g.Count() > 1)
-            .Select(g => Group(g.First().Definition + " (" + g.Key.Abbreviation + ")", g.First().Definition, g.Count(), g.ElementAt(1).Paragraph, g.Select(d => d.Paragraph), g.Key.Abbreviation))
-            .Select(group => { group.Display = group.Extra2; return group; })
-            .ToList();
+            .Select(g =>
+            {
+                var group = Group(g.First().Definition + " (" + g.Key.Abbreviation + ")", g.First().Definition, g.Count(), g.ElementAt(1).Paragraph, g.Select(d => d.Paragraph), g.Key.Abbreviation);
+                group.Display = g.First().Definition;
+                return group;
+            }).ToList();
 
     /// <summary>Abbreviations defined with different words in different places.</summary>
     public static List<ResultGroup> WithTwoDefinitions(TextScanner scanner) =>
