@@ -1,9 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Microsoft.Win32;
+using PerfectIt.Configuration;
 using PerfectIt.DataTypes;
 using PerfectIt.Helpers;
 using PerfectIt.Licensing;
+using PerfectIt.Services;
 using TorvoTor.Licensing.Core.Extensions;
 using TorvoTor.Licensing.Core.Models;
 using TorvoTor.Licensing.Core.Repositories;
@@ -104,19 +107,73 @@ namespace Tests.Data
 
             var expiry = new DateTime(2030, 1, 2, 3, 4, 5);
             install.WriteLicense(new LicenseData { Name = "Site", Email = "s@b.example", Key = "S", LicenseVersion = LicenseVersion.V6, LicenseProperties = new TimedLicenseProperties(expiry, 7, StyleLocks.LockedStyles, true) });
-            install.WriteTrial(new TrialData(expiry));
             Assert.Null(registration.ReadInstalledLicense());
             var site = registration.ReadStoredLicense();
             var props = Assert.IsType<TimedLicenseProperties>(site.LicenseProperties);
             Assert.Equal(("Site", "S", LicenseVersion.V6, expiry, 7, StyleLocks.LockedStyles, true),
                 (site.Name, site.Key, site.LicenseVersion, props.Expiry, props.GracePeriod, props.StyleLock, props.ActivationRequired));
-            Assert.True(registration.ReadStoredTrial(out var trial));
-            Assert.Equal(expiry, trial.Expiry);
 
             registration.InstallLicense(new LicenseData { Name = "Me", Email = "m@b.example", Key = "M" });
             Assert.Equal("M", registration.ReadInstalledLicense().Key);
             Assert.Equal("M", registration.ReadStoredLicense().Key);
             Assert.Null(registration.ReadInstalledLicense().LicenseProperties);
+        }
+    }
+
+    /// <summary>
+    /// The licence state as the add-in loads it at its start (LoadingService.Initialize with the
+    /// add-in's own services), the licence-server stand-in refusing. Run in a new empty HOME: the
+    /// add-in's registry key there is removed after each test.
+    /// </summary>
+    public sealed class LicensingStartTests : IDisposable
+    {
+        private readonly Process server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LicenseServer.exe") + "\" --seconds 60") { UseShellExecute = false, RedirectStandardOutput = true });
+
+        public LicensingStartTests() =>
+            server.StandardOutput.ReadLine(); // listening, or gone when the port is already served (it refuses either way)
+
+        public void Dispose()
+        {
+            if (!server.HasExited)
+                server.Kill();
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\" + SingletonServices.ProductName, false);
+        }
+
+        private static LicenseDataModel Load() =>
+            LoadingService.Initialize(SingletonServices.StyleService, SingletonServices.LicenseRegistrationService, SingletonServices.LicenseModel, false)
+                .Match(loaded => loaded.Item1, failure => throw new Exception(failure.Message));
+
+        [Fact]
+        public void TrialInTheInstallFolderIsNotTakenTheUsersTrialIsInstalled()
+        {
+            var file = Path.Combine(SingletonServices.InstallFolder, "license.json");
+            File.WriteAllText(file, "{\"trialExpiry\":\"2099-01-01T00:00:00\"}");
+            try
+            {
+                var model = Load();
+                Assert.True(model.TrialValid && model.TrialInstalled && !model.IsRegistered);
+                Assert.InRange(model.Trial.Expiry.DaysUntil(), Registration.TrialPeriodDays - 1, Registration.TrialPeriodDays);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void RefusedStoredLicenceUnlocksNoStyle()
+        {
+            new RegistryLicenseStorageRepository(new MemoryLoggerService(), SingletonServices.ProductName).WriteLicense(new LicenseData
+            {
+                Name = "A User", Email = "someone@example.com", Key = "KEY-1234", LicenseVersion = LicenseVersion.V6,
+                LicenseProperties = new TimedLicenseProperties(DateTime.Now.AddYears(1), 30, StyleLocks.LockedStyles, false),
+            });
+            var locked = Tests.Styles.StyleTestFolder.Style("Locked");
+            locked = locked.With(GlobalSettings: locked.GlobalSettings.WithLocks(StyleLocks.LockedStyles));
+
+            var model = Load();
+            Assert.False(model.IsRegistered);
+            Assert.True(LicenseDataHelpers.IsStyleLocked(model, locked));
         }
     }
 }

@@ -12,8 +12,9 @@ namespace TorvoTor.Licensing.Core.Repositories
     /// <summary>
     /// The licence registration of the current user. Licences and trials are installed in the
     /// user's repository; a licence placed in the installation's repository is read when the user
-    /// has none. A licence counts as valid only when the licensing server accepts it; the server's
-    /// answer tells the licence type, version and subscription properties.
+    /// has none. The trial is only the one installed for the user. A licence counts as valid only
+    /// when the licensing server accepts it; the server's answer tells the licence type, version
+    /// and subscription properties.
     /// </summary>
     public class Registration : ILicenseRegistration
     {
@@ -44,11 +45,17 @@ namespace TorvoTor.Licensing.Core.Repositories
         /// <summary>
         /// A licence without a valid name, email or key is refused without asking the server.
         /// When the server cannot be reached, <see cref="HitError"/> is set and the licence is
-        /// refused.
+        /// refused. What the licence grants (expiry, grace period, style locks) comes only from
+        /// the server's answer: a refused licence keeps no stored properties.
         /// </summary>
         public bool VerifyLicense(LicenseData license)
         {
             HitError = false;
+            if (license != null)
+            {
+                license.LicenseProperties = null;
+            }
+
             if (license == null || !license.IsNameValid() || !license.IsEmailValid() || string.IsNullOrWhiteSpace(license.Key))
             {
                 return false;
@@ -97,7 +104,7 @@ namespace TorvoTor.Licensing.Core.Repositories
 
         public bool ReadStoredTrial(out TrialData trial)
         {
-            var stored = userRepository.ReadTrial() ?? installRepository.ReadTrial();
+            var stored = userRepository.ReadTrial();
             trial = stored ?? TrialData.None;
             return stored != null;
         }
