@@ -162,6 +162,8 @@ namespace Tests.Jobs12
                 Assert.True(report != null, string.Join("\n", seen));
                 var text = run.Find<TextBox>(report, "txt_Report").Text;
                 Assert.Contains("Hyphenation", text);
+                // Every check run is named, those that found nothing too.
+                Assert.DoesNotContain(text.Split('\n'), line => line.StartsWith(": "));
                 run.Find<Button>(report, "button_Save").PerformClick();
                 HostRun.Pump(500);
                 Assert.Equal(text, Clipboard.GetText());

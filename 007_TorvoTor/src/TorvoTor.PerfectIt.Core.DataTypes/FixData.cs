@@ -9,7 +9,7 @@ namespace TorvoTor.PerfectIt.Core.DataTypes;
 /// </summary>
 public class FixData
 {
-    public CheckType TestType { get; set; } = CheckType.Empty;
+    public CheckType TestType { get; set; }
     public StyleResults oStyle { get; set; }
     public DraftData DraftData { get; set; } = new DraftData();
     public bool blnHitError { get; set; }
