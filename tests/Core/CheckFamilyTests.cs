@@ -67,6 +67,11 @@ namespace Tests.Core
                 new TorvoTor.PerfectIt.Core.DataTypes.GatherData { DocumentText = string.Join("\r", text) },
                 new TorvoTor.PerfectIt.Core.DataTypes.TestData { TestType = CheckTypes.GenerateAbbrevTable });
             Assert.Equal("GDP\tgross domestic product\r\nNATO\t\r\nWHO\tWorld Health Organization", table.RegexPattern.Replace(System.Environment.NewLine, "\r\n"));
+            // A hyphenated word may give one letter.
+            table = TorvoTor.PerfectIt.Core.Checks.CheckRunner.StartTest(null, null, null,
+                new TorvoTor.PerfectIt.Core.DataTypes.GatherData { DocumentText = "The Organisation for Economic Co-operation and Development (OECD) met." },
+                new TorvoTor.PerfectIt.Core.DataTypes.TestData { TestType = CheckTypes.GenerateAbbrevTable });
+            Assert.Equal("OECD\tOrganisation for Economic Co-operation and Development", table.RegexPattern);
         }
 
         [Fact]

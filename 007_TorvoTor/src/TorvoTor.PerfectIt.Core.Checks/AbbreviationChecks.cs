@@ -32,20 +32,22 @@ public static class AbbreviationChecks
             var letters = Letters(abbreviation);
             var before = TextScanner.WordPattern.Matches(paragraph.Text.Substring(0, match.Index)).Cast<Match>().ToList();
             // Walk back over the words before the bracket, matching the abbreviation's letters
-            // from the last; linking words ("of", "the") may stand between them.
+            // from the last; linking words ("of", "the") may stand between them. A hyphenated word
+        // gives the first letters of its parts ("Know-How" KH) or its own first letter alone
+        // ("Co-operation" C).
             int letter = letters.Length - 1, w = before.Count - 1, first = -1;
             while (letter >= 0 && w >= 0)
             {
                 var word = before[w].Value;
                 var parts = word.Split('-');
-                if (char.ToUpperInvariant(word[0]) == letters[letter] && parts.Length == 1)
-                {
-                    letter--; first = w; w--;
-                }
-                else if (parts.Length > 1 && parts.Length <= letter + 1
-                         && parts.Select((p, i) => char.ToUpperInvariant(p[0]) == letters[letter - parts.Length + 1 + i]).All(x => x))
+                if (parts.Length > 1 && parts.Length <= letter + 1
+                    && parts.Select((p, i) => char.ToUpperInvariant(p[0]) == letters[letter - parts.Length + 1 + i]).All(x => x))
                 {
                     letter -= parts.Length; first = w; w--;
+                }
+                else if (char.ToUpperInvariant(word[0]) == letters[letter])
+                {
+                    letter--; first = w; w--;
                 }
                 else if (Linking.Contains(word) && first >= 0) w--;
                 else break;
