@@ -454,8 +454,6 @@ namespace PerfectIt
 					case 10:
 						if (tableCount.ElementAtOrError(i) > 0)
 							doContinue = false;
-						else if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet)
-							doContinue = false;
 						else if (isBlank.ElementAtOrError(i))
 							doContinue = false;
 						break;
@@ -530,8 +528,8 @@ namespace PerfectIt
 						if (isBlank.ElementAtOrError(i)) foundMatches.SetElementAtOrError(i, 17);
 					}
 
-					if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet) foundMatches.SetElementAtOrError(i, 6);
-					else if (colourIndex.ElementAtOrError(i) == 6) foundMatches.SetElementAtOrError(i, 6);
+					if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet) foundMatches.SetElementAtOrError(i, SectionParagraphTypes.Bullet);
+					else if (colourIndex.ElementAtOrError(i) == 6) foundMatches.SetElementAtOrError(i, SectionParagraphTypes.Bullet);
 
 					if (foundMatches.ElementAtOrError(i) < 1)
 					{

@@ -91,6 +91,12 @@ namespace Tests.Core
 
             Assert.Equal(new[] { "• Apples / • pears" },
                 Found(CheckTypes.BulletCapWithinAList, "Intro:", "• Apples", "• Plums", "• pears"));
+
+            // Items in Word's bulleted list style.
+            Assert.Equal(new[] { "train the staff; / buy the tools." },
+                Found(CheckTypes.BulletPuncWithinAList, "Intro:", "List Bullet|train the staff;", "List Bullet|buy the tools.", "List Bullet|review the results"));
+            Assert.Equal(new[] { "train the staff; / Buy the tools." },
+                Found(CheckTypes.BulletCapWithinAList, "Intro:", "List Bullet|train the staff;", "List Bullet|Buy the tools.", "List Bullet|review the results"));
         }
 
         [Fact]
