@@ -44,6 +44,19 @@ namespace Tests.Jobs10
             }
         }
 
+        [Fact]
+        public void EachRowMarksTheOccurrenceItStandsFor()
+        {
+            using (var run = new CheckRun(HostRun.TextDocument("We send an e-mail first and an e-mail later.\r\nReply by email.\r\n")))
+            {
+                run.Start();
+                Assert.True(NextUntil(run, "e-mail (2) / email (1)"), run.Text("descriptionLabel") + string.Join("\n", run.Dialogs));
+                var rows = run.Find<ListBox>("lbSpellingHyphenationList").Items;
+                Assert.Contains("send an [e-mail] first and an e-mail later", rows[0].ToString());
+                Assert.Contains("send an e-mail first and an [e-mail] later", rows[1].ToString());
+            }
+        }
+
         internal static bool NextUntil(CheckRun run, string description)
         {
             for (int i = 0; i < 6 && run.Text("descriptionLabel") != description; i++)

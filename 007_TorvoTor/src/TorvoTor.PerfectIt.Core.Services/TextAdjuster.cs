@@ -87,21 +87,25 @@ public static class TextAdjuster
 
     /// <summary>
     /// The text shown in a result list for one location: the sentence around the match, cleaned
-    /// up, with the match marked and without the text already shown for the location before it.
+    /// up, with the match marked. <paramref name="context"/> is the match with up to two
+    /// characters on each side, as the document has them: the occurrence it stands in is the one
+    /// marked (at a sentence's edge, the one its start or end stands in), else the first.
     /// </summary>
-    public static string GetTextForListbox(string sentence, string match, string previousText)
+    public static string GetTextForListbox(string sentence, string match, string context)
     {
         var text = CleanUpParaText(sentence);
-        if (!string.IsNullOrEmpty(previousText))
-        {
-            var previous = CleanUpParaText(previousText);
-            if (previous.Length > 0 && text.StartsWith(previous, StringComparison.Ordinal))
-                text = text.Substring(previous.Length).TrimStart();
-        }
         if (!string.IsNullOrEmpty(match))
         {
             var m = CleanUpParaText(match);
             var at = m.Length > 0 ? text.IndexOf(m, StringComparison.Ordinal) : -1;
+            var inContext = m.Length > 0 && context != null ? context.IndexOf(m, StringComparison.Ordinal) : -1;
+            if (inContext >= 0)
+            {
+                int found;
+                if ((found = text.IndexOf(context, StringComparison.Ordinal)) >= 0) at = found + inContext;
+                else if ((found = text.IndexOf(context.Substring(0, inContext + m.Length), StringComparison.Ordinal)) >= 0) at = found + inContext;
+                else if ((found = text.IndexOf(context.Substring(inContext), StringComparison.Ordinal)) >= 0) at = found;
+            }
             if (at >= 0) text = text.Substring(0, at) + "[" + m + "]" + text.Substring(at + m.Length);
         }
         return text;
