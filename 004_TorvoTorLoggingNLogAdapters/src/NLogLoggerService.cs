@@ -9,12 +9,14 @@ namespace TorvoTor.Logging.NLog
     /// <summary>
     /// An <see cref="ILoggerService"/> over a private NLog factory whose one target is chosen by
     /// the derived class. Entries are written as "{category} - &lt;Level&gt; - timestamp - message",
-    /// the form <see cref="LogItem.Parse"/> reads back.
+    /// the form <see cref="LogItem.Parse"/> reads back; critical entries are marked &lt;CRITICAL&gt;,
+    /// the mark the error form looks for to show the latest error.
     /// </summary>
     public abstract class NLogLoggerService : ILoggerService
     {
-        private const string Layout = "{${logger}} - <${level}> - ${date:format=yyyy-MM-dd HH\\:mm\\:ss} - ${message}";
+        private const string Layout = "{${logger}} - <${event-properties:mark}> - ${date:format=yyyy-MM-dd HH\\:mm\\:ss} - ${message}";
         private const string DefaultCategory = "General";
+        private const string CriticalMark = "CRITICAL";
         private readonly LogFactory factory;
 
         protected NLogLoggerService(TargetWithLayout target)
@@ -26,7 +28,7 @@ namespace TorvoTor.Logging.NLog
         }
 
         public void LogCritical(object data) => LogCritical(DefaultCategory, data);
-        public void LogCritical(string category, object data) => Write(category, LogLevel.Fatal, data);
+        public void LogCritical(string category, object data) => Write(category, LogLevel.Fatal, data, CriticalMark);
         public void LogDebug(object data) => LogDebug(DefaultCategory, data);
         public void LogDebug(string category, object data) => Write(category, LogLevel.Debug, data);
         public void LogError(object data) => LogError(DefaultCategory, data);
@@ -55,6 +57,7 @@ namespace TorvoTor.Logging.NLog
                 var category = string.IsNullOrEmpty(item.Category) ? DefaultCategory : item.Category;
                 switch (item.Level)
                 {
+                    case CriticalMark: logger.LogCritical(category, item.Message); break;
                     case "Fatal": logger.LogFatal(category, item.Message); break;
                     case "Error": logger.LogError(category, item.Message); break;
                     case "Warn": logger.LogWarning(category, item.Message); break;
@@ -76,9 +79,11 @@ namespace TorvoTor.Logging.NLog
 
         protected void Flush() => factory.Flush();
 
-        private void Write(string category, LogLevel level, object data)
+        private void Write(string category, LogLevel level, object data, string mark = null)
         {
-            factory.GetLogger(category ?? DefaultCategory).Log(level, data?.ToString() ?? string.Empty);
+            var entry = new LogEventInfo(level, category ?? DefaultCategory, data?.ToString() ?? string.Empty);
+            entry.Properties["mark"] = mark ?? level.Name;
+            factory.GetLogger(entry.LoggerName).Log(entry);
         }
     }
 }

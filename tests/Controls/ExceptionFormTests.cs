@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using PerfectIt.Configuration;
 using PerfectIt.ExceptionHandling;
@@ -37,6 +40,30 @@ namespace Tests.Controls
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void ASecondErrorShowsItsOwnEntryNotTheFirsts()
+        {
+            var logger = new TorvoTor.Logging.NLog.MemoryLoggerService();
+            var shown = new List<string>();
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    foreach (var form in Application.OpenForms.OfType<ExceptionForm>().ToList())
+                    {
+                        shown.Add(form.Field<TextBox>("_log").Text);
+                        form.Close();
+                    }
+                };
+                answer.Start();
+                foreach (var error in new[] { "first boom", "second boom" })
+                    ExceptionHelpers.ShowErrorForm(new ProFeaturesService(), logger, null, null, "doc.docx", TorvoTor.PerfectIt.DataTypes.Styles.StyleId.New("S"),
+                        TorvoTor.PerfectIt.Core.Checks.Configuration.CheckTypes.Contractions, null, new Exception(error), null);
+            }
+            Assert.Contains("second boom", shown[1]);
+            Assert.DoesNotContain("first boom", shown[1]);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Tests.Shared
             Assert.Equal(3, items.Length);
             AssertItem(items[0], "Checks", "Warn", "one - two");
             AssertItem(items[1], "General", "Info", "busy");
-            AssertItem(items[2], "Licence", "Fatal", "42");
+            AssertItem(items[2], "Licence", "CRITICAL", "42");
         }
 
         [Fact]
