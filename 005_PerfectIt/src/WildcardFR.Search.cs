@@ -27,82 +27,15 @@ namespace PerfectIt
             int maxMatches, string strTitle, Word.Range storyRange)
         {
             if (string.IsNullOrEmpty(findPattern) || storyRange == null) return;
-            // Word's wildcards have no alternation, so a style pattern written with "a|b" is
-            // searched once for each alternative.
-            foreach (var pattern in searchWild ? ExpandAlternatives(findPattern) : new List<string> { findPattern })
+            try
             {
-                try
-                {
-                    SearchOne(pattern, resultRow, findRow, formatPatterns, maxMatches, storyRange);
-                }
-                catch (ArgumentException ex)
-                {
-                    // A pattern Word can't read is skipped; the others still run.
-                    loggerService.LogDebug(ex);
-                }
+                SearchOne(findPattern, resultRow, findRow, formatPatterns, maxMatches, storyRange);
             }
-        }
-
-        /// <summary>
-        /// The alternatives of a pattern: a top-level "a|b" gives "a" and "b"; a group "(a|b)"
-        /// gives the pattern with "(a)" and with "(b)", so group numbers stay the same.
-        /// </summary>
-        internal static List<string> ExpandAlternatives(string pattern)
-        {
-            var result = new List<string>();
-            var pending = new Stack<string>();
-            pending.Push(pattern);
-            while (pending.Count > 0 && result.Count < 64)
+            catch (ArgumentException ex)
             {
-                var p = pending.Pop();
-                var split = SplitAt(p);
-                if (split.Count > 1)
-                {
-                    for (int i = split.Count - 1; i >= 0; i--) pending.Push(split[i]);
-                    continue;
-                }
-                int open = -1, depth = 0, expanded = 0;
-                for (int i = 0; i < p.Length && expanded == 0; i++)
-                {
-                    char c = p[i];
-                    if (c == '\\') { i++; continue; }
-                    if (c == '[') { int close = p.IndexOf(']', i + 1); if (close > 0) i = close; continue; }
-                    if (c == '(') { if (depth == 0) open = i; depth++; }
-                    else if (c == ')' && depth > 0 && --depth == 0)
-                    {
-                        var parts = SplitAt(p.Substring(open + 1, i - open - 1));
-                        if (parts.Count > 1)
-                        {
-                            for (int k = parts.Count - 1; k >= 0; k--) pending.Push(p.Substring(0, open + 1) + parts[k] + p.Substring(i));
-                            expanded = 1;
-                        }
-                    }
-                }
-                if (expanded == 0) result.Add(p);
+                // A pattern Word can't read is skipped.
+                loggerService.LogDebug(ex);
             }
-            return result;
-        }
-
-        /// <summary>The parts of a pattern between its '|' marks outside brackets and nested groups.</summary>
-        private static List<string> SplitAt(string pattern)
-        {
-            var parts = new List<string>();
-            int depth = 0, from = 0;
-            for (int i = 0; i < pattern.Length; i++)
-            {
-                char c = pattern[i];
-                if (c == '\\') { i++; continue; }
-                if (c == '[') { int close = pattern.IndexOf(']', i + 1); if (close > 0) i = close; continue; }
-                if (c == '(') depth++;
-                else if (c == ')') depth--;
-                else if (c == '|' && depth == 0)
-                {
-                    parts.Add(pattern.Substring(from, i - from));
-                    from = i + 1;
-                }
-            }
-            parts.Add(pattern.Substring(from));
-            return parts;
         }
 
         private void SearchOne(string findPattern, int resultRow, int findRow, string[,] formatPatterns, int maxMatches, Word.Range storyRange)

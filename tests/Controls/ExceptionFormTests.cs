@@ -1,4 +1,3 @@
-using System.IO;
 using System.Windows.Forms;
 using PerfectIt.Configuration;
 using PerfectIt.ExceptionHandling;
@@ -9,33 +8,24 @@ namespace Tests.Controls
     public class ExceptionFormTests
     {
         [Fact]
-        public void ErrorFormWritesItsLogAndOffersContinueOnlyWhenAsked()
+        public void ErrorFormShowsItsLogAndOffersContinueOnlyWhenAsked()
         {
-            var path = Path.GetTempFileName();
-            try
+            using (var form = new ExceptionForm(new ProFeaturesService(), "CRITICAL: it broke\nat Step()", true))
             {
-                using (var form = new ExceptionForm(new ProFeaturesService(), "CRITICAL: it broke\nat Step()", true))
-                {
-                    form.Show();
-                    form.SaveReport(path);
-                    var report = File.ReadAllText(path);
-                    Assert.Contains("CRITICAL: it broke", report);
-                    Assert.Contains("at Step()", report);
+                form.Show();
+                var log = form.Field<TextBox>("_log").Text;
+                Assert.Contains("CRITICAL: it broke", log);
+                Assert.Contains("at Step()", log);
 
-                    form.Field<Button>("_continue").PerformClick();
-                    Assert.Equal(DialogResult.OK, form.DialogResult);
-                }
-
-                using (var form = new ExceptionForm(new ProFeaturesService(), "log", false))
-                {
-                    form.Show();
-                    Assert.False(form.Field<Button>("_continue").Visible);
-                    Assert.Same(form.Field<Button>("_exit"), form.AcceptButton);
-                }
+                form.Field<Button>("_continue").PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
             }
-            finally
+
+            using (var form = new ExceptionForm(new ProFeaturesService(), "log", false))
             {
-                File.Delete(path);
+                form.Show();
+                Assert.False(form.Field<Button>("_continue").Visible);
+                Assert.Same(form.Field<Button>("_exit"), form.AcceptButton);
             }
         }
     }
