@@ -23,9 +23,6 @@ namespace Aspose.Words
     public abstract class Node
     {
         public abstract NodeType NodeType { get; }
-
-        /// <summary>The node's text; a paragraph's ends with its paragraph mark '\r', as in Aspose.</summary>
-        public abstract string GetText();
     }
 
     public class ParagraphFormat
@@ -49,7 +46,8 @@ namespace Aspose.Words
 
         public ParagraphFormat ParagraphFormat { get; }
 
-        public override string GetText() => text + "\r";
+        /// <summary>The paragraph's text, ending with its paragraph mark '\r', as in Aspose.</summary>
+        public string GetText() => text + "\r";
     }
 
     public class NodeCollection : IEnumerable<Node>
@@ -57,10 +55,6 @@ namespace Aspose.Words
         private readonly List<Node> nodes;
 
         internal NodeCollection(IEnumerable<Node> nodes) { this.nodes = nodes.ToList(); }
-
-        public int Count => nodes.Count;
-
-        public Node this[int index] => nodes[index];
 
         public IEnumerator<Node> GetEnumerator() => nodes.GetEnumerator();
 
@@ -90,8 +84,6 @@ namespace Aspose.Words
         /// <summary>The paragraphs of the body, in order (isDeep is accepted as Aspose has it; all paragraphs are direct here).</summary>
         public NodeCollection GetChildNodes(NodeType nodeType, bool isDeep) =>
             new NodeCollection(nodeType == NodeType.Paragraph ? paragraphs : Enumerable.Empty<Node>());
-
-        public override string GetText() => string.Concat(paragraphs.Select(p => p.GetText()));
 
         /// <summary>Tracked changes are not kept by this stand-in (deleted text is not read), so there is nothing to accept.</summary>
         public void AcceptAllRevisions() { }
@@ -139,8 +131,5 @@ namespace Aspose.Words.Replacing
     /// <summary>Options of Aspose's find-and-replace; the add-in only imports the namespace.</summary>
     public class FindReplaceOptions
     {
-        public bool MatchCase { get; set; }
-
-        public bool FindWholeWordsOnly { get; set; }
     }
 }

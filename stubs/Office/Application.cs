@@ -52,11 +52,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Options Options { get; } = new Options();
 
-        public bool Visible { get; set; } = true;
-
         public string Version => "16.0";
-
-        public string Name => "Microsoft Word";
 
         public string UserName { get; set; } = Environment.UserName;
 
@@ -70,12 +66,6 @@ namespace Microsoft.Office.Interop.Word
         public event Action<Document> DocumentBeforeClose;
 
         public void Activate() => ActiveWindow?.Activate();
-
-        public void Quit(object saveChanges = null, object originalFormat = null, object routeDocument = null)
-        {
-            foreach (var document in Documents.ToList())
-                document.Close(saveChanges);
-        }
 
         internal Document Add(Document document)
         {
@@ -120,9 +110,6 @@ namespace Microsoft.Office.Interop.Word
 
         public int Count => Items.Count;
 
-        public Document this[object index] =>
-            index is string name ? Items.First(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)) : Items[Convert.ToInt32(index) - 1];
-
         /// <summary>Opens a .docx (paragraphs, styles, comments) or any other file as plain text, one paragraph a line.</summary>
         public Document Open(object fileName, object confirmConversions = null, object readOnly = null, object addToRecentFiles = null,
             object passwordDocument = null, object passwordTemplate = null, object revert = null, object writePasswordDocument = null,
@@ -139,13 +126,6 @@ namespace Microsoft.Office.Interop.Word
                 ? DocxFile.Load(application, path)
                 : new Document(application, path, File.ReadAllLines(path).Select(line => (line, "Normal")));
             return application.Add(document);
-        }
-
-        /// <summary>A new empty document.</summary>
-        public Document Add(object template = null, object newTemplate = null, object documentType = null, object visible = null)
-        {
-            var name = Path.Combine(Environment.CurrentDirectory, "Document" + (Items.Count + 1) + ".docx");
-            return application.Add(new Document(application, name, new[] { (string.Empty, "Normal") }));
         }
 
         public IEnumerator<Document> GetEnumerator() => Items.GetEnumerator();

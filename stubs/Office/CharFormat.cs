@@ -3,7 +3,7 @@
 namespace Microsoft.Office.Interop.Word
 {
     /// <summary>The formatting of one character: an immutable value, copied when a range changes it.</summary>
-    public sealed class CharFormat
+    internal sealed class CharFormat
     {
         public static readonly CharFormat Default = new CharFormat();
 

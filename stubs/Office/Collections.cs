@@ -139,12 +139,6 @@ namespace Microsoft.Office.Interop.Word
         public WdRevisionType Type { get; }
 
         public string Author { get; }
-
-        public void Accept()
-        {
-            if (Type == WdRevisionType.wdRevisionDelete) Range.Text = string.Empty;
-            else Range.Document.SetFormat(Range.Start, Range.End, f => f.With(x => x.Inserted = false));
-        }
     }
 
     public class Field
@@ -213,8 +207,6 @@ namespace Microsoft.Office.Interop.Word
             if (!ReferenceEquals(all, this)) Items.Add(bookmark);
             return bookmark;
         }
-
-        public bool Exists(string name) => all.Any(b => string.Equals(b.Name, name, StringComparison.OrdinalIgnoreCase));
     }
 
     public class Shading

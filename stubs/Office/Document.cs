@@ -119,8 +119,6 @@ namespace Microsoft.Office.Interop.Word
 
         public void UndoClear() { }
 
-        public void Activate() => Application.ActivateDocument(this);
-
         public void ConvertNumbersToText() { }
 
         public void AcceptAllRevisions()
@@ -157,14 +155,8 @@ namespace Microsoft.Office.Interop.Word
             if (ActiveWindow != null) ActiveWindow.Refresh();
         }
 
-        public void Save() => SaveAs();
-
-        public void Close(object saveChanges = null, object originalFormat = null, object routeDocument = null)
-        {
-            if (saveChanges is WdSaveOptions option && option == WdSaveOptions.wdSaveChanges)
-                Save();
+        public void Close(object saveChanges = null, object originalFormat = null, object routeDocument = null) =>
             Application.CloseDocument(this);
-        }
 
         // ----- the text store, used by Range -----
 

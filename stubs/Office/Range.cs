@@ -51,8 +51,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Font Font => new Font(this);
 
-        public int Bold { get => Font.Bold; set => Font.Bold = value; }
-
         public int Italic { get => Font.Italic; set => Font.Italic = value; }
 
         public WdColorIndex HighlightColorIndex
@@ -216,17 +214,6 @@ namespace Microsoft.Office.Interop.Word
             return end - old;
         }
 
-        public int MoveStartWhile(string characters, object count = null)
-        {
-            int old = start;
-            int max = count == null || count == Type.Missing ? int.MaxValue : Convert.ToInt32(count);
-            if (max >= 0)
-                while (start < end && start - old < max && characters.IndexOf(Document.CharAt(start)) >= 0) start++;
-            else
-                while (start > 0 && old - start < -max && characters.IndexOf(Document.CharAt(start - 1)) >= 0) start--;
-            return start - old;
-        }
-
         public void InsertBefore(string text)
         {
             int s = start, e = end;
@@ -244,8 +231,6 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public void InsertParagraphAfter() => InsertAfter("\r");
-
-        public void InsertParagraphBefore() => InsertBefore("\r");
 
         public int Delete(object unit = null, object count = null)
         {

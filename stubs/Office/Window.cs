@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.Word's Window, Windows and View (Word's interop, not served here):
 // a document's window. Its Windows Forms control (a read-only RichTextBox showing the text and the
-// selection) is made only when a host asks for Control or Form, so the application works without a display.
+// selection) is made only when a host asks for Control, so the application works without a display.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,14 +14,11 @@ namespace Microsoft.Office.Interop.Word
         public bool ShowAll { get; set; }
 
         public bool ShowParagraphs { get; set; }
-
-        public bool ShowRevisionsAndComments { get; set; } = true;
     }
 
     public class Window
     {
         private RichTextBox textBox;
-        private Form form;
         private Timer selectionTimer;
         private int shownVersion = -1;
 
@@ -36,8 +33,6 @@ namespace Microsoft.Office.Interop.Word
         public bool DisplayRulers { get; set; } = true;
 
         public int UsableHeight => textBox?.Height ?? 600;
-
-        public int UsableWidth => textBox?.Width ?? 800;
 
         /// <summary>The control showing the document, for a host to place in its own form.</summary>
         public Control Control
@@ -65,25 +60,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>A form holding only the document control, for showing the window on its own.</summary>
-        public Form Form
-        {
-            get
-            {
-                if (form == null || form.IsDisposed)
-                {
-                    form = new Form { Text = Caption, Width = 900, Height = 700 };
-                    form.Controls.Add(Control);
-                }
-                return form;
-            }
-        }
-
-        public void Activate()
-        {
-            Document.Application.ActivateDocument(Document);
-            if (form != null && form.Visible) form.Activate();
-        }
+        public void Activate() => Document.Application.ActivateDocument(Document);
 
         /// <summary>Shows the current text (when it changed) and the application's selection.</summary>
         public void Refresh()
@@ -93,7 +70,6 @@ namespace Microsoft.Office.Interop.Word
             {
                 textBox.Text = Document.Text.Replace('\r', '\n').Replace('\v', '\n');
                 shownVersion = Document.Version;
-                if (form != null) form.Text = Caption;
             }
             var application = Document.Application;
             if (application.ScreenUpdating && ReferenceEquals(application.ActiveWindow, this))
@@ -107,7 +83,6 @@ namespace Microsoft.Office.Interop.Word
         internal void Close()
         {
             selectionTimer?.Dispose();
-            if (form != null && !form.IsDisposed) form.Close();
         }
     }
 

@@ -7,9 +7,6 @@ namespace TracerAttributes
     /// <summary>Which members of a type the tracer weaves.</summary>
     public enum TraceTarget
     {
-        Public,
-        Internal,
-        Protected,
         Private
     }
 
@@ -17,10 +14,6 @@ namespace TracerAttributes
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property, AllowMultiple = true)]
     public sealed class TraceOn : Attribute
     {
-        public TraceOn()
-        {
-        }
-
         public TraceOn(TraceTarget target)
         {
             Target = target;

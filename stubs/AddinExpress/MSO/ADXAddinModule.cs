@@ -33,9 +33,7 @@ namespace AddinExpress.MSO
     public enum OfficeColorScheme
     {
         Colorful,
-        DarkGray,
         Black,
-        White,
         schemeDark
     }
 

@@ -27,8 +27,6 @@ namespace Microsoft.Office.Core
                 items.Add(new DocumentProperty(name, string.Empty));
         }
 
-        public int Count => items.Count;
-
         /// <summary>The property of that name; a new one is added when it isn't there yet.</summary>
         public DocumentProperty this[string name]
         {
