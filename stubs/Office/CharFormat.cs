@@ -13,6 +13,10 @@ namespace Microsoft.Office.Interop.Word
         public int ColorIndex;
         public int Highlight;
         public string Style = "Normal";
+        /// <summary>The paragraph's left indent in points.</summary>
+        public float LeftIndent;
+        /// <summary>The paragraph's list number was made text (ConvertNumbersToText): it is no longer a list paragraph.</summary>
+        public bool NumberAsText;
         public bool Inserted, Deleted;
         public string Author;
 

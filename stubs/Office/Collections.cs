@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public float LeftIndent => 0;
+        public float LeftIndent => Range.Document.FormatAt(Range.Start).LeftIndent;
     }
 
     public class Style
@@ -76,7 +76,8 @@ namespace Microsoft.Office.Interop.Word
         {
             get
             {
-                var style = range.Document.FormatAt(range.Start).Style ?? string.Empty;
+                var format = range.Document.FormatAt(range.Start);
+                var style = format.NumberAsText ? string.Empty : format.Style ?? string.Empty;
                 if (style.StartsWith("List Bullet", StringComparison.OrdinalIgnoreCase)) return WdListType.wdListBullet;
                 if (style.StartsWith("List Number", StringComparison.OrdinalIgnoreCase)) return WdListType.wdListSimpleNumbering;
                 return WdListType.wdListNoNumbering;

@@ -119,7 +119,29 @@ namespace Microsoft.Office.Interop.Word
 
         public void UndoClear() { }
 
-        public void ConvertNumbersToText() { }
+        /// <summary>
+        /// Writes each list paragraph's number (or bullet) and a tab at its start, as Word does; the
+        /// paragraph keeps its style but is no longer a list paragraph.
+        /// </summary>
+        public void ConvertNumbersToText()
+        {
+            var paragraphs = TextUnits.Spans(this, WdUnits.wdParagraph).ToList();
+            var numbers = paragraphs.Select(p => new Range(this, p.Start, p.End).ListFormat.ListString).ToList();
+            for (int i = paragraphs.Count - 1; i >= 0; i--)
+            {
+                if (numbers[i].Length == 0) continue;
+                int start = paragraphs[i].Start, length = numbers[i].Length + 1;
+                var own = formats[start];
+                Replace(start, start, numbers[i] + "\t", null);
+                CharFormat from = null, to = null;
+                for (int k = start; k < paragraphs[i].End + length; k++)
+                {
+                    var format = k < start + length ? own.With(f => { f.Inserted = formats[k].Inserted; f.Author = formats[k].Author; }) : formats[k];
+                    if (!ReferenceEquals(format, from)) { from = format; to = format.With(f => f.NumberAsText = true); }
+                    formats[k] = to;
+                }
+            }
+        }
 
         public void AcceptAllRevisions()
         {

@@ -1,5 +1,5 @@
 // Part of the stand-in for Microsoft.Office.Interop.Word (Word's interop, not served here):
-// reads a .docx into the in-memory Document (paragraph text, paragraph style names, run formatting,
+// reads a .docx into the in-memory Document (paragraph text, paragraph style names and left indents, run formatting,
 // comments, inserted text as tracked insertions) and writes it back, and gives a range's paragraphs as a flat-OPC package (Word's WordOpenXML).
 // Packages are handled with the served DocumentFormat.OpenXml.
 using System;
@@ -33,14 +33,21 @@ namespace Microsoft.Office.Interop.Word
             {
                 var main = package.MainDocumentPart;
                 var body = Read(main);
-                var styles = StyleNames(main.StyleDefinitionsPart == null ? null : Read(main.StyleDefinitionsPart));
+                var stylesPart = main.StyleDefinitionsPart == null ? null : Read(main.StyleDefinitionsPart);
+                var styles = StyleNames(stylesPart);
                 var comments = main.WordprocessingCommentsPart == null ? null : Read(main.WordprocessingCommentsPart);
                 var document = new Document(application, path, null);
                 var starts = new Dictionary<string, int>();
                 var ends = new Dictionary<string, int>();
                 foreach (var paragraph in body.Descendants(W + "p"))
                 {
-                    var style = StyleOf(paragraph, styles);
+                    var pPr = paragraph.Element(W + "pPr");
+                    var format = CharFormat.Default.With(f =>
+                    {
+                        f.Style = StyleOf(paragraph, styles);
+                        f.LeftIndent = Indent(pPr, stylesPart);
+                        f.NumberAsText = (string)pPr?.Element(W + "numPr")?.Element(W + "numId")?.Attribute(W + "val") == "0";
+                    });
                     foreach (var element in paragraph.Descendants())
                     {
                         if (element.Name == W + "commentRangeStart") starts[(string)element.Attribute(W + "id")] = document.Length;
@@ -50,11 +57,11 @@ namespace Microsoft.Office.Interop.Word
                             var text = RunText(element);
                             var inserted = element.Parent?.Name == W + "ins" ? element.Parent : null;
                             if (text.Length > 0)
-                                document.Append(text, inserted == null ? RunFormat(element, style)
-                                    : RunFormat(element, style).With(f => { f.Inserted = true; f.Author = (string)inserted.Attribute(W + "author"); }));
+                                document.Append(text, inserted == null ? RunFormat(element, format)
+                                    : RunFormat(element, format).With(f => { f.Inserted = true; f.Author = (string)inserted.Attribute(W + "author"); }));
                         }
                     }
-                    document.Append("\r", CharFormat.Default.With(f => f.Style = style));
+                    document.Append("\r", format);
                 }
                 document.EnsureParagraph();
                 if (comments != null)
@@ -101,6 +108,23 @@ namespace Microsoft.Office.Interop.Word
             var id = (string)paragraph.Element(W + "pPr")?.Element(W + "pStyle")?.Attribute(W + "val");
             if (id == null) return "Normal";
             return styles.TryGetValue(id, out var name) ? name : id;
+        }
+
+        /// <summary>
+        /// A paragraph's left indent in points: its own w:ind (w:left or w:start, in twips), else its
+        /// style's or the styles it is based on.
+        /// </summary>
+        private static float Indent(XElement pPr, XDocument styles)
+        {
+            var ind = pPr?.Element(W + "ind");
+            var id = (string)pPr?.Element(W + "pStyle")?.Attribute(W + "val");
+            for (int depth = 0; ind == null && id != null && styles != null && depth < 10; depth++)
+            {
+                var style = styles.Root.Elements(W + "style").FirstOrDefault(s => (string)s.Attribute(W + "styleId") == id);
+                ind = style?.Element(W + "pPr")?.Element(W + "ind");
+                id = (string)style?.Element(W + "basedOn")?.Attribute(W + "val");
+            }
+            return int.TryParse((string)ind?.Attribute(W + "left") ?? (string)ind?.Attribute(W + "start"), out var twips) ? twips / 20f : 0;
         }
 
         /// <summary>The text of a run: w:t, tabs as '\t', breaks as '\v'; deleted text (w:delText) is skipped.</summary>
@@ -150,10 +174,11 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        private static CharFormat RunFormat(XElement run, string style)
+        /// <summary>The run's character formatting on top of its paragraph's format.</summary>
+        private static CharFormat RunFormat(XElement run, CharFormat paragraph)
         {
             var rPr = run.Element(W + "rPr");
-            if (rPr == null) return CharFormat.Default.With(f => f.Style = style);
+            if (rPr == null) return paragraph;
             bool On(string name)
             {
                 var e = rPr.Element(W + name);
@@ -166,9 +191,8 @@ namespace Microsoft.Office.Interop.Word
             var highlight = (string)rPr.Element(W + "highlight")?.Attribute(W + "val");
             var font = (string)rPr.Element(W + "rFonts")?.Attribute(W + "ascii");
             var size = (string)rPr.Element(W + "sz")?.Attribute(W + "val");
-            return CharFormat.Default.With(f =>
+            return paragraph.With(f =>
             {
-                f.Style = style;
                 f.Bold = On("b");
                 f.Italic = On("i");
                 f.AllCaps = On("caps");
@@ -264,9 +288,12 @@ namespace Microsoft.Office.Interop.Word
             {
                 var (ps, pe) = spans[p];
                 int textEnd = pe > ps && text[pe - 1] == '\r' ? pe - 1 : pe;
-                var style = document.FormatAt(textEnd).Style ?? "Normal";
+                var paragraphMark = document.FormatAt(textEnd);
+                var style = paragraphMark.Style ?? "Normal";
                 usedStyles.Add(style);
-                var paragraph = new XElement(W + "p", new XElement(W + "pPr", new XElement(W + "pStyle", new XAttribute(W + "val", StyleId(style)))));
+                var paragraph = new XElement(W + "p", new XElement(W + "pPr", new XElement(W + "pStyle", new XAttribute(W + "val", StyleId(style))),
+                    paragraphMark.NumberAsText ? new XElement(W + "numPr", new XElement(W + "numId", new XAttribute(W + "val", 0))) : null,
+                    paragraphMark.LeftIndent != 0 ? new XElement(W + "ind", new XAttribute(W + "left", (int)Math.Round(paragraphMark.LeftIndent * 20))) : null));
                 int i = ps;
                 while (i <= textEnd)
                 {
