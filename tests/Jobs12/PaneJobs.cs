@@ -213,7 +213,7 @@ namespace Tests.Jobs12
                 // Another window's add-in deletes a style from the shared library: Refresh settings
                 // (the Repeat button's handler too) reads the library again and runs the check again.
                 var styles = PerfectIt.Configuration.SingletonServices.StyleService;
-                var other = styles.GetAllStyles().First(s => s.Id.Name == "US English").Id;
+                var other = styles.GetStyle(TorvoTor.PerfectIt.DataTypes.Styles.StyleId.New("US English")).Map(s => s.Id).IfNone(() => throw new Exception("US English missing"));
                 PerfectIt.Configuration.SingletonServices.StyleRepository.Delete("DeleteStyle", other);
                 ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
                 Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));

@@ -67,7 +67,7 @@ namespace Tests.Styles
         {
             var service = temp.NewService();
             var uk = service.GetStyle(StyleId.New("UK English")).IfNone(() => throw new Exception("shipped style missing"));
-            service.ProcessCommand(service.NewCreateStyleCommand(uk.With(Id: StyleId.New("Locked", 1), GlobalSettings: uk.GlobalSettings.WithLocks(StyleLocks.LockedStyles))));
+            service.ProcessCommand(service.NewCreateStyleCommand(uk.With(Id: StyleId.New("Locked", 1), GlobalSettings: StyleGlobalSettings.New(new (string, string)[0], StyleLocks.LockedStyles))));
             service.ProcessCommand(service.NewCreateStyleCommand(uk.With(Id: StyleId.New("UK English", 2))));
 
             var locked = service.GetAvailableStyles(StyleLocks.None, false, true);

@@ -66,9 +66,7 @@ namespace Tests.Styles
                     Rules(13, choices: List(Choice("utilise", "use", 10))))
                 .With(GlobalSettings: StyleGlobalSettings.New(new[] { ("IgnoreFootnotes", "true"), ("PoweredByLogo", "custom.png") }));
 
-            var combined = StyleCombiner.Combine(List<StyleCombiner.Combiner>(StyleChoicesCombiner.Combine, StyleOptionsCombiner.Combine,
-                StyleCustomOptionsCombiner.Combine, StyleFineTuningsCombiner.Combine, StyleGlobalSettingsCombiner.Combine,
-                StyleCustomChecksCombiner.Combine, StyleBrandingCombiner.Combine), target, source);
+            var combined = PerfectIt.Configuration.SingletonServices.StyleCombiners.Fold(target, (t, combine) => combine(t, source));
 
             var rules = combined.Rules[CheckId.New(7)];
             Assert.Equal(StyleId.New("Base 2"), combined.Id);

@@ -38,24 +38,5 @@ namespace TorvoTor.Controls.Helpers
             control.CursorWait(action);
             return Task.CompletedTask;
         }
-
-        /// <summary>
-        /// Shows the wait cursor over the control until the awaited work has finished or failed.
-        /// </summary>
-        public static async Task CursorWaitAsync(this Control control, Func<Task> work)
-        {
-            var old = control.Cursor;
-            try
-            {
-                control.Cursor = Cursors.WaitCursor;
-                Cursor.Current = Cursors.WaitCursor;
-                await work();
-            }
-            finally
-            {
-                control.Cursor = old;
-                Cursor.Current = Cursors.Default;
-            }
-        }
     }
 }

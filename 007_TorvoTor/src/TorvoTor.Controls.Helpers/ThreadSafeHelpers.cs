@@ -27,21 +27,5 @@ namespace TorvoTor.Controls.Helpers
                 return;
             InvokeOnControl(owner, () => item.Enabled = enabled);
         }
-
-        /// <summary>Shows or hides a menu item of the owner's menus.</summary>
-        public static void SetMenuItemVisible(Control owner, ToolStripItem item, bool visible)
-        {
-            if (item == null)
-                return;
-            InvokeOnControl(owner, () => item.Visible = visible);
-        }
-
-        /// <summary>Enables or disables a control.</summary>
-        public static void SetControlEnabled(Control control, bool enabled)
-        {
-            if (control == null)
-                return;
-            InvokeOnControl(control, () => control.Enabled = enabled);
-        }
     }
 }

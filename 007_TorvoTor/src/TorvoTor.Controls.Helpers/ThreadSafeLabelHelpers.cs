@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace TorvoTor.Controls.Helpers
 {
     /// <summary>
@@ -7,12 +5,5 @@ namespace TorvoTor.Controls.Helpers
     /// </summary>
     public static class ThreadSafeLabelHelpers
     {
-        /// <summary>Sets the label's text.</summary>
-        public static void SetLabelText(System.Windows.Forms.Label label, string text)
-        {
-            if (label == null)
-                return;
-            ThreadSafeHelpers.InvokeOnControl(label, () => label.Text = text);
-        }
     }
 }

@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace TorvoTor.Controls.Helpers
 {
     /// <summary>
@@ -7,12 +5,5 @@ namespace TorvoTor.Controls.Helpers
     /// </summary>
     public static class ThreadSafeToolStripStatusLabelHelpers
     {
-        /// <summary>Sets the status label's text.</summary>
-        public static void SetStatusLabelText(ToolStripStatusLabel label, string text)
-        {
-            if (label == null)
-                return;
-            ThreadSafeHelpers.InvokeOnControl(label.Owner, () => label.Text = text);
-        }
     }
 }

@@ -56,7 +56,6 @@ namespace TorvoTor.Controls.Utilities
         public static Image FirstIcon150() => Blank(24);
         public static Image FirstIcon200() => Blank(32);
         public static Image LoadingStep2() => Blank(16);
-        public static Image PoweredByLogo() => Blank(16);
         public static Image SecondIcon100() => Blank(16);
         public static Image SecondIcon125() => Blank(20);
         public static Image SecondIcon150() => Blank(24);

@@ -24,9 +24,6 @@ namespace TorvoTor.Controls
             BackColor = SystemColors.Window;
         }
 
-        /// <summary>The text box within the frame.</summary>
-        public TextBox TextBox => _textBox;
-
         public override string Text
         {
             get => _textBox.Text;

@@ -1,9 +1,7 @@
 using System.Linq;
-using TorvoTor.Logging;
 using TorvoTor.PerfectIt.Core.DataTypes;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.Styles.Legacy.DataTypes;
-using TorvoTor.Spelling;
 
 namespace TorvoTor.PerfectIt.Core.Checks;
 
@@ -20,12 +18,6 @@ public class PerfectItTest
 
     public CheckType CheckType { get; }
 
-    public ILoggerService Logger { get; set; }
-
-    public ISpellingService Spelling { get; set; }
-
-    public ProgressUpdateHandler UpdateProgress { get; set; }
-
     public bool blnHitError { get; set; }
 
     public string docTextForRegex { get; set; }
@@ -39,8 +31,4 @@ public class PerfectItTest
     /// <summary>The text the check reads, as gathered paragraphs (paragraph n at index n).</summary>
     protected TextScanner ScanInputText() =>
         new TextScanner(new GatherData { arrParagraphStrings = new[] { string.Empty }.Concat((InputText ?? string.Empty).Split('\r')).ToArray() });
-
-    /// <summary>Finds this check's inconsistencies and writes them into <paramref name="testData"/>.</summary>
-    public virtual void Run(GatherData gatherData, TestData testData) =>
-        ResultTable.Write(testData, CheckRunner.Run(CheckType, new TextScanner(gatherData), StyleData ?? testData?.StyleResults, Spelling));
 }

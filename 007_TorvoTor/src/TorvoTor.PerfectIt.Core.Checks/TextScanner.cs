@@ -56,8 +56,4 @@ public sealed class TextScanner
         }
         return counts;
     }
-
-    /// <summary>How often <paramref name="phrase"/> occurs as whole words.</summary>
-    public int CountPhrase(string phrase, bool matchCase) =>
-        Find(new Regex(@"(?<![\p{L}\p{N}])" + Regex.Escape(phrase) + @"(?![\p{L}\p{N}])", matchCase ? RegexOptions.None : RegexOptions.IgnoreCase)).Count();
 }

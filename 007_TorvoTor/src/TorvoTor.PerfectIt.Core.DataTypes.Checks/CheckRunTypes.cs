@@ -9,7 +9,4 @@ public static class CheckRunTypes
 {
     /// <summary>On the open document alone.</summary>
     public static CheckRunType SingleFile => CheckRunType.SingleFile;
-
-    /// <summary>As one document of a batch.</summary>
-    public static CheckRunType MultiFile => CheckRunType.MultiFile;
 }

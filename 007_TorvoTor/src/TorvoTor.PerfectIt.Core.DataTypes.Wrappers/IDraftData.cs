@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace TorvoTor.PerfectIt.Core.DataTypes.Wrappers;
 
 /// <summary>
@@ -7,9 +5,4 @@ namespace TorvoTor.PerfectIt.Core.DataTypes.Wrappers;
 /// </summary>
 public interface IDraftData
 {
-    /// <summary>Gets the document text.</summary>
-    string Text { get; }
-
-    /// <summary>Gets where each paragraph stands in the text and what it is.</summary>
-    List<ParagraphInfo> ParagraphInfo { get; }
 }

@@ -6,8 +6,4 @@ namespace TorvoTor.PerfectIt.Core.DataTypes;
 /// </summary>
 public class SentenceToInvestigate
 {
-    public string Text { get; set; }
-    public int Paragraph { get; set; }
-    public int Start { get; set; }
-    public int WordCount { get; set; }
 }

@@ -8,6 +8,4 @@ namespace TorvoTor.PerfectIt.Core.Gather.DataTypes;
 public static class ModificationStatusCon
 {
     public static ModificationStatus Complex() => ModificationStatus.Complex;
-
-    public static ModificationStatus Unchanged() => ModificationStatus.Unchanged;
 }

@@ -19,13 +19,4 @@ public interface IFeaturesService
     List<TaskType> AvailableAdditionalTasks { get; }
 
     List<ReportType> AvailableReports { get; }
-
-    List<OptionCategoryType> AvailableOptions { get; }
-
-    FeatureFlags AvailableFeatures { get; }
-
-    bool IncludeEditorialCommentsRegex { get; }
-
-    /// <summary>The most results a search lists; -1 for no limit.</summary>
-    int MaxSearchResultsCount { get; }
 }

@@ -6,6 +6,4 @@ namespace TorvoTor.PerfectIt.DataTypes.Sections;
 public sealed class SectionKey : IndexKey<SectionKey>
 {
     private SectionKey(int value) : base(value) { }
-
-    public static SectionKey New(int value) => new SectionKey(value);
 }

@@ -105,9 +105,6 @@ public sealed class SectionsData
     /// <summary>A copy with the bookmark ranges replaced.</summary>
     public SectionsData With(Map<BookmarkKey, TextBounds> bookmarkRanges) => With(BookmarkRanges: bookmarkRanges);
 
-    /// <summary>The bounds of paragraph <paramref name="index"/>, where gathered.</summary>
-    public Option<TextBounds> ParagraphBounds(int index) => ParagraphRanges.Find(ParagraphKey.New(index));
-
     private Map<K, TextBounds> FromParagraphs<K>(Func<int, bool> include, Func<int, K> key)
     {
         var result = Map<K, TextBounds>();

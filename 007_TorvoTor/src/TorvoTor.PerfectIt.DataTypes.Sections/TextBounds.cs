@@ -44,11 +44,6 @@ public sealed class TextBounds
         HasStart && HasEnd && other is not null && other.HasStart && other.HasEnd
         && StartValue < other.EndValue && other.StartValue < EndValue;
 
-    /// <summary>Whether both bounds are known and <paramref name="other"/> lies wholly inside.</summary>
-    public bool Contains(TextBounds other) =>
-        HasStart && HasEnd && other is not null && other.HasStart && other.HasEnd
-        && StartValue <= other.StartValue && other.EndValue <= EndValue;
-
     public override string ToString() =>
         $"{Start.Match(s => s.ToString(), () => "?")}-{End.Match(e => e.ToString(), () => "?")}";
 }

@@ -39,8 +39,6 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
         /// <summary>A copy without the setting.</summary>
         public StyleGlobalSettings Remove(string key) => new StyleGlobalSettings(Values.Remove(key.ToLowerInvariant()), Locks);
 
-        public StyleGlobalSettings WithLocks(StyleLocks locks) => new StyleGlobalSettings(Values, locks);
-
         /// <summary>A switch setting: true when its value is "true", "yes", "on" or "1".</summary>
         public bool GetBool(string key) =>
             Get(key).Map(v => v.Trim().ToLowerInvariant()).Map(v => v == "true" || v == "yes" || v == "on" || v == "1").IfNone(false);

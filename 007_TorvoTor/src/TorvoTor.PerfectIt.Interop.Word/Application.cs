@@ -19,9 +19,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
             this.application = application;
         }
 
-        /// <summary>The wrapped Word application.</summary>
-        public W.Application VSTOApplicationObject => application;
-
         /// <summary>The add-in's name, as it captions its messages in Word.</summary>
         public static string AppName => global::PerfectIt.Configuration.SingletonServices.ProductName;
 

@@ -16,9 +16,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
             this.document = document ?? throw new ArgumentNullException(nameof(document));
         }
 
-        /// <summary>The wrapped Word document.</summary>
-        public W.Document VSTODocumentObject => document;
-
         /// <summary>A range of the main text; with no arguments (or Type.Missing) the whole text.</summary>
         public Range Range(object start = null, object end = null) => new Range(document.Range(start, end));
 
@@ -27,9 +24,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
 
         /// <summary>The folder of the file.</summary>
         public string Path => document.Path;
-
-        /// <summary>The full path of the file.</summary>
-        public string FullName => document.FullName;
 
         /// <summary>How the document is protected.</summary>
         public WdProtectionType ProtectionType => (WdProtectionType)(int)document.ProtectionType;

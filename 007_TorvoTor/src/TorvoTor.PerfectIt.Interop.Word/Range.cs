@@ -81,9 +81,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
         /// <summary>The words.</summary>
         public Words Words => new Words(range.Words);
 
-        /// <summary>The sentences.</summary>
-        public Sentences Sentences => new Sentences(range.Sentences);
-
         /// <summary>The paragraphs.</summary>
         public Paragraphs Paragraphs => new Paragraphs(range.Paragraphs);
 

@@ -17,8 +17,5 @@ namespace TorvoTor.PerfectIt.Interop.Word
 
         /// <summary>The replacement text (^& is the found text, \\n a wildcard group).</summary>
         public string Text { get => replacement.Text; set => replacement.Text = value; }
-
-        /// <summary>Clears the replacement formatting.</summary>
-        public void ClearFormatting() => replacement.ClearFormatting();
     }
 }

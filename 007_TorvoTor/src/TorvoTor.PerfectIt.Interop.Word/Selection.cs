@@ -39,9 +39,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
             set => selection.Text = value;
         }
 
-        /// <summary>A range with the selection's ends.</summary>
-        public Range Range => new Range(selection.Range);
-
         /// <summary>The story the selection lies in.</summary>
         public WdStoryType StoryType => (WdStoryType)(int)selection.StoryType;
 
@@ -56,10 +53,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
 
         /// <summary>Moves the end on while the next character is one of the given ones.</summary>
         public int MoveEndWhile(string characters) => selection.MoveEndWhile(characters);
-
-        /// <summary>Collapses to the start (default) or the end.</summary>
-        public void Collapse(object direction = null) =>
-            selection.Collapse(direction is WdCollapseDirection d ? (object)(W.WdCollapseDirection)(int)d : direction);
 
         /// <summary>Moves to the start of the line (or story).</summary>
         public int HomeKey(WdUnits unit = WdUnits.wdLine) => selection.HomeKey((W.WdUnits)(int)unit);

@@ -21,9 +21,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
         /// <summary>The shape's text frame.</summary>
         public TextFrame TextFrame => new TextFrame(shape.TextFrame);
 
-        /// <summary>The kind of shape.</summary>
-        public Microsoft.Office.Core.MsoShapeType Type => shape.Type;
-
         /// <summary>The alternative text.</summary>
         public string AlternativeText => shape.AlternativeText;
     }

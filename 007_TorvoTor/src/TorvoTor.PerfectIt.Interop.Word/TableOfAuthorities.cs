@@ -17,8 +17,5 @@ namespace TorvoTor.PerfectIt.Interop.Word
 
         /// <summary>The text it covers.</summary>
         public Range Range => new Range(item.Range);
-
-        /// <summary>Brings it up to date.</summary>
-        public void Update() => item.Update();
     }
 }

@@ -14,8 +14,6 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes.SimpleTypes
 
             /// <summary>Version 2 style library.</summary>
             public const string PflExtension = ".pfl";
-
-            public const string CsvExtension = ".csv";
         }
 
         public static class Styles

@@ -8,9 +8,6 @@ namespace TorvoTor.PerfectIt.Styles
     /// <summary>Reads styles from style files into the library and writes styles to files.</summary>
     public interface IStyleImportExportService
     {
-        /// <summary>The styles in the file, after the import transforms.</summary>
-        Either<Failure, Lst<StyleDefinition>> Import(string path);
-
         /// <summary>Imports the file and stores its styles in the library (replacing styles of the same id).</summary>
         Either<Failure, Lst<StyleDefinition>> ImportAndAdd(IStyleService styleService, string path);
 

@@ -24,9 +24,6 @@ namespace TorvoTor.PerfectIt.Styles
         /// <summary><see cref="GetStyle"/> with a failure naming a missing style.</summary>
         Either<Failure, StyleDefinition> GetStyleAsEither(StyleId styleId);
 
-        /// <summary>Every style in the library.</summary>
-        Lst<StyleDefinition> GetAllStyles();
-
         /// <summary>
         /// The styles the licence's unlocks allow, sorted by name. Without
         /// <paramref name="includeAllEditions"/> only the latest edition of each name is listed;

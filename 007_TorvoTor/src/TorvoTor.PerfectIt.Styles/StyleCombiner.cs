@@ -14,9 +14,5 @@ namespace TorvoTor.PerfectIt.Styles
         /// onto it; the result keeps the target's id.
         /// </summary>
         public delegate StyleDefinition Combiner(StyleDefinition target, StyleDefinition source);
-
-        /// <summary>Runs the combiners in order.</summary>
-        public static StyleDefinition Combine(Lst<Combiner> combiners, StyleDefinition target, StyleDefinition source) =>
-            combiners.Fold(target, (t, combiner) => combiner(t, source));
     }
 }
