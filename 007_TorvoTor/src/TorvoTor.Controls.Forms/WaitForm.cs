@@ -43,12 +43,6 @@ namespace TorvoTor.Controls.Forms
             set => _instructionLabel.Text = value ?? string.Empty;
         }
 
-        /// <summary>The step now running, as shown under the instruction.</summary>
-        public string StepText => _stepLabel.Text;
-
-        /// <summary>The progress made, 0–100.</summary>
-        public int Progress => _progress.Value;
-
         /// <summary>
         /// Shows the step now running; a non-empty heading is shown before it ("heading: step").
         /// </summary>

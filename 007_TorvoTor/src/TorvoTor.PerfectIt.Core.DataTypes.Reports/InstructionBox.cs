@@ -12,7 +12,6 @@ public class InstructionBox : Form
     public enum dlgResult
     {
         Abort = (int)DialogResult.Abort,
-        Cancel = (int)DialogResult.Cancel,
         Yes = (int)DialogResult.Yes,
         No = (int)DialogResult.No,
     }

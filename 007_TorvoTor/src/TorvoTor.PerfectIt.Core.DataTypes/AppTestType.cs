@@ -5,6 +5,4 @@ namespace TorvoTor.PerfectIt.Core.DataTypes;
 /// </summary>
 public enum AppTestType
 {
-    Word = 0,
-    Aspose = 1,
 }

@@ -8,7 +8,6 @@ namespace TorvoTor.PerfectIt.Core;
 [Flags]
 public enum FeatureFlags
 {
-    None = 0,
     Reports = 1,
     AdditionalTasks = 2,
     MultiDoc = 4,

@@ -6,5 +6,4 @@ namespace TorvoTor.PerfectIt.DataTypes.Checks;
 public enum CheckRunType
 {
     SingleFile = 0,
-    MultiFile = 1,
 }

@@ -23,10 +23,6 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
 
         public override int GetHashCode() => Value.GetHashCode();
 
-        public static bool operator ==(ReplaceTerm a, ReplaceTerm b) => a is null ? b is null : a.Equals(b);
-
-        public static bool operator !=(ReplaceTerm a, ReplaceTerm b) => !(a == b);
-
         public override string ToString() => Value;
     }
 }

@@ -8,8 +8,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     /// <summary>What a find does at the end of its range. Same values as Word's own enumeration.</summary>
     public enum WdFindWrap
     {
-        wdFindStop = 0,
-        wdFindContinue = 1,
-        wdFindAsk = 2
+        wdFindStop = 0
     }
 }

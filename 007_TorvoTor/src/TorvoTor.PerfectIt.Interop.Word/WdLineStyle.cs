@@ -8,7 +8,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     /// <summary>Border line styles. Same values as Word's own enumeration.</summary>
     public enum WdLineStyle
     {
-        wdLineStyleNone = 0,
         wdLineStyleSingle = 1
     }
 }

@@ -9,8 +9,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     public enum WdListType
     {
         wdListNoNumbering = 0,
-        wdListListNumOnly = 1,
-        wdListBullet = 2,
-        wdListSimpleNumbering = 3
+        wdListBullet = 2
     }
 }

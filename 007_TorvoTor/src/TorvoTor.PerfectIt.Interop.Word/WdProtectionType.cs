@@ -9,9 +9,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     public enum WdProtectionType
     {
         wdNoProtection = -1,
-        wdAllowOnlyRevisions = 0,
-        wdAllowOnlyComments = 1,
-        wdAllowOnlyFormFields = 2,
-        wdAllowOnlyReading = 3
+        wdAllowOnlyRevisions = 0
     }
 }

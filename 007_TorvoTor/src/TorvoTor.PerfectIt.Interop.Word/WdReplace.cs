@@ -8,8 +8,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     /// <summary>How many hits a find replaces. Same values as Word's own enumeration.</summary>
     public enum WdReplace
     {
-        wdReplaceNone = 0,
-        wdReplaceOne = 1,
-        wdReplaceAll = 2
+        wdReplaceOne = 1
     }
 }

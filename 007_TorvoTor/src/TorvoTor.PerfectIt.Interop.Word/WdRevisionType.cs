@@ -8,8 +8,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     /// <summary>The kinds of tracked change. Same values as Word's own enumeration.</summary>
     public enum WdRevisionType
     {
-        wdNoRevision = 0,
-        wdRevisionInsert = 1,
         wdRevisionDelete = 2,
         wdRevisionProperty = 3,
         wdRevisionStyle = 8

@@ -8,8 +8,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     /// <summary>Whether closing a document saves it. Same values as Word's own enumeration.</summary>
     public enum WdSaveOptions
     {
-        wdDoNotSaveChanges = 0,
-        wdSaveChanges = -1,
-        wdPromptToSaveChanges = -2
+        wdDoNotSaveChanges = 0
     }
 }

@@ -8,10 +8,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     /// <summary>The document statistics Word counts. Same values as Word's own enumeration.</summary>
     public enum WdStatistic
     {
-        wdStatisticWords = 0,
-        wdStatisticLines = 1,
-        wdStatisticPages = 2,
-        wdStatisticCharacters = 3,
-        wdStatisticParagraphs = 4
+        wdStatisticWords = 0
     }
 }

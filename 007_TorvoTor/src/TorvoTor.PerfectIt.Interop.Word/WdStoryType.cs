@@ -10,7 +10,6 @@ namespace TorvoTor.PerfectIt.Interop.Word
     {
         wdMainTextStory = 1,
         wdFootnotesStory = 2,
-        wdEndnotesStory = 3,
-        wdCommentsStory = 4
+        wdEndnotesStory = 3
     }
 }

@@ -23,10 +23,6 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes
 
         public override int GetHashCode() => Value.GetHashCode();
 
-        public static bool operator ==(StyleAnnotations a, StyleAnnotations b) => a is null ? b is null : a.Equals(b);
-
-        public static bool operator !=(StyleAnnotations a, StyleAnnotations b) => !(a == b);
-
         public override string ToString() => Value;
     }
 }
