@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TorvoTor.PerfectIt.Core.DataTypes.Options;
 using TorvoTor.PerfectIt.DataTypes.Reports;
 using TorvoTor.PerfectIt.DataTypes.Tasks;
 using TorvoTor.PerfectIt.DataTypes.Checks;
@@ -7,7 +6,7 @@ using TorvoTor.PerfectIt.DataTypes.Checks;
 namespace TorvoTor.PerfectIt.Core;
 
 /// <summary>
-/// What the installed edition offers: its name, its checks, tasks, reports and options.
+/// What the installed edition offers: its name, its checks, tasks and reports.
 /// </summary>
 public interface IFeaturesService
 {

@@ -1,4 +1,3 @@
-using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 
 namespace TorvoTor.PerfectIt.Styles
