@@ -3,7 +3,7 @@
 namespace Microsoft.Office.Interop.Word
 {
     /// <summary>The formatting of one character: an immutable value, copied when a range changes it.</summary>
-    public sealed class CharFormat
+    internal sealed class CharFormat
     {
         public static readonly CharFormat Default = new CharFormat();
 
@@ -13,6 +13,10 @@ namespace Microsoft.Office.Interop.Word
         public int ColorIndex;
         public int Highlight;
         public string Style = "Normal";
+        /// <summary>The paragraph's left indent in points.</summary>
+        public float LeftIndent;
+        /// <summary>The paragraph's list number was made text (ConvertNumbersToText): it is no longer a list paragraph.</summary>
+        public bool NumberAsText;
         public bool Inserted, Deleted;
         public string Author;
 

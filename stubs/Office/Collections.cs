@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public float LeftIndent => 0;
+        public float LeftIndent => Range.Document.FormatAt(Range.Start).LeftIndent;
     }
 
     public class Style
@@ -76,7 +76,8 @@ namespace Microsoft.Office.Interop.Word
         {
             get
             {
-                var style = range.Document.FormatAt(range.Start).Style ?? string.Empty;
+                var format = range.Document.FormatAt(range.Start);
+                var style = format.NumberAsText ? string.Empty : format.Style ?? string.Empty;
                 if (style.StartsWith("List Bullet", StringComparison.OrdinalIgnoreCase)) return WdListType.wdListBullet;
                 if (style.StartsWith("List Number", StringComparison.OrdinalIgnoreCase)) return WdListType.wdListSimpleNumbering;
                 return WdListType.wdListNoNumbering;
@@ -139,12 +140,6 @@ namespace Microsoft.Office.Interop.Word
         public WdRevisionType Type { get; }
 
         public string Author { get; }
-
-        public void Accept()
-        {
-            if (Type == WdRevisionType.wdRevisionDelete) Range.Text = string.Empty;
-            else Range.Document.SetFormat(Range.Start, Range.End, f => f.With(x => x.Inserted = false));
-        }
     }
 
     public class Field
@@ -213,8 +208,6 @@ namespace Microsoft.Office.Interop.Word
             if (!ReferenceEquals(all, this)) Items.Add(bookmark);
             return bookmark;
         }
-
-        public bool Exists(string name) => all.Any(b => string.Equals(b.Name, name, StringComparison.OrdinalIgnoreCase));
     }
 
     public class Shading

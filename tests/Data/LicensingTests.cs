@@ -169,7 +169,7 @@ namespace Tests.Data
                 LicenseProperties = new TimedLicenseProperties(DateTime.Now.AddYears(1), 30, StyleLocks.LockedStyles, false),
             });
             var locked = Tests.Styles.StyleTestFolder.Style("Locked");
-            locked = locked.With(GlobalSettings: locked.GlobalSettings.WithLocks(StyleLocks.LockedStyles));
+            locked = locked.With(GlobalSettings: TorvoTor.PerfectIt.DataTypes.Styles.StyleGlobalSettings.New(new (string, string)[0], StyleLocks.LockedStyles));
 
             var model = Load();
             Assert.False(model.IsRegistered);

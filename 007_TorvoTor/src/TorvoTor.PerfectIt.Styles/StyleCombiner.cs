@@ -1,4 +1,3 @@
-using LanguageExt;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 
 namespace TorvoTor.PerfectIt.Styles
@@ -14,9 +13,5 @@ namespace TorvoTor.PerfectIt.Styles
         /// onto it; the result keeps the target's id.
         /// </summary>
         public delegate StyleDefinition Combiner(StyleDefinition target, StyleDefinition source);
-
-        /// <summary>Runs the combiners in order.</summary>
-        public static StyleDefinition Combine(Lst<Combiner> combiners, StyleDefinition target, StyleDefinition source) =>
-            combiners.Fold(target, (t, combiner) => combiner(t, source));
     }
 }
