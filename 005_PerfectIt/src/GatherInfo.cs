@@ -828,6 +828,41 @@ public class GatherInfo : ADXAddinAdditionalModule
     }
 
     /// <summary>
+    /// The paragraph strings, and the italic runs of each paragraph between '|' delimiters.
+    /// </summary>
+    public GatherData getDocumentInfoItalics(GatherData gatherData)
+    {
+        logger.TraceEnter(nameof(getDocumentInfoItalics), null, new[] { "gatherData" }, new object[] { gatherData });
+        var startTimestamp = Stopwatch.GetTimestamp();
+        GatherData returnValue;
+        try
+        {
+            gatherData = getDocumentStrings(gatherData);
+            gatherData.arrItalicRuns = new string[gatherData.arrParagraphStrings.Length];
+            int lngCount = 0;
+            foreach (w.Paragraph para in document.Paragraphs)
+            {
+                lngCount += 1;
+                var runs = new System.Text.StringBuilder("|");
+                foreach (Range character in para.Range.Characters)
+                {
+                    if (character.Font.Italic == -1) runs.Append(character.Text);
+                    else if (runs[runs.Length - 1] != '|') runs.Append('|');
+                }
+                gatherData.arrItalicRuns[lngCount] = runs[runs.Length - 1] == '|' ? runs.ToString() : runs.Append('|').ToString();
+            }
+            returnValue = gatherData;
+        }
+        catch (Exception ex)
+        {
+            logger.TraceLeave(nameof(getDocumentInfoItalics), null, startTimestamp, Stopwatch.GetTimestamp(), new[] { "exception" }, new object[] { ex });
+            throw;
+        }
+        logger.TraceLeave(nameof(getDocumentInfoItalics), null, startTimestamp, Stopwatch.GetTimestamp(), new string[] { null }, new object[] { returnValue });
+        return returnValue;
+    }
+
+    /// <summary>
     ///Get bullet spacing and ranges that start with fullstop etc
     /// </summary>
     /// <returns></returns>

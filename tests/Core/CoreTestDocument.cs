@@ -45,7 +45,7 @@ namespace Tests.Core
         public Word.Document Document { get; }
         public GatherInfo Gather { get; }
         public MemoryLoggerService Logger { get; } = new MemoryLoggerService();
-        public SpellingService Spelling { get; } = new SpellingService(Path.GetTempPath());
+        public SpellingService Spelling { get; } = new SpellingService(Path.Combine(AppContext.BaseDirectory, "Configuration-Files", "Dictionary-Files"));
 
         public static StyleDefinition Style(params StyleRules[] rules) =>
             new StyleDefinition(StyleId.New("Test style"), None, false, false, string.Empty, StyleGlobalSettings.Empty, StyleRuleSet.New(rules));

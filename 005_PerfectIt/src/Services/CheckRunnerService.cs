@@ -339,6 +339,10 @@ public static class CheckRunnerService
         {
             expectedGatherData = gatherInfo.getDocumentStrings(expectedGatherData);
         }
+        else if (checkType == CheckTypes.Italics)
+        {
+            expectedGatherData = gatherInfo.getDocumentInfoItalics(expectedGatherData);
+        }
         else if (checkType == CheckTypes.CapOfHeadings || checkType == CheckTypes.CapInTbls)
         {
             expectedGatherData = gatherInfo.getDocumentInfoCheckHeadingCaps(expectedGatherData, checkType, testResult.strPhrasesInCaps, testResult.StyleResults);

@@ -69,21 +69,23 @@ public static class CheckRunner
 
         if (checkType == CheckTypes.HyphenationWords) return Styled(WordFormChecks.Hyphenation(scanner, false));
         if (checkType == CheckTypes.CompoundWords) return Styled(WordFormChecks.Hyphenation(scanner, true));
-        if (checkType == CheckTypes.HyphenationSpaces) return Styled(StylePointChecks.Run(scanner, StyleTypes.SpacingAroundDashes));
-        if (checkType == CheckTypes.EnDashHyphens) return Styled(StylePointChecks.Run(scanner, StyleTypes.ConvertHyphenToEnDash));
-        if (checkType == CheckTypes.EnDashSpaces) return Styled(StylePointChecks.Run(scanner, StyleTypes.SpacingAroundDashes));
+        if (checkType == CheckTypes.HyphenationSpaces) return Styled(WordFormChecks.SpacedHyphens(scanner));
+        if (checkType == CheckTypes.EnDashHyphens) return Styled(StylePointChecks.Run(scanner, null, StyleTypes.ConvertHyphenToEnDash));
+        if (checkType == CheckTypes.EnDashSpaces) return Styled(StylePointChecks.Run(scanner, Option(style, (bool?)null, ("Spaced en dash", true), ("Unspaced en dash", false)), StyleTypes.SpacingAroundDashes));
         if (checkType == CheckTypes.PreferredSpelling) return Styled(WordFormChecks.SpellingVariants(scanner));
         if (checkType == CheckTypes.IntlSpelling) return Styled(WordFormChecks.InternationalSpelling(scanner));
         if (checkType == CheckTypes.Accents) return Styled(WordFormChecks.Accents(scanner));
         if (checkType == CheckTypes.NumCharacters) return Styled(WordFormChecks.Numbers(scanner));
-        if (checkType == CheckTypes.Superscript) return Styled(WordFormChecks.Ordinals(scanner));
+        if (checkType == CheckTypes.Superscript)
+            return Styled(WordFormChecks.Ordinals(scanner, Option(style, SuperscriptPreferenceTypes.Consistency, ("Superscript", SuperscriptPreferenceTypes.Superscript),
+                ("Subscript", SuperscriptPreferenceTypes.Subscript), ("Not superscript", SuperscriptPreferenceTypes.NoSuperOrSubscript))));
         if (checkType == CheckTypes.Contractions) return Styled(WordFormChecks.Contractions(scanner));
         if (checkType == CheckTypes.CommonTypos) return Styled(WordFormChecks.DoubledWords(scanner).Concat(Misspellings(scanner, spelling)).ToList());
         if (checkType == CheckTypes.ConfusedWords) return Styled(WordFormChecks.ConfusedWords(scanner));
-        if (checkType == CheckTypes.StylePoints) return Styled(StylePointChecks.Run(scanner, StyleTypes.ThousandSeparator, StyleTypes.Percentages, StyleTypes.Decimals));
+        if (checkType == CheckTypes.StylePoints) return Styled(StylePointChecks.Run(scanner, null, StyleTypes.ThousandSeparator, StyleTypes.Percentages, StyleTypes.Decimals));
         if (checkType == CheckTypes.Wildcards) return StyleTermChecks.Find(scanner, style, true);
         if (checkType == CheckTypes.WarningWords) return StyleTermChecks.Find(scanner, style, false);
-        if (checkType == CheckTypes.Italics) return StyleTermChecks.Find(scanner, style, false);
+        if (checkType == CheckTypes.Italics) return Styled(WordFormChecks.Italics(scanner));
         if (checkType == CheckTypes.AbbrevInTwoForms) return Styled(AbbreviationChecks.InTwoForms(scanner));
         if (checkType == CheckTypes.AbbrevWithTwoDefinitions) return AbbreviationChecks.WithTwoDefinitions(scanner);
         if (checkType == CheckTypes.AbbrevUsedBeforeDefinition) return AbbreviationChecks.UsedBeforeDefinition(scanner);
@@ -92,7 +94,9 @@ public static class CheckRunner
         if (checkType == CheckTypes.AbbrevNotUsed) return AbbreviationChecks.NotUsed(scanner);
         if (checkType == CheckTypes.AbbrevUsedOnlyOnce) return AbbreviationChecks.UsedOnlyOnce(scanner);
         if (checkType == CheckTypes.CapOfPhrases) return Styled(PhraseChecks.CapitalisationOfPhrases(scanner));
-        if (checkType == CheckTypes.OxfordComma) return PhraseChecks.OxfordComma(scanner);
+        if (checkType == CheckTypes.OxfordComma)
+            return PhraseChecks.OxfordComma(scanner, Option(style, OxfordCommaPreferenceTypes.Consistency,
+                ("Serial comma", OxfordCommaPreferenceTypes.UseOxfordComma), ("No serial comma", OxfordCommaPreferenceTypes.DoNotUseOxfordComma)));
         if (checkType == CheckTypes.OpenBrackets) return PhraseChecks.OpenBrackets(scanner);
         if (checkType == CheckTypes.EditorialComments) return PhraseChecks.EditorialComments(scanner).Concat(StyleTermChecks.Find(scanner, style, false)).ToList();
         if (checkType == CheckTypes.LongSentences) return PhraseChecks.LongSentences(scanner, Setting(style, "Words", DefaultMaxSentenceWords));
@@ -156,6 +160,25 @@ public static class CheckRunner
         {
             if ((settings[r, 0] ?? string.Empty).IndexOf(key, StringComparison.OrdinalIgnoreCase) >= 0
                 && int.TryParse(settings[r, 1], out var n) && n > 0) return n;
+        }
+        return fallback;
+    }
+
+    /// <summary>
+    /// The style's choice among a check's options: the choice of the first of
+    /// <paramref name="names"/> that a setting's value is (the option names the Style Sheet
+    /// Editor saves), or <paramref name="fallback"/>.
+    /// </summary>
+    private static T Option<T>(StyleResults style, T fallback, params (string Name, T Choice)[] names)
+    {
+        var settings = style?.Settings;
+        if (settings == null || settings.GetUpperBound(1) < 1) return fallback;
+        for (int r = 0; r <= settings.GetUpperBound(0); r++)
+        {
+            foreach (var (name, choice) in names)
+            {
+                if (string.Equals((settings[r, 1] ?? string.Empty).Trim(), name, StringComparison.OrdinalIgnoreCase)) return choice;
+            }
         }
         return fallback;
     }

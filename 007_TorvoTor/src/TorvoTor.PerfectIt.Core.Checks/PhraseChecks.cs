@@ -69,17 +69,18 @@ public static class PhraseChecks
         @"\b[\p{L}\-]+, (?:[\p{L}\-]+(?: [\p{L}\-]+){0,2}, )*[\p{L}\-]+(?: [\p{L}\-]+){0,2}?(,?) (and|or) [\p{L}\-]+", RegexOptions.Compiled);
 
     /// <summary>
-    /// Lists of three or more items written with a comma before the last "and"/"or" in one
-    /// place and without it in another: each list written the way used less is a group, with
-    /// the way used more as its reverse form (count column 2 holds that preference).
+    /// Lists of three or more items written against the style's <paramref name="preference"/>
+    /// for a comma before the last "and"/"or"; with no preference (consistency), lists written
+    /// with the comma in one place and without it in another, each list written the way used
+    /// less a group. The preferred way is the reverse form (count column 2 holds it).
     /// </summary>
-    public static List<ResultGroup> OxfordComma(TextScanner scanner)
+    public static List<ResultGroup> OxfordComma(TextScanner scanner, OxfordCommaPreferenceTypes preference)
     {
         var lists = scanner.Find(SerialList, scanner.BodyParagraphs).ToList();
         var withComma = lists.Where(l => l.Match.Groups[1].Value == ",").ToList();
         var without = lists.Where(l => l.Match.Groups[1].Value != ",").ToList();
-        if (withComma.Count == 0 || without.Count == 0) return new List<ResultGroup>();
-        bool useComma = withComma.Count >= without.Count;
+        if ((withComma.Count == 0 || without.Count == 0) && preference == OxfordCommaPreferenceTypes.Consistency) return new List<ResultGroup>();
+        bool useComma = preference == OxfordCommaPreferenceTypes.Consistency ? withComma.Count >= without.Count : preference == OxfordCommaPreferenceTypes.UseOxfordComma;
         var minority = useComma ? without : withComma;
         return minority.Select(l =>
         {

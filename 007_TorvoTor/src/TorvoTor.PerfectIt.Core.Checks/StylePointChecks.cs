@@ -67,17 +67,19 @@ public static class StylePointChecks
 
     /// <summary>
     /// The style points over the given paragraphs. <paramref name="only"/> limits them to some
-    /// points (the hyphen and dash checks use one point each).
+    /// points (the dash checks use one point each). <paramref name="firstPreferred"/> is the
+    /// style's choice between a point's two forms (the first form, as the dash spacing's
+    /// "Spaced en dash"); without it the form used more wins.
     /// </summary>
-    public static List<ResultGroup> Run(TextScanner scanner, params StyleTypes[] only)
+    public static List<ResultGroup> Run(TextScanner scanner, bool? firstPreferred, params StyleTypes[] only)
     {
         var result = new List<ResultGroup>();
         foreach (var point in Points.Where(p => only.Length == 0 || only.Contains(p.Type)))
         {
             var first = scanner.Find(point.First, scanner.BodyParagraphs).ToList();
             var second = scanner.Find(point.Second, scanner.BodyParagraphs).ToList();
-            if (first.Count == 0 || second.Count == 0) continue;
-            bool firstWins = first.Count >= second.Count;
+            if ((first.Count == 0 || second.Count == 0) && firstPreferred == null) continue;
+            bool firstWins = firstPreferred ?? first.Count >= second.Count;
             foreach (var (paragraph, match) in firstWins ? second : first)
             {
                 result.Add(new ResultGroup

@@ -28,10 +28,16 @@ public sealed class TextScanner
             int type = i < types.Length ? types[i] : SectionParagraphTypes.Body;
             if (text.Length == 0 && type == SectionParagraphTypes.None) continue;
             Paragraphs.Add(new ScannedParagraph(i, text, type));
+            var italics = gatherData?.arrItalicRuns;
+            if (italics != null && i < italics.Length && !string.IsNullOrEmpty(italics[i]))
+                ItalicRuns.AddRange(italics[i].Split('|').Where(r => r.Trim().Length > 0).Select(r => (Paragraphs[Paragraphs.Count - 1], r)));
         }
     }
 
     public List<ScannedParagraph> Paragraphs { get; } = new List<ScannedParagraph>();
+
+    /// <summary>The runs of italic text of each paragraph, as gathered for the italics check.</summary>
+    public List<(ScannedParagraph Paragraph, string Run)> ItalicRuns { get; } = new List<(ScannedParagraph, string)>();
 
     /// <summary>The paragraphs of ordinary text (not headings, titles, tables or references).</summary>
     public IEnumerable<ScannedParagraph> BodyParagraphs =>

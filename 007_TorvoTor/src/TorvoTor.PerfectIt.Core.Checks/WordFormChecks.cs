@@ -56,6 +56,49 @@ public static class WordFormChecks
         return VariantGrouping.Build(occurrences, false, compounds ? (int)CompoundTypes.Prefix : (int)CompoundTypes.Hyphenated);
     }
 
+    /// <summary>
+    /// Words joined by a hyphen with a space beside it ("well - known") that the document also
+    /// writes closed ("well-known").
+    /// </summary>
+    public static List<ResultGroup> SpacedHyphens(TextScanner scanner)
+    {
+        var closed = scanner.Words.Where(w => w.Word.Value.IndexOf('-') > 0)
+            .Select(w => (Key: w.Word.Value.ToLowerInvariant(), Form: w.Word.Value, w.Paragraph.Index)).ToList();
+        var keys = new HashSet<string>(closed.Select(w => w.Key));
+        var spaced = scanner.Find(new Regex(@"(?<![\p{L}\-])(\p{L}+)(?: +- *| *- +)(\p{L}+)(?![\p{L}\-])"))
+            .Select(m => (Key: (m.Match.Groups[1].Value + "-" + m.Match.Groups[2].Value).ToLowerInvariant(), Form: m.Match.Value, m.Paragraph.Index))
+            .Where(m => keys.Contains(m.Key)).ToList();
+        var spacedKeys = new HashSet<string>(spaced.Select(m => m.Key));
+        return VariantGrouping.Build(spaced.Concat(closed.Where(w => spacedKeys.Contains(w.Key))), false, (int)CompoundTypes.Hyphenated);
+    }
+
+    /// <summary>
+    /// Terms written in italics in one place and upright in another: each italic run of up to
+    /// four words is a term, and its occurrences outside the italic runs are upright. The
+    /// upright occurrences are the main form, the italic ones the reverse (count column 3 is the
+    /// consistency preference, under which the search tells them apart by their italics).
+    /// </summary>
+    public static List<ResultGroup> Italics(TextScanner scanner)
+    {
+        var result = new List<ResultGroup>();
+        var terms = scanner.ItalicRuns.Select(r => r.Run.Trim(' ', '.', ',', ';', ':', '!', '?', '(', ')', '"', '“', '”', '‘', '’', '\''))
+            .Where(t => t.Any(char.IsLetter) && t.Split(' ').Length <= 4).Distinct(StringComparer.OrdinalIgnoreCase);
+        foreach (var term in terms)
+        {
+            var pattern = new Regex(@"(?<![\p{L}\p{N}])" + Regex.Escape(term) + @"(?![\p{L}\p{N}])", RegexOptions.IgnoreCase);
+            var italic = scanner.ItalicRuns.SelectMany(r => pattern.Matches(r.Run).Cast<Match>().Select(m => r.Paragraph.Index)).ToList();
+            var upright = scanner.Paragraphs.SelectMany(p => Enumerable.Repeat(p.Index, Math.Max(0, pattern.Matches(p.Text).Count - italic.Count(i => i == p.Index)))).ToList();
+            if (italic.Count == 0 || upright.Count == 0) continue;
+            result.Add(new ResultGroup
+            {
+                Main = term, Reverse = term, MainCount = upright.Count, ReverseCount = italic.Count,
+                Extra = ResultTable.ParagraphList(upright), Extra2 = ResultTable.ParagraphList(italic),
+                Preference = (int)ItalicsPreferenceTypes.Consistency, Paragraph = Math.Min(upright.Min(), italic.Min()), Display = term,
+            });
+        }
+        return result;
+    }
+
     /// <summary>The British and American endings a spelling variant differs by.</summary>
     private static readonly (Regex Pattern, string Us)[] VariantEndings =
     {
@@ -173,8 +216,12 @@ public static class WordFormChecks
         return VariantGrouping.Build(occurrences, false, (int)StyleTypes.Decimals);
     }
 
-    /// <summary>Ordinals written both in figures and in words ("1st" and "first").</summary>
-    public static List<ResultGroup> Ordinals(TextScanner scanner)
+    /// <summary>
+    /// Ordinals written both in figures and in words ("1st" and "first"); each group carries the
+    /// style's <paramref name="preference"/> for their superscript, which the locations are
+    /// filtered by.
+    /// </summary>
+    public static List<ResultGroup> Ordinals(TextScanner scanner, SuperscriptPreferenceTypes preference)
     {
         var figure = new Regex(@"\b([1-9]|10)(st|nd|rd|th)\b");
         var occurrences = new List<(string, string, int)>();
@@ -186,7 +233,7 @@ public static class WordFormChecks
         foreach (var (paragraph, match) in scanner.Find(figure))
             occurrences.Add((match.Groups[1].Value, match.Value, paragraph.Index));
         var groups = VariantGrouping.Build(occurrences, false);
-        groups.ForEach(g => g.Preference = (int)SuperscriptPreferenceTypes.Consistency);
+        groups.ForEach(g => g.Preference = (int)preference);
         return groups;
     }
 

@@ -56,6 +56,8 @@ public class GatherData
     public int[] arrLngParaStop { get; set; }
     public int[] arrLngParaTableCell { get; set; }
     public bool[] arrBlnBoldBullet { get; set; }
+    /// <summary>The italic text of each paragraph, its runs between '|' delimiters (the italics check).</summary>
+    public string[] arrItalicRuns { get; set; }
     public int[] arrParaPunctuationCode { get; set; }
     public int[] arrLngTypeOfCharacter { get; set; }
     public bool[] arrBlnNumbersInTable { get; set; }
