@@ -16,7 +16,7 @@ namespace Tests.Core
         public void ASpacedHyphenBesideTheClosedFormIsFound()
         {
             using var doc = new CoreTestDocument("It is a well-known fact.", "Another well-known rule.", "A well - known name.");
-            Assert.Equal(new[] { "well-known / well - known" }, doc.Found(CheckTypes.HyphenationSpaces));
+            Assert.Equal(new[] { "well - known / well-known" }, doc.Found(CheckTypes.HyphenationSpaces));
         }
 
         [Fact]

@@ -58,18 +58,27 @@ public static class WordFormChecks
 
     /// <summary>
     /// Words joined by a hyphen with a space beside it ("well - known") that the document also
-    /// writes closed ("well-known").
+    /// writes closed ("well-known"): each spaced form is a group, the closed form its reverse.
     /// </summary>
     public static List<ResultGroup> SpacedHyphens(TextScanner scanner)
     {
         var closed = scanner.Words.Where(w => w.Word.Value.IndexOf('-') > 0)
-            .Select(w => (Key: w.Word.Value.ToLowerInvariant(), Form: w.Word.Value, w.Paragraph.Index)).ToList();
-        var keys = new HashSet<string>(closed.Select(w => w.Key));
-        var spaced = scanner.Find(new Regex(@"(?<![\p{L}\-])(\p{L}+)(?: +- *| *- +)(\p{L}+)(?![\p{L}\-])"))
-            .Select(m => (Key: (m.Match.Groups[1].Value + "-" + m.Match.Groups[2].Value).ToLowerInvariant(), Form: m.Match.Value, m.Paragraph.Index))
-            .Where(m => keys.Contains(m.Key)).ToList();
-        var spacedKeys = new HashSet<string>(spaced.Select(m => m.Key));
-        return VariantGrouping.Build(spaced.Concat(closed.Where(w => spacedKeys.Contains(w.Key))), false, (int)CompoundTypes.Hyphenated);
+            .GroupBy(w => w.Word.Value, StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => g.Count(), StringComparer.OrdinalIgnoreCase);
+        return scanner.Find(new Regex(@"(?<![\p{L}\-])\p{L}+(?: +- *| *- +)\p{L}+(?![\p{L}\-])"))
+            .Select(m => (m.Paragraph, m.Match, Closed: Regex.Replace(m.Match.Value, @"\s*-\s*", "-")))
+            .Where(m => closed.ContainsKey(m.Closed))
+            .GroupBy(m => m.Match.Value, StringComparer.OrdinalIgnoreCase)
+            .Select(g => new ResultGroup
+            {
+                Main = g.First().Match.Value,
+                Reverse = g.First().Closed,
+                MainCount = g.Count(),
+                ReverseCount = closed[g.First().Closed],
+                Extra = ResultTable.ParagraphList(g.Select(x => x.Paragraph.Index)),
+                Paragraph = g.First().Paragraph.Index,
+                MatchCase = true,
+                Display = g.First().Match.Value,
+            }).ToList();
     }
 
     /// <summary>
