@@ -165,9 +165,9 @@ public static class CheckRunner
     }
 
     /// <summary>
-    /// The style's choice among a check's options: the choice of the first of
-    /// <paramref name="names"/> that a setting's value is (the option names the Style Sheet
-    /// Editor saves), or <paramref name="fallback"/>.
+    /// The style's choice among a check's options: the choice whose name (as the Style Sheet
+    /// Editor saves it) is the value of one of the style's settings for the check, or
+    /// <paramref name="fallback"/> when none is.
     /// </summary>
     private static T Option<T>(StyleResults style, T fallback, params (string Name, T Choice)[] names)
     {
