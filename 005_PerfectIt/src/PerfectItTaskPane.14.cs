@@ -26,7 +26,7 @@ namespace PerfectIt
             /// <summary>
             /// Wait for the style data, gather the document information and start the checks.
             /// </summary>
-            internal async void ApplyStyle()
+            internal async Task ApplyStyle()
             {
                 // The wait form is created once and reused across runs; later steps assume it is
                 // not null.

@@ -51,11 +51,18 @@ namespace PerfectIt
 				{
 					MultiDocWriter.Clear();
 					Model.ResetDocumentData();
+					// The run's start (LoadAsync) takes the active document, the one opened here,
+					// as the document under test.
+					Model.docTesting = null;
+					Model.docRange = null;
 					// In Dynamic mode the document is not opened here; CheckRunner2.RunAllChecks
 					// receives the path instead.
-					if (multiDocSettings.TestType != MultiDocTestType.Dynamic) wordApplication.Documents.Open(s);
-					wordApplication.Activate();
-					this.wordApplication.ActiveDocument.ActiveWindow.View.ShowParagraphs = true;
+					if (multiDocSettings.TestType != MultiDocTestType.Dynamic)
+					{
+						wordApplication.Documents.Open(s);
+						wordApplication.Activate();
+						this.wordApplication.ActiveDocument.ActiveWindow.View.ShowParagraphs = true;
+					}
 					SetDetailText(GetDetailText() + s + "::");
 					switch (multiDocSettings.TestType)
 					{
@@ -95,9 +102,9 @@ namespace PerfectIt
 						file.WriteLine(GetDetailText());
 						file.Close();
 					}
-					// Strips the extension, e.g. "report.v2.docx" gives "report.v2"; a name with
-					// no dot makes LastIndexOf return -1 and Substring throw.
-					var docname = Model.docTesting?.Name.Substring(0, Model.docTesting.Name.LastIndexOf(".", StringComparison.Ordinal));
+					// The file's name without its extension, e.g. "report.v2.docx" gives "report.v2"
+					// (in Dynamic mode no document is opened here to take it from).
+					var docname = Path.GetFileNameWithoutExtension(s);
 
 
 					MultiDocWriter.AddPreferences(DefinitionPreferences.FromProSettings(this.PreferencesService, this.Model.GetCurrentCheckDataModel().StyleResults?.TextSectionPreferences))

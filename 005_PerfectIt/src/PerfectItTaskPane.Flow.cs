@@ -72,7 +72,8 @@ namespace PerfectIt
 
         /// <summary>
         /// Gathers the document against the current style. An interactive run then starts the
-        /// checks; a run of all checks or an autosave run leaves that to its caller.
+        /// checks; a run of all checks or an autosave run leaves that to its caller. The task ends
+        /// when the gathering and the checks it started have ended.
         /// </summary>
         private Task LoadAsync()
         {
@@ -84,8 +85,7 @@ namespace PerfectIt
             Model.docTesting ??= wordApplication.ActiveDocument;
             Model.docRange ??= Model.docTesting.Range();
             var context = new DialogContext { Owner = this, IsForced = true };
-            context.ApplyStyle();
-            return Task.CompletedTask;
+            return context.ApplyStyle();
         }
 
         /// <summary>

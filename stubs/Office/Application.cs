@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -33,8 +34,8 @@ namespace Microsoft.Office.Interop.Word
 
         public Windows Windows { get; }
 
-        /// <summary>The document in front; Word throws when none is open.</summary>
-        public Document ActiveDocument => activeDocument ?? throw new InvalidOperationException("This command is not available because no document is open.");
+        /// <summary>The document in front; Word throws a COMException (error 4248) when none is open.</summary>
+        public Document ActiveDocument => activeDocument ?? throw new COMException("This command is not available because no document is open.", unchecked((int)0x800A1098));
 
         public Window ActiveWindow => activeDocument?.ActiveWindow;
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PerfectIt;
@@ -65,6 +67,58 @@ namespace Tests.Jobs12Multi
                 var multi = (Control)PaneJobs.Member(run.Pane, "EnsureMultiCheckPane");
                 Assert.Same(run.Find<Button>(run.Pane, "StartButton").Parent.Parent, multi.Parent);
                 Assert.False(multi.Visible);
+            }
+        }
+
+        /// <summary>
+        /// The pane's run, as its Run button starts it (behind the gate: the test calls it), over a
+        /// folder of documents in Fix mode and in Dynamic mode: each document is opened (Fix) or
+        /// handed to CheckRunner2 (Dynamic) in turn, and its results are written under its own
+        /// name, with the result counts of its own issues. The pane outlives the documents it closes.
+        /// </summary>
+        [Fact]
+        public void RunWritesEachDocumentsResultsUnderItsName()
+        {
+            void Docx(string name, params string[] lines)
+            {
+                var text = Path.Combine(folder, name + ".txt");
+                File.WriteAllLines(text, lines);
+                var document = new W.Application().Documents.Open(text);
+                document.SaveAs(Path.Combine(folder, name + ".docx"));
+                File.Delete(text);
+            }
+            Docx("mixed", "Send an email today.", "Reply by e-mail.", "The colour is red.", "The color is blue.", "Another e-mail here.");
+            Docx("plain", "A short note.", "Nothing else here.");
+            Settings.Default.MultiDoc = true;
+
+            using (PaneJobs.AnswerBoxes(new List<string>()))
+            using (var run = new HostRun(HostRun.CopyOf(Path.Combine(StartTests.TestRoot(), "example", "sample.docx"))))
+            {
+                run.ClickRibbon("StartButtonId");
+                Assert.True(HostRun.Pump(10000, () => run.Find<Button>(run.Pane, "StartButton")?.Visible == true));
+                var pane = run.Pane;
+                pane.MultiDocSettings.FolderList.Add(folder);
+                var name = "." + pane.PreferencesService.CurrentStyle + "." + VersionHelper.VersionForLogs + ".json";
+                int Count(string file) => Regex.Matches(File.ReadAllText(file), "\"mainLocationsCount\": (\\d+)").Cast<Match>().Sum(m => int.Parse(m.Groups[1].Value));
+
+                foreach (var mode in new[] { MultiDocTestType.Fix, MultiDocTestType.Dynamic })
+                {
+                    pane.MultiDocSettings.TestType = mode;
+                    var before = Directory.GetDirectories(FileHelper.FullFilePath(string.Empty));
+                    var task = (Task)typeof(PerfectItTaskPane).GetMethod("MultiDocOpenAndCheckFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane, new object[] { EventArgs.Empty });
+                    Assert.True(HostRun.Pump(300000, () => task.IsCompleted));
+                    task.GetAwaiter().GetResult();
+                    var results = Directory.GetDirectories(FileHelper.FullFilePath(string.Empty)).Except(before).Single();
+
+                    foreach (var doc in new[] { "mixed", "plain" })
+                        Assert.Contains("\"document\": \"" + doc + "\"", File.ReadAllText(Path.Combine(results, doc + name)));
+                    // Fix mode's own file holds the counts of each check it ran; Dynamic mode's are CheckRunner2's, one per edit.
+                    var counts = new[] { "mixed", "plain" }.Select(doc => Directory.GetFiles(results, doc + ".*.json").Sum(Count)).ToList();
+                    Assert.True(counts[0] > 0, mode + ": " + string.Join(", ", counts));
+                    Assert.True(counts[1] < counts[0], mode + ": " + string.Join(", ", counts));
+                    Assert.False(pane.IsDisposed);
+                    Directory.Delete(results, true);
+                }
             }
         }
 

@@ -61,6 +61,8 @@ namespace AddinExpress.MSO
         private void ShowActiveDocument()
         {
             var window = ActiveWordWindow as Word.Window;
+            foreach (var pane in regions.Keys.Where(p => p.WindowObj == null))
+                pane.WindowObj = window;
             documentArea.Controls.Clear();
             if (window != null)
                 documentArea.Controls.Add(window.Control);
@@ -93,6 +95,13 @@ namespace AddinExpress.MSO
             {
                 foreach (var pane in regions.Keys.Where(p => p.WindowObj == document.ActiveWindow).ToList())
                 {
+                    // A task pane belongs to Word's window, not to a document: its item's last pane
+                    // outlives the document and serves the window in front next (ShowActiveDocument).
+                    if (pane.Item.TaskPaneInstances.Count == 1)
+                    {
+                        pane.WindowObj = null;
+                        continue;
+                    }
                     regions[pane].Dispose();
                     regions.Remove(pane);
                     pane.Item.RemoveInstance(pane);
