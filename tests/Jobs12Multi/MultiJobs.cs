@@ -74,7 +74,8 @@ namespace Tests.Jobs12Multi
         /// The pane's run, as its Run button starts it (behind the gate: the test calls it), over a
         /// folder of documents in Fix mode and in Dynamic mode: each document is opened (Fix) or
         /// handed to CheckRunner2 (Dynamic) in turn, and its results are written under its own
-        /// name, with the result counts of its own issues. The pane outlives the documents it closes.
+        /// name, with the result counts of its own issues (Fix mode also logs each fix it makes and
+        /// undoes). The pane outlives the documents it closes.
         /// </summary>
         [Fact]
         public void RunWritesEachDocumentsResultsUnderItsName()
@@ -114,8 +115,10 @@ namespace Tests.Jobs12Multi
                         Assert.Contains("\"document\": \"" + doc + "\"", File.ReadAllText(Path.Combine(results, doc + name)));
                     // Fix mode's own file holds the counts of each check it ran; Dynamic mode's are CheckRunner2's, one per edit.
                     var counts = new[] { "mixed", "plain" }.Select(doc => Directory.GetFiles(results, doc + ".*.json").Sum(Count)).ToList();
-                    Assert.True(counts[0] > 0, mode + ": " + string.Join(", ", counts));
-                    Assert.True(counts[1] < counts[0], mode + ": " + string.Join(", ", counts));
+                    Assert.True(counts[0] > 0 && counts[1] == 0, mode + ": " + string.Join(", ", counts));
+                    // Fix mode makes each listed fix, logs it and undoes it.
+                    if (mode == MultiDocTestType.Fix)
+                        Assert.Matches("\"fixed\": \"email\",\\s*\"undone\": \"e-mail\"", File.ReadAllText(Path.Combine(results, "mixed" + name)));
                     Assert.False(pane.IsDisposed);
                     Directory.Delete(results, true);
                 }

@@ -21,6 +21,7 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox lstResults => VisibleListBox;
         internal AdvancedListBox matchListBox => VisibleListBox;
         internal AdvancedListBox LastListbox => VisibleListBox;
+        internal AdvancedListBox fixListOriginalText => VisibleListBox;
 
         internal AdvancedListBox fcl => QuaternaryListBox;
         internal AdvancedListBox ReverseListBox => QuaternaryListBox;
@@ -28,6 +29,7 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox ReverseMatchesFixesListBox => QuaternaryListBox;
         internal AdvancedListBox ReverseRangesList => QuaternaryListBox;
         internal AdvancedListBox lexStrSPLB => QuaternaryListBox;
+        internal AdvancedListBox fixListAlternatives => QuaternaryListBox;
 
         internal AdvancedListBox fcj => TertiaryListBox;
         internal AdvancedListBox ExtraMainListBox => TertiaryListBox;
@@ -50,8 +52,6 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox PreferredListBox;
         internal AdvancedListBox AlternativeListBox;
         internal AdvancedListBox CategoryListBox;
-        internal AdvancedListBox fixListAlternatives;
-        internal AdvancedListBox fixListOriginalText;
 
         // Footer: selection boxes, progress, links and buttons.
         internal System.Windows.Forms.CheckBox PrimaryCheckBox => OptionCheckBox;
@@ -117,11 +117,9 @@ namespace PerfectIt.TaskPaneUI
             PreferredListBox = StackedList("PreferredListBox");
             AlternativeListBox = StackedList("AlternativeListBox");
             CategoryListBox = StackedList("CategoryListBox");
-            fixListAlternatives = StackedList("fixListAlternatives");
-            fixListOriginalText = StackedList("fixListOriginalText");
             // Added behind the designer's lists, so the result lists stay in front until the
             // pane brings one of these forward.
-            foreach (var list in new[] { PreferredListBox, AlternativeListBox, CategoryListBox, fixListAlternatives, fixListOriginalText })
+            foreach (var list in new[] { PreferredListBox, AlternativeListBox, CategoryListBox })
                 ListContainerPanel.Controls.Add(list);
 
             resultsSummaryForThisFunction = new System.Windows.Forms.Label { Name = "resultsSummaryForThisFunction", AutoSize = true, Margin = new Padding(4, 4, 4, 0) };
