@@ -199,6 +199,22 @@ namespace Tests.Jobs10
         }
 
         [Fact]
+        public void CapitalisationOfPhrasesCountsEachFormLikeTheOtherPairChecks()
+        {
+            // The pane shows the counts on the options of the checks it numbers 1, 2, 4, 6, 8, 9, 12,
+            // 21 and 35; 35 is the capitalisation of phrases.
+            var path = HostRun.TextDocument(string.Join(System.Environment.NewLine, "We met the Prime Minister today.", "Later the Prime Minister left.", "The prime minister spoke.") + System.Environment.NewLine);
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                Assert.Equal("Capitalisation of phrases", run.Text("checkNameLabel"));
+                Assert.StartsWith("prime minister 1 issue found", run.Text("PreferredRadioButton"));
+                Assert.StartsWith("Prime Minister 2 issues found", run.Text("AlternativeRadioButton"));
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void TheFixAreaShowsBothFormsOrADescriptionAlone()
         {
             var fix = new Fix(null, null);

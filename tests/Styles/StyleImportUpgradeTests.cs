@@ -82,7 +82,7 @@ namespace Tests.Styles
                         "CREATE TABLE Terms(StyleId INTEGER, CheckId INTEGER, Find TEXT, Replace TEXT, MatchCase INTEGER, NeverFind INTEGER, UniqueId INTEGER);" +
                         "INSERT INTO Styles VALUES (1, 'House', 0, 'UKENGLISH');" +
                         "INSERT INTO Globals VALUES (1, 'IgnoreFootnotes', 'true');" +
-                        "INSERT INTO Settings VALUES (1, 26, 'Option', 'Consistency', 'Off', 1), (1, 26, 'Option', '1', 'Serial comma', 2);" +
+                        "INSERT INTO Settings VALUES (1, 39, 'Option', 'Consistency', 'Off', 1), (1, 39, 'Option', '1', 'Serial comma', 2);" +
                         "INSERT INTO Terms VALUES (1, 7, 'grey', 'gray', 0, 0, 3);";
                     command.ExecuteNonQuery();
                 }
@@ -92,7 +92,7 @@ namespace Tests.Styles
             var backup = temp.PathOf("backup");
             var upgraded = PerfectIt4StyleUpgrader.Upgrade(service, v4, backup).IfLeft(f => throw new Exception(f.Message)).Single();
             Assert.Equal(StyleId.New("UK English", 1), upgraded.ParentId.IfNone(StyleId.Empty));
-            Assert.Equal(CheckResultsInclusion.Never, upgraded.Rules[CheckId.New(26)].Inclusion);
+            Assert.Equal(CheckResultsInclusion.Never, upgraded.Rules[CheckId.New(39)].Inclusion);
             Assert.Equal("gray", service.GetStyle(StyleId.New("House")).Map(s => s.Rules[CheckId.New(7)].Choices.Single().Replace.Value).IfNone(""));
             Assert.True(File.Exists(Path.Combine(backup, "House.xml")));
 
