@@ -4,8 +4,10 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 file="$(realpath "${1:-example/sample.docx}")"
-dotnet build -v q stubs/LicenseServer/LicenseServer.csproj >/dev/null
-dotnet build -v q example/WordHost/WordHost.csproj >/dev/null
+# A failed build shows its output and stops here.
+for project in stubs/LicenseServer/LicenseServer.csproj example/WordHost/WordHost.csproj; do
+  out=$(dotnet build -v q "$project" 2>&1) || { echo "$out" >&2; exit 1; }
+done
 export MONO_IOMAP=all
 mono stubs/LicenseServer/bin/Debug/net48/LicenseServer.exe --seconds 3600 &
 server=$!

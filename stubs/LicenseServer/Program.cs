@@ -30,8 +30,9 @@ namespace LicenseServer
             {
                 listener.Start();
             }
-            catch (HttpListenerException e)
+            catch (Exception e) when (e is HttpListenerException || e is System.Net.Sockets.SocketException)
             {
+                // Mono reports a port another process already serves as a SocketException.
                 Console.Error.WriteLine("LicenseServer: cannot listen on " + Prefix + ": " + e.Message);
                 return 1;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -41,22 +42,33 @@ namespace Tests.Controls
         }
 
         [Fact]
-        public void NagScreenShowsTheStateOfItsNagType()
+        public void MembersLinkHandsItsAddressToTheOpener()
         {
-            model.Trial = new TrialData(DateTime.Now.AddDays(10.5));
-            using (var nag = new NagScreen(NagType.ActiveTrial, logger, new ProFeaturesService(), styles, new LicenseActivationService(logger), registration, model))
+            // Mono's shell first runs the address as a program under the working folder: a script
+            // standing there notes that the opener got it, and no browser opens.
+            var page = Path.Combine(folder, "https:", "vendor.example", "login");
+            var opened = Path.Combine(folder, "opened");
+            Directory.CreateDirectory(Path.GetDirectoryName(page));
+            File.WriteAllText(page, "#!/bin/sh\necho \"$0\" > '" + opened + "'\n");
+            Process.Start("chmod", "+x \"" + page + "\"").WaitForExit();
+            var cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try
             {
-                nag.Show();
-                Assert.Contains("expires in 10 days", nag.Field<Label>("LblDaysLeft").Text);
-                Assert.True(nag.Field<Button>("btnActivate").Enabled);
+                using (var form = new StyleActivationForm(logger, new ProFeaturesService(), styles, new LicenseActivationService(logger), registration, model, StyleId.Empty))
+                {
+                    form.Show();
+                    form.Field<Button>("buy_btn").PerformClick();
+                    Assert.False(form.HitError);
+                }
             }
-
-            using (var nag = new NagScreen(NagType.ExpiredTrial, logger, new ProFeaturesService(), styles, new LicenseActivationService(logger), registration, model))
+            finally
             {
-                nag.Show();
-                Assert.Contains("has expired", nag.Field<Label>("LblDaysLeft").Text);
-                Assert.False(nag.Field<Button>("btnActivate").Enabled);
+                Environment.CurrentDirectory = cwd;
             }
+            for (var i = 0; i < 50 && !(File.Exists(opened) && File.ReadAllText(opened).EndsWith("\n")); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(Path.Combine(folder, "https://vendor.example/login"), File.ReadAllText(opened).Trim());
         }
 
         [Fact]

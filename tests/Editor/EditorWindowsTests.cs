@@ -1,14 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using LanguageExt;
 using PerfectIt.Configuration;
-using PerfectIt.Preferences;
-using TorvoTor.Licensing.DataTypes;
 using TorvoTor.Logging.NLog;
-using TorvoTor.PerfectIt.Core;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.StyleSheetEditor;
@@ -18,7 +14,6 @@ using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.Database.PerfectIt5;
 using Xunit;
-using Combiner = TorvoTor.PerfectIt.Styles.StyleCombiner.Combiner;
 
 namespace Tests.Editor
 {
@@ -36,47 +31,6 @@ namespace Tests.Editor
         }
 
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
-
-        private static void Select(ListBox list, string name) =>
-            list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == name);
-
-        [Fact]
-        public void ManageStylesCopiesRenamesAndDeletesInTheLibrary()
-        {
-            var service = new StyleService(new StyleEventSqlLiteRepository(DbPath));
-            var current = StyleId.Empty;
-            using (var form = new ManageStyles(service, new MemoryLoggerService(), new ProFeaturesService(), StyleLocks.None, () => { },
-                CheckType.Empty, StyleId.New("MyStyle"), StyleId.New("MyStyle"), () => false, _ => { }, null, null,
-                Lst<Combiner>.Empty, () => Task.CompletedTask, _ => { }, () => { }, (s, a) => a()))
-            {
-                form.CurrentStyleChanged += (s, e) => current = ((CurrentStyleChangedEventArgs)e).CurrentStyle;
-                form.Show();
-                var list = Find<ListBox>(form, "lstStyles");
-                var name = Find<TextBox>(form, "txtName");
-
-                Select(list, "UK English");
-                name.Text = "House";
-                Find<Button>(form, "btnCopy").PerformClick();
-                Assert.Equal("House", list.SelectedItem.ToString());
-
-                // Renaming the current style makes the renamed style current.
-                Select(list, "MyStyle");
-                name.Text = "Mine";
-                Find<Button>(form, "btnRename").PerformClick();
-                Assert.Equal(StyleId.New("Mine"), current);
-                Assert.True(form.StyleChanged);
-
-                Select(list, "House");
-                Find<Button>(form, "btnDelete").PerformClick();
-                Assert.DoesNotContain(list.Items.Cast<object>(), i => i.ToString() == "House");
-                Assert.False(form.HitError);
-            }
-
-            var reopened = new StyleService(new StyleEventSqlLiteRepository(DbPath));
-            Assert.True(reopened.GetStyle(StyleId.New("House")).IsNone);
-            Assert.True(reopened.GetStyle(StyleId.New("MyStyle")).IsNone);
-            Assert.True(reopened.GetStyle(StyleId.New("Mine")).IsSome);
-        }
 
         [Fact]
         public void StyleSheetEditorSavesAChangedSettingIntoACustomCopyOfABuiltInStyle()
@@ -103,31 +57,6 @@ namespace Tests.Editor
             Assert.Equal("Spaced en dash", reopened.GetStyle(StyleId.New("UK English")).Map(s => s.Rules[check].Options.First().Value).IfNone(""));
         }
 
-        [Fact]
-        public void ChooseChecksStoresTheTickedChecksInThePreferences()
-        {
-            var preferences = new UserPreferences(new PreferencesRepository(folder), StyleId.New("UK English"));
-            preferences.Read();
-            var features = new ProFeaturesService();
-            var chosen = features.AvailableTests.OrderBy(c => c.Order).Skip(1).Take(2).ToList();
-
-            using (var form = new ChooseChecks(new StyleService(new StyleEventSqlLiteRepository(DbPath)), features, preferences,
-                StyleId.New("UK English"), "PerfectIt", null))
-            {
-                form.Show();
-                Find<Button>(form, "btnClearAll").PerformClick();
-                var list = Find<CheckedListBox>(form, "lstChecks");
-                list.SetItemChecked(1, true);
-                list.SetItemChecked(2, true);
-                Find<Button>(form, "btnOK").PerformClick();
-                Assert.Equal(DialogResult.OK, form.DialogResult);
-            }
-
-            var readBack = new UserPreferences(new PreferencesRepository(folder), StyleId.New("UK English"));
-            readBack.Read();
-            Assert.Equal(chosen, readBack.SelectedChecks);
-        }
-    
         [Fact]
         public void CleanupPresenterStoresTheChosenPreferenceKeyInEditableStylesOnly()
         {

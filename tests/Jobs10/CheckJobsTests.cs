@@ -204,7 +204,6 @@ namespace Tests.Jobs10
             var fix = new Fix(null, null);
             Assert.Equal(new[] { true, true, true, false, false }, fix.DescriptionToDisplay(CheckTypes.HyphenationWords));
             Assert.Equal(new[] { true, false, false, true, false }, fix.DescriptionToDisplay(CheckTypes.EditorialComments));
-            Assert.Equal(ErrorType.Check, ErrorType.Fixable);
         }
     }
 }

@@ -6,6 +6,7 @@ using PerfectIt.Configuration;
 using PerfectIt.Models;
 using Tests.Start;
 using Xunit;
+using static Tests.Start.HostRun;
 
 namespace Tests.Jobs10
 {
@@ -17,24 +18,6 @@ namespace Tests.Jobs10
     public class TeachAndChooseTests
     {
         private static readonly string Sample = Path.Combine(StartTests.TestRoot(), "example", "sample.docx");
-
-        private static void KeepUserState(Action job)
-        {
-            var styles = SingletonServices.StyleService;
-            var prefs = SingletonServices.UserPreferencesService;
-            var myStyle = styles.GetStyle(SingletonServices.DefaultMyStyle);
-            var (current, standard, checks) = (prefs.CurrentStyle, prefs.DefaultStyle, prefs.SelectedChecks);
-            try
-            {
-                job();
-            }
-            finally
-            {
-                myStyle.IfSome(s => styles.ProcessCommand(styles.NewReplaceStyleCommand(s)));
-                (prefs.CurrentStyle, prefs.DefaultStyle, prefs.SelectedChecks) = (current, standard, checks);
-                prefs.Write();
-            }
-        }
 
         /// <summary>Opens a dialog and fills it in as a user would, before the run's timer answers the rest.</summary>
         private static void InDialog<T>(CheckRun run, Action open, Action<T> fill) where T : Form

@@ -10,7 +10,7 @@ namespace Tests.Jobs11
     public class EditorHelpJobsTests
     {
         [Fact]
-        public void EditStyleSheetOpensTheEditorOnTheCurrentStyle()
+        public void EditStyleSheetOpensTheEditorOnTheCurrentStyle() => HostRun.KeepUserState(() =>
         {
             using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
             {
@@ -25,7 +25,7 @@ namespace Tests.Jobs11
                 Assert.StartsWith("StyleSheetEditor|", editor);
                 Assert.Contains("MyStyle", editor);
             }
-        }
+        });
 
         [Fact]
         public void HelpTopicsHandTheDocumentationAddressToTheOpener()

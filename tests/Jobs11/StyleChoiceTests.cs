@@ -20,7 +20,7 @@ namespace Tests.Jobs11
         }
 
         [Fact]
-        public void TheStyleChosenOnTheRibbonOrInThePaneIsSavedAndCurrentAfterARestart()
+        public void TheStyleChosenOnTheRibbonOrInThePaneIsSavedAndCurrentAfterARestart() => HostRun.KeepUserState(() =>
         {
             var ini = Path.Combine(SingletonServices.LocalFolder, "PerfectItV42.ini");
             using (var run = new HostRun(HostRun.CopyOf(Sample)))
@@ -46,6 +46,6 @@ namespace Tests.Jobs11
 
             using (var run = new HostRun(HostRun.CopyOf(Sample)))
                 Assert.Equal("MyStyle", run.Find<ComboBox>(run.Window, "250").SelectedItem?.ToString());
-        }
+        });
     }
 }

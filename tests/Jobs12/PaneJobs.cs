@@ -213,12 +213,21 @@ namespace Tests.Jobs12
                 // Another window's add-in deletes a style from the shared library: Refresh settings
                 // (the Repeat button's handler too) reads the library again and runs the check again.
                 var styles = PerfectIt.Configuration.SingletonServices.StyleService;
-                var other = styles.GetAllStyles().First(s => s.Id.Name == "US English").Id;
+                var deleted = styles.GetAllStyles().First(s => s.Id.Name == "US English");
+                var other = deleted.Id;
                 PerfectIt.Configuration.SingletonServices.StyleRepository.Delete("DeleteStyle", other);
-                ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
-                Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));
-                Assert.Equal(check, run.Pane.Model.CurrentCheck);
-                Assert.Equal("TestInfo", Member(run.Pane, "currentView").ToString());
+                try
+                {
+                    ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
+                    Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));
+                    Assert.Equal(check, run.Pane.Model.CurrentCheck);
+                    Assert.Equal("TestInfo", Member(run.Pane, "currentView").ToString());
+                }
+                finally
+                {
+                    // The style goes back into the per-user library, for the next run.
+                    styles.ProcessCommand(styles.NewCreateStyleCommand(deleted));
+                }
             }
         }
 
@@ -239,7 +248,7 @@ namespace Tests.Jobs12
         }
 
         [Fact]
-        public void LegalTipAndSeeMoreShow()
+        public void LegalTipAndSeeMoreShow() => HostRun.KeepUserState(() =>
         {
             var seen = new List<string>();
             var path = HostRun.TextDocument("Whereas the plaintiff v. Smith sent an e-mail, the defendant sent an email.\r\nHereinafter the statute in Section 4 applies to the color of the centre.\r\n");
@@ -267,7 +276,7 @@ namespace Tests.Jobs12
                 var explanation = (Control)Member(run.Pane, "DetailedExplanation");
                 Assert.True(explanation.Visible && Descendants(explanation).Any(c => c.Text.Contains("British")));
             }
-        }
+        });
 
         private static ToolStripItem menuPaneHide(object top) => (ToolStripItem)Member(top, "menuTaskPaneHorizontal");
     }

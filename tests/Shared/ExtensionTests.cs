@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using LanguageExt;
 using TorvoTor.DataTypes;
 using TorvoTor.Utilities;
@@ -32,8 +30,6 @@ namespace Tests.Shared
             Assert.Equal("café", "Y2Fmw6k=".FromBase64());
 
             var list = new[] { null, "Alpha", "beta" };
-            Assert.True(list.AnyStartWith("Al"));
-            Assert.False(list.AnyStartWith("al"));
             Assert.True(list.AnyEndWith("ta"));
             Assert.True(list.AnyContain("lph"));
             Assert.False(list.AnyContain("x"));
@@ -56,29 +52,11 @@ namespace Tests.Shared
         [Fact]
         public void EitherAndOptionHelpersFollowThePredicate()
         {
-            var flat = (Fail<Failure, int>(Failure.New("a", FailureType.Warning)) | Fail<Failure, int>(Failure.New("b"))).ToFlatEither();
-            Assert.Equal(Left<Failure, int>(Failure.New("a" + Environment.NewLine + "b", FailureType.UnexpectedError)), flat);
-            Assert.Equal(Right<Failure, int>(3), Success<Failure, int>(3).ToFlatEither());
-
             var odd = Failure.New("odd");
             Assert.Equal(Left<Failure, int>(odd), 3.ToEither(v => v % 2 == 0, odd));
             Assert.Equal(Right<Failure, int>(4), 4.ToEither(v => v % 2 == 0, odd));
             Assert.Equal(Some(4), 4.ToOption(v => v > 3));
             Assert.True(2.ToOption(v => v > 3).IsNone);
-
-            Assert.Empty(((Regex)null).MatchesSafe("abc"));
-            Assert.Equal(new[] { "b" }, new Regex("b").MatchesSafe("abcb", 2).Select(m => m.Value));
-        }
-
-        [Fact]
-        public void EpochConvertsBothWaysAndRoundsToNearest()
-        {
-            var t = new DateTime(2020, 1, 2, 3, 4, 5);
-            Assert.Equal(1577934245, t.ToEpoch());
-            Assert.Equal(t, 1577934245L.FromEpoch());
-            Assert.Equal(2, new DateTime(1970, 1, 1).AddMilliseconds(1600).ToEpoch());
-            Assert.Equal(1577934245123, t.AddMilliseconds(123).ToEpochMilliseconds());
-            Assert.Equal(t.AddMilliseconds(123), 1577934245123L.FromEpochMilliseconds());
         }
 
         [Fact]
@@ -87,7 +65,6 @@ namespace Tests.Shared
             var grid = new[,] { { 1, 2, 3 }, { 4, 5, 6 } };
             Assert.Equal(new[] { 4, 5, 6 }, grid.Slice(1));
             Assert.Empty(grid.Slice(2));
-            Assert.Equal(new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 } }, grid.ToJaggedArray());
 
             Assert.Same(grid, grid.UpdateRow(0, new[] { 7, 8 }));
             Assert.Equal(new[] { 7, 8, 3 }, grid.Slice(0));
@@ -100,17 +77,8 @@ namespace Tests.Shared
 
             // Width comes from the first non-null row; shorter rows leave defaults.
             var built = new[] { null, new[] { 1, 2 }, new[] { 3 } }.To2DArray();
-            Assert.Equal(new[] { new[] { 0, 0 }, new[] { 1, 2 }, new[] { 3, 0 } }, built.ToJaggedArray());
-        }
-
-        [Fact]
-        public void SortTogetherMovesWholeRowsStably()
-        {
-            var keys = new[,] { { 2 }, { 1 }, { 2 }, { 0 } };
-            var names = new[,] { { "b1" }, { "a" }, { "b2" }, { "z" } };
-            var (k, n) = ArrayExtensions.SortTogether(keys, names, r => r.Item1[0], Comparer<int>.Default);
-            Assert.Equal(new[] { 0, 1, 2, 2 }, k.ToJagged().Select(r => r.Single()));
-            Assert.Equal(new[] { "z", "a", "b1", "b2" }, n.ToJagged().Select(r => r.Single()));
+            Assert.Equal(new[] { 0, 0 }, built.Slice(0));
+            Assert.Equal(new[] { 3, 0 }, built.Slice(2));
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using AddinExpress.WD;
 using PerfectIt;
+using PerfectIt.Configuration;
 
 namespace Tests.Start
 {
@@ -77,6 +78,32 @@ namespace Tests.Start
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(path, text);
             return path;
+        }
+
+        /// <summary>
+        /// Runs a job, then puts back the per-user state it changes: the preferences (their file as
+        /// it was, read again) and MyStyle in the style library.
+        /// </summary>
+        public static void KeepUserState(Action job)
+        {
+            var styles = SingletonServices.StyleService;
+            var prefs = SingletonServices.UserPreferencesService;
+            var myStyle = styles.GetStyle(SingletonServices.DefaultMyStyle);
+            var file = Path.Combine(SingletonServices.LocalFolder, "PerfectItV42.ini");
+            var saved = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                job();
+            }
+            finally
+            {
+                myStyle.IfSome(s => styles.ProcessCommand(styles.NewReplaceStyleCommand(s)));
+                if (saved == null)
+                    File.Delete(file);
+                else
+                    File.WriteAllText(file, saved);
+                prefs.Read();
+            }
         }
 
         public void Dispose()
