@@ -14,6 +14,7 @@ using TorvoTor.Logging.NLog;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.Database.PerfectIt5;
+using Tests.Jobs11;
 using Xunit;
 
 namespace Tests.Controls
@@ -82,22 +83,13 @@ namespace Tests.Controls
 
                 // The refusal is a message box; note its caption and close it.
                 string caption = null, message = null;
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
+                using (new Answer(box =>
                 {
-                    foreach (Form open in Application.OpenForms)
-                        if (open is FlexiMessageBox box)
-                        {
-                            caption = box.Text;
-                            message = box.Controls.OfType<TextBox>().First().Text;
-                            box.Close();
-                            timer.Stop();
-                            return;
-                        }
-                };
-                timer.Start();
-                form.Field<Button>("m_registerButton").PerformClick();
-                timer.Dispose();
+                    caption = box.Text;
+                    message = box.Controls.OfType<TextBox>().First().Text;
+                    box.Close();
+                }))
+                    form.Field<Button>("m_registerButton").PerformClick();
 
                 Assert.Equal("Enter Licensing Details", caption);
                 Assert.Contains("enter your name", message);

@@ -105,7 +105,7 @@ namespace Tests.Jobs10
 
                 run.Host.ClickRibbon("TableId", 3000);
                 var report = Application.OpenForms.OfType<ReportDisplay>().Single();
-                Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", CheckRun.Texts(report)));
+                Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", Tests.Jobs11.Answer.Texts(report)));
             }
         }
 

@@ -5,19 +5,22 @@ using System.Linq;
 using System.Windows.Forms;
 using PerfectIt;
 using Tests.Controls;
+using Tests.Jobs11;
 using Tests.Start;
 
 namespace Tests.Jobs10
 {
     /// <summary>
-    /// The add-in started as WordHost starts it, with a timer that answers every modal form as a
-    /// user would: the trial reminder is continued, any other dialog is accepted; the texts of the
-    /// answered dialogs are kept.
+    /// The add-in started as WordHost starts it, answering every modal form as a user would: the
+    /// trial reminder is continued, any other dialog is accepted; the texts of the answered dialogs
+    /// are kept.
     /// </summary>
     internal sealed class CheckRun : IDisposable
     {
-        /// <summary>Answers the modal dialogs; a test that fills one in itself stops it meanwhile.</summary>
-        internal readonly Timer answer = new Timer { Interval = 100 };
+        private readonly Answer answer;
+
+        /// <summary>A test that fills in a dialog itself: true for the dialogs it took.</summary>
+        internal Func<Form, bool> Fill;
 
         public CheckRun(string sample)
         {
@@ -28,30 +31,23 @@ namespace Tests.Jobs10
                 Console.Error.WriteLine("Jobs10 run blocked; open forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
                 Environment.Exit(3);
             }, null, 240000, System.Threading.Timeout.Infinite);
-            answer.Tick += (s, e) =>
-            {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                {
-                    if (form is NagScreen nag)
-                    {
-                        var cont = nag.Field<Button>("btnActivate");
-                        if (cont.Enabled)
-                            nag.BeginInvoke((Action)cont.PerformClick);
-                    }
-                    else if (!form.Disposing)
-                    {
-                        // Answered on every tick until it closes; its texts are kept once.
-                        form.BeginInvoke((Action)(() =>
-                        {
-                            if (Answered.Add(form))
-                                Dialogs.Add(form.GetType().Name + ": " + (string.Join(" ", Texts(form))).Replace("\r", "").Replace("\n", "\\n"));
-                            form.DialogResult = Accept ? DialogResult.OK : DialogResult.Cancel;
-                        }));
-                    }
-                }
-            };
             // Answering starts first: work a previous run left pending may open a dialog at once.
-            answer.Start();
+            answer = new Answer(form =>
+            {
+                if (form is NagScreen nag)
+                {
+                    // The reminder enables its continue button once its flashing ends.
+                    var cont = nag.Field<Button>("btnActivate");
+                    Action go = () => { if (cont.Enabled) cont.BeginInvoke((Action)cont.PerformClick); };
+                    cont.EnabledChanged += (s, e) => go();
+                    go();
+                }
+                else if (Fill?.Invoke(form) != true)
+                {
+                    Dialogs.Add(form.GetType().Name + ": " + (string.Join(" ", Answer.Texts(form))).Replace("\r", "").Replace("\n", "\\n"));
+                    form.DialogResult = DialogResult.OK;
+                }
+            }, 240);
             Host = new HostRun(HostRun.CopyOf(sample));
         }
 
@@ -61,13 +57,8 @@ namespace Tests.Jobs10
 
         public PerfectItTaskPane Pane => Host.Pane;
 
-        /// <summary>Whether dialogs are accepted (OK) or cancelled.</summary>
-        public bool Accept = true;
-
         /// <summary>The answered dialogs: their type and texts.</summary>
         public List<string> Dialogs { get; } = new List<string>();
-
-        private HashSet<Form> Answered { get; } = new HashSet<Form>();
 
         public T Find<T>(string name) where T : Control => Host.Find<T>(Pane, name);
 
@@ -79,19 +70,13 @@ namespace Tests.Jobs10
             Host.ClickRibbon("StartButtonId");
             HostRun.Pump(10000, () => Pane?.Visible == true);
             Host.Find<Button>(Pane, "StartButton").PerformClick();
-            Xunit.Assert.True(HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible)), "no issues listed; " + Text("descriptionLabel") + "; " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "+" : "-") + string.Join(" ", Texts(f)))) + "; " + string.Join("\n", Dialogs));
+            Xunit.Assert.True(HostRun.Pump(90000, () => Find<ListBox>("lbSpellingHyphenationList")?.Items.Count > 0 && !Application.OpenForms.OfType<WaitForm>().Any(f => f.Visible)), "no issues listed; " + Text("descriptionLabel") + "; " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "+" : "-") + string.Join(" ", Answer.Texts(f)))) + "; " + string.Join("\n", Dialogs));
         }
-
-        /// <summary>The texts of a window and its controls; Mono's message box draws its text itself.</summary>
-        public static IEnumerable<string> Texts(Control c) =>
-            new[] { c.Text, c.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(c) as string }
-                .Concat(c.Controls.Cast<Control>().SelectMany(Texts)).Where(t => !string.IsNullOrEmpty(t));
 
         public void Dispose()
         {
             Host.Dispose();
             watchdog.Dispose();
-            answer.Stop();
             answer.Dispose();
         }
     }

@@ -19,26 +19,18 @@ namespace Tests.Jobs10
     {
         private static readonly string Sample = Path.Combine(StartTests.TestRoot(), "example", "sample.docx");
 
-        /// <summary>Opens a dialog and fills it in as a user would, before the run's timer answers the rest.</summary>
+        /// <summary>Opens a dialog and fills it in as a user would; the run answers the rest.</summary>
         private static void InDialog<T>(CheckRun run, Action open, Action<T> fill) where T : Form
         {
-            var answer = run.answer;
-            answer.Stop();
-            using (var timer = new Timer { Interval = 50 })
+            run.Fill = form =>
             {
-                timer.Tick += (s, e) =>
-                {
-                    var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (form == null) return;
-                    timer.Stop();
-                    answer.Start();
-                    fill(form);
-                };
-                timer.Start();
-                open();
-                HostRun.Pump(2000);
-            }
-            answer.Start();
+                if (!(form is T dialog)) return false;
+                fill(dialog);
+                return true;
+            };
+            open();
+            HostRun.Pump(2000);
+            run.Fill = null;
         }
 
         private static ToolStripItem CheckMenu(CheckRun run, string item)

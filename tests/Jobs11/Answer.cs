@@ -6,9 +6,9 @@ using System.Windows.Forms;
 namespace Tests.Jobs11
 {
     /// <summary>
-    /// Answers the dialogs a job opens, as a user would: each new visible form other than the host
-    /// window, the pane and the run's wait form is handed once to the handler (which must close it); a form the handler leaves
-    /// open is closed after the given time, so no test hangs.
+    /// Answers the dialogs a job opens, as a user would: each new visible modal form other than a
+    /// run's wait form is handed once to the handler (which answers or closes it); a form the
+    /// handler leaves open is closed after the given time, so no test hangs.
     /// </summary>
     internal sealed class Answer : IDisposable
     {
@@ -16,12 +16,12 @@ namespace Tests.Jobs11
         private readonly HashSet<Form> seen = new HashSet<Form>();
         private readonly DateTime deadline;
 
-        public Answer(Form host, Action<Form> handle, int seconds = 30)
+        public Answer(Action<Form> handle, int seconds = 30)
         {
             deadline = DateTime.Now.AddSeconds(seconds);
             timer.Tick += (s, e) =>
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != host && !(f is PerfectIt.PerfectItTaskPane) && !(f is TorvoTor.Controls.Forms.WaitForm) && f.Visible).ToList())
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !(f is TorvoTor.Controls.Forms.WaitForm)).ToList())
                 {
                     if (DateTime.Now > deadline)
                         form.Close();
@@ -32,9 +32,10 @@ namespace Tests.Jobs11
             timer.Start();
         }
 
-        /// <summary>The texts of a form's controls, at every depth.</summary>
-        public static string Texts(Control control) =>
-            control.Text + "\n" + string.Join("\n", control.Controls.Cast<Control>().Select(Texts));
+        /// <summary>The texts of a window and its controls, at every depth; Mono's message box draws its text itself.</summary>
+        public static IEnumerable<string> Texts(Control c) =>
+            new[] { c.Text, c.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(c) as string }
+                .Concat(c.Controls.Cast<Control>().SelectMany(Texts)).Where(t => !string.IsNullOrEmpty(t));
 
         public void Dispose() => timer.Dispose();
     }

@@ -20,7 +20,7 @@ namespace Tests.Jobs11
                 StyleChoiceTests.Pick(run.Find<ComboBox>(run.Window, "250"), "MyStyle");
                 HostRun.Pump(500);
                 string editor = null;
-                using (new Answer(run.Window, form => { editor = form.GetType().Name + "|" + Answer.Texts(form); form.Close(); }))
+                using (new Answer(form => { editor = form.GetType().Name + "|" + string.Join("\n", Answer.Texts(form)); form.Close(); }))
                     run.ClickRibbon("ManageStyleSheetId", 3000);
                 Assert.StartsWith("StyleSheetEditor|", editor);
                 Assert.Contains("MyStyle", editor);

@@ -26,7 +26,7 @@ namespace Tests.Jobs11
         /// <summary>Opens Manage Styles from the ribbon and works in it; message boxes are answered with OK.</summary>
         private static void Manage(HostRun run, System.Action<Form> work)
         {
-            using (new Answer(run.Window, form =>
+            using (new Answer(form =>
             {
                 if (form.GetType().Name == "ManageStyles")
                 {

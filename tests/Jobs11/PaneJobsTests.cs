@@ -49,7 +49,7 @@ namespace Tests.Jobs11
                 var preferences = SingletonServices.UserPreferencesService;
                 var before = preferences.JumpError;
                 bool? shown = null;
-                using (new Answer(run.Window, form =>
+                using (new Answer(form =>
                 {
                     shown = form.Field<CheckBox>("_jump_error_check_box").Checked;
                     form.Field<CheckBox>("_jump_error_check_box").Checked = !before;
@@ -73,7 +73,7 @@ namespace Tests.Jobs11
             using (var run = Started())
             {
                 string nag = null;
-                using (new Answer(run.Window, form =>
+                using (new Answer(form =>
                 {
                     if (form is NagScreen)
                         nag = form.Field<Label>("LblDaysLeft").Text;

@@ -20,7 +20,7 @@ namespace Tests.Jobs11
             using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
             {
                 string text = null;
-                using (new Answer(run.Window, form => { text = Answer.Texts(form); form.Close(); }))
+                using (new Answer(form => { text = string.Join("\n", Answer.Texts(form)); form.Close(); }))
                     run.ClickRibbon("[564407230]", 2000);
                 Assert.Contains("Version: ", text);
                 Assert.Contains("Licence: No license", text);
@@ -37,7 +37,7 @@ namespace Tests.Jobs11
                 using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
                 {
                     string refusal = null;
-                    using (new Answer(run.Window, form =>
+                    using (new Answer(form =>
                     {
                         if (form is ActivationForm activation)
                         {
@@ -49,7 +49,7 @@ namespace Tests.Jobs11
                         }
                         else
                         {
-                            refusal = Answer.Texts(form);
+                            refusal = string.Join("\n", Answer.Texts(form));
                             form.Close();
                         }
                     }))

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Tests.Jobs11;
 using Tests.Start;
 using Xunit;
 
@@ -34,23 +35,13 @@ namespace Tests.Jobs12
         }
 
         /// <summary>Answers every modal box with its Yes or OK button (else closes it) and keeps its text.</summary>
-        internal static Timer AnswerBoxes(List<string> seen)
+        internal static Answer AnswerBoxes(List<string> seen) => new Answer(form =>
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    var texts = Descendants(form).Select(c => c.Text);
-                    seen.Add(form.GetType().Name + ": " + string.Join("|", texts));
-                    var yes = Descendants(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK);
-                    if (yes != null && !new[] { "NagScreen", "ExceptionForm" }.Contains(form.GetType().Name)) yes.PerformClick();
-                    else form.Close();
-                }
-            };
-            timer.Start();
-            return timer;
-        }
+            seen.Add(form.GetType().Name + ": " + string.Join("|", Answer.Texts(form)));
+            var yes = Descendants(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK);
+            if (yes != null && !new[] { "NagScreen", "ExceptionForm" }.Contains(form.GetType().Name)) yes.PerformClick();
+            else form.Close();
+        }, 600);
 
         private static IEnumerable<Control> Descendants(Control root) =>
             root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

@@ -14,6 +14,7 @@ using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes;
 using TorvoTor.Spelling.NetSpell;
+using Tests.Jobs11;
 using Tests.Styles;
 using Xunit;
 using W = Microsoft.Office.Interop.Word;
@@ -46,24 +47,12 @@ namespace Tests.Rest
         private static string[] Answering(Action action)
         {
             var seen = new System.Collections.Generic.List<string>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            using (new Answer(open =>
             {
-                foreach (var open in Application.OpenForms.Cast<Form>().ToList())
-                    if (open is FlexiMessageBox box)
-                    {
-                        seen.Add(box.Controls.OfType<TextBox>().First().Text);
-                        box.Close();
-                    }
-                    else if (open is ReportDisplay report)
-                    {
-                        seen.Add("report");
-                        report.Close();
-                    }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Dispose(); }
+                seen.Add(open is FlexiMessageBox box ? box.Controls.OfType<TextBox>().First().Text : open is ReportDisplay ? "report" : open.Text);
+                open.Close();
+            }))
+                action();
             return seen.ToArray();
         }
 
