@@ -37,17 +37,12 @@ namespace Tests.Controls
         {
             var logger = new TorvoTor.Logging.NLog.MemoryLoggerService();
             var shown = new List<string>();
-            using (var answer = new Timer { Interval = 100 })
+            using (new Tests.Jobs11.Answer(form =>
             {
-                answer.Tick += (s, e) =>
-                {
-                    foreach (var form in Application.OpenForms.OfType<ExceptionForm>().ToList())
-                    {
-                        shown.Add(form.Field<TextBox>("_log").Text);
-                        form.Close();
-                    }
-                };
-                answer.Start();
+                shown.Add(form.Field<TextBox>("_log").Text);
+                form.Close();
+            }))
+            {
                 foreach (var error in new[] { "first boom", "second boom" })
                     ExceptionHelpers.ShowErrorForm(new ProFeaturesService(), logger, null, null, "doc.docx", TorvoTor.PerfectIt.DataTypes.Styles.StyleId.New("S"),
                         TorvoTor.PerfectIt.Core.Checks.Configuration.CheckTypes.Contractions, null, new Exception(error), null);

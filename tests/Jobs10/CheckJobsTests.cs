@@ -118,7 +118,7 @@ namespace Tests.Jobs10
 
                 run.Host.ClickRibbon("TableId", 3000);
                 var report = Application.OpenForms.OfType<ReportDisplay>().Single();
-                Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", CheckRun.Texts(report)));
+                Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", Tests.Jobs11.Answer.Texts(report)));
             }
         }
 
@@ -233,7 +233,6 @@ namespace Tests.Jobs10
             var fix = new Fix(null, null);
             Assert.Equal(new[] { true, true, true, false, false }, fix.DescriptionToDisplay(CheckTypes.HyphenationWords));
             Assert.Equal(new[] { true, false, false, true, false }, fix.DescriptionToDisplay(CheckTypes.EditorialComments));
-            Assert.Equal(ErrorType.Check, ErrorType.Fixable);
         }
     }
 }

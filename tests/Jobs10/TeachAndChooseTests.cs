@@ -6,6 +6,7 @@ using PerfectIt.Configuration;
 using PerfectIt.Models;
 using Tests.Start;
 using Xunit;
+using static Tests.Start.HostRun;
 
 namespace Tests.Jobs10
 {
@@ -18,44 +19,18 @@ namespace Tests.Jobs10
     {
         private static readonly string Sample = Path.Combine(StartTests.TestRoot(), "example", "sample.docx");
 
-        private static void KeepUserState(Action job)
-        {
-            var styles = SingletonServices.StyleService;
-            var prefs = SingletonServices.UserPreferencesService;
-            var myStyle = styles.GetStyle(SingletonServices.DefaultMyStyle);
-            var (current, standard, checks) = (prefs.CurrentStyle, prefs.DefaultStyle, prefs.SelectedChecks);
-            try
-            {
-                job();
-            }
-            finally
-            {
-                myStyle.IfSome(s => styles.ProcessCommand(styles.NewReplaceStyleCommand(s)));
-                (prefs.CurrentStyle, prefs.DefaultStyle, prefs.SelectedChecks) = (current, standard, checks);
-                prefs.Write();
-            }
-        }
-
-        /// <summary>Opens a dialog and fills it in as a user would, before the run's timer answers the rest.</summary>
+        /// <summary>Opens a dialog and fills it in as a user would; the run answers the rest.</summary>
         private static void InDialog<T>(CheckRun run, Action open, Action<T> fill) where T : Form
         {
-            var answer = run.answer;
-            answer.Stop();
-            using (var timer = new Timer { Interval = 50 })
+            run.Fill = form =>
             {
-                timer.Tick += (s, e) =>
-                {
-                    var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (form == null) return;
-                    timer.Stop();
-                    answer.Start();
-                    fill(form);
-                };
-                timer.Start();
-                open();
-                HostRun.Pump(2000);
-            }
-            answer.Start();
+                if (!(form is T dialog)) return false;
+                fill(dialog);
+                return true;
+            };
+            open();
+            HostRun.Pump(2000);
+            run.Fill = null;
         }
 
         private static ToolStripItem CheckMenu(CheckRun run, string item)

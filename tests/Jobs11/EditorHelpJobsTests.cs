@@ -10,7 +10,7 @@ namespace Tests.Jobs11
     public class EditorHelpJobsTests
     {
         [Fact]
-        public void EditStyleSheetOpensTheEditorOnTheCurrentStyle()
+        public void EditStyleSheetOpensTheEditorOnTheCurrentStyle() => HostRun.KeepUserState(() =>
         {
             using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
             {
@@ -20,12 +20,12 @@ namespace Tests.Jobs11
                 StyleChoiceTests.Pick(run.Find<ComboBox>(run.Window, "250"), "MyStyle");
                 HostRun.Pump(500);
                 string editor = null;
-                using (new Answer(run.Window, form => { editor = form.GetType().Name + "|" + Answer.Texts(form); form.Close(); }))
+                using (new Answer(form => { editor = form.GetType().Name + "|" + string.Join("\n", Answer.Texts(form)); form.Close(); }))
                     run.ClickRibbon("ManageStyleSheetId", 3000);
                 Assert.StartsWith("StyleSheetEditor|", editor);
                 Assert.Contains("MyStyle", editor);
             }
-        }
+        });
 
         [Fact]
         public void HelpTopicsHandTheDocumentationAddressToTheOpener()

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Tests.Jobs11;
 using Tests.Start;
 using Xunit;
 
@@ -34,23 +35,13 @@ namespace Tests.Jobs12
         }
 
         /// <summary>Answers every modal box with its Yes or OK button (else closes it) and keeps its text.</summary>
-        internal static Timer AnswerBoxes(List<string> seen)
+        internal static Answer AnswerBoxes(List<string> seen) => new Answer(form =>
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    var texts = Descendants(form).Select(c => c.Text);
-                    seen.Add(form.GetType().Name + ": " + string.Join("|", texts));
-                    var yes = Descendants(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK);
-                    if (yes != null && !new[] { "NagScreen", "ExceptionForm" }.Contains(form.GetType().Name)) yes.PerformClick();
-                    else form.Close();
-                }
-            };
-            timer.Start();
-            return timer;
-        }
+            seen.Add(form.GetType().Name + ": " + string.Join("|", Answer.Texts(form)));
+            var yes = Descendants(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK);
+            if (yes != null && !new[] { "NagScreen", "ExceptionForm" }.Contains(form.GetType().Name)) yes.PerformClick();
+            else form.Close();
+        }, 600);
 
         private static IEnumerable<Control> Descendants(Control root) =>
             root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
@@ -215,12 +206,21 @@ namespace Tests.Jobs12
                 // Another window's add-in deletes a style from the shared library: Refresh settings
                 // (the Repeat button's handler too) reads the library again and runs the check again.
                 var styles = PerfectIt.Configuration.SingletonServices.StyleService;
-                var other = styles.GetStyle(TorvoTor.PerfectIt.DataTypes.Styles.StyleId.New("US English")).Map(s => s.Id).IfNone(() => throw new Exception("US English missing"));
+                var deleted = styles.GetStyle(TorvoTor.PerfectIt.DataTypes.Styles.StyleId.New("US English")).IfNone(() => throw new Exception("US English missing"));
+                var other = deleted.Id;
                 PerfectIt.Configuration.SingletonServices.StyleRepository.Delete("DeleteStyle", other);
-                ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
-                Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));
-                Assert.Equal(check, run.Pane.Model.CurrentCheck);
-                Assert.Equal("TestInfo", Member(run.Pane, "currentView").ToString());
+                try
+                {
+                    ((ToolStripItem)Member(Member(run.Pane, "EnsureTopMenu"), "menuRefreshSettings")).PerformClick();
+                    Assert.True(HostRun.Pump(30000, () => styles.GetStyle(other).IsNone && idle()));
+                    Assert.Equal(check, run.Pane.Model.CurrentCheck);
+                    Assert.Equal("TestInfo", Member(run.Pane, "currentView").ToString());
+                }
+                finally
+                {
+                    // The style goes back into the per-user library, for the next run.
+                    styles.ProcessCommand(styles.NewCreateStyleCommand(deleted));
+                }
             }
         }
 
@@ -241,7 +241,7 @@ namespace Tests.Jobs12
         }
 
         [Fact]
-        public void LegalTipAndSeeMoreShow()
+        public void LegalTipAndSeeMoreShow() => HostRun.KeepUserState(() =>
         {
             var seen = new List<string>();
             var path = HostRun.TextDocument("Whereas the plaintiff v. Smith sent an e-mail, the defendant sent an email.\r\nHereinafter the statute in Section 4 applies to the color of the centre.\r\n");
@@ -269,7 +269,7 @@ namespace Tests.Jobs12
                 var explanation = (Control)Member(run.Pane, "DetailedExplanation");
                 Assert.True(explanation.Visible && Descendants(explanation).Any(c => c.Text.Contains("British")));
             }
-        }
+        });
 
         private static ToolStripItem menuPaneHide(object top) => (ToolStripItem)Member(top, "menuTaskPaneHorizontal");
     }
