@@ -59,14 +59,20 @@ namespace PerfectIt
                 var group = groups[g];
                 if (byParagraph)
                 {
-                    main[g] = ParagraphRanges(ResultTable.ParseParagraphList(group.Extra), oSections);
-                    reverse[g] = ParagraphRanges(ResultTable.ParseParagraphList(group.Extra2), oSections);
+                    main[g] = ParagraphRanges(ResultTable.ParseParagraphList(group.Extra), oSections, checkType);
+                    reverse[g] = ParagraphRanges(ResultTable.ParseParagraphList(group.Extra2), oSections, checkType);
                 }
                 else
                 {
                     bool wholeWord = SearchFunctions.AllowWholeWordSearch(checkType);
-                    main[g] = TextRanges(text, group.Main, group.MatchCase, wholeWord, oSections);
-                    reverse[g] = TextRanges(text, group.Reverse, group.MatchCase, wholeWord, oSections);
+                    main[g] = TextRanges(text, group.Main, group.MatchCase, wholeWord, oSections, checkType);
+                    reverse[g] = TextRanges(text, group.Reverse, group.MatchCase, wholeWord, oSections, checkType);
+                    // Italics (check 20): a use in italics is the reverse form, an upright one the main form, as SearchRange reads them.
+                    if (checkType == CheckTypes.Italics)
+                    {
+                        main[g] = main[g].Where(r => r.Font.Italic == 0).ToList();
+                        reverse[g] = reverse[g].Where(r => r.Font.Italic != 0).ToList();
+                    }
                     // An abbreviation used before its definition: the uses before the first definition, then that definition.
                     if (checkType == CheckTypes.AbbrevUsedBeforeDefinition && reverse[g].Count > 0)
                     {
@@ -96,7 +102,7 @@ namespace PerfectIt
         }
 
         /// <summary>The ranges of the listed paragraphs, without their paragraph marks.</summary>
-        private List<Range> ParagraphRanges(IEnumerable<int> paragraphs, SectionsData sections)
+        private List<Range> ParagraphRanges(IEnumerable<int> paragraphs, SectionsData sections, CheckType checkType)
         {
             var result = new List<Range>();
             foreach (var p in paragraphs)
@@ -104,7 +110,7 @@ namespace PerfectIt
                 sections.ParagraphRanges.Find(ParagraphKey.New(p)).IfSome(bounds =>
                 {
                     int start = bounds.StartValue, end = Math.Max(bounds.StartValue, bounds.EndValue - 1);
-                    if (start >= sections.Start.Value && end <= sections.End.Value && !IsInSkippedSection(docTesting.Range(start, end))) result.Add(docTesting.Range(start, end));
+                    if (start >= sections.Start.Value && end <= sections.End.Value && !IsInSkippedSection(docTesting.Range(start, end), checkType)) result.Add(docTesting.Range(start, end));
                 });
             }
             return result;
@@ -112,21 +118,22 @@ namespace PerfectIt
 
         /// <summary>
         /// Whether the sections the style skips hold the range, as <see cref="SearchRange"/> reads
-        /// them: text marked not to be proofed, italics, or a paragraph style to ignore.
+        /// them: text marked not to be proofed, italics (not for check 20, which concerns italics
+        /// itself; always for check 12), or a paragraph style to ignore.
         /// </summary>
-        private bool IsInSkippedSection(Range rng)
+        private bool IsInSkippedSection(Range rng, CheckType checkType)
         {
             var sections = oStyle?.TextSectionPreferences;
             if (sections == null) return false;
             var delimiter = StringResources.GetString(564407993);
             return sections.IgnoreSectionsWithDoNotCheckSpelling && rng.NoProofing == -1
-                || sections.IgnoreItalics && rng.Font.Italic == -1
+                || checkType != CheckTypes.Italics && (sections.IgnoreItalics || checkType == CheckTypes.CommonTypos) && rng.Font.Italic == -1
                 || !string.IsNullOrEmpty(sections.StyleToIgnore) && sections.StyleToIgnore != StringResources.GetString(564455763)
                    && (delimiter + sections.StyleToIgnore.ToUpper() + delimiter).IndexOf(delimiter + rng.Style.NameLocal.ToUpper() + delimiter) > -1;
         }
 
         /// <summary>The places <paramref name="find"/> stands in the text, as document ranges.</summary>
-        private List<Range> TextRanges(string text, string find, bool matchCase, bool wholeWord, SectionsData sections)
+        private List<Range> TextRanges(string text, string find, bool matchCase, bool wholeWord, SectionsData sections, CheckType checkType)
         {
             var result = new List<Range>();
             if (string.IsNullOrEmpty(find)) return result;
@@ -135,7 +142,7 @@ namespace PerfectIt
             foreach (Match m in Regex.Matches(text, pattern, matchCase ? RegexOptions.None : RegexOptions.IgnoreCase))
             {
                 if (result.Count >= MaxLocationsPerGroup) break;
-                if (!sections.IsRangeAllowed(TextBounds.New(m.Index, m.Index + m.Length)) || IsInSkippedSection(docTesting.Range(m.Index, m.Index + m.Length))) continue;
+                if (!sections.IsRangeAllowed(TextBounds.New(m.Index, m.Index + m.Length)) || IsInSkippedSection(docTesting.Range(m.Index, m.Index + m.Length), checkType)) continue;
                 result.Add(docTesting.Range(m.Index, m.Index + m.Length));
             }
             return result;

@@ -42,6 +42,10 @@ namespace Tests.Core
             using var doc = new CoreTestDocument("We like cats, dogs and fish.", "They had tea, milk and sugar.");
             Assert.Equal(new[] { "cats, dogs and fish / cats, dogs, and fish", "tea, milk and sugar / tea, milk, and sugar" }, doc.Found(CheckTypes.OxfordComma, style));
             Assert.Empty(doc.Found(CheckTypes.OxfordComma));
+            // A clause joined by ", and" after a list is not the list's last item.
+            style = CoreTestDocument.Style(new StyleRules(CheckTypes.OxfordComma.Id, options: Prelude.List(new StyleOption("1", "No serial comma", uniqueId: 1))));
+            using var flag = new CoreTestDocument("It was red, white, and blue, and the birds sang.");
+            Assert.Equal(new[] { "red, white, and blue / red, white and blue" }, flag.Found(CheckTypes.OxfordComma, style));
         }
     }
 }

@@ -43,6 +43,25 @@ namespace Tests.Core
         }
 
         [Fact]
+        public void ItalicsLocatesUprightUsesAsTheMainFormAndItalicOnesAsTheReverseEvenWhenTheStyleSkipsItalics()
+        {
+            using var doc = new CoreTestDocument("We argue a priori here.", "The a priori case is weak.");
+            var start = doc.Document.Range().Text.IndexOf("a priori");
+            doc.Document.Range(start, start + "a priori".Length).Font.Italic = -1;
+            var (gatherData, sections) = doc.Gathered();
+            using var styles = new Styles.StyleTestFolder();
+            var ranges = new Ranges(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService(), doc.App, 16, doc.Document)
+            { oStyle = new StyleResults { TextSectionPreferences = { IgnoreItalics = true } } };
+
+            var located = ranges.GetRangeArrays(new ProFeaturesService(), StyleId.New("Test style"), CheckTypes.Italics, null,
+                doc.Check(CheckTypes.Italics).ToCheckDataModel(), gatherData.arrExpectedParaTypes, sections, false, "test", string.Empty, gatherData.DocumentText);
+
+            Assert.Equal((1, 1), (located.arrResultsCount[0, 0], located.arrResultsCount[0, 1]));
+            Assert.Equal(doc.Document.Range().Text.LastIndexOf("a priori"), located.arrMainMatches[0, 0].Start);
+            Assert.Equal(start, located.arrReverseRanges[0, 0].Start);
+        }
+
+        [Fact]
         public void FixesTurnEachLocationIntoTheOtherForm()
         {
             using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Heading 1|Results of the Survey",

@@ -66,7 +66,7 @@ public static class PhraseChecks
     }
 
     private static readonly Regex SerialList = new Regex(
-        @"\b[\p{L}\-]+, (?:[\p{L}\-]+(?: [\p{L}\-]+){0,2}, )*[\p{L}\-]+(?: [\p{L}\-]+){0,2}?(,?) (and|or) [\p{L}\-]+", RegexOptions.Compiled);
+        @"\b[\p{L}\-]+, (?:(?!(?:and|or)\b)[\p{L}\-]+(?: (?!(?:and|or)\b)[\p{L}\-]+){0,2}, )*(?!(?:and|or)\b)[\p{L}\-]+(?: (?!(?:and|or)\b)[\p{L}\-]+){0,2}?(,?) (and|or) [\p{L}\-]+", RegexOptions.Compiled);
 
     /// <summary>
     /// Lists of three or more items written against the style's <paramref name="preference"/>
