@@ -64,7 +64,7 @@ namespace Tests.Core
         [Fact]
         public void FixesTurnEachLocationIntoTheOtherForm()
         {
-            using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Heading 1|Results of the Survey",
+            using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Then the Project Board met.", "The project board agreed.", "A project board vote.", "Heading 1|Results of the Survey",
                 "Heading 1|Background and Scope", "Heading 1|Methods used here");
             var fix = new TorvoTor.PerfectIt.Core.Checks.Fix(doc.Spelling, doc.Logger);
             var words = doc.Check(CheckTypes.HyphenationWords);
@@ -79,6 +79,14 @@ namespace Tests.Core
             // The option a direction offers is the form its fixes write, for each location.
             Assert.Equal(new[,] { { "e-mail", "e-mail" } }, fix.BuildOptionButtonArray(data, new string[1, 2]));
             Assert.Equal("email", fix.BuildOptionButtonArray(data, null, 1)[0, 0]);
+            // Capitalisation of phrases writes the other form's capitals, not the found text's.
+            var phrases = doc.Check(CheckTypes.CapOfPhrases);
+            data = new TorvoTor.PerfectIt.Core.DataTypes.FixData
+            {
+                TestType = CheckTypes.CapOfPhrases, arrStringResults = phrases.arrResultsString, arrCountResults = phrases.arrResultsCount,
+                arrTextFromRanges = new[,] { { "Project Board" } },
+            };
+            Assert.Equal("project board", fix.BuildFixArray(data, 1)[0, 0]);
 
             var headings = doc.Check(CheckTypes.CapOfHeadings);
             data = new TorvoTor.PerfectIt.Core.DataTypes.FixData

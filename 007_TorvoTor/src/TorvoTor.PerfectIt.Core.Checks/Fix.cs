@@ -118,6 +118,8 @@ public class Fix
         // An abbreviation used before its definition takes the definition; the definition becomes the abbreviation alone.
         if (checkType == CheckTypes.AbbrevUsedBeforeDefinition) return found == group.Reverse ? group.Main : group.Reverse;
         var replacement = direction == 1 ? group.Main : group.Reverse;
+        // Capitalisation of phrases (check 35) writes the other form's own capitals: they are what it checks.
+        if (checkType == CheckTypes.CapOfPhrases && !string.IsNullOrEmpty(replacement)) return replacement;
         return string.IsNullOrEmpty(replacement) ? found : MatchCapitals(found, replacement);
     }
 
