@@ -43,9 +43,28 @@ namespace Tests.Core
         }
 
         [Fact]
+        public void ItalicsLocatesUprightUsesAsTheMainFormAndItalicOnesAsTheReverseEvenWhenTheStyleSkipsItalics()
+        {
+            using var doc = new CoreTestDocument("We argue a priori here.", "The a priori case is weak.");
+            var start = doc.Document.Range().Text.IndexOf("a priori");
+            doc.Document.Range(start, start + "a priori".Length).Font.Italic = -1;
+            var (gatherData, sections) = doc.Gathered();
+            using var styles = new Styles.StyleTestFolder();
+            var ranges = new Ranges(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService(), doc.App, 16, doc.Document)
+            { oStyle = new StyleResults { TextSectionPreferences = { IgnoreItalics = true } } };
+
+            var located = ranges.GetRangeArrays(new ProFeaturesService(), StyleId.New("Test style"), CheckTypes.Italics, null,
+                doc.Check(CheckTypes.Italics).ToCheckDataModel(), gatherData.arrExpectedParaTypes, sections, false, "test", string.Empty, gatherData.DocumentText);
+
+            Assert.Equal((1, 1), (located.arrResultsCount[0, 0], located.arrResultsCount[0, 1]));
+            Assert.Equal(doc.Document.Range().Text.LastIndexOf("a priori"), located.arrMainMatches[0, 0].Start);
+            Assert.Equal(start, located.arrReverseRanges[0, 0].Start);
+        }
+
+        [Fact]
         public void FixesTurnEachLocationIntoTheOtherForm()
         {
-            using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Heading 1|Results of the Survey",
+            using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Then the Project Board met.", "The project board agreed.", "A project board vote.", "Heading 1|Results of the Survey",
                 "Heading 1|Background and Scope", "Heading 1|Methods used here");
             var fix = new TorvoTor.PerfectIt.Core.Checks.Fix(doc.Spelling, doc.Logger);
             var words = doc.Check(CheckTypes.HyphenationWords);
@@ -60,6 +79,14 @@ namespace Tests.Core
             // The option a direction offers is the form its fixes write, for each location.
             Assert.Equal(new[,] { { "e-mail", "e-mail" } }, fix.BuildOptionButtonArray(data, new string[1, 2]));
             Assert.Equal("email", fix.BuildOptionButtonArray(data, null, 1)[0, 0]);
+            // Capitalisation of phrases writes the other form's capitals, not the found text's.
+            var phrases = doc.Check(CheckTypes.CapOfPhrases);
+            data = new TorvoTor.PerfectIt.Core.DataTypes.FixData
+            {
+                TestType = CheckTypes.CapOfPhrases, arrStringResults = phrases.arrResultsString, arrCountResults = phrases.arrResultsCount,
+                arrTextFromRanges = new[,] { { "Project Board" } },
+            };
+            Assert.Equal("project board", fix.BuildFixArray(data, 1)[0, 0]);
 
             var headings = doc.Check(CheckTypes.CapOfHeadings);
             data = new TorvoTor.PerfectIt.Core.DataTypes.FixData
