@@ -340,10 +340,8 @@ namespace PerfectIt
             var unavailableStyles = StyleService.GetUnavailableStyles(LicenseDataHelpers.GetStyleLocks(LicenseModel.CurrentLicense), false, true);
 
             // The stored default style is used unless its text is empty, and then the built-in
-            // default style is used. The preferences keep the name alone, so it is resolved to the
-            // listed style of that name (its latest edition).
-            var defaultStyle = !string.IsNullOrEmpty(PreferencesService.DefaultStyle.ToString()) ? PreferencesService.DefaultStyle : SingletonServices.DefaultMyStyle;
-            Model.CurrentStyle = StyleService.GetStyle(defaultStyle).Map(style => style.Id).IfNone(defaultStyle);
+            // default style is used.
+            Model.CurrentStyle = !string.IsNullOrEmpty(PreferencesService.DefaultStyle.ToString()) ? PreferencesService.DefaultStyle : SingletonServices.DefaultMyStyle;
 
             uiDispatcher.Invoke(ApplyCurrentStyle);
             // The dropdown must be cleared before refilling; otherwise SetCurrentStyle can fail

@@ -21,7 +21,6 @@ using LanguageExt;
 using TorvoTor.DataTypes;
 using PerfectIt.Helpers;
 using PerfectIt.ExceptionHandling;
-using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
 using TorvoTor.PerfectIt.StyleSheetEditor;
 using TorvoTor.PerfectIt.StyleSheetEditor.Resources;
 

@@ -291,7 +291,7 @@ namespace PerfectIt
             /// </summary>
             internal async Task RunFixAllPromptAsync()
             {
-                // Reset before fixing so the count holds only the items this command could not fix.
+                // Reset before fixing so the count reflects only the fixes made by this command.
                 Pane.selectedCheckCount = 0;
 
                 if (!Pane.isTaskRunning)
@@ -317,12 +317,12 @@ namespace PerfectIt
                     Cursor.Current = Cursors.Default;
                 }
 
-                // The summary appears only when some item could not be fixed; when all were fixed
-                // nothing is shown.
+                // The summary appears only when at least one fix was made; with zero fixes nothing
+                // is shown.
                 if (Pane.selectedCheckCount > 0)
                 {
                     string fixSummaryText = StringResources.GetString(564439398);
-                    // An extra suffix is appended when more than one item could not be fixed.
+                    // An extra suffix is appended when more than one fix was made.
                     if (Pane.selectedCheckCount > 1)
                         fixSummaryText += StringResources.GetString(564432617);
                     DialogHelper.ShowBox(Pane,

@@ -9,7 +9,6 @@ using TorvoTor.PerfectIt.StyleSheetEditor.Services;
 using LanguageExt;
 using PerfectIt.DataTypes;
 using PerfectIt.ExceptionHandling;
-using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
 using TracerAttributes;
 
 namespace PerfectIt

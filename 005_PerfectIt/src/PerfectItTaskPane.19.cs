@@ -188,7 +188,7 @@ public partial class PerfectItTaskPane : ADXWordTaskPane, ITaskPaneHost
                                 // write it back into the same slot.
                                 arrOldText2D[this.Model.PointInFunctionOnScreen, intFixItemLoop] = objRange.Text;
 
-                                WdsCheckTypes wdsCheckTypeValue = (WdsCheckTypes)(int)this.Model.CurrentCheck.Id;
+                                WdsCheckTypes wdsCheckTypeValue = (WdsCheckTypes)this.Model.CurrentCheck.Id;
 
                                 switch (wdsCheckTypeValue)
                                 {
@@ -678,7 +678,7 @@ public partial class PerfectItTaskPane : ADXWordTaskPane, ITaskPaneHost
             }
         }
 
-        // ProcessFixesAsync runs once after the whole loop, not once per item.
+        // JumpToErrorAsync runs once after the whole loop, not once per item.
         await this.JumpToErrorAsync(listboxProperties, listbox, action);
 
         this.isCheckingStarted = false;

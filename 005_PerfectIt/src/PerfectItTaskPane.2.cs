@@ -2,9 +2,9 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 
-using TorvoTor.PerfectIt.Core.AdjustArrays;
 using AddinExpress.WD;
 
+using TorvoTor.PerfectIt.Core.AdjustArrays;
 using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.Core.DataTypes;

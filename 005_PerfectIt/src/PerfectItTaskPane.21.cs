@@ -81,37 +81,14 @@ namespace PerfectIt
             SetMenuItemEnabled(this, topMenu.DeleteSelectedMenu, false);
         }
 
-        /// <summary>
-        /// The twin of <see cref="ShowAccessibleDescriptionClicked"/> for the form the issue shows
-        /// first: the style always prefers it (a check with settings takes it as its setting).
-        /// </summary>
-        private async void AlwaysPreferFirstClicked(object sender, EventArgs e)
-        {
-            var actions = new PreferenceActions { Owner = this, OnCancelled = () => { } };
-            actions.MenuService = new CustomizationMenuService(StyleService, Model.CurrentStyle, new StyleCustomizationPreparer(StyleService, SingletonServices.DefaultMyStyle).Prepare);
-            if (TorvoTor.PerfectIt.StyleSheetEditor.Helpers.CheckTypeBespokeExtension.TestBespoke(Model.CurrentCheck, TorvoTor.PerfectIt.StyleSheetEditor.DataTypes.Legacy.EditorMode.Accessibility))
-                await this.CursorWaitAsync(actions.AddPreference);
-            else if (GetStatusText().ToLower().StartsWith("see also"))
-                await this.CursorWaitAsync(actions.ApplyPrefix);
-            else
-                await this.CursorWaitAsync(actions.ApplySetting);
-
-            if (actions.ReturnState == null)
-                return;
-            ShowStyleReturnBalloon(actions.ReturnState);
-            actions.OnCancelled();
-            UpdateStyleOnUiThread(actions.ReturnState.GetStyle().Id);
-        }
-
         /// <summary>The teach items of the Check menu name the two forms of the issue on screen.</summary>
         private void ShowTeachChoices()
         {
             var onIssue = Model.CurrentCheck != CheckType.Empty && Model.PointInFunctionOnScreen >= 0;
-            topMenu.menuAlwaysPreferFirst.Text = "Always prefer \"" + GetStatusText() + "\"";
             topMenu.menuAlwaysPreferSecond.Text = "Always prefer \"" + GetDebugText() + "\"";
             topMenu.menuNeverFind.Text = "Never find \"" + GetStatusText() + "\"";
             topMenu.menuNeverFindEither.Text = "Never find \"" + GetStatusText() + "\" or \"" + GetDebugText() + "\"";
-            topMenu.menuAlwaysPreferFirst.Enabled = topMenu.menuNeverFind.Enabled = onIssue && !string.IsNullOrEmpty(GetStatusText());
+            topMenu.menuNeverFind.Enabled = onIssue && !string.IsNullOrEmpty(GetStatusText());
             topMenu.menuAlwaysPreferSecond.Enabled = topMenu.menuNeverFindEither.Enabled = onIssue && !string.IsNullOrEmpty(GetDebugText());
         }
 

@@ -80,8 +80,8 @@ namespace PerfectIt
 					Logger.LogDebug(errorMessage);
 					isError = false;
 				}
-				// The error form resumes with HandleTestComplete, and the return skips fix data,
-				// multi-doc text and the listbox reset below.
+				// The error form resumes with MoveToNextCheckAndProcessAsync, and the return skips
+				// fix data, multi-doc text and the listbox reset below.
 				if (isError)
 				{
 					ShowErrorFormAndContinue(Logger.ToText(), true, async delegate
@@ -126,7 +126,7 @@ namespace PerfectIt
 					if (isError)
 					{
 						// Unlike the range error above, execution carries on after this form, and
-						// the form resumes through OnStyleChangedAsync.
+						// the form resumes through RefreshOnUiThread.
 						ShowErrorFormAndContinue(Logger.ToText(), true, RefreshOnUiThread);
 					}
 				}
@@ -327,8 +327,8 @@ namespace PerfectIt
 		{
 			try
 			{
-				// Check ids of 57 and above are sent to RunAsyncHandler instead of building the
-				// table here.
+				// Check ids of 57 and above are sent to GenerateAbbreviationTableClick instead of
+				// building the table here.
 				if ((int)Model.CurrentCheck.Id < 57)
 				{
 					wordApplication = new TorvoTor.PerfectIt.Interop.Word.Application(WordAppObj as Microsoft.Office.Interop.Word.Application);

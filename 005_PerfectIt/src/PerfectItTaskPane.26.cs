@@ -13,7 +13,6 @@ namespace PerfectIt
     using NLog;
     using PerfectIt.DataTypes;
     using PerfectIt.ExceptionHandling;
-    using ExceptionHelpers = PerfectIt.ExceptionHandling.ExceptionHelpers;
     using TracerAttributes;
     using PerfectIt.Licensing;
     using PerfectIt.Models;

@@ -99,7 +99,7 @@ namespace PerfectIt
 			// reports list is showing.
 			Model.GetCurrentCheckDataModel().arrResultsCount = default;
 			Model.PointInFunctionOnScreen = 0;
-			EnsureTaskListContainerPane().TaskListBox.Items.Clear();
+			EnsureTaskListContainerPane().MainListBox.Items.Clear();
 
 			MakeScreen(CurrentViews.Reports);
 
@@ -126,7 +126,7 @@ namespace PerfectIt
 
 			for (var i = 0; i < reports.Count; i++)
 			{
-				AddOrReplaceErrorItem(EnsureTaskListContainerPane().TaskListBox, reports[i].DisplayName.Value, TrafficLight.Amber, ErrorType.Report, AddOrReplace.Add,
+				AddOrReplaceErrorItem(EnsureTaskListContainerPane().MainListBox, reports[i].DisplayName.Value, TrafficLight.Amber, ErrorType.Report, AddOrReplace.Add,
 					listBoxProperties, true, 0, GetReportHandler(reports[i]));
 			}
 

@@ -435,12 +435,11 @@ namespace PerfectIt
                 topMenu.menuTaskPaneHorizontal.Click += OnHideRequested;
                 topMenu.menuTaskPaneVertical.Click += (OnPaneRefreshAsync);
                 topMenu.menuRefreshSettings.Click += (OnPaneClosedAsync);
-                topMenu.menuReset.Click += ResetButton_Click;
+                topMenu.menuReset.Click += OnPaneResizedAsync;
                 topMenu.menuLaunchInSituQA.Click += HandlePaneEventOneAsync;
                 topMenu.menuLaunchSharedQA.Click += HandlePaneEventTwoAsync;
                 topMenu.menuLaunchPresetManagement.Click += HandlePaneEventThreeAsync;
                 topMenu.menuLaunchStyleManagement.Click += this.ManageStylesClick;
-                topMenu.menuAlwaysPreferFirst.Click += AlwaysPreferFirstClicked;
                 topMenu.menuAlwaysPreferSecond.Click += ShowAccessibleDescriptionClicked;
                 topMenu.menuNeverFind.Click += (sender, e) => GetCurrentCheckDescription();
                 topMenu.menuNeverFindEither.Click += OnViewUserDefinedList;

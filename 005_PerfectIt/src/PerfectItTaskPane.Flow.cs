@@ -31,7 +31,7 @@ namespace PerfectIt
         // Texts of the messages CheckPreconditions and ManageStylesClick show around a name.
         private readonly string _orgFile = "The document ";
         private readonly string _strIsProtectedMsg = " is protected and can't be changed. Remove the protection, or allow tracked changes only, and try again.";
-        private readonly string _strProtected1 = "There is no document to check. Open a document and try again: ";
+        private readonly string _strProtected1 = "The document ";
         private readonly string _strNoDocMsg1 = "The document ";
         private readonly string _strNoDocMsg2 = " has no text to check.";
         private readonly string _strStyle1 = "The style you changed is used by the current check. ";

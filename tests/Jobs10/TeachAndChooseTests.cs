@@ -89,14 +89,14 @@ namespace Tests.Jobs10
                 run.Start();
                 Assert.True(CheckJobsTests.NextUntil(run, "e-mail (1) / email (1)"), run.Text("descriptionLabel"));
                 Assert.Equal("Always prefer \"e-mail\"", CheckMenu(run, "menuAlwaysPreferSecond").Text);
-                CheckMenu(run, "menuAlwaysPreferFirst").PerformClick();
+                CheckMenu(run, "menuAlwaysPreferSecond").PerformClick();
                 HostRun.Pump(1000);
-                Assert.Contains(run.Dialogs, d => d.Contains("'always prefer' choice") && d.Contains("suggestion email"));
+                Assert.Contains(run.Dialogs, d => d.Contains("'always prefer' choice") && d.Contains("suggestion e-mail"));
                 Assert.False(SingletonServices.StyleService.IsCurrentStyleReadOnly(run.Pane.Model.CurrentStyle));
 
                 // The re-run offers only the preferred form.
                 Repeat(run);
-                Assert.Equal("e-mail (1) / email (1)", run.Text("descriptionLabel"));
+                Assert.Equal("email (1) / e-mail (1)", run.Text("descriptionLabel"));
                 Assert.False(run.Find<Control>("AlternativeRadioButton").Visible);
 
                 Assert.True(CheckJobsTests.NextUntil(run, "organize (1) / organise (1)"), run.Text("descriptionLabel"));

@@ -5,7 +5,6 @@ using TorvoTor.DataTypes;
 using Xunit;
 using static LanguageExt.Prelude;
 using UtilityHelpers = TorvoTor.Utilities.ExceptionHelpers;
-using DataHelpers = TorvoTor.DataTypes.ExceptionHelpers;
 
 namespace Tests.Shared
 {
@@ -41,11 +40,11 @@ namespace Tests.Shared
             Assert.Equal(Left<Failure, int>(Failure.New("x")), UtilityHelpers.ToFailureEither(Try<int>(() => throw new Exception("x"))));
 
             var calls = 0;
-            Assert.Equal(Left<Failure, int>(Failure.New("y")), DataHelpers.ToFailureEither(Try<int>(() => throw new Exception("y")), _ => calls++));
-            Assert.Equal(Right<Failure, int>(5), DataHelpers.ToFailureEither(Try(() => 5), _ => calls++));
+            Assert.Equal(Left<Failure, int>(Failure.New("y")), UtilityHelpers.ToFailureEither(Try<int>(() => throw new Exception("y")), _ => calls++));
+            Assert.Equal(Right<Failure, int>(5), UtilityHelpers.ToFailureEither(Try(() => 5), _ => calls++));
             Assert.Equal(1, calls);
             Action action = () => calls = 10;
-            Assert.Equal(unit, action.ToFunc()());
+            Assert.Equal(unit, UtilityHelpers.ToFunc(action)());
             Assert.Equal(10, calls);
         }
 

@@ -104,7 +104,7 @@ namespace Tests.Styles
             Assert.Equal(StyleId.New("Old House", 2), old.Id);
             Assert.Equal(StyleId.New("US English", 1), old.ParentId.IfNone(StyleId.Empty));
             Assert.Equal("color", old.Rules[CheckId.New(7)].Choices.Single().Replace.Value);
-            Assert.Equal(new[] { "19", "7" }, old.Rules.Select(r => r.CheckId.Value).OrderBy(v => v).ToArray());
+            Assert.Equal(new[] { "19", "7" }, old.Rules.Select(r => r.Key.Value).OrderBy(v => v).ToArray());
             Assert.Equal("Heading 1", old.GlobalSettings.Get("HeaderStyles").IfNone(""));
             Assert.True(File.Exists(Path.Combine(backup, "Old House 2.1.legacy.xml")));
         }

@@ -39,7 +39,7 @@ namespace Tests.Styles
             Assert.DoesNotContain(consistent.Rules[CheckId.New(2)].Options, o => o.Key == "Consistency");
 
             var tuned = Right(FineTuningMissingValueTransforms.Transform(style));
-            Assert.Equal(new[] { "Min" }, tuned.Rules[CheckId.New(2)].FineTunings.Map(f => f.Key.Value).ToArray());
+            Assert.Equal(new[] { "Min" }, tuned.Rules[CheckId.New(2)].FineTuning.Map(f => f.Key.Value).ToArray());
 
             var parented = Right(UpdateParentLegacyChecksumTransform.Transform(style.With(LegacyChecksum: "ukenglish")));
             Assert.Equal(StyleId.New("UK English", 1), parented.ParentId.IfNone(StyleId.Empty));
@@ -74,7 +74,7 @@ namespace Tests.Styles
             Assert.Equal(StyleId.New("Base 2"), combined.Id);
             Assert.Equal(new[] { "colour", "centre" }, rules.Choices.Map(c => c.Replace.Value).ToArray());
             Assert.Equal(new[] { ("1", "New", 1), ("2", "Extra", 0) }, rules.Options.Map(o => (o.Key.Value, o.Value, o.UniqueId)).ToArray());
-            Assert.Equal("9", rules.FineTunings.Single().Value);
+            Assert.Equal("9", rules.FineTuning.Single().Value.Value);
             Assert.Equal("use", combined.Rules[CheckId.New(13)].Choices.Single().Replace.Value);
             Assert.True(combined.GlobalSettings.GetIgnoreFootnotes());
             Assert.Equal("base.png", combined.GlobalSettings.Get("PoweredByLogo").IfNone(""));

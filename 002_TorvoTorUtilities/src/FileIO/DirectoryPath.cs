@@ -1,6 +1,5 @@
 using System.IO;
 using TorvoTor.DataTypes;
-using static TorvoTor.DataTypes.ExceptionHelpers;
 using static TorvoTor.Utilities.ExceptionHelpers;
 using LanguageExt;
 using static LanguageExt.Prelude;

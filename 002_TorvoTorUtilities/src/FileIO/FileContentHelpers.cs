@@ -3,7 +3,6 @@ using TorvoTor.DataTypes;
 using LanguageExt;
 using static LanguageExt.Prelude;
 using static TorvoTor.Utilities.ExceptionHelpers;
-using static TorvoTor.DataTypes.ExceptionHelpers;
 
 namespace TorvoTor.Utilities.FileIO
 {

@@ -2,7 +2,6 @@ using System.IO;
 using TorvoTor.DataTypes;
 using static LanguageExt.Prelude;
 using static TorvoTor.Utilities.ExceptionHelpers;
-using static TorvoTor.DataTypes.ExceptionHelpers;
 using LanguageExt;
 
 namespace TorvoTor.Utilities.FileIO

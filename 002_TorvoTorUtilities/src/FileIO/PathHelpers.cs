@@ -4,7 +4,6 @@ using System.Linq;
 using TorvoTor.DataTypes;
 using static LanguageExt.Prelude;
 using static TorvoTor.Utilities.ExceptionHelpers;
-using static TorvoTor.DataTypes.ExceptionHelpers;
 using LanguageExt;
 
 namespace TorvoTor.Utilities.FileIO

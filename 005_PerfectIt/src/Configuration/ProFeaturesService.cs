@@ -2,6 +2,7 @@ namespace PerfectIt.Configuration
 {
     using TorvoTor.PerfectIt.Core;
     using TorvoTor.PerfectIt.Core.DataTypes.Options;
+    using TorvoTor.PerfectIt.Core.DataTypes.Reports;
     using TorvoTor.PerfectIt.DataTypes.Checks;
     using TorvoTor.PerfectIt.DataTypes.Reports;
     using TorvoTor.PerfectIt.DataTypes.Tasks;

@@ -12,7 +12,7 @@ namespace PerfectIt.Helpers
         /// resets the cursor even when the action throws, and the exception is logged and then
         /// rethrown.
         /// </summary>
-        public static void CursorWait(this System.ComponentModel.IComponent addinModule, System.Action action)
+        public static void CursorWait(this AddinModule addinModule, System.Action action)
         {
             _log.TraceEnter(addinModule, action);
             var timestamp = System.Diagnostics.Stopwatch.GetTimestamp();
@@ -40,7 +40,7 @@ namespace PerfectIt.Helpers
         /// The wait cursor is set before the action starts and reset only after the awaited task
         /// finishes or faults.
         /// </summary>
-        public static async Task CursorWaitAsync(this System.ComponentModel.IComponent addinModule, System.Action action)
+        public static async Task CursorWaitAsync(this AddinModule addinModule, System.Action action)
         {
             _log.TraceEnter(addinModule, action);
             var timestamp = System.Diagnostics.Stopwatch.GetTimestamp();

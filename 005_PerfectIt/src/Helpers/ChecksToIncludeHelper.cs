@@ -26,7 +26,7 @@ namespace PerfectIt.Helpers
                 // If no style is found, every available check is kept. In both cases the result is
                 // sorted by Order.
                 var checksToInclude = style.Match(
-                        x => GetChecksToIncludeFrom(availableChecks, x.Rules.Bind(r => r.FineTunings).ToList()),
+                        x => GetChecksToIncludeFrom(availableChecks, x.Rules.Bind(r => r.Item2.FineTuning).ToList()),
                         () => availableChecks)
                     .OrderBy(c => c.Order)
                     .ToList();
@@ -96,7 +96,7 @@ namespace PerfectIt.Helpers
         {
             // An entry whose key names no known check counts as not set to include.
             return f => CheckTypes.GetByDisplayName(f.Key.Value).Match(
-                check => f.Value != CheckPreferenceTypeExtensions.FromValue(check.IncludeCheckPreferences, StringResources.GetString(564429642)).Value.Key.ToString(),
+                check => f.Value.Value != CheckPreferenceTypeExtensions.FromValue(check.IncludeCheckPreferences, StringResources.GetString(564429642)).Value.Key.ToString(),
                 () => true);
         }
 

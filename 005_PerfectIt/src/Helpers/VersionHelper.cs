@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using TorvoTor.PerfectIt.Core.Helpers;
 using TorvoTor.PerfectIt.DataTypes.Helpers;
 
 namespace PerfectIt.Helpers

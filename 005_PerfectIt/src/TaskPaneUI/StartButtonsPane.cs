@@ -33,7 +33,7 @@ namespace PerfectIt.TaskPaneUI
         /// </summary>
         internal readonly TorvoTor.Controls.SimpleButton buttonChooseFix;
 
-        /// <summary>Opens the management of the styles (presets).</summary>
+        /// <summary>Opens the Legal Business World web page.</summary>
         internal readonly System.Windows.Forms.LinkLabel linkManagePresets;
 
         /// <summary>Shown while the product is not registered; a click offers activation.</summary>
@@ -67,7 +67,7 @@ namespace PerfectIt.TaskPaneUI
             StartButton = new TorvoTor.Controls.BlueButton { Name = "StartButton", Text = "Start", Location = new Point(8, 96), Size = new Size(136, 30) };
             btnStartProof = new TorvoTor.Controls.SimpleButton { Name = "btnStartProof", Text = "Choose checks", Location = new Point(156, 96), Size = new Size(136, 30) };
             buttonChooseFix = new TorvoTor.Controls.SimpleButton { Name = "buttonChooseFix", Text = "Choose fix", Location = new Point(8, 96), Size = new Size(136, 30), Visible = false };
-            linkManagePresets = new System.Windows.Forms.LinkLabel { Name = "linkManagePresets", Text = "Manage styles", AutoSize = true, Location = new Point(8, 134) };
+            linkManagePresets = new System.Windows.Forms.LinkLabel { Name = "linkManagePresets", Text = "Legal Business World", AutoSize = true, Location = new Point(8, 134) };
             unregisteredLabel = new System.Windows.Forms.LinkLabel { Name = "unregisteredLabel", Text = "Unregistered: activate", AutoSize = true, Location = new Point(156, 134), Visible = false };
 
             StartButton.Click += async (s, e) => await StartAsync();

@@ -14,7 +14,11 @@ namespace PerfectIt.TaskPaneUI
     {
         // The five result lists, each under all the names the pane gives it.
         internal AdvancedListBox fck => VisibleListBox;
-        internal AdvancedListBox MainListBox => VisibleListBox;
+        /// <summary>
+        /// The main forms' list; while the task list is shown (the Tasks and Reports views), the
+        /// task list, which the Reports view fills under this name.
+        /// </summary>
+        internal AdvancedListBox MainListBox => PrimaryListBox.Visible ? PrimaryListBox : VisibleListBox;
         internal AdvancedListBox mainListBox => VisibleListBox;
         internal AdvancedListBox MainMatchesFixesListBox => VisibleListBox;
         internal AdvancedListBox MainMatchesList => VisibleListBox;

@@ -52,7 +52,6 @@ namespace PerfectIt.TaskPaneUI
         internal readonly MainStripMenuItemEx fdh = Check("fdh", string.Empty);
 
         // Teaching the style from the issue on screen (texts set when the menu opens)
-        internal readonly MainStripMenuItemEx menuAlwaysPreferFirst = Item("menuAlwaysPreferFirst", "Always prefer");
         internal readonly MainStripMenuItemEx menuAlwaysPreferSecond = Item("menuAlwaysPreferSecond", "Always prefer");
         internal readonly MainStripMenuItemEx menuNeverFind = Item("menuNeverFind", "Never find");
         internal readonly MainStripMenuItemEx menuNeverFindEither = Item("menuNeverFindEither", "Never find either");
@@ -85,7 +84,7 @@ namespace PerfectIt.TaskPaneUI
                 buttonPreviousCheck, buttonNextCheck, buttonRunSubsystems, buttonRunReport,
                 new ToolStripSeparator(), buttonBatchEditing, buttonBatchEditingAll,
                 new ToolStripSeparator(), chkFix, chkMatchExtra, chkReverseExtra, fdf, fdg, fdh,
-                new ToolStripSeparator(), menuAlwaysPreferFirst, menuAlwaysPreferSecond, menuNeverFind, menuNeverFindEither
+                new ToolStripSeparator(), menuAlwaysPreferSecond, menuNeverFind, menuNeverFindEither
             });
             MainStrip.Items.Insert(2, CheckDropDownButton);
             MainStrip.Items.Add(labelMainTreeView);

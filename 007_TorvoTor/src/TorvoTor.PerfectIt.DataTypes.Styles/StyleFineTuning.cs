@@ -10,7 +10,7 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
         public StyleFineTuning(StyleKey key, string value, StyleInstructions instructions = null, StyleAnnotations annotations = null, int uniqueId = 0)
         {
             Key = key;
-            Value = value ?? string.Empty;
+            Value = StyleValue.New(value);
             Instructions = instructions ?? StyleInstructions.Empty;
             Annotations = annotations ?? StyleAnnotations.Empty;
             UniqueId = uniqueId;
@@ -18,7 +18,7 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
 
         public StyleKey Key { get; }
 
-        public string Value { get; }
+        public StyleValue Value { get; }
 
         public StyleInstructions Instructions { get; }
 
@@ -28,6 +28,6 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
         public int UniqueId { get; }
 
         public StyleFineTuning With(StyleKey Key = null, string Value = null, StyleInstructions Instructions = null, StyleAnnotations Annotations = null, int? UniqueId = null) =>
-            new StyleFineTuning(Key ?? this.Key, Value ?? this.Value, Instructions ?? this.Instructions, Annotations ?? this.Annotations, UniqueId ?? this.UniqueId);
+            new StyleFineTuning(Key ?? this.Key, Value ?? this.Value.Value, Instructions ?? this.Instructions, Annotations ?? this.Annotations, UniqueId ?? this.UniqueId);
     }
 }

@@ -3,8 +3,9 @@ using System;
 namespace TorvoTor.PerfectIt.DataTypes.Styles
 {
     /// <summary>
-    /// Identifies a style in the library by its name and edition. Two ids are equal when both
-    /// name and edition match.
+    /// Identifies a style in the library by its name and edition. Two ids are equal when their
+    /// names match and so do their editions; an id without an edition (0: the preferences keep a
+    /// style by its name) equals every edition of its name.
     /// </summary>
     public sealed class StyleId : IEquatable<StyleId>, IComparable<StyleId>
     {
@@ -27,11 +28,12 @@ namespace TorvoTor.PerfectIt.DataTypes.Styles
         public static StyleId New(string name, int edition = 0) => new StyleId(name, edition);
 
         public bool Equals(StyleId other) =>
-            !(other is null) && string.Equals(Name, other.Name, StringComparison.Ordinal) && Edition == other.Edition;
+            !(other is null) && string.Equals(Name, other.Name, StringComparison.Ordinal)
+            && (Edition == other.Edition || Edition == 0 || other.Edition == 0);
 
         public override bool Equals(object obj) => Equals(obj as StyleId);
 
-        public override int GetHashCode() => (Name.GetHashCode() * 397) ^ Edition;
+        public override int GetHashCode() => Name.GetHashCode();
 
         public int CompareTo(StyleId other)
         {

@@ -154,7 +154,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
                 foreach (var key in SectionKeys)
                     AddRow("Sections", new SettingRow { Kind = SettingKind.Section, Key = key, Original = style.GlobalSettings.Get(key).IfNone(string.Empty) });
 
-            foreach (var rules in style.Rules.OrderBy(r => r.CheckId.ToInt()))
+            foreach (var rules in style.Rules.Values.OrderBy(r => r.CheckId.ToInt()))
             {
                 var checkName = CheckTypes.GetById(rules.CheckId).Map(c => c.DisplayName.Value).IfNone(rules.CheckId.Value);
 
@@ -162,7 +162,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
                     AddRow(checkName, new SettingRow { CheckId = rules.CheckId, Kind = SettingKind.Option, Key = option.Key, UniqueId = option.UniqueId, Original = option.Value });
                 foreach (var option in rules.CustomOptions)
                     AddRow(checkName, new SettingRow { CheckId = rules.CheckId, Kind = SettingKind.CustomOption, Key = option.Key, UniqueId = option.UniqueId, Original = option.Value });
-                foreach (var fineTuning in rules.FineTunings)
+                foreach (var fineTuning in rules.FineTuning)
                     AddRow(checkName, new SettingRow { CheckId = rules.CheckId, Kind = SettingKind.FineTuning, Key = fineTuning.Key, UniqueId = fineTuning.UniqueId, Original = fineTuning.Value });
             }
         }
@@ -238,7 +238,7 @@ namespace TorvoTor.PerfectIt.StyleSheetEditor
             {
                 SettingKind.Option => rules.With(Options: rules.Options.Map(o => row.IsFor(o.Key, o.UniqueId) ? o.With(Value: value) : o)),
                 SettingKind.CustomOption => rules.With(CustomOptions: rules.CustomOptions.Map(o => row.IsFor(o.Key, o.UniqueId) ? o.With(Value: value) : o)),
-                _ => rules.With(FineTunings: rules.FineTunings.Map(f => row.IsFor(f.Key, f.UniqueId) ? f.With(Value: value) : f))
+                _ => rules.With(FineTuning: rules.FineTuning.Map(f => row.IsFor(f.Key, f.UniqueId) ? f.With(Value: value) : f))
             };
 
         /// <summary>

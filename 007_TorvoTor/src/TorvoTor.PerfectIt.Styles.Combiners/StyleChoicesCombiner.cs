@@ -14,7 +14,7 @@ namespace TorvoTor.PerfectIt.Styles.Combiners
     public static class StyleChoicesCombiner
     {
         public static StyleDefinition Combine(StyleDefinition target, StyleDefinition source) =>
-            target.With(Rules: source.Rules.Aggregate(target.Rules, (set, from) =>
+            target.With(Rules: source.Rules.Values.Aggregate(target.Rules, (set, from) =>
                 set.Find(from.CheckId).Match(
                     into => set.AddOrUpdate(into.With(Choices: from.Choices
                         .Filter(c => !into.Choices.Exists(i => i.Find == c.Find))

@@ -13,7 +13,7 @@ namespace TorvoTor.PerfectIt.Styles.Combiners
     public static class StyleCustomChecksCombiner
     {
         public static StyleDefinition Combine(StyleDefinition target, StyleDefinition source) =>
-            target.With(Rules: source.Rules
+            target.With(Rules: source.Rules.Values
                 .Where(r => target.Rules.Find(r.CheckId).IsNone)
                 .Aggregate(target.Rules, (set, r) => set.AddOrUpdate(r)));
     }

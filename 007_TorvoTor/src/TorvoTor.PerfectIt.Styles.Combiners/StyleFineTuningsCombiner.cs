@@ -14,9 +14,9 @@ namespace TorvoTor.PerfectIt.Styles.Combiners
     public static class StyleFineTuningsCombiner
     {
         public static StyleDefinition Combine(StyleDefinition target, StyleDefinition source) =>
-            target.With(Rules: source.Rules.Aggregate(target.Rules, (set, from) =>
+            target.With(Rules: source.Rules.Values.Aggregate(target.Rules, (set, from) =>
                 set.Find(from.CheckId).Match(
-                    into => set.AddOrUpdate(into.With(FineTunings: Merge(into.FineTunings, from.FineTunings))),
+                    into => set.AddOrUpdate(into.With(FineTuning: Merge(into.FineTuning, from.FineTuning))),
                     () => set)));
 
         private static Lst<StyleFineTuning> Merge(Lst<StyleFineTuning> into, Lst<StyleFineTuning> from) =>

@@ -15,7 +15,7 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes.Extensions
         /// </summary>
         public static StyleDefinition MergeExceptTermsToStyleInstructions(this StyleDefinition style)
         {
-            var rules = style.Rules.Aggregate(style.Rules, (set, r) =>
+            var rules = style.Rules.Values.Aggregate(style.Rules, (set, r) =>
             {
                 var except = r.Choices.Filter(c => c.NeverFind).Map(c => c.Find.Value).Where(v => v.Length > 0).ToList();
                 if (except.Count == 0)

@@ -7,9 +7,10 @@ using TorvoTor.PerfectIt.DataTypes.Checks;
 namespace TorvoTor.PerfectIt.Styles.DataTypes
 {
     /// <summary>
-    /// The rules of a style, one <see cref="StyleRules"/> per check, looked up by check id.
+    /// The rules of a style, one <see cref="StyleRules"/> per check, looked up by check id. Like a
+    /// map, it enumerates (check id, rules) pairs; <see cref="Values"/> gives the rules alone.
     /// </summary>
-    public sealed class StyleRuleSet : IEnumerable<StyleRules>
+    public sealed class StyleRuleSet : IEnumerable<(CheckId Key, StyleRules Value)>
     {
         private readonly Map<string, StyleRules> rules;
 
@@ -33,7 +34,10 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes
 
         public StyleRuleSet Remove(CheckId checkId) => new StyleRuleSet(rules.Remove(checkId.Value));
 
-        public IEnumerator<StyleRules> GetEnumerator() => rules.Values.GetEnumerator();
+        /// <summary>The rules of every check.</summary>
+        public IEnumerable<StyleRules> Values => rules.Values;
+
+        public IEnumerator<(CheckId Key, StyleRules Value)> GetEnumerator() => rules.Values.Select(r => (r.CheckId, r)).GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -19,7 +19,7 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes
             Options = options;
             CustomOptions = customOptions;
             Choices = choices;
-            FineTunings = fineTunings;
+            FineTuning = fineTunings;
             Inclusion = inclusion;
             Instructions = instructions ?? StyleInstructions.Empty;
         }
@@ -32,7 +32,7 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes
 
         public Lst<StyleChoice> Choices { get; }
 
-        public Lst<StyleFineTuning> FineTunings { get; }
+        public Lst<StyleFineTuning> FineTuning { get; }
 
         public CheckResultsInclusion Inclusion { get; }
 
@@ -40,9 +40,9 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes
         public StyleInstructions Instructions { get; }
 
         public StyleRules With(Lst<StyleOption>? Options = null, Lst<StyleCustomOption>? CustomOptions = null,
-            Lst<StyleChoice>? Choices = null, Lst<StyleFineTuning>? FineTunings = null,
+            Lst<StyleChoice>? Choices = null, Lst<StyleFineTuning>? FineTuning = null,
             CheckResultsInclusion? Inclusion = null, StyleInstructions Instructions = null) =>
             new StyleRules(CheckId, Options ?? this.Options, CustomOptions ?? this.CustomOptions, Choices ?? this.Choices,
-                FineTunings ?? this.FineTunings, Inclusion ?? this.Inclusion, Instructions ?? this.Instructions);
+                FineTuning ?? this.FineTuning, Inclusion ?? this.Inclusion, Instructions ?? this.Instructions);
     }
 }

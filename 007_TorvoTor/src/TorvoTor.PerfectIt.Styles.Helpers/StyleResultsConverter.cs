@@ -40,7 +40,7 @@ namespace TorvoTor.PerfectIt.Styles.Helpers
             {
                 var settings = rules.Options.Map(o => (o.Key.Value, o.Value, o.Instructions.Value))
                     .Concat(rules.CustomOptions.Map(o => (o.Key.Value, o.Value, o.Instructions.Value)))
-                    .Concat(rules.FineTunings.Map(o => (o.Key.Value, o.Value, o.Instructions.Value)))
+                    .Concat(rules.FineTuning.Map(o => (o.Key.Value, o.Value.Value, o.Instructions.Value)))
                     .ToList();
                 results.Settings = new string[settings.Count, StyleResults.SettingsColumns];
                 for (var i = 0; i < settings.Count; i++)

@@ -13,10 +13,10 @@ namespace TorvoTor.PerfectIt.Styles.Helpers
     {
         /// <summary>Every unique id in the style, in rule order (0 for entries not yet given one).</summary>
         public static int[] AllUniqueIds(this StyleDefinition style) =>
-            style.Rules.SelectMany(r => r.Options.Map(o => o.UniqueId)
+            style.Rules.Values.SelectMany(r => r.Options.Map(o => o.UniqueId)
                     .Concat(r.CustomOptions.Map(o => o.UniqueId))
                     .Concat(r.Choices.Map(o => o.UniqueId))
-                    .Concat(r.FineTunings.Map(o => o.UniqueId)))
+                    .Concat(r.FineTuning.Map(o => o.UniqueId)))
                 .ToArray();
 
         /// <summary>The next free unique id of the style.</summary>

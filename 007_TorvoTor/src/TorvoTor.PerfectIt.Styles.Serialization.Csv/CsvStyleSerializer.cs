@@ -50,7 +50,7 @@ namespace TorvoTor.PerfectIt.Styles.Serialization.Csv
             try
             {
                 var csv = new StringBuilder().AppendLine(Header);
-                foreach (var rules in style.Rules)
+                foreach (var rules in style.Rules.Values)
                     foreach (var c in rules.Choices)
                         csv.AppendLine(string.Join(",", Quote(style.Id.Name), rules.CheckId.Value, Quote(c.Find.Value), Quote(c.Replace.Value), c.MatchCase, c.NeverFind));
                 File.WriteAllText(path, csv.ToString());

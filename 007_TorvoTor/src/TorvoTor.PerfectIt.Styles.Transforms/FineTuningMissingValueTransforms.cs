@@ -16,9 +16,9 @@ namespace TorvoTor.PerfectIt.Styles.Transforms
     public static class FineTuningMissingValueTransforms
     {
         public static Either<Failure, StyleDefinition> Transform(StyleDefinition style) =>
-            style.With(Rules: style.Rules.Aggregate(style.Rules, (set, rules) =>
-                rules.FineTunings.Exists(f => string.IsNullOrWhiteSpace(f.Value))
-                    ? set.AddOrUpdate(rules.With(FineTunings: rules.FineTunings.Filter(f => !string.IsNullOrWhiteSpace(f.Value)).Freeze()))
+            style.With(Rules: style.Rules.Values.Aggregate(style.Rules, (set, rules) =>
+                rules.FineTuning.Exists(f => string.IsNullOrWhiteSpace(f.Value))
+                    ? set.AddOrUpdate(rules.With(FineTuning: rules.FineTuning.Filter(f => !string.IsNullOrWhiteSpace(f.Value)).Freeze()))
                     : set));
     }
 }

@@ -9,10 +9,10 @@ namespace TorvoTor.PerfectIt.Styles.Transforms
     internal static class UniqueIdRewriter
     {
         public static StyleDefinition Rewrite(StyleDefinition style, Func<int, int> newId) =>
-            style.With(Rules: style.Rules.Aggregate(style.Rules, (set, r) => set.AddOrUpdate(r.With(
+            style.With(Rules: style.Rules.Values.Aggregate(style.Rules, (set, r) => set.AddOrUpdate(r.With(
                 Options: r.Options.Map(o => o.With(UniqueId: newId(o.UniqueId))).Freeze(),
                 CustomOptions: r.CustomOptions.Map(o => o.With(UniqueId: newId(o.UniqueId))).Freeze(),
                 Choices: r.Choices.Map(o => o.With(UniqueId: newId(o.UniqueId))).Freeze(),
-                FineTunings: r.FineTunings.Map(o => o.With(UniqueId: newId(o.UniqueId))).Freeze()))));
+                FineTuning: r.FineTuning.Map(o => o.With(UniqueId: newId(o.UniqueId))).Freeze()))));
     }
 }

@@ -20,7 +20,7 @@ namespace TorvoTor.PerfectIt.Styles.Transforms
         public const string ConsistencyKey = "Consistency";
 
         public static Either<Failure, StyleDefinition> Transform(StyleDefinition style) =>
-            style.With(Rules: style.Rules.Aggregate(style.Rules, (set, rules) =>
+            style.With(Rules: style.Rules.Values.Aggregate(style.Rules, (set, rules) =>
                 rules.Options.Find(o => o.Key == ConsistencyKey).Match(
                     option => set.AddOrUpdate(rules.With(
                         Options: rules.Options.Filter(o => o.Key != ConsistencyKey).Freeze(),

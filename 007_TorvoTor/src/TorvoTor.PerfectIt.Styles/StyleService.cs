@@ -63,9 +63,8 @@ namespace TorvoTor.PerfectIt.Styles
             if (styleId == null)
                 return None;
             var all = GetAllStyles();
-            var exact = all.Find(s => s.Id == styleId);
-            if (exact.IsSome || styleId.Edition != 0)
-                return exact;
+            if (styleId.Edition != 0)
+                return all.Find(s => s.Id == styleId);
             // An id without an edition (as the preferences keep it) means the latest edition.
             return all.Filter(s => string.Equals(s.Id.Name, styleId.Name, StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(s => s.Id.Edition)

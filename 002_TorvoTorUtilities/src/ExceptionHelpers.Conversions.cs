@@ -1,13 +1,11 @@
-using System;
-using LanguageExt;
-using static LanguageExt.Prelude;
-
-namespace TorvoTor.DataTypes
+namespace TorvoTor.Utilities
 {
-    /// <summary>
-    /// Helpers that turn exceptions into <see cref="Failure"/> values.
-    /// </summary>
-    public static class ExceptionHelpers
+    using DataTypes;
+    using LanguageExt;
+    using System;
+    using static LanguageExt.Prelude;
+
+    public static partial class ExceptionHelpers
     {
         /// <summary>
         /// Runs the Try: a value becomes a Right; an exception is first handed to the handler and
