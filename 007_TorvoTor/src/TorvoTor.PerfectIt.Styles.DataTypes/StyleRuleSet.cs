@@ -27,12 +27,8 @@ namespace TorvoTor.PerfectIt.Styles.DataTypes
         /// <summary>The rules for the check; throws when the style has none.</summary>
         public StyleRules this[CheckId checkId] => rules[checkId.Value];
 
-        public int Count => rules.Count;
-
         /// <summary>A copy with the rules of <paramref name="rule"/>'s check added or replaced.</summary>
         public StyleRuleSet AddOrUpdate(StyleRules rule) => new StyleRuleSet(rules.AddOrUpdate(rule.CheckId.Value, rule));
-
-        public StyleRuleSet Remove(CheckId checkId) => new StyleRuleSet(rules.Remove(checkId.Value));
 
         /// <summary>The rules of every check.</summary>
         public IEnumerable<StyleRules> Values => rules.Values;
