@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using PerfectIt.Configuration;
 using PerfectIt.DataTypes;
@@ -122,21 +124,44 @@ namespace Tests.Data
 
     /// <summary>
     /// The licence state as the add-in loads it at its start (LoadingService.Initialize with the
-    /// add-in's own services), the licence-server stand-in refusing. Run in a new empty HOME: the
-    /// add-in's registry key there is removed after each test.
+    /// add-in's own services), the licence-server stand-in refusing. Each test starts as a first
+    /// run (the add-in's registry key removed); the user's key is put back after it.
     /// </summary>
     public sealed class LicensingStartTests : IDisposable
     {
         private readonly Process server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LicenseServer.exe") + "\" --seconds 60") { UseShellExecute = false, RedirectStandardOutput = true });
 
-        public LicensingStartTests() =>
+        private static readonly string KeyName = @"Software\" + SingletonServices.ProductName;
+        private readonly (string Key, string Name, object Value, RegistryValueKind Kind)[] saved = Values(Registry.CurrentUser.OpenSubKey(KeyName), KeyName).ToArray();
+
+        public LicensingStartTests()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(KeyName, false);
             server.StandardOutput.ReadLine(); // listening, or gone when the port is already served (it refuses either way)
+        }
 
         public void Dispose()
         {
             if (!server.HasExited)
                 server.Kill();
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\" + SingletonServices.ProductName, false);
+            Registry.CurrentUser.DeleteSubKeyTree(KeyName, false);
+            foreach (var value in saved)
+                using (var key = Registry.CurrentUser.CreateSubKey(value.Key))
+                    key.SetValue(value.Name, value.Value, value.Kind);
+        }
+
+        private static IEnumerable<(string, string, object, RegistryValueKind)> Values(RegistryKey key, string name)
+        {
+            if (key == null)
+                yield break;
+            using (key)
+            {
+                foreach (var value in key.GetValueNames())
+                    yield return (name, value, key.GetValue(value), key.GetValueKind(value));
+                foreach (var sub in key.GetSubKeyNames().ToList())
+                    foreach (var value in Values(key.OpenSubKey(sub), name + @"\" + sub))
+                        yield return value;
+            }
         }
 
         private static LicenseDataModel Load() =>
