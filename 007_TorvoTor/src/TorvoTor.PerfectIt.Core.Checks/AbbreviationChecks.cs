@@ -33,8 +33,8 @@ public static class AbbreviationChecks
             var before = TextScanner.WordPattern.Matches(paragraph.Text.Substring(0, match.Index)).Cast<Match>().ToList();
             // Walk back over the words before the bracket, matching the abbreviation's letters
             // from the last; linking words ("of", "the") may stand between them. A hyphenated word
-        // gives the first letters of its parts ("Know-How" KH) or its own first letter alone
-        // ("Co-operation" C).
+            // gives the first letters of its parts ("Know-How" KH) or its own first letter alone
+            // ("Co-operation" C).
             int letter = letters.Length - 1, w = before.Count - 1, first = -1;
             while (letter >= 0 && w >= 0)
             {

@@ -100,9 +100,15 @@ public static class WordFormChecks
             if (italic.Count == 0 || upright.Count == 0) continue;
             result.Add(new ResultGroup
             {
-                Main = term, Reverse = term, MainCount = upright.Count, ReverseCount = italic.Count,
-                Extra = ResultTable.ParagraphList(upright), Extra2 = ResultTable.ParagraphList(italic),
-                Preference = (int)ItalicsPreferenceTypes.Consistency, Paragraph = Math.Min(upright.Min(), italic.Min()), Display = term,
+                Main = term,
+                Reverse = term,
+                MainCount = upright.Count,
+                ReverseCount = italic.Count,
+                Extra = ResultTable.ParagraphList(upright),
+                Extra2 = ResultTable.ParagraphList(italic),
+                Preference = (int)ItalicsPreferenceTypes.Consistency,
+                Paragraph = Math.Min(upright.Min(), italic.Min()),
+                Display = term,
             });
         }
         return result;
