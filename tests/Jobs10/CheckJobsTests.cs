@@ -99,6 +99,32 @@ namespace Tests.Jobs10
             }
         }
 
+        [Fact]
+        public void UpDownAndTActOnTheListShown()
+        {
+            var path = HostRun.TextDocument("We send an e-mail first and an e-mail later.\r\nReply by email.\r\nThen email again.\r\n");
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                var word = run.Host.Word;
+                Key(run, Keys.F6);
+                // Down and Up move in the preferred fix's list, and Word's selection with them.
+                Key(run, Keys.Down);
+                Assert.Equal(1, run.Find<ListBox>("lbSpellingHyphenationList").SelectedIndex);
+                Assert.Equal(word.ActiveDocument.Content.Text.LastIndexOf("e-mail"), word.Selection.Start);
+                Key(run, Keys.Up);
+                Assert.Equal(word.ActiveDocument.Content.Text.IndexOf("e-mail"), word.Selection.Start);
+                // T switches to the alternative fix's list, where Down moves too.
+                Key(run, Keys.T);
+                Assert.True(run.Find<CheckBox>("AlternativeRadioButton").Checked);
+                Assert.Contains("Reply by [email]", run.Find<ListBox>("lbSpellingReplacementList").Items[0].ToString());
+                Key(run, Keys.Down);
+                Assert.Equal(word.ActiveDocument.Content.Text.LastIndexOf("email"), word.Selection.Start);
+                Assert.Empty(run.Dialogs);
+            }
+            File.Delete(path);
+        }
+
         /// <summary>A key pressed in the host window: it reaches the module as Word passes it.</summary>
         private static void Key(CheckRun run, Keys key)
         {

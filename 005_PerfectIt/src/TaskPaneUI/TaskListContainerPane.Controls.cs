@@ -7,8 +7,9 @@ namespace PerfectIt.TaskPaneUI
     /// The task list's controls under the names the task pane uses. The five stacked result
     /// lists of the designer hold, from front to back, the tasks, the extra reverse forms, the
     /// extra main forms, the reverse forms and the main forms of the current group (the pane's
-    /// *ListboxVisible methods bring them forward under their match-list names); the lists of the
-    /// fix choices, the filters and the footer buttons are added here.
+    /// *ListboxVisible methods bring them forward under their match-list names; the keyboard's
+    /// lists of the preferred and alternative fix and of the categories are the main, reverse and
+    /// task lists); the filters and the footer buttons are added here.
     /// </summary>
     public partial class TaskListContainerPane
     {
@@ -26,6 +27,7 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox matchListBox => VisibleListBox;
         internal AdvancedListBox LastListbox => VisibleListBox;
         internal AdvancedListBox fixListOriginalText => VisibleListBox;
+        internal AdvancedListBox PreferredListBox => VisibleListBox;
 
         internal AdvancedListBox fcl => QuaternaryListBox;
         internal AdvancedListBox ReverseListBox => QuaternaryListBox;
@@ -34,6 +36,7 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox ReverseRangesList => QuaternaryListBox;
         internal AdvancedListBox lexStrSPLB => QuaternaryListBox;
         internal AdvancedListBox fixListAlternatives => QuaternaryListBox;
+        internal AdvancedListBox AlternativeListBox => QuaternaryListBox;
 
         internal AdvancedListBox fcj => TertiaryListBox;
         internal AdvancedListBox ExtraMainListBox => TertiaryListBox;
@@ -51,11 +54,7 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox TaskListBox => PrimaryListBox;
         internal AdvancedListBox listBoxAdditionalTasks => PrimaryListBox;
         internal AdvancedListBox textCorrectnessLB => PrimaryListBox;
-
-        // Lists of the fix choices, stacked with the result lists.
-        internal AdvancedListBox PreferredListBox;
-        internal AdvancedListBox AlternativeListBox;
-        internal AdvancedListBox CategoryListBox;
+        internal AdvancedListBox CategoryListBox => PrimaryListBox;
 
         // Footer: selection boxes, progress, links and buttons.
         internal System.Windows.Forms.CheckBox PrimaryCheckBox => OptionCheckBox;
@@ -97,17 +96,6 @@ namespace PerfectIt.TaskPaneUI
         /// <summary>The height the instruction banner (the results summary and filters) takes above the lists.</summary>
         internal int InstructionBannerHeight() => headerPanel.Visible ? headerPanel.Height : 0;
 
-        private static AdvancedListBox StackedList(string name) => new AdvancedListBox
-        {
-            Name = name,
-            BorderStyle = BorderStyle.None,
-            Dock = DockStyle.Fill,
-            IntegralHeight = false,
-            ItemHeight = 32,
-            Visible = false,
-            TabStop = false
-        };
-
         private static FilterComboBox Filter(string name) => new FilterComboBox { Name = name, Width = 140, Visible = false };
 
         private static System.Windows.Forms.Button FooterButton(string name, string text) =>
@@ -118,14 +106,6 @@ namespace PerfectIt.TaskPaneUI
 
         private void InitializeExtraControls()
         {
-            PreferredListBox = StackedList("PreferredListBox");
-            AlternativeListBox = StackedList("AlternativeListBox");
-            CategoryListBox = StackedList("CategoryListBox");
-            // Added behind the designer's lists, so the result lists stay in front until the
-            // pane brings one of these forward.
-            foreach (var list in new[] { PreferredListBox, AlternativeListBox, CategoryListBox })
-                ListContainerPanel.Controls.Add(list);
-
             resultsSummaryForThisFunction = new System.Windows.Forms.Label { Name = "resultsSummaryForThisFunction", AutoSize = true, Margin = new Padding(4, 4, 4, 0) };
             TaskFilterComboBox = Filter("TaskFilterComboBox");
             TaskSortTypeFilterComboBox = Filter("TaskSortTypeFilterComboBox");
