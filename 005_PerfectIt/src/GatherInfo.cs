@@ -863,6 +863,55 @@ public class GatherInfo : ADXAddinAdditionalModule
     }
 
     /// <summary>
+    /// The paragraph strings, and the terms (letters and digits) of each paragraph that hold a
+    /// superscript or subscript digit, each followed by '^' or '_' (the script of its last such
+    /// digit), between '|' delimiters.
+    /// </summary>
+    public GatherData getDocumentInfoScripts(GatherData gatherData)
+    {
+        logger.TraceEnter(nameof(getDocumentInfoScripts), null, new[] { "gatherData" }, new object[] { gatherData });
+        var startTimestamp = Stopwatch.GetTimestamp();
+        GatherData returnValue;
+        try
+        {
+            gatherData = getDocumentStrings(gatherData);
+            gatherData.arrScriptedTerms = new string[gatherData.arrParagraphStrings.Length];
+            int lngCount = 0;
+            foreach (w.Paragraph para in document.Paragraphs)
+            {
+                lngCount += 1;
+                var terms = new System.Text.StringBuilder("|");
+                var term = new System.Text.StringBuilder();
+                char script = ' ';
+                // The paragraph mark ends the last term.
+                foreach (Range character in para.Range.Characters)
+                {
+                    var text = character.Text;
+                    if (text.Length == 1 && char.IsLetterOrDigit(text[0]))
+                    {
+                        term.Append(text);
+                        if (char.IsDigit(text[0]) && character.Font.Superscript == -1) script = '^';
+                        else if (char.IsDigit(text[0]) && character.Font.Subscript == -1) script = '_';
+                        continue;
+                    }
+                    if (script != ' ') terms.Append(term).Append(script).Append('|');
+                    term.Clear();
+                    script = ' ';
+                }
+                gatherData.arrScriptedTerms[lngCount] = terms.ToString();
+            }
+            returnValue = gatherData;
+        }
+        catch (Exception ex)
+        {
+            logger.TraceLeave(nameof(getDocumentInfoScripts), null, startTimestamp, Stopwatch.GetTimestamp(), new[] { "exception" }, new object[] { ex });
+            throw;
+        }
+        logger.TraceLeave(nameof(getDocumentInfoScripts), null, startTimestamp, Stopwatch.GetTimestamp(), new string[] { null }, new object[] { returnValue });
+        return returnValue;
+    }
+
+    /// <summary>
     ///Get bullet spacing and ranges that start with fullstop etc
     /// </summary>
     /// <returns></returns>

@@ -6,6 +6,7 @@ using PerfectIt.Models;
 using TorvoTor.PerfectIt.Core;
 using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
+using TorvoTor.PerfectIt.Core.DataTypes.Configuration;
 using TorvoTor.PerfectIt.Core.Helpers;
 using TorvoTor.PerfectIt.DataTypes.Checks;
 using TorvoTor.PerfectIt.DataTypes.Sections;
@@ -73,6 +74,15 @@ namespace PerfectIt
                         main[g] = main[g].Where(r => r.Font.Italic == 0).ToList();
                         reverse[g] = reverse[g].Where(r => r.Font.Italic != 0).ToList();
                     }
+                    // Superscript (check 42): under the consistency preference (count column 3) a scripted use is the reverse
+                    // form and a plain one the main form; under a choice only the uses against it stay, as SearchRange reads them.
+                    if (checkType == CheckTypes.Superscript)
+                    {
+                        var preference = (SuperscriptPreferenceTypes)checkDataModel.arrResultsCount[g, 3];
+                        main[g] = main[g].Where(r => preference == SuperscriptPreferenceTypes.Consistency
+                            ? ScriptOf(r) == SuperscriptPreferenceTypes.NoSuperOrSubscript : ScriptOf(r) != preference).ToList();
+                        reverse[g] = reverse[g].Where(r => ScriptOf(r) != SuperscriptPreferenceTypes.NoSuperOrSubscript).ToList();
+                    }
                     // An abbreviation used before its definition: the uses before the first definition, then that definition.
                     if (checkType == CheckTypes.AbbrevUsedBeforeDefinition && reverse[g].Count > 0)
                     {
@@ -99,6 +109,20 @@ namespace PerfectIt
                 }
             }
             return checkDataModel;
+        }
+
+        /// <summary>
+        /// The script of a use as SearchRange reads check 42: that of its last superscript or
+        /// subscript character, else none.
+        /// </summary>
+        private static SuperscriptPreferenceTypes ScriptOf(Range rng)
+        {
+            for (int i = rng.Characters.Count; i > 0; i--)
+            {
+                if (rng.Characters[i].Font.Superscript == -1) return SuperscriptPreferenceTypes.Superscript;
+                if (rng.Characters[i].Font.Subscript == -1) return SuperscriptPreferenceTypes.Subscript;
+            }
+            return SuperscriptPreferenceTypes.NoSuperOrSubscript;
         }
 
         /// <summary>The ranges of the listed paragraphs, without their paragraph marks.</summary>

@@ -107,7 +107,7 @@ namespace Tests.Core
             Assert.Equal(new[] { "red, green and blue / red, green, and blue" },
                 Found(CheckTypes.OxfordComma, "We like cats, dogs, and fish.", "They had tea, milk, and sugar.", "Colours are red, green and blue."));
             Assert.Empty(Found(CheckTypes.OxfordComma, "We like cats, dogs, and fish.", "They had tea, milk, and sugar."));
-            Assert.Equal(new[] { "( / )" }, Found(CheckTypes.OpenBrackets, "This (is open.", "This (is closed)."));
+            Assert.Equal(new[] { "( / " }, Found(CheckTypes.OpenBrackets, "This (is open.", "This (is closed)."));
             Assert.Equal(new[] { "[TBC] / " }, Found(CheckTypes.EditorialComments, "The date is [TBC] for now."));
             Assert.Equal(new[] { "20000 / 20,000" }, Found(CheckTypes.StylePoints, "We sold 10,000 cars.", "They sold 15,000 vans.", "Then 20000 bikes."));
             Assert.Empty(Found(CheckTypes.StylePoints, "We sold 10,000 cars.", "They sold 15,000 vans."));

@@ -62,6 +62,29 @@ namespace Tests.Core
         }
 
         [Fact]
+        public void ScriptedDigitsUnderTheStylesChoiceListOnlyTheUsesAgainstIt()
+        {
+            // "m2" with a superscript 2, with a subscript 2, and plain; the style asks for superscript.
+            using var doc = new CoreTestDocument("An area of 5 m2 here.", "Another 7 m2 there.", "And 9 m2 more.");
+            var text = doc.Document.Range().Text;
+            int first = text.IndexOf("m2"), second = text.IndexOf("m2", first + 1);
+            doc.Document.Range(first + 1, first + 2).Font.Superscript = -1;
+            doc.Document.Range(second + 1, second + 2).Font.Subscript = -1;
+            var style = CoreTestDocument.Style(new TorvoTor.PerfectIt.Styles.DataTypes.StyleRules(CheckTypes.Superscript.Id,
+                options: Prelude.List(new TorvoTor.PerfectIt.Styles.DataTypes.StyleOption("1", "Superscript", uniqueId: 1))));
+            var (gatherData, sections) = doc.Gathered(style);
+            using var styles = new Styles.StyleTestFolder();
+            var ranges = new Ranges(new ProFeaturesService(), doc.Spelling, doc.Logger, styles.NewService(), doc.App, 16, doc.Document);
+
+            var located = ranges.GetRangeArrays(new ProFeaturesService(), StyleId.New("Test style"), CheckTypes.Superscript, null,
+                doc.Check(CheckTypes.Superscript, style).ToCheckDataModel(), gatherData.arrExpectedParaTypes, sections, false, "test", string.Empty, gatherData.DocumentText);
+
+            Assert.Equal((2, 0), (located.arrResultsCount[0, 0], located.arrResultsCount[0, 1]));
+            Assert.Equal(second, located.arrMainMatches[0, 0].Start);
+            Assert.Equal(text.LastIndexOf("m2"), located.arrMainMatches[0, 1].Start);
+        }
+
+        [Fact]
         public void FixesTurnEachLocationIntoTheOtherForm()
         {
             using var doc = new CoreTestDocument("Email us today.", "The email arrived.", "Reply by e-mail.", "Then the Project Board met.", "The project board agreed.", "A project board vote.", "Heading 1|Results of the Survey",

@@ -254,6 +254,50 @@ namespace Tests.Jobs10
         }
 
         [Fact]
+        public void ScriptedDigitsAreFixedByTheirFormattingAndOpenBracketsKeepTheirText()
+        {
+            // "m2" with a superscript 2 in one place and plain in another, in a .docx made by the Word stand-in.
+            var text = HostRun.TextDocument("The room is 20 m2 in all.\r\nThe hall is 40 m2 in all.\r\n");
+            var path = Path.ChangeExtension(text, ".docx");
+            var source = new Microsoft.Office.Interop.Word.Application().Documents.Open(text);
+            var first = source.Content.Text.IndexOf("m2");
+            source.Range(first + 1, first + 2).Font.Superscript = -1;
+            source.SaveAs(path);
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                Assert.Equal("Superscript and subscript digits", run.Text("checkNameLabel"));
+                Assert.Equal("m2 (1) / m2 (1)", run.Text("descriptionLabel"));
+                // The listed use is the plain one; Fix changes its formatting, not its text, and Undo puts it back.
+                var doc = run.Host.Word.ActiveDocument;
+                var plain = doc.Range(doc.Content.Text.LastIndexOf("m2") + 1, doc.Content.Text.LastIndexOf("m2") + 2);
+                var list = run.Find<ListBox>("lbSpellingHyphenationList");
+                list.SelectedIndex = 0;
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("The room is 20 m2 in all.\rThe hall is 40 m2 in all.\r", doc.Content.Text);
+                Assert.NotEqual(0, plain.Font.Superscript + plain.Font.Subscript);
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal(0, plain.Font.Superscript + plain.Font.Subscript);
+                Assert.Empty(run.Dialogs);
+            }
+            File.Delete(text);
+            File.Delete(path);
+
+            // A bracket left open has no other form: Fix writes no other bracket over it.
+            path = HostRun.TextDocument("The figures (see table 2 are final for the year.\r\nThe totals were agreed by the board.\r\n");
+            using (var run = new CheckRun(path))
+            {
+                run.Start();
+                Assert.True(NextUntil(run, "( (1)"), run.Text("descriptionLabel"));
+                var list = run.Find<ListBox>("lbSpellingHyphenationList");
+                list.SelectedIndex = 0;
+                Press(list, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("The figures (see table 2 are final for the year.\rThe totals were agreed by the board.\r", run.Host.Word.ActiveDocument.Content.Text);
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void TheFixAreaShowsBothFormsOrADescriptionAlone()
         {
             var fix = new Fix(null, null);

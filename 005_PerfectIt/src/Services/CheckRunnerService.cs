@@ -343,6 +343,10 @@ public static class CheckRunnerService
         {
             expectedGatherData = gatherInfo.getDocumentInfoItalics(expectedGatherData);
         }
+        else if (checkType == CheckTypes.Superscript)
+        {
+            expectedGatherData = gatherInfo.getDocumentInfoScripts(expectedGatherData);
+        }
         else if (checkType == CheckTypes.CapOfHeadings || checkType == CheckTypes.CapInTbls)
         {
             expectedGatherData = gatherInfo.getDocumentInfoCheckHeadingCaps(expectedGatherData, checkType, testResult.strPhrasesInCaps, testResult.StyleResults);

@@ -48,7 +48,7 @@ public static class CheckTypes
     public static CheckType CapOfHeadings { get; } = New(36, "CapOfHeadings", "Capitalisation of headings", "heading capitalised differently", "headings capitalised differently");
     public static CheckType OxfordComma { get; } = New(39, "OxfordComma", "Comma before and/or", "list with a different serial comma", "lists with a different serial comma");
     public static CheckType OpenBrackets { get; } = New(41, "OpenBrackets", "Brackets and quotes left open", "bracket or quote left open", "brackets or quotes left open", canFixAll: false);
-    public static CheckType Superscript { get; } = New(42, "Superscript", "Superscript ordinals", "ordinal formatted differently", "ordinals formatted differently");
+    public static CheckType Superscript { get; } = New(42, "Superscript", "Superscript and subscript digits", "term with digits scripted differently", "terms with digits scripted differently");
     public static CheckType BulletPuncWithinAList { get; } = New(44, "BulletPuncWithinAList", "Bullet punctuation within a list", "list item punctuated differently", "list items punctuated differently");
     public static CheckType PuncWithinANoList { get; } = New(45, "PuncWithinANoList", "Punctuation within a numbered list", "numbered item punctuated differently", "numbered items punctuated differently");
     public static CheckType BulletCapWithinAList { get; } = New(46, "BulletCapWithinAList", "Bullet capitalisation within a list", "list item capitalised differently", "list items capitalised differently");

@@ -77,7 +77,7 @@ public static class CheckRunner
         if (checkType == CheckTypes.Accents) return Styled(WordFormChecks.Accents(scanner));
         if (checkType == CheckTypes.NumCharacters) return Styled(WordFormChecks.Numbers(scanner));
         if (checkType == CheckTypes.Superscript)
-            return Styled(WordFormChecks.Ordinals(scanner, Option(style, SuperscriptPreferenceTypes.Consistency, ("Superscript", SuperscriptPreferenceTypes.Superscript),
+            return Styled(WordFormChecks.ScriptedDigits(scanner, Option(style, SuperscriptPreferenceTypes.Consistency, ("Superscript", SuperscriptPreferenceTypes.Superscript),
                 ("Subscript", SuperscriptPreferenceTypes.Subscript), ("Not superscript", SuperscriptPreferenceTypes.NoSuperOrSubscript))));
         if (checkType == CheckTypes.Contractions) return Styled(WordFormChecks.Contractions(scanner));
         if (checkType == CheckTypes.CommonTypos) return Styled(WordFormChecks.DoubledWords(scanner).Concat(Misspellings(scanner, spelling)).ToList());

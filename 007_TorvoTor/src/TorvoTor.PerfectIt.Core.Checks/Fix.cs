@@ -82,7 +82,7 @@ public class Fix
     {
         bool hasReverse = !(checkType == CheckTypes.EditorialComments || checkType == CheckTypes.LongSentences || checkType == CheckTypes.LongQuotes
                             || checkType == CheckTypes.AbbrevWithoutDefinitions || checkType == CheckTypes.AbbrevNotUsed || checkType == CheckTypes.AbbrevDefinedTwice || checkType == CheckTypes.AbbrevUsedBeforeDefinition
-                            || checkType == CheckTypes.AbbrevUsedOnlyOnce || checkType == CheckTypes.TableTitlesMissing);
+                            || checkType == CheckTypes.AbbrevUsedOnlyOnce || checkType == CheckTypes.TableTitlesMissing || checkType == CheckTypes.OpenBrackets);
         return new[] { true, hasReverse, hasReverse, !hasReverse, false };
     }
 

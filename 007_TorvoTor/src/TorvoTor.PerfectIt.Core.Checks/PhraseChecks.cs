@@ -106,7 +106,10 @@ public static class PhraseChecks
 
     private static readonly (char Open, char Close)[] Pairs = { ('(', ')'), ('[', ']'), ('{', '}'), ('“', '”') };
 
-    /// <summary>Paragraphs where a bracket or a quotation mark is opened and not closed (or the reverse).</summary>
+    /// <summary>
+    /// Paragraphs where a bracket or a quotation mark is opened and not closed (or the reverse).
+    /// A group has no replacement form: the fix area describes the issue.
+    /// </summary>
     public static List<ResultGroup> OpenBrackets(TextScanner scanner)
     {
         var result = new List<ResultGroup>();
@@ -120,7 +123,6 @@ public static class PhraseChecks
                 result.Add(new ResultGroup
                 {
                     Main = symbol.ToString(),
-                    Reverse = (opened > closed ? close : open).ToString(),
                     MainCount = Math.Abs(opened - closed),
                     Paragraph = paragraph.Index,
                     Extra = ResultTable.ParagraphList(new[] { paragraph.Index }),
@@ -129,7 +131,7 @@ public static class PhraseChecks
                 });
             }
             if (paragraph.Text.Count(c => c == '"') % 2 == 1)
-                result.Add(new ResultGroup { Main = "\"", Reverse = "\"", MainCount = 1, Paragraph = paragraph.Index, MatchCase = true,
+                result.Add(new ResultGroup { Main = "\"", MainCount = 1, Paragraph = paragraph.Index, MatchCase = true,
                     Extra = ResultTable.ParagraphList(new[] { paragraph.Index }), Display = paragraph.Text });
         }
         return result;

@@ -31,6 +31,9 @@ public sealed class TextScanner
             var italics = gatherData?.arrItalicRuns;
             if (italics != null && i < italics.Length && !string.IsNullOrEmpty(italics[i]))
                 ItalicRuns.AddRange(italics[i].Split('|').Where(r => r.Trim().Length > 0).Select(r => (Paragraphs[Paragraphs.Count - 1], r)));
+            var scripted = gatherData?.arrScriptedTerms;
+            if (scripted != null && i < scripted.Length && !string.IsNullOrEmpty(scripted[i]))
+                ScriptedTerms.AddRange(scripted[i].Split('|').Where(t => t.Length > 1).Select(t => (Paragraphs[Paragraphs.Count - 1], t.Substring(0, t.Length - 1), t[t.Length - 1])));
         }
     }
 
@@ -38,6 +41,9 @@ public sealed class TextScanner
 
     /// <summary>The runs of italic text of each paragraph, as gathered for the italics check.</summary>
     public List<(ScannedParagraph Paragraph, string Run)> ItalicRuns { get; } = new List<(ScannedParagraph, string)>();
+
+    /// <summary>The terms of each paragraph with a superscript ('^') or subscript ('_') digit, as gathered for check 42.</summary>
+    public List<(ScannedParagraph Paragraph, string Term, char Script)> ScriptedTerms { get; } = new List<(ScannedParagraph, string, char)>();
 
     /// <summary>The paragraphs of ordinary text (not headings, titles, tables or references).</summary>
     public IEnumerable<ScannedParagraph> BodyParagraphs =>

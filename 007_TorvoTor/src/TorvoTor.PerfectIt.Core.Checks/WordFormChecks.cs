@@ -10,7 +10,7 @@ namespace TorvoTor.PerfectIt.Core.Checks;
 
 /// <summary>
 /// Checks of words written in more than one form in the same document: hyphenation, compound
-/// words, spelling variants, accents, numbers, ordinals, contractions and doubled words.
+/// words, spelling variants, accents, numbers, scripted digits, contractions and doubled words.
 /// </summary>
 public static class WordFormChecks
 {
@@ -214,7 +214,6 @@ public static class WordFormChecks
     }
 
     private static readonly string[] NumberWords = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine", "ten" };
-    private static readonly string[] OrdinalWords = { "zeroth", "first", "second", "third", "fourth", "fifth", "sixth", "seventh", "eighth", "ninth", "tenth" };
 
     /// <summary>Numbers from one to ten written both in words and in figures ("five" and "5").</summary>
     public static List<ResultGroup> Numbers(TextScanner scanner)
@@ -232,24 +231,40 @@ public static class WordFormChecks
     }
 
     /// <summary>
-    /// Ordinals written both in figures and in words ("1st" and "first"); each group carries the
-    /// style's <paramref name="preference"/> for their superscript, which the locations are
-    /// filtered by.
+    /// Terms holding digits written with a superscript or subscript digit in one place and plain
+    /// in another ("m²" and "m2"), or against the style's <paramref name="preference"/> (count
+    /// column 3). Under the consistency preference the plain uses are the main form and the
+    /// scripted ones the reverse; under a choice the uses against it are the main form alone.
     /// </summary>
-    public static List<ResultGroup> Ordinals(TextScanner scanner, SuperscriptPreferenceTypes preference)
+    public static List<ResultGroup> ScriptedDigits(TextScanner scanner, SuperscriptPreferenceTypes preference)
     {
-        var figure = new Regex(@"\b([1-9]|10)(st|nd|rd|th)\b");
-        var occurrences = new List<(string, string, int)>();
-        foreach (var (paragraph, word) in scanner.Words)
+        var result = new List<ResultGroup>();
+        foreach (var term in scanner.ScriptedTerms.Select(t => t.Term).Distinct())
         {
-            var n = Array.IndexOf(OrdinalWords, word.Value.ToLowerInvariant());
-            if (n > 0) occurrences.Add((n.ToString(), word.Value, paragraph.Index));
+            var pattern = new Regex(@"(?<![\p{L}\p{N}])" + Regex.Escape(term) + @"(?![\p{L}\p{N}])");
+            var scripted = scanner.ScriptedTerms.Where(t => t.Term == term).ToList();
+            var uses = scripted.Select(t => (t.Paragraph.Index, t.Script)).Concat(scanner.Paragraphs.SelectMany(p =>
+                Enumerable.Repeat((Index: p.Index, Script: ' '), Math.Max(0, pattern.Matches(p.Text).Count - scripted.Count(t => t.Paragraph == p))))).ToList();
+            bool consistency = preference == SuperscriptPreferenceTypes.Consistency;
+            // The script the style's choice asks for; under consistency the plain uses are the main form.
+            char wanted = preference == SuperscriptPreferenceTypes.Superscript ? '^' : preference == SuperscriptPreferenceTypes.Subscript ? '_' : ' ';
+            var issues = uses.Where(u => consistency ? u.Script == ' ' : u.Script != wanted).Select(u => u.Index).ToList();
+            if (issues.Count == 0 || consistency && issues.Count == uses.Count) continue;
+            result.Add(new ResultGroup
+            {
+                Main = term,
+                Reverse = consistency ? term : string.Empty,
+                MainCount = issues.Count,
+                ReverseCount = consistency ? scripted.Count : 0,
+                Extra = ResultTable.ParagraphList(issues),
+                Extra2 = consistency ? ResultTable.ParagraphList(scripted.Select(t => t.Paragraph.Index)) : string.Empty,
+                Preference = (int)preference,
+                Paragraph = issues.Min(),
+                MatchCase = true,
+                Display = term,
+            });
         }
-        foreach (var (paragraph, match) in scanner.Find(figure))
-            occurrences.Add((match.Groups[1].Value, match.Value, paragraph.Index));
-        var groups = VariantGrouping.Build(occurrences, false);
-        groups.ForEach(g => g.Preference = (int)preference);
-        return groups;
+        return result;
     }
 
     /// <summary>The full form of a contraction ("don't" → "do not"), or null.</summary>

@@ -1,7 +1,7 @@
 namespace TorvoTor.PerfectIt.Core.DataTypes.Configuration;
 
 /// <summary>
-/// The style's preference for ordinals (count column 3 of a superscript result).
+/// The style's preference for the digits of terms such as "m2" (count column 3 of a superscript result).
 /// </summary>
 public enum SuperscriptPreferenceTypes
 {

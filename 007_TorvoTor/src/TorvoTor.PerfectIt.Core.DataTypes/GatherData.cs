@@ -58,6 +58,11 @@ public class GatherData
     public bool[] arrBlnBoldBullet { get; set; }
     /// <summary>The italic text of each paragraph, its runs between '|' delimiters (the italics check).</summary>
     public string[] arrItalicRuns { get; set; }
+    /// <summary>
+    /// The terms of each paragraph that hold a superscript or subscript digit, each followed by
+    /// '^' (superscript) or '_' (subscript), between '|' delimiters (check 42).
+    /// </summary>
+    public string[] arrScriptedTerms { get; set; }
     public int[] arrParaPunctuationCode { get; set; }
     public int[] arrLngTypeOfCharacter { get; set; }
     public bool[] arrBlnNumbersInTable { get; set; }
