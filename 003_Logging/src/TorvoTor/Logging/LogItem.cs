@@ -72,9 +72,9 @@ namespace TorvoTor.Logging
                 return new LogItem(string.Empty, DateTime.MinValue, string.Empty);
             }
 
-            // Any line with four or more pieces is read as having a category first, so an
-            // uncategorised message containing " - " has its level taken as the category.
-            var hasCategory = logArray.Length > 3 ? 1 : 0; 
+            // A line with four or more pieces is read as having a category first only when the
+            // first piece is a braced category; otherwise extra pieces belong to the message.
+            var hasCategory = logArray.Length > 3 && logArray[0].TrimStart().StartsWith("{") ? 1 : 0; 
 
             var category = hasCategory > 0 ? logArray[0]?.Trim().Trim('{', '}') : string.Empty;
             
