@@ -301,10 +301,15 @@ internal static class CheckRunner2
                             var (first, second, testData) = data;
                             jsonWriter.AddServerTestResult(testData);
 
-                            // Indexing assumes the expected pass stored a Right result for this
-                            // same check type. The same checkTypes sequence must be passed to both
-                            // passes.
-                            List<Issue> expectedIssues = issuesByCheck[checkType];
+                            // When the expected pass stored no Right result for this check type,
+                            // the check is marked as failed. The same checkTypes sequence must be
+                            // passed to both passes.
+                            if (!issuesByCheck.TryGetValue(checkType, out List<Issue> expectedIssues))
+                            {
+                                fileResult = fileResult.WithFailedCheck(checkType.ToString());
+                                progressLog.WriteStart(checkType.ToString());
+                                return;
+                            }
                             Seq<Issue> actualIssues = ListExtensions.ToSeq(TestDataExtensions.TransformToTextResultCollection(testData));
                             Seq<Issue> actualReset = actualIssues.Select(ResetGroupNumber);
 
