@@ -355,7 +355,7 @@ public class GatherInfo : ADXAddinAdditionalModule
                                     sArrWordsToSearch = strTBContairsTableWords.Split(' ');
                                     int i = 3;     // just check for the first few
                                     if (!(sArrWordsToSearch.GetLength(0) > 3))
-                                        i = sArrWordsToSearch.GetLength(0);
+                                        i = sArrWordsToSearch.GetUpperBound(0);
                                     for (int j = 0; j <= i; j++)
                                     {
                                         if (!string.IsNullOrEmpty(sArrWordsToSearch[j]))
