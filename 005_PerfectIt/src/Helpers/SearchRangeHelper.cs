@@ -10,7 +10,7 @@ namespace PerfectIt.Helpers
         private static readonly LoggerAdapter Logger = LogManagerAdapter.GetLogger(typeof(SearchRangeHelper));
 
         /// <summary>
-        /// Returns true only if the lowercased text, cut at the first whitespace, ends up equal to
+        /// Returns true only if the lowercased text, cut at the first line break or tab, ends up equal to
         /// a variation. Every prefix overwrites the result, so "cat" against "ca" fails while "ca"
         /// alone matches.
         /// </summary>
@@ -37,10 +37,10 @@ namespace PerfectIt.Helpers
                     var characterString = character.ToString();
 
                     // Dont include line breaks and new lines
-                    if (string.IsNullOrWhiteSpace(characterString))
+                    if (character != ' ' && string.IsNullOrWhiteSpace(characterString))
                     {
-                        // Ends the scan at the first whitespace, so only the first word is ever
-                        // compared. Text that begins with a space never matches.
+                        // Ends the scan at the first line break or tab; spaces stay part of the
+                        // compared phrase. Text that begins with a space never matches.
                         break;
                     }
 
