@@ -55,6 +55,7 @@ namespace PerfectIt
                     }
                     catch
                     {
+                        break;
                     }
                 } while (this.docTesting.Versions.Count > 0);
             }
