@@ -43,16 +43,16 @@ namespace PerfectIt
 
                 string caption = StringResources.GetString(564439911);
                 Owner.waitForm.AddInstruction(caption, string.Empty);
-                // Blocks the calling thread, polling once a second, until the style service
-                // reports Ready; there is no timeout, so a status that never becomes Ready keeps
-                // the dialog up indefinitely.
+                // Waits without blocking the calling thread, polling once a second, until the style
+                // service reports Ready; there is no timeout, so a status that never becomes Ready
+                // keeps the dialog up indefinitely.
                 while (StyleUpgradeHelper.Status != StyleUpgradeHelper.StyleServiceStatus.Ready)
                 {
                     // The message is derived from the current status and the previous caption, so
                     // the dialog text tracks each status change while waiting.
                     caption = StyleUpgradeHelper.GetMessage(StyleUpgradeHelper.Status, caption);
                     Owner.waitForm.AddInstruction(caption, string.Empty);
-                    Thread.Sleep(1000);
+                    await Task.Delay(1000);
                 }
 
                 // With no style loaded yet, the style cache is rebuilt before waiting for the
