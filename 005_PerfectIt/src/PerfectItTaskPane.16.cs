@@ -157,12 +157,13 @@ namespace PerfectIt {
         }
       }
 
-      // this is called regardles of which branch is hit above 
-      ShowStyleReturnBalloon(returnStateStyle);
-
       additionalSetup();
 
-      UpdateStyleOnUiThread( returnStateStyle.GetStyle().Id );
+      // this is called regardles of which branch is hit above, when it gave a result
+      if ( returnStateStyle != null ) {
+        ShowStyleReturnBalloon(returnStateStyle);
+        UpdateStyleOnUiThread( returnStateStyle.GetStyle().Id );
+      }
 
       // These three menu items are disabled after every customisation, whichever branch ran.
       ThreadSafeHelpers.SetMenuItemEnabled(this, topMenu.mnuPointsindent_file, false);
