@@ -112,11 +112,12 @@ public partial class PerfectItTaskPane : ADXWordTaskPane, ITaskPaneHost
                             // stops at the first printable character.
                             for (int intRangeLoop = 0; intRangeLoop < objRange.Text.Length; intRangeLoop++)
                             {
-                                string strTestCharacter = objRange.Text.Substring(objRange.Text.Length - intRangeLoop - 1, 1);
+                                string strTestCharacter = objRange.Text.Substring(objRange.Text.Length - 1, 1);
                             
                                 if (strTestCharacter.First().IsBelow32())
                                 {
                                     objRange.MoveEnd(Interop.Word.WdUnits.wdCharacter, -1);
+                                    intRangeLoop--;
                                 }
                                 else
                                 {
