@@ -216,9 +216,9 @@ namespace PerfectIt
                             intLocationsChanged += test.arrResultsCount[j, 0];
                         }
 
-                        // This tests the running total, not the current row, so once any earlier
-                        // row had locations every later row also adds one to intLocationsFixed.
-                        if (intLocationsChanged > 0) intLocationsFixed += 1;
+                        // This tests the current row, so only rows with their own locations
+                        // add one to intLocationsFixed.
+                        if (test.arrResultsCount[j, 0] > 0) intLocationsFixed += 1;
                     }
                     Model.arrCountTotalLocations[(int)testType.Id, 0] = intLocationsChanged;
                     Model.arrCountTotalLocations[(int)testType.Id, 1] = intFixesMade;
