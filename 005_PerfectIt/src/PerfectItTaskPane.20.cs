@@ -212,10 +212,12 @@ public partial class PerfectItTaskPane
 					// On the Left branch IfRight yields the contained failure, so the fallback
 					// failure is never the one inspected here.
 					Failure value2 = result.IfRight(Failure.New("Failed attempting to extract CSV"));
-					// A cancelled failure ends the whole run at once, skipping the selection
-					// restore and the results report below.
+					// A cancelled failure ends the whole run at once, restoring the selection and
+					// screen updating but skipping the results report below.
 					if (value2.FailureType == FailureType.Cancelled)
 					{
+						wordApplication.Selection.SetRange(originalSelection.Start, originalSelection.End);
+						wordApplication.ScreenUpdating = true;
 						uiDispatcher.Invoke(new Action(ConfirmOpenLink));
 						return;
 					}
@@ -253,8 +255,8 @@ public partial class PerfectItTaskPane
 	{
 		bool allClear = true;
 		bool canJumpError = true;
-		// The loop stops before the last column index, so that column is never examined.
-		for (int columnIndex = 0; columnIndex < properties.arrListBoxCurrentText.GetUpperBound(1); columnIndex++)
+		// The loop runs through the last column index, so every column is examined.
+		for (int columnIndex = 0; columnIndex <= properties.arrListBoxCurrentText.GetUpperBound(1); columnIndex++)
 		{
 			if (!string.IsNullOrEmpty(properties.arrListBoxCurrentText[Model.PointInFunctionOnScreen, columnIndex]))
 			{
