@@ -34,8 +34,8 @@ namespace PerfectIt
             context.Pane = this;
             var preparer = new StyleCustomizationPreparer(StyleService, SingletonServices.DefaultMyStyle);
             context.MenuService = new CustomizationMenuService(StyleService, Model.CurrentStyle, preparer.Prepare);
-            // ReturnState starts null and is read after the switch without a check, so the awaited
-            // action is expected to set it.
+            // ReturnState starts null and is set by the awaited action; it stays null when no
+            // action runs.
             context.ReturnState = null;
             context.OnPreferenceAdded = () =>
             {
@@ -69,10 +69,14 @@ namespace PerfectIt
                     break;
             }
 
-            // Runs after every branch, including when neither mode applies and no action ran.
-            ShowStyleReturnBalloon(context.ReturnState);
-            context.OnPreferenceAdded();
-            UpdateStyleOnUiThread(context.ReturnState.GetStyle().Id);
+            // Runs after every branch; when neither mode applies no action ran and there is no
+            // result to show.
+            if (context.ReturnState != null)
+            {
+                ShowStyleReturnBalloon(context.ReturnState);
+                context.OnPreferenceAdded();
+                UpdateStyleOnUiThread(context.ReturnState.GetStyle().Id);
+            }
 
             // The top menu's property, rename and delete items are disabled after every run,
             // whichever action was taken.
@@ -131,9 +135,13 @@ namespace PerfectIt
                     break;
             }
 
-            ShowStyleReturnBalloon(context.ReturnState);
-            context.OnCompleted();
-            UpdateStyleOnUiThread(context.ReturnState.GetStyle().Id);
+            // A failed action leaves ReturnState null, and there is no result to show.
+            if (context.ReturnState != null)
+            {
+                ShowStyleReturnBalloon(context.ReturnState);
+                context.OnCompleted();
+                UpdateStyleOnUiThread(context.ReturnState.GetStyle().Id);
+            }
 
             SetMenuItemEnabled(this, topMenu.SetPropertiesMenu, false);
             SetMenuItemEnabled(this, topMenu.RenameMenu, false);
