@@ -70,15 +70,13 @@ namespace PerfectIt
 					Logger.LogCritical(errorMessage, ex.Message + ex.StackTrace);
 					isError = true;
 				}
-				// A hit error reported by Ranges is only logged at debug level and clears isError,
-				// so a thrown exception that set isError no longer stops the check once
-				// blnHitError is also set.
+				// A hit error reported by Ranges is only logged at debug level; a thrown
+				// exception that set isError still stops the check.
 				bool blnHitError = ranges.blnHitError;
 				if (blnHitError)
 				{
 					string errorMessage = ErrorInfo(StringResources.GetString(564438174));
 					Logger.LogDebug(errorMessage);
-					isError = false;
 				}
 				// The error form resumes with MoveToNextCheckAndProcessAsync, and the return skips
 				// fix data, multi-doc text and the listbox reset below.
