@@ -175,7 +175,7 @@ namespace PerfectIt
 
 			// An empty arrResultsCount means no check has run or results were cleared; return null
 			// so callers build no suggestions.
-			if (Model.GetCurrentCheckDataModel().arrResultsCount.Length <= 0) return default(FixData);
+			if (Model.GetCurrentCheckDataModel().arrResultsCount == null || Model.GetCurrentCheckDataModel().arrResultsCount.Length <= 0) return default(FixData);
 			fixData.DraftData.CappedPhrases = Model.CommonCheckData.strPhrasesInCaps;
 			fixData.arrCountResults = Model.GetCurrentCheckDataModel().arrResultsCount;
 			fixData.arrStringResults = Model.GetCurrentCheckDataModel().arrResultsString;
