@@ -121,7 +121,6 @@ namespace PerfectIt
             {
                 var strError = ErrorInfo(". . . 001" + "\t" + "atHitError:" + "\t" + "2. RangeArrays returned");
                 Logger.LogDebug(strError);
-                blnError = false;
             }
 
             if (blnError)
