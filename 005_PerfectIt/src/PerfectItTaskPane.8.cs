@@ -277,7 +277,7 @@ namespace PerfectIt
                     if (selectedRange != null && selectedRange.Text != s)
                     {
                         arrListBoxTextWithouthTags[Model.PointInFunctionOnScreen, instance] = selectedRange.Text;
-                        AddOrReplaceErrorItem(listBox, "Remove additional radix", TrafficLight.Green, ErrorType.Check, AddOrReplace.Replace, listBoxWithInfo, false, instance, null);
+                        AddOrReplaceErrorItem(listBox, selectedRange.Text, TrafficLight.Green, ErrorType.Check, AddOrReplace.Replace, listBoxWithInfo, false, instance, null);
                     }
                 }
             }
