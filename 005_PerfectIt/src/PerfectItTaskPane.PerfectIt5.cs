@@ -30,7 +30,7 @@ namespace PerfectIt
                 {
                     // The run is marshalled onto the UI dispatcher because it updates controls;
                     // awaiting the returned Task keeps the handler waiting until the run ends.
-                    await uiDispatcher.InvokeAsync<Task>(async () => await RunAllTests());
+                    await await uiDispatcher.InvokeAsync<Task>(async () => await RunAllTests());
                 }
                 else
                 {
