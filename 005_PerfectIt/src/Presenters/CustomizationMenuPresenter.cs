@@ -323,7 +323,7 @@ namespace PerfectIt.Presenters
 				// ";(pre-);". Text with no brackets gives an empty value and the key ";();".
 				var value = Regex.Match(preferredPreference, @"(\(.*\))").Value.Replace("(", string.Empty).Replace(")", string.Empty).Replace(";", string.Empty).Trim();
 				var key = $";({value});";
-				var pref = GetCheckPreferenceForValue("@\"(?<=${libraryLocation}([^\\n]*))(?<word>", options, preferredPreference);
+				var pref = GetCheckPreferenceForValue(@"(^{0}\s+|\s+{0}\s+|\s+{0}$)", options, preferredPreference);
 				result = (key, CheckPreferenceTypeExtensions.FromValue(options, pref));
 			}
 			catch (Exception ex)
@@ -352,7 +352,7 @@ namespace PerfectIt.Presenters
 
 				if (checkId == CheckTypes.CompoundWords.Id)
 				{
-					valueFormat = "@\"(?<=${libraryLocation}([^\\n]*))(?<word>";
+					valueFormat = formatString;
 				}
 				foreach (var optionType in options)
 				{
