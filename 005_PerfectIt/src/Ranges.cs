@@ -4353,7 +4353,11 @@ namespace PerfectIt
                                     if (text.Substring(0, j) != strPunctuationAfter.Substring(0, j))
                                     {
                                         replacement = strPunctuationAfter.Substring(j - 1, strPunctuationAfter.Length - j + 1);
-                                        continue;
+                                        break;
+                                    }
+                                    if (j >= text.Length)
+                                    {
+                                        break;
                                     }
                                     char nextChar = text[j];
                                     if (nextChar.IsEnglishLetter())
@@ -4419,7 +4423,7 @@ namespace PerfectIt
                     {
                         if (text.Length - matchingCount > 0)
                         {
-                            for (int l = 1; l <= 3; l++)
+                            for (int l = 1; l <= 3 && matchingCount < text.Length; l++)
                             {
                                 bool stop = false;
                                 // At most three more characters are taken in before the cut.
@@ -4427,7 +4431,7 @@ namespace PerfectIt
                                 // 58, 59, 63 and 8230 (! , . : ; ? and the ellipsis) are absorbed
                                 // and end the loop. Any other character ends it without being
                                 // absorbed.
-                                switch (Convert.ToInt32(Convert.ToChar(text.Substring(text.Length - matchingCount, 1))))
+                                switch (Convert.ToInt32(Convert.ToChar(text.Substring(text.Length - matchingCount - 1, 1))))
                                 {
                                     case 32:
                                         matchingCount++;

@@ -132,6 +132,13 @@ namespace Tests.Core
             Assert.Equal("email", range.Text);
             ranges.ReplaceFunction(CheckTypes.HyphenationWords, ref range, "e-mail");
             Assert.Equal("Send an e-mail today.\r", doc.Document.Range().Text);
+
+            // A list item's punctuation is swapped without cutting the letter before it.
+            using var list = new CoreTestDocument("• apples, and", "• pears");
+            var item = list.Document.Range(0, 13);
+            new Ranges(new ProFeaturesService(), list.Spelling, list.Logger, styles.NewService(), list.App, 16, list.Document)
+                .ReplaceFunction(CheckTypes.BulletPuncWithinAList, ref item, "; and");
+            Assert.Equal("• apples; and\r• pears\r", list.Document.Range().Text);
         }
 
         [Fact]
