@@ -319,7 +319,7 @@ namespace PerfectIt.Services
                                     paragraph.SetRange(lngStart + 1,
                                         sections.ParagraphRanges[paragraphKey].End.ValueUnsafe().Value);
 
-                                    var paragraphTextEQ = quoteMarks.search2.Replace("\x2019", string.Empty);
+                                    var paragraphTextEQ = quoteMarks.search2;
                                     if (!isSelectionSearch)
                                     {
                                         if (paragraph.Find.Execute(paragraphTextEQ, Type.Missing, Type.Missing,
@@ -409,9 +409,9 @@ namespace PerfectIt.Services
                                 if (lngStart > 0 & lngEnd > 0)
                                 {
                                     ranges.Add(document.Range(lngStart, lngEnd));
-                                    // The next pass starts just after this opening mark, within
+                                    // The next pass starts just after this closing mark, within
                                     // the paragraph's recorded end.
-                                    paragraph.SetRange(lngStart + 1,
+                                    paragraph.SetRange(lngEnd + 1,
                                         sections.ParagraphRanges[paragraphKey].End.ValueUnsafe()
                                             .Value);
                                 }
@@ -422,9 +422,10 @@ namespace PerfectIt.Services
                             }
                             catch (COMException)
                             {
-                                // A COM failure in one pass breaks into an attached debugger and
-                                // the loop goes on to the next pass.
-                                Debugger.Break();
+                                // A COM failure in one pass breaks into an attached debugger, if
+                                // any, and ends the search.
+                                if (Debugger.IsAttached) Debugger.Break();
+                                break;
                             }
 
                         // Find moves the paragraph range to each match, so its start and end are
