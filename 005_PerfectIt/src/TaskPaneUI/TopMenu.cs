@@ -209,7 +209,7 @@ namespace PerfectIt.TaskPaneUI {
             this.FourthDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
             this.FourthDropDownButton.ShowDropDownArrow = false;
             this.FourthDropDownButton.Size = new System.Drawing.Size(49, 29);
-            this.FourthDropDownButton.Text = "Help";
+            this.FourthDropDownButton.Text = "Export";
             // 
             // Export_selected
             // 
