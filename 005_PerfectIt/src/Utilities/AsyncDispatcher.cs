@@ -101,7 +101,7 @@ namespace PerfectIt.Utilities
             logger.TraceLeave(t);
         }
         /// <summary>
-        /// Runs every queued callback at once, in the order queued, then empties the queue; a
+        /// Runs every queued callback at once, in the order queued, then removes them from the queue; a
         /// message arriving later for a run ID finds nothing.
         /// </summary>
         public void Force()
@@ -111,12 +111,16 @@ namespace PerfectIt.Utilities
             try
             {
                 // If a callback throws, the rest are skipped and the queue is not cleared.
-                foreach (var p in actions)
+                List<AsyncProc> pending;
+                lock (syncLock)
+                    pending = actions.ToList();
+                foreach (var p in pending)
                 {
                     if (p != null)
                         p.Action(p.Param);
                 }
-                actions.Clear();
+                lock (syncLock)
+                    actions.RemoveAll(x => pending.Contains(x));
             }
             catch (Exception ex)
             {
@@ -133,13 +137,16 @@ namespace PerfectIt.Utilities
         private void ExecuteAction(int id)
         {
             var actionid = id;
-            // Reads the list without syncLock, unlike PostCallback.
-            var action = actions.FirstOrDefault(x => x.ID == actionid);
+            // Reads the list under syncLock, as PostCallback does.
+            AsyncProc action;
+            lock (syncLock)
+                action = actions.FirstOrDefault(x => x.ID == actionid);
             if (action != null)
             {
                 action.Action(action.Param);
                 // Removed after running, so a callback that throws stays queued.
-                actions.Remove(action);
+                lock (syncLock)
+                    actions.Remove(action);
             }
         }
         protected override void WndProc(ref Message m)
