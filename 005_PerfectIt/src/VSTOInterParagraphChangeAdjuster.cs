@@ -408,6 +408,7 @@ namespace PerfectIt
 											newAdjustmentDataPoints.SetElementAtOrError(i, figurePoints.ElementAtOrError(i + l));
 											newdataHeadingCase.SetElementAtOrError(i, simpleHeadingCase.ElementAtOrError(i + l));
 											isFiglio.SetElementAtOrError(i + l, 1, i);
+											break;
 										}
 									}
 								}
