@@ -258,7 +258,7 @@ namespace PerfectIt
                     string listSeparator = CultureInfo.CurrentCulture.TextInfo.ListSeparator;
                     if (listSeparator != ",")
                     {
-                        text3 = new Regex("ROW-([0-9]+;?)*>").Replace(text3, ChangeListSeparator);
+                        text3 = new Regex("ROW-([0-9]+,?)*>").Replace(text3, ChangeListSeparator);
                     }
                     if (!blnStorySearch)
                     {
@@ -346,6 +346,7 @@ namespace PerfectIt
                                     {
                                         if (arrMainMatches[n, num8] != null && arrMainMatches[m, num7] != null && (arrMainMatches[m, num7].Start == arrMainMatches[n, num8].Start || arrMainMatches[m, num7].End == arrMainMatches[n, num8].End))
                                         {
+                                            num6 = n;
                                             int num9 = num8;
                                             // By default the match in row n is removed. If n's
                                             // match is the longer one, the removal switches to row
@@ -399,7 +400,7 @@ namespace PerfectIt
                 // Only real, non-Cleanup checks are handed to SlideArraysAlong. The extra and
                 // reverse arrays passed in are 1x1 placeholders, since this class produces no
                 // extra or reverse matches.
-                if (FunctionChooser.Id != CheckId.New(0) && FunctionChooser != CheckTypes.Cleanup)
+                if (FunctionChooser != null && FunctionChooser.Id != CheckId.New(0) && FunctionChooser != CheckTypes.Cleanup)
                 {
                     CheckDataModel checkDataModel = new CheckDataModel();
                     checkDataModel.TestType = FunctionChooser;
@@ -1228,11 +1229,11 @@ namespace PerfectIt
             {
                 string text = bookmark.Name.ToUpper();
                 int length = text.Length;
-                if (length >= 6 && text.Substring(0, 6) == "PERFECTIT_START_")
+                if (length >= 16 && text.Substring(0, 16) == "PERFECTIT_START_")
                 {
                     bookmark.Delete();
                 }
-                else if (length >= 4 && text.Substring(0, 4) == "PERFECTIT_END_")
+                else if (length >= 14 && text.Substring(0, 14) == "PERFECTIT_END_")
                 {
                     bookmark.Delete();
                 }
@@ -1497,7 +1498,7 @@ namespace PerfectIt
                     WordApp.Selection.SetRange(rng.Start, rng.End);
                     // A zero-length hit ends the loop. Without this check, collapsing after the
                     // hit would leave the range in the same place and the loop would never finish.
-                    if (WordApp.Selection.Find.Execute(string.Empty) && (rng.End - rng.Start > 0))
+                    if (WordApp.Selection.Find.Execute(string.Empty) && (WordApp.Selection.End - WordApp.Selection.Start > 0))
                     {
                         rng.SetRange(WordApp.Selection.Start, WordApp.Selection.End);
                         rng.Font.Underline = WdUnderline.wdUnderlineNone;
@@ -2157,7 +2158,7 @@ namespace PerfectIt
                                             strFind = " " + text;
                                             break;
                                         default:
-                                            strFind = " " + strFind;
+                                            strFind = " " + text;
                                             break;
                                     }
                                     if (WordApp.Selection.Find.Execute(strFind))
