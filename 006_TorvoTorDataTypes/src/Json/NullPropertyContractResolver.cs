@@ -41,9 +41,11 @@ namespace TorvoTor.DataTypes.Json
             
             if (IsNullified(property.DeclaringType, property.PropertyName))
             {
-                // For fields the cast gives null, and setting such a member during deserialization
-                // would throw.
+                // For fields the cast gives null, so such members are made read-only and are not
+                // set during deserialization.
                 property.ValueProvider = new NullValueProvider(member as PropertyInfo);
+                if (member is FieldInfo)
+                    property.Writable = false;
             }
 
             return property;
