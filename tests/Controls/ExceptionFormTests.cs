@@ -37,7 +37,7 @@ namespace Tests.Controls
         {
             var logger = new TorvoTor.Logging.NLog.MemoryLoggerService();
             var shown = new List<string>();
-            using (new Tests.Jobs11.Answer(form =>
+            using (new Tests.Jobs.Dialogs.Answer(form =>
             {
                 shown.Add(form.Field<TextBox>("_log").Text);
                 form.Close();

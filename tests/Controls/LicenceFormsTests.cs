@@ -14,7 +14,7 @@ using TorvoTor.Logging.NLog;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Styles.Database.PerfectIt5;
-using Tests.Jobs11;
+using Tests.Jobs.Dialogs;
 using Xunit;
 
 namespace Tests.Controls

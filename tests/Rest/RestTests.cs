@@ -14,7 +14,7 @@ using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.Styles.DataTypes;
 using TorvoTor.Spelling.NetSpell;
-using Tests.Jobs11;
+using Tests.Jobs.Dialogs;
 using Tests.Styles;
 using Xunit;
 using W = Microsoft.Office.Interop.Word;

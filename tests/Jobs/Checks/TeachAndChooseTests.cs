@@ -8,7 +8,7 @@ using Tests.Start;
 using Xunit;
 using static Tests.Start.HostRun;
 
-namespace Tests.Jobs10
+namespace Tests.Jobs.Checks
 {
     /// <summary>
     /// Teaching the style from an issue, choosing the checks and choosing the sections, each
@@ -125,7 +125,7 @@ namespace Tests.Jobs10
             {
                 run.Host.ClickRibbon("StartButtonId");
                 HostRun.Pump(10000, () => run.Pane?.Visible == true);
-                Jobs11.StyleChoiceTests.Pick(run.Host.Find<ComboBox>(run.Host.Window, "250"), "MyStyle");
+                Dialogs.StyleChoiceTests.Pick(run.Host.Find<ComboBox>(run.Host.Window, "250"), "MyStyle");
                 HostRun.Pump(500);
                 InDialog<TorvoTor.PerfectIt.StyleSheetEditor.StyleSheetEditor>(run, () => run.Host.ClickRibbon("SectionsId"), editor =>
                 {

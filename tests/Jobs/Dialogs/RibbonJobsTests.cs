@@ -10,7 +10,7 @@ using Tests.Start;
 using TorvoTor.Controls.WinForms;
 using Xunit;
 
-namespace Tests.Jobs11
+namespace Tests.Jobs.Dialogs
 {
     public class RibbonJobsTests
     {

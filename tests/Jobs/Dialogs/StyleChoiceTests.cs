@@ -5,7 +5,7 @@ using PerfectIt.Configuration;
 using Tests.Start;
 using Xunit;
 
-namespace Tests.Jobs11
+namespace Tests.Jobs.Dialogs
 {
     public class StyleChoiceTests
     {

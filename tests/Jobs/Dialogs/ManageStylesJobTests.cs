@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Tests.Start;
 using Xunit;
 
-namespace Tests.Jobs11
+namespace Tests.Jobs.Dialogs
 {
     public class ManageStylesJobTests
     {
@@ -45,27 +45,27 @@ namespace Tests.Jobs11
             using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
                 Manage(run, form =>
                 {
-                    Press(form, "btnNew", "Job11 A");
-                    Press(form, "btnCopy", "Job11 B");
-                    Press(form, "btnRename", "Job11 C");
+                    Press(form, "btnNew", "Managed A");
+                    Press(form, "btnCopy", "Managed B");
+                    Press(form, "btnRename", "Managed C");
                 });
 
             using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
             {
-                Assert.Contains("Job11 A", RibbonStyles(run));
-                Assert.Contains("Job11 C", RibbonStyles(run));
-                Assert.DoesNotContain("Job11 B", RibbonStyles(run));
+                Assert.Contains("Managed A", RibbonStyles(run));
+                Assert.Contains("Managed C", RibbonStyles(run));
+                Assert.DoesNotContain("Managed B", RibbonStyles(run));
                 Manage(run, form =>
                 {
-                    Select(form, "Job11 A");
+                    Select(form, "Managed A");
                     Press(form, "btnDelete");
-                    Select(form, "Job11 C");
+                    Select(form, "Managed C");
                     Press(form, "btnDelete");
                 });
             }
 
             using (var run = new HostRun(HostRun.CopyOf(StyleChoiceTests.Sample)))
-                Assert.DoesNotContain(RibbonStyles(run), s => s.StartsWith("Job11"));
+                Assert.DoesNotContain(RibbonStyles(run), s => s.StartsWith("Managed "));
         }
     }
 }

@@ -4,11 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Tests.Jobs11;
+using Tests.Jobs.Dialogs;
 using Tests.Start;
 using Xunit;
 
-namespace Tests.Jobs12
+namespace Tests.Jobs.Views
 {
     /// <summary>
     /// The pane's Tasks and Reports views reached as a user reaches them: Start, the pane's start
@@ -141,7 +141,7 @@ namespace Tests.Jobs12
             {
                 OpenTasks(run);
                 var forward = (Button)Member(Member(run.Pane, "EnsureErrorNavigationPane"), "forwardButton");
-                // The check run's error form (issue 10) closes the pane, and a hidden button takes no
+                // The check run's error form closes the pane, and a hidden button takes no
                 // PerformClick, so its click is raised as the button would raise it.
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(forward, new object[] { EventArgs.Empty });
                 HostRun.Pump(500);

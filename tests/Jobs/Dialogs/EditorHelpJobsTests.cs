@@ -5,7 +5,7 @@ using PerfectIt.Properties;
 using Tests.Start;
 using Xunit;
 
-namespace Tests.Jobs11
+namespace Tests.Jobs.Dialogs
 {
     public class EditorHelpJobsTests
     {

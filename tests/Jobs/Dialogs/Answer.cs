@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Tests.Jobs11
+namespace Tests.Jobs.Dialogs
 {
     /// <summary>
     /// Answers the dialogs a job opens, as a user would: each new visible modal form other than a

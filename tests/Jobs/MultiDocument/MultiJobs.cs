@@ -14,16 +14,16 @@ using PerfectIt.MultiDoc;
 using PerfectIt.Properties;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using TorvoTor.PerfectIt.DataTypes.Checks;
-using Tests.Jobs12;
+using Tests.Jobs.Views;
 using Tests.Start;
 using Xunit;
 using W = Microsoft.Office.Interop.Word;
 using Word = TorvoTor.PerfectIt.Interop.Word;
 
-namespace Tests.Jobs12Multi
+namespace Tests.Jobs.MultiDocument
 {
     /// <summary>
-    /// The multi-document run (job 5) and the regression harness (job 6). Both sit behind the
+    /// The multi-document run and the regression harness. Both sit behind the
     /// multi-document pane, which the pane shows only for a registered licence with the MultiDoc
     /// setting on; the licence stand-in refuses every activation, so a user never reaches them.
     /// </summary>

@@ -7,7 +7,7 @@ using TorvoTor.PerfectIt.Core.Checks;
 using TorvoTor.PerfectIt.Core.Checks.Configuration;
 using Xunit;
 
-namespace Tests.Jobs10
+namespace Tests.Jobs.Checks
 {
     /// <summary>
     /// The jobs of checking a document, run as a user runs them: the module started as WordHost
@@ -144,7 +144,7 @@ namespace Tests.Jobs10
 
                 run.Host.ClickRibbon("TableId", 3000);
                 var report = Application.OpenForms.OfType<ReportDisplay>().Single();
-                Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", Tests.Jobs11.Answer.Texts(report)));
+                Assert.Contains("WHO\tWorld Health Organization", string.Join("\n", Tests.Jobs.Dialogs.Answer.Texts(report)));
             }
         }
 

@@ -6,12 +6,11 @@ using TorvoTor.PerfectIt.DataTypes.Styles;
 using TorvoTor.PerfectIt.StyleSheetEditor.DataTypes;
 using TorvoTor.PerfectIt.StyleSheetEditor.Presenters;
 using TorvoTor.PerfectIt.StyleSheetEditor.Services;
-using Tests.Styles;
 using Xunit;
 
-namespace Tests.Styles2
+namespace Tests.Styles
 {
-    /// <summary>Teaching the style from an issue: always prefer and never find (job 14).</summary>
+    /// <summary>Teaching the style from an issue: always prefer and never find.</summary>
     public class CustomizationMenuServiceTests : IDisposable
     {
         private readonly StyleTestFolder temp = new StyleTestFolder();

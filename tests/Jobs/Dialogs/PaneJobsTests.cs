@@ -8,7 +8,7 @@ using Tests.Controls;
 using Tests.Start;
 using Xunit;
 
-namespace Tests.Jobs11
+namespace Tests.Jobs.Dialogs
 {
     public class PaneJobsTests
     {

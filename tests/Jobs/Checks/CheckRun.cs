@@ -5,10 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using PerfectIt;
 using Tests.Controls;
-using Tests.Jobs11;
+using Tests.Jobs.Dialogs;
 using Tests.Start;
 
-namespace Tests.Jobs10
+namespace Tests.Jobs.Checks
 {
     /// <summary>
     /// The add-in started as WordHost starts it, answering every modal form as a user would: the
@@ -28,7 +28,7 @@ namespace Tests.Jobs10
             // host, so the test run fails instead of hanging.
             watchdog = new System.Threading.Timer(_ =>
             {
-                Console.Error.WriteLine("Jobs10 run blocked; open forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
+                Console.Error.WriteLine("Check run blocked; open forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
                 Environment.Exit(3);
             }, null, 240000, System.Threading.Timeout.Infinite);
             // Answering starts first: work a previous run left pending may open a dialog at once.
