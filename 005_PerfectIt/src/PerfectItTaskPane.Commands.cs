@@ -129,7 +129,7 @@ namespace PerfectIt
                 }
                 else
                 {
-                    Owner.EnsureTaskListContainerPane().fco.Visible = true;
+                    Owner.EnsureTaskListContainerPane().CancelRunLink.Visible = true;
                 }
 
                 Owner.Refresh();

@@ -402,7 +402,7 @@ namespace PerfectIt
 
 
                 taskListContainer.Dock = DockStyle.Top;
-                taskListContainer.LinkError1.LinkClicked += HandleLinkClicked;
+                taskListContainer.FixAllLink.LinkClicked += HandleLinkClicked;
 
                 taskListContainer.CategoryFilterComboBox.SelectedIndexChanged += OnSelectionChanged;
                 taskListContainer.SeverityFilterComboBox.SelectedIndexChanged += OnTopListboxChanged;

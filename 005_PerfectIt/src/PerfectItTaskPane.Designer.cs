@@ -43,10 +43,10 @@ namespace PerfectIt
 
             // Choosing a row selects its text in the document; each handler acts while its list is on top.
             lists.LastListbox.SelectedIndexChanged += ClientFormResize_Event;
-            lists.fcl.SelectedIndexChanged += OnDocumentChangedAsync;
-            lists.fcj.SelectedIndexChanged += OnPaneRefresh;
-            lists.fci.SelectedIndexChanged += OnTopListboxChanged;
-            lists.fch.SelectedIndexChanged += OnSelectionChanged;
+            lists.ReverseListBox.SelectedIndexChanged += OnDocumentChangedAsync;
+            lists.ExtraMainListBox.SelectedIndexChanged += OnPaneRefresh;
+            lists.ExtraReverseListBox.SelectedIndexChanged += OnTopListboxChanged;
+            lists.TaskListBox.SelectedIndexChanged += OnSelectionChanged;
         }
 
         /// <summary>Shows the progress of the run on the wait form.</summary>

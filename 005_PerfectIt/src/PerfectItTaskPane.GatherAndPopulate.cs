@@ -41,22 +41,22 @@ namespace PerfectIt
     {
         /// <summary>
         /// Fills the fix-option area of the pane for the issue at PointInFunctionOnScreen. Nothing
-        /// is filled when the fck list is empty, and RefreshCheckDetails then runs only in the
+        /// is filled when the MainMatchesList list is empty, and RefreshCheckDetails then runs only in the
         /// non-empty case.
         /// </summary>
         private async Task GetDataAndPopulateForm()
         {
             var isMultiChangeGroup = false;
 
-            // Any items in fcj mean the issue belongs to a group of several changes. That flag is
-            // passed into the issue-info view model and makes fcn visible.
-            if (EnsureTaskListContainerPane().fcj.Items.Count > 0)
+            // Any items in ExtraMainListBox mean the issue belongs to a group of several changes. That flag is
+            // passed into the issue-info view model and makes MultipleChangesLabel visible.
+            if (EnsureTaskListContainerPane().ExtraMainListBox.Items.Count > 0)
             {
                 isMultiChangeGroup = true;
-                EnsureTaskListContainerPane().fcn.Show();
+                EnsureTaskListContainerPane().MultipleChangesLabel.Show();
             }
 
-            if (!EnsureTaskListContainerPane().fck.IsEmpty())
+            if (!EnsureTaskListContainerPane().MainMatchesList.IsEmpty())
             {
                 var isBespoke =
                     Model.CurrentCheck.IsItBespoke(
@@ -75,9 +75,9 @@ namespace PerfectIt
                 if (FixContainer.PreferredRadioButton.Visible)
                 {
                     var intMainOptionButton = 0;
-                    // The selected index in fck picks the column of arrMainOptionButton for this
+                    // The selected index in MainMatchesList picks the column of arrMainOptionButton for this
                     // issue. The alternative text always comes from column 0.
-                    intMainOptionButton = EnsureTaskListContainerPane().fck.SelectedIndex;
+                    intMainOptionButton = EnsureTaskListContainerPane().MainMatchesList.SelectedIndex;
 
 
                     var arrMainOptionButton = Model.GetCurrentFixData().arrMainOptionButton
@@ -316,7 +316,7 @@ namespace PerfectIt
                     // No radio buttons for fix options.
                     var intMainOptionButton = 0;
                     // Get Secondary Panel Load form action type.
-                    intMainOptionButton = EnsureTaskListContainerPane().fck.SelectedIndex;
+                    intMainOptionButton = EnsureTaskListContainerPane().MainMatchesList.SelectedIndex;
 
                     // Without radio buttons, the preferred text is shown as a plain description.
                     // The two fdg and fdh menu items are disabled and show the no-action message.

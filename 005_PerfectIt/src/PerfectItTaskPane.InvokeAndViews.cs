@@ -150,12 +150,12 @@ namespace PerfectIt
         private void RecordServerTestResult(TestData e) => MultiDocWriter.AddServerTestResult(e);
 
         /// <summary>
-        /// Index 4 marks the top listbox as active; the extra match is selected only when fcj is
+        /// Index 4 marks the top listbox as active; the extra match is selected only when ExtraMainListBox is
         /// the top listbox.
         /// </summary>
         private void ActivateTopListbox()
         {
-            if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().fcj))
+            if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().ExtraMainListBox))
             {
                 activeListIndex = 4;
 
@@ -164,17 +164,17 @@ namespace PerfectIt
         }
 
         /// <summary>
-        /// The selected index of fch is used as the task id. An unknown id falls back to
+        /// The selected index of TaskListBox is used as the task id. An unknown id falls back to
         /// TaskType.Empty, so its empty description is shown instead of failing. SelectedIndex of
         /// -1 means nothing is selected and leaves the details unchanged.
         /// </summary>
         private void UpdateCheckDetails()
         {
-            if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().fch))
+            if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().TaskListBox))
             {
-                if (EnsureTaskListContainerPane().fch.SelectedIndex > -1)
+                if (EnsureTaskListContainerPane().TaskListBox.SelectedIndex > -1)
                 {
-                    var description = TaskTypes.GetById(TaskId.New(EnsureTaskListContainerPane().fch.SelectedIndex))
+                    var description = TaskTypes.GetById(TaskId.New(EnsureTaskListContainerPane().TaskListBox.SelectedIndex))
                                                .IfNone(TaskType.Empty)
                                                .Description
                                                .Value;
@@ -257,9 +257,9 @@ namespace PerfectIt
         {
             Model.PointInFunctionOnScreen = 0;
 
-            if (EnsureTaskListContainerPane().fch.SelectedItem is ErrorItem selectedItem)
+            if (EnsureTaskListContainerPane().TaskListBox.SelectedItem is ErrorItem selectedItem)
             {
-                AddOrReplaceErrorItem(EnsureTaskListContainerPane().fch, selectedItem.ShowText, TrafficLight.Green, selectedItem.ErrorType, AddOrReplace.Replace, listBoxProperties, selectedItem.ShowButton, EnsureTaskListContainerPane().fch.SelectedIndex, selectedItem.OnClick);
+                AddOrReplaceErrorItem(EnsureTaskListContainerPane().TaskListBox, selectedItem.ShowText, TrafficLight.Green, selectedItem.ErrorType, AddOrReplace.Replace, listBoxProperties, selectedItem.ShowButton, EnsureTaskListContainerPane().TaskListBox.SelectedIndex, selectedItem.OnClick);
             }
         }
 

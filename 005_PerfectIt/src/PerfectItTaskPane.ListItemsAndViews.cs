@@ -244,7 +244,7 @@ namespace PerfectIt
                             EnsureTaskListContainerPane().additionalReversedListBox.Items.Clear();
                             EnsureTaskListContainerPane().mainListBox.Items.Clear();
                             EnsureTaskListContainerPane().mainReversedListBox.Items.Clear();
-                            EnsureTaskListContainerPane().radioButtonTimer.Value = 0;
+                            EnsureTaskListContainerPane().ProgressBar.Value = 0;
                             EnsureErrorNavigationPane().Visible = false;
                             SetRibbonGroupEnabled(true);
                             SetRibbonButtonsEnabled(true);
@@ -299,7 +299,7 @@ namespace PerfectIt
 
                             EnsureTopMenu().labelMainTreeView.Text = "Additional Tasks";
                             EnsureStartInstructionsPane().groupBoxListBoxes.Text = documentName + StringResources.GetString(564448772);
-                            EnsureTaskListContainerPane().radioButtonTimer.Value = 100;
+                            EnsureTaskListContainerPane().ProgressBar.Value = 100;
 
                             EnsureTopMenu().buttonNextCheck.Enabled = false;
                             EnsureTopMenu().buttonPreviousCheck.Enabled = false;
@@ -344,7 +344,7 @@ namespace PerfectIt
 
                             EnsureTopMenu().labelMainTreeView.Text = "Additional Tasks";
                             EnsureStartInstructionsPane().groupBoxListBoxes.Text = documentName + StringResources.GetString(564449111);
-                            EnsureTaskListContainerPane().radioButtonTimer.Value = 100;
+                            EnsureTaskListContainerPane().ProgressBar.Value = 100;
 
                             EnsureTopMenu().buttonNextCheck.Enabled = false;
                             EnsureTopMenu().buttonPreviousCheck.Enabled = false;

@@ -63,7 +63,7 @@ namespace PerfectIt
                     break;
                 }
 
-            EnsureTaskListContainerPane().fcp.Enabled = blnActivatedListBox;
+            EnsureTaskListContainerPane().FixAllLink.Enabled = blnActivatedListBox;
 
             var getInstructions =
                 StyleInstructionsHelper.GetCheckStyleInstructions(checkType,
@@ -73,7 +73,7 @@ namespace PerfectIt
             var blnNoFixAll = getInstructions.RemoveNoFixAll().Item2;
             // Style override instructions can only turn Fix All off; they never enable a button
             // the list check disabled.
-            EnsureTaskListContainerPane().fcp.Enabled = !blnNoFixAll && EnsureTaskListContainerPane().fcp.Enabled;
+            EnsureTaskListContainerPane().FixAllLink.Enabled = !blnNoFixAll && EnsureTaskListContainerPane().FixAllLink.Enabled;
 
             // Show fix button in style check
             for (var i = 0; i < fnListbox.Items.Count; i++)
@@ -114,7 +114,7 @@ namespace PerfectIt
         {
             InvokeWithHandler(() =>
             {
-                if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().fci))
+                if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().ExtraReverseListBox))
                 {
                     // Selecting the top list box sets the active list to index 4 before the
                     // reverse range is selected.
@@ -342,11 +342,11 @@ namespace PerfectIt
         private void SetListItemHeights()
         {
             // All five lists share one row height of 20 units scaled for the current DPI.
-            EnsureTaskListContainerPane().fck.ItemHeight = Utils.GetDPISize(20);
-            EnsureTaskListContainerPane().fcl.ItemHeight = Utils.GetDPISize(20);
-            EnsureTaskListContainerPane().fcj.ItemHeight = Utils.GetDPISize(20);
-            EnsureTaskListContainerPane().fci.ItemHeight = Utils.GetDPISize(20);
-            EnsureTaskListContainerPane().fch.ItemHeight = Utils.GetDPISize(20);
+            EnsureTaskListContainerPane().MainMatchesList.ItemHeight = Utils.GetDPISize(20);
+            EnsureTaskListContainerPane().ReverseListBox.ItemHeight = Utils.GetDPISize(20);
+            EnsureTaskListContainerPane().ExtraMainListBox.ItemHeight = Utils.GetDPISize(20);
+            EnsureTaskListContainerPane().ExtraReverseListBox.ItemHeight = Utils.GetDPISize(20);
+            EnsureTaskListContainerPane().TaskListBox.ItemHeight = Utils.GetDPISize(20);
         }
     }
 }

@@ -189,7 +189,7 @@ namespace PerfectIt
 
 		private async Task SelectCurrentResultAsync()
 		{
-			int selectedIndex = EnsureTaskListContainerPane().fcl.SelectedIndex;
+			int selectedIndex = EnsureTaskListContainerPane().ReverseListBox.SelectedIndex;
 			if (selectedIndex >= 0)
 			{
 				// Ranges are indexed by the check on screen and the list row; a null entry leaves

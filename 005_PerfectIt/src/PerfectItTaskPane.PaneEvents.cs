@@ -20,7 +20,7 @@ namespace PerfectIt
 		{
 			// Only selection changes while the top list box is active resync the pane, using list
 			// index 4.
-			if (this.EnsureTaskListContainerPane().IsItTopListbox(this.EnsureTaskListContainerPane().fcl))
+			if (this.EnsureTaskListContainerPane().IsItTopListbox(this.EnsureTaskListContainerPane().ReverseListBox))
 			{
 				this.activeListIndex = 4;
 				await this.SynchronizeAsync();

@@ -134,10 +134,10 @@ namespace PerfectIt
         public void MainMatchListboxVisible()
         {
             EnsureTaskListContainerPane().matchListBox.Visible = true;
-            EnsureTaskListContainerPane().lexStrFPLB.Visible = false;
-            EnsureTaskListContainerPane().lexStrSPLB.Visible = false;
-            EnsureTaskListContainerPane().textCorrectnessLB.Visible = false;
-            EnsureTaskListContainerPane().initialsLB.Visible = false;
+            EnsureTaskListContainerPane().ExtraMainListBox.Visible = false;
+            EnsureTaskListContainerPane().ReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().TaskListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraReverseListBox.Visible = false;
             EnsureTaskListContainerPane().matchListBox.BringToFront();
         }
 
@@ -148,41 +148,41 @@ namespace PerfectIt
         public void ExtraMainMatchListboxVisible()
         {
             EnsureTaskListContainerPane().matchListBox.Visible = false;
-            EnsureTaskListContainerPane().lexStrFPLB.Visible = true;
-            EnsureTaskListContainerPane().lexStrSPLB.Visible = false;
-            EnsureTaskListContainerPane().textCorrectnessLB.Visible = false;
-            EnsureTaskListContainerPane().initialsLB.Visible = false;
-            EnsureTaskListContainerPane().lexStrFPLB.BringToFront();
+            EnsureTaskListContainerPane().ExtraMainListBox.Visible = true;
+            EnsureTaskListContainerPane().ReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().TaskListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraMainListBox.BringToFront();
         }
 
         public void ReverseMatchListboxVisible()
         {
             EnsureTaskListContainerPane().matchListBox.Visible = false;
-            EnsureTaskListContainerPane().lexStrFPLB.Visible = false;
-            EnsureTaskListContainerPane().lexStrSPLB.Visible = true;
-            EnsureTaskListContainerPane().textCorrectnessLB.Visible = false;
-            EnsureTaskListContainerPane().initialsLB.Visible = false;
-            EnsureTaskListContainerPane().lexStrSPLB.BringToFront();
+            EnsureTaskListContainerPane().ExtraMainListBox.Visible = false;
+            EnsureTaskListContainerPane().ReverseListBox.Visible = true;
+            EnsureTaskListContainerPane().TaskListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().ReverseListBox.BringToFront();
         }
 
         public void ExtraReverseMatchListboxVisible()
         {
             EnsureTaskListContainerPane().matchListBox.Visible = false;
-            EnsureTaskListContainerPane().lexStrFPLB.Visible = false;
-            EnsureTaskListContainerPane().lexStrSPLB.Visible = false;
-            EnsureTaskListContainerPane().initialsLB.Visible = true;
-            EnsureTaskListContainerPane().textCorrectnessLB.Visible = false;
-            EnsureTaskListContainerPane().initialsLB.BringToFront();
+            EnsureTaskListContainerPane().ExtraMainListBox.Visible = false;
+            EnsureTaskListContainerPane().ReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraReverseListBox.Visible = true;
+            EnsureTaskListContainerPane().TaskListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraReverseListBox.BringToFront();
         }
 
         public void AdditionalTasksListboxVisible()
         {
             EnsureTaskListContainerPane().matchListBox.Visible = false;
-            EnsureTaskListContainerPane().lexStrFPLB.Visible = false;
-            EnsureTaskListContainerPane().lexStrSPLB.Visible = false;
-            EnsureTaskListContainerPane().initialsLB.Visible = false;
-            EnsureTaskListContainerPane().textCorrectnessLB.Visible = true;
-            EnsureTaskListContainerPane().textCorrectnessLB.BringToFront();
+            EnsureTaskListContainerPane().ExtraMainListBox.Visible = false;
+            EnsureTaskListContainerPane().ReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().ExtraReverseListBox.Visible = false;
+            EnsureTaskListContainerPane().TaskListBox.Visible = true;
+            EnsureTaskListContainerPane().TaskListBox.BringToFront();
         }
 
         private void IncrementLaunchCount()

@@ -25,7 +25,7 @@ namespace PerfectIt
 		{
 			bool showBonus = true;
 
-			if (this.FixContainer.PreferredRadioButton.Checked && !this.EnsureTaskListContainerPane().PreferredFromCombobox.Checked)
+			if (this.FixContainer.PreferredRadioButton.Checked && !this.EnsureTaskListContainerPane().PreferredCheckBox.Checked)
 			{
 				this.MainMatchListboxVisible();
 
@@ -42,7 +42,7 @@ namespace PerfectIt
 			}
 			else
 			{
-				if (this.FixContainer.PreferredRadioButton.Checked && this.EnsureTaskListContainerPane().PreferredFromCombobox.Checked)
+				if (this.FixContainer.PreferredRadioButton.Checked && this.EnsureTaskListContainerPane().PreferredCheckBox.Checked)
 				{
 					this.ExtraMainMatchListboxVisible();
 					if (!this.EnsureTaskListContainerPane().ExtraMainMatchListbox.IsEmpty() && this.EnsureTaskListContainerPane().ExtraMainMatchListbox.SelectedIndex == -1)
@@ -55,11 +55,11 @@ namespace PerfectIt
 				}
 				else
 				{
-					if (this.FixContainer.AlternativeRadioButton.Checked && !this.EnsureTaskListContainerPane().AlternativeFromCombobox.Checked)
+					if (this.FixContainer.AlternativeRadioButton.Checked && !this.EnsureTaskListContainerPane().AlternativeCheckBox.Checked)
 					{
 						/// We perform the lookup using a reverse list
 						/// 
-						if (this.Model.CurrentCheck != CheckTypes.AbbrevWithTwoDefinitions || (this.Model.CurrentCheck == CheckTypes.AbbrevWithTwoDefinitions && !this.EnsureTaskListContainerPane().PreferredFromCombobox.Checked))
+						if (this.Model.CurrentCheck != CheckTypes.AbbrevWithTwoDefinitions || (this.Model.CurrentCheck == CheckTypes.AbbrevWithTwoDefinitions && !this.EnsureTaskListContainerPane().PreferredCheckBox.Checked))
 						{
 							this.ReverseMatchListboxVisible();
 							// Alternative-side views switch the tooltip and combobox handling to
@@ -78,7 +78,7 @@ namespace PerfectIt
 					{
 						/// We need to deal with "From combobox" here
 						/// 
-						if (this.FixContainer.AlternativeRadioButton.Checked && this.EnsureTaskListContainerPane().AlternativeFromCombobox.Checked)
+						if (this.FixContainer.AlternativeRadioButton.Checked && this.EnsureTaskListContainerPane().AlternativeCheckBox.Checked)
 						{
 							this.ExtraReverseMatchListboxVisible();
 							showBonus = false;
@@ -102,13 +102,13 @@ namespace PerfectIt
 			{
 				// Both comboboxes can occupy the same place, so the relevant one is raised before
 				// deciding which is shown.
-				this.EnsureTaskListContainerPane().PreferredFromCombobox.BringToFront();
+				this.EnsureTaskListContainerPane().PreferredCheckBox.BringToFront();
 				if (this.EnsureTaskListContainerPane().ExtraMainMatchListbox.Items.Count > 0)
 				{
 					tooltip = this.Model.CurrentCheck.DescriptionForBonusLocations();
 
-					this.EnsureTaskListContainerPane().PreferredFromCombobox.Show();
-					this.EnsureTaskListContainerPane().AlternativeFromCombobox.Hide();
+					this.EnsureTaskListContainerPane().PreferredCheckBox.Show();
+					this.EnsureTaskListContainerPane().AlternativeCheckBox.Hide();
 				}
 				else
 				{
@@ -116,27 +116,27 @@ namespace PerfectIt
 					// kept when no extra matches exist.
 					if (tooltip == this.Model.CurrentCheck.DescriptionForBonusLocations())
 						tooltip = None;
-					this.EnsureTaskListContainerPane().PreferredFromCombobox.Hide();
-					this.EnsureTaskListContainerPane().AlternativeFromCombobox.Hide();
+					this.EnsureTaskListContainerPane().PreferredCheckBox.Hide();
+					this.EnsureTaskListContainerPane().AlternativeCheckBox.Hide();
 				}
 			}
 			else
 			{
-				this.EnsureTaskListContainerPane().AlternativeFromCombobox.BringToFront();
-				this.EnsureTaskListContainerPane().PreferredFromCombobox.BringToFront();
+				this.EnsureTaskListContainerPane().AlternativeCheckBox.BringToFront();
+				this.EnsureTaskListContainerPane().PreferredCheckBox.BringToFront();
 				if (this.EnsureTaskListContainerPane().ReverseExtraListbox.Items.Count > 0)
 				{
 					tooltip = this.Model.CurrentCheck.DescriptionForBonusLocations();
 
-					this.EnsureTaskListContainerPane().AlternativeFromCombobox.Show();
-					this.EnsureTaskListContainerPane().PreferredFromCombobox.Hide();
+					this.EnsureTaskListContainerPane().AlternativeCheckBox.Show();
+					this.EnsureTaskListContainerPane().PreferredCheckBox.Hide();
 				}
 				else
 				{
 					if (tooltip == this.Model.CurrentCheck.DescriptionForBonusLocations())
 						tooltip = None; // There's no items in the listboxes at all to see
-					this.EnsureTaskListContainerPane().AlternativeFromCombobox.Hide();
-					this.EnsureTaskListContainerPane().PreferredFromCombobox.Hide();
+					this.EnsureTaskListContainerPane().AlternativeCheckBox.Hide();
+					this.EnsureTaskListContainerPane().PreferredCheckBox.Hide();
 				}
 			}
 

@@ -78,10 +78,10 @@ namespace PerfectIt
                         FixContainer.DescriptionOfFix.Text = string.Empty;
                         FixContainer.labelBespokeDescription.Text = string.Empty;
                         FixContainer.Group.Text = StringResources.GetString(564442318);
-                        EnsureTaskListContainerPane().fck.Items.Clear();
-                        EnsureTaskListContainerPane().fcl.Items.Clear();
-                        EnsureTaskListContainerPane().fcj.Items.Clear();
-                        EnsureTaskListContainerPane().fci.Items.Clear();
+                        EnsureTaskListContainerPane().MainMatchesList.Items.Clear();
+                        EnsureTaskListContainerPane().ReverseListBox.Items.Clear();
+                        EnsureTaskListContainerPane().ExtraMainListBox.Items.Clear();
+                        EnsureTaskListContainerPane().ExtraReverseListBox.Items.Clear();
                         issueInfo = issueInfo.With(null, StringResources.GetString(564439040), Option<string>.None, null, null);
                         CheckDetailsHolder.PopulateControls(issueInfo);
                     }
@@ -160,7 +160,7 @@ namespace PerfectIt
             {
                 // With no current check, the report list is refreshed if it is already visible;
                 // otherwise the additional tasks are shown.
-                if (EnsureTaskListContainerPane().fch.Visible)
+                if (EnsureTaskListContainerPane().TaskListBox.Visible)
                 {
                     PopulateReportList();
                 }

@@ -295,7 +295,7 @@ public partial class PerfectItTaskPane
 		}
 		else if (allClear)
 		{
-			EnsureErrorNavigationPane().eyh();
+			EnsureErrorNavigationPane().ShowCommentsLink();
 			ShowBalloonHelp(default(BalloonPurpose));
 		}
 	}

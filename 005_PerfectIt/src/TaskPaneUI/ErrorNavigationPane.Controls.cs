@@ -61,7 +61,7 @@ namespace PerfectIt.TaskPaneUI
         }
 
         /// <summary>Offers the comments link once the check has no issues left.</summary>
-        internal void eyh()
+        internal void ShowCommentsLink()
         {
             learnOnComments.Visible = true;
         }

@@ -14,7 +14,6 @@ namespace PerfectIt.TaskPaneUI
     public partial class TaskListContainerPane
     {
         // The five result lists, each under all the names the pane gives it.
-        internal AdvancedListBox fck => VisibleListBox;
         /// <summary>
         /// The main forms' list; while the task list is shown (the Tasks and Reports views), the
         /// task list, which the Reports view fills under this name.
@@ -29,31 +28,23 @@ namespace PerfectIt.TaskPaneUI
         internal AdvancedListBox fixListOriginalText => VisibleListBox;
         internal AdvancedListBox PreferredListBox => VisibleListBox;
 
-        internal AdvancedListBox fcl => QuaternaryListBox;
         internal AdvancedListBox ReverseListBox => QuaternaryListBox;
         internal AdvancedListBox mainReversedListBox => QuaternaryListBox;
         internal AdvancedListBox ReverseMatchesFixesListBox => QuaternaryListBox;
         internal AdvancedListBox ReverseRangesList => QuaternaryListBox;
-        internal AdvancedListBox lexStrSPLB => QuaternaryListBox;
         internal AdvancedListBox fixListAlternatives => QuaternaryListBox;
         internal AdvancedListBox AlternativeListBox => QuaternaryListBox;
 
-        internal AdvancedListBox fcj => TertiaryListBox;
         internal AdvancedListBox ExtraMainListBox => TertiaryListBox;
         internal AdvancedListBox additionalMainListBox => TertiaryListBox;
         internal AdvancedListBox ExtraMainMatchListbox => TertiaryListBox;
-        internal AdvancedListBox lexStrFPLB => TertiaryListBox;
 
-        internal AdvancedListBox fci => SecondaryListBox;
         internal AdvancedListBox ExtraReverseListBox => SecondaryListBox;
         internal AdvancedListBox additionalReversedListBox => SecondaryListBox;
         internal AdvancedListBox ReverseExtraListbox => SecondaryListBox;
-        internal AdvancedListBox initialsLB => SecondaryListBox;
 
-        internal AdvancedListBox fch => PrimaryListBox;
         internal AdvancedListBox TaskListBox => PrimaryListBox;
         internal AdvancedListBox listBoxAdditionalTasks => PrimaryListBox;
-        internal AdvancedListBox textCorrectnessLB => PrimaryListBox;
         internal AdvancedListBox CategoryListBox => PrimaryListBox;
 
         // Footer: selection boxes, progress, links and buttons.
@@ -61,17 +52,15 @@ namespace PerfectIt.TaskPaneUI
         internal System.Windows.Forms.CheckBox SecondaryCheckBox => AlternateCheckBox;
         internal TorvoTor.Controls.ProgressBar ProgressBar => ProgressIndicator;
         internal TorvoTor.Controls.ProgressBar ProgressBarCheck => ProgressIndicator;
-        internal TorvoTor.Controls.ProgressBar radioButtonTimer => ProgressIndicator;
 
         /// <summary>Cancels a run of all checks (shown while one runs).</summary>
-        internal TorvoTor.Controls.LinkLabel fco => ActionLink;
+        internal TorvoTor.Controls.LinkLabel CancelRunLink => ActionLink;
 
         /// <summary>Fixes all issues of the group.</summary>
-        internal System.Windows.Forms.LinkLabel LinkError1;
-        internal System.Windows.Forms.LinkLabel fcp => LinkError1;
+        internal System.Windows.Forms.LinkLabel FixAllLink;
 
-        internal System.Windows.Forms.CheckBox PreferredFromCombobox;
-        internal System.Windows.Forms.CheckBox AlternativeFromCombobox;
+        internal System.Windows.Forms.CheckBox PreferredCheckBox;
+        internal System.Windows.Forms.CheckBox AlternativeCheckBox;
         internal System.Windows.Forms.CheckBox checkBeforeBreaks;
         internal System.Windows.Forms.CheckBox checkAfterBreaks;
         internal System.Windows.Forms.Button ApplyButton;
@@ -80,7 +69,7 @@ namespace PerfectIt.TaskPaneUI
         internal System.Windows.Forms.Button buttonAdditionalMainTakenToHere;
 
         /// <summary>Notice that the group holds more than one change.</summary>
-        internal System.Windows.Forms.Label fcn;
+        internal System.Windows.Forms.Label MultipleChangesLabel;
 
         // Header: the summary of the check's results and the filters of the task list.
         internal System.Windows.Forms.Label resultsSummaryForThisFunction;
@@ -118,10 +107,10 @@ namespace PerfectIt.TaskPaneUI
             Controls.Add(headerPanel);
             headerPanel.SendToBack();
 
-            LinkError1 = new System.Windows.Forms.LinkLabel { Name = "LinkError1", Text = "Fix all", AutoSize = true };
-            fcn = new System.Windows.Forms.Label { Name = "fcn", Text = "This group has more than one change.", AutoSize = true, Visible = false };
-            PreferredFromCombobox = FooterCheck("PreferredFromCombobox", "Preferred");
-            AlternativeFromCombobox = FooterCheck("AlternativeFromCombobox", "Alternative");
+            FixAllLink = new System.Windows.Forms.LinkLabel { Name = "LinkError1", Text = "Fix all", AutoSize = true };
+            MultipleChangesLabel = new System.Windows.Forms.Label { Name = "fcn", Text = "This group has more than one change.", AutoSize = true, Visible = false };
+            PreferredCheckBox = FooterCheck("PreferredFromCombobox", "Preferred");
+            AlternativeCheckBox = FooterCheck("AlternativeFromCombobox", "Alternative");
             checkBeforeBreaks = FooterCheck("checkBeforeBreaks", "Before breaks");
             checkAfterBreaks = FooterCheck("checkAfterBreaks", "After breaks");
             ApplyButton = FooterButton("ApplyButton", "Apply");
@@ -129,7 +118,7 @@ namespace PerfectIt.TaskPaneUI
             buttonReversedCHecTakenToHere = FooterButton("buttonReversedCHecTakenToHere", "Go to");
             buttonAdditionalMainTakenToHere = FooterButton("buttonAdditionalMainTakenToHere", "Go to");
             footerButtons = new FlowLayoutPanel { Name = "footerButtons", Dock = DockStyle.Bottom, AutoSize = true, WrapContents = true };
-            footerButtons.Controls.AddRange(new Control[] { LinkError1, fcn, PreferredFromCombobox, AlternativeFromCombobox,
+            footerButtons.Controls.AddRange(new Control[] { FixAllLink, MultipleChangesLabel, PreferredCheckBox, AlternativeCheckBox,
                 checkBeforeBreaks, checkAfterBreaks, ApplyButton, buttonMainTakenToHere, buttonReversedCHecTakenToHere, buttonAdditionalMainTakenToHere });
             Controls.Add(footerButtons);
             footerButtons.SendToBack();
