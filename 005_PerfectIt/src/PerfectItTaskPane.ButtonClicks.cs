@@ -34,7 +34,7 @@ namespace PerfectIt
             // reinitialises.
             balloons.BalloonsShown[0] = true;
 
-            await InitialiseAsync();
+            await ShowNextGroupAsync();
         }
 
         private async Task UpdateClick()
@@ -92,7 +92,7 @@ namespace PerfectIt
             }
             try
             {
-                await InitializeAsync3();
+                await ShowChosenFixListAsync();
             }
             catch (Exception ex)
             {

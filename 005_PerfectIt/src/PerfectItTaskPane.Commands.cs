@@ -256,7 +256,7 @@ namespace PerfectIt
 
         public async Task RunSingleCheck()
         {
-            await InvokeSafelyAsync(InitializeAsync4);
+            await InvokeSafelyAsync(ProcessChecksAsync);
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace PerfectIt
                 // Steps back by 2 so that re-initialising, which appears to advance the point,
                 // lands on the previous point; the guard keeps a point of 0 from going negative.
                 Model.PointInFunctionOnScreen = Model.PointInFunctionOnScreen - 2;
-                await InvokeSafelyAsync(InitialiseAsync);
+                await InvokeSafelyAsync(ShowNextGroupAsync);
             }
         }
 

@@ -312,9 +312,9 @@ namespace PerfectIt
             if (errorNavigationPane == null)
             {
                 errorNavigationPane = new TaskPaneUI.ErrorNavigationPane {Dock = DockStyle.Top};
-                errorNavigationPane.btnPrev.Click += OnWindowActivatedAsync;
-                errorNavigationPane.btnNext.Click += OnWindowDeactivatedAsync;
-                errorNavigationPane.btnRefresh.Click += (ForwardAndTrace_Click);
+                errorNavigationPane.NextButton.Click += OnNextClickedAsync;
+                errorNavigationPane.PreviousButton.Click += OnPreviousClickedAsync;
+                errorNavigationPane.SkipButton.Click += (ForwardAndTrace_Click);
             }
             return errorNavigationPane;
         }
@@ -332,7 +332,7 @@ namespace PerfectIt
         {
             if (startButtonsPane == null)
             {
-                startButtonsPane = new TaskPaneUI.StartButtonsPane(Logger, InitializeAsync, ActivateProduct) {Dock = DockStyle.Top};
+                startButtonsPane = new TaskPaneUI.StartButtonsPane(Logger, StartCheckAsync, ActivateProduct) {Dock = DockStyle.Top};
                 startButtonsPane.presetPicker.SelectedIndexChanged += HandleStyleDropDownSelected;
                 startButtonsPane.btnStartProof.Click += OnStylesUpdated;
                 startButtonsPane.linkManagePresets.Click += ForwardAndTrace_Click;
@@ -373,10 +373,10 @@ namespace PerfectIt
                     checkDetailsHolder = new CheckDetailsHolderPane();
 
                     checkDetailsHolder.Dock=DockStyle.Top;
-                    checkDetailsHolder.CurrentCheckInfo.buttonRepeat.Click += (OnPaneClosedAsync);
+                    checkDetailsHolder.CurrentCheckInfo.buttonRepeat.Click += (OnRepeatCheckClickedAsync);
                     checkDetailsHolder.CurrentCheckInfo.buttonSeeMore.Click += OnSeeMoreClick;
-                    checkDetailsHolder.FixContainer.PreferredRadioButton.Click +=(OnPaneEventAsync);
-                    checkDetailsHolder.FixContainer.AlternativeRadioButton.Click +=(OnPaneActivatedAsync);
+                    checkDetailsHolder.FixContainer.PreferredRadioButton.Click +=(OnPreferredFixClickedAsync);
+                    checkDetailsHolder.FixContainer.AlternativeRadioButton.Click +=(OnAlternativeFixClickedAsync);
                     checkDetailsHolder.DetailedExplanation.BrowserNavigating += WebBrowser1Navigating;
                 }
 
@@ -406,7 +406,7 @@ namespace PerfectIt
 
                 taskListContainer.CategoryFilterComboBox.SelectedIndexChanged += OnSelectionChanged;
                 taskListContainer.SeverityFilterComboBox.SelectedIndexChanged += OnTopListboxChanged;
-                taskListContainer.GroupFilterComboBox.SelectedIndexChanged += OnDocumentChangedAsync;
+                taskListContainer.GroupFilterComboBox.SelectedIndexChanged += OnReverseSelectionChangedAsync;
                 taskListContainer.TaskSortTypeFilterComboBox.SelectedIndexChanged +=OnPaneRefresh;
                 taskListContainer.TaskFilterComboBox.SelectedIndexChanged += (sender, e) =>
                 {
@@ -433,12 +433,12 @@ namespace PerfectIt
 
                 topMenu.menuOptions.Click += OptionsMenuItemClick;
                 topMenu.menuTaskPaneHorizontal.Click += OnHideRequested;
-                topMenu.menuTaskPaneVertical.Click += (OnPaneRefreshAsync);
-                topMenu.menuRefreshSettings.Click += (OnPaneClosedAsync);
-                topMenu.menuReset.Click += OnPaneResizedAsync;
-                topMenu.menuLaunchInSituQA.Click += HandlePaneEventOneAsync;
-                topMenu.menuLaunchSharedQA.Click += HandlePaneEventTwoAsync;
-                topMenu.menuLaunchPresetManagement.Click += HandlePaneEventThreeAsync;
+                topMenu.menuTaskPaneVertical.Click += (OnRerunCheckClickedAsync);
+                topMenu.menuRefreshSettings.Click += (OnRepeatCheckClickedAsync);
+                topMenu.menuReset.Click += OnRunChecksAsync;
+                topMenu.menuLaunchInSituQA.Click += OnStartCheckClickedAsync;
+                topMenu.menuLaunchSharedQA.Click += OnRunAllChecksClickedAsync;
+                topMenu.menuLaunchPresetManagement.Click += OnManageStylesClicked;
                 topMenu.menuLaunchStyleManagement.Click += this.ManageStylesClick;
                 topMenu.menuAlwaysPreferSecond.Click += ShowAccessibleDescriptionClicked;
                 topMenu.menuNeverFind.Click += (sender, e) => GetCurrentCheckDescription();

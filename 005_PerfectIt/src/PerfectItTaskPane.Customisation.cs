@@ -180,9 +180,9 @@ namespace PerfectIt {
 
     [NoTrace]
     private async Task ChangeModeAsync() {
-      // The progress count is set before InitializeAsync3 runs.
+      // The progress count is set before ShowChosenFixListAsync runs.
       progressCount = 4;
-      await InitializeAsync3();
+      await ShowChosenFixListAsync();
     }
 
     #endregion

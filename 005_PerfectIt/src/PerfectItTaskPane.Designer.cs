@@ -43,7 +43,7 @@ namespace PerfectIt
 
             // Choosing a row selects its text in the document; each handler acts while its list is on top.
             lists.LastListbox.SelectedIndexChanged += ClientFormResize_Event;
-            lists.ReverseListBox.SelectedIndexChanged += OnDocumentChangedAsync;
+            lists.ReverseListBox.SelectedIndexChanged += OnReverseSelectionChangedAsync;
             lists.ExtraMainListBox.SelectedIndexChanged += OnPaneRefresh;
             lists.ExtraReverseListBox.SelectedIndexChanged += OnTopListboxChanged;
             lists.TaskListBox.SelectedIndexChanged += OnSelectionChanged;

@@ -56,7 +56,7 @@ namespace PerfectIt
         /// The start button: checks that the document can be checked (licence reminder, an open,
         /// editable document with text) and then gathers it and runs the selected checks.
         /// </summary>
-        private async Task InitializeAsync()
+        private async Task StartCheckAsync()
         {
             wordApplication = new TorvoTor.PerfectIt.Interop.Word.Application(WordAppObj as Microsoft.Office.Interop.Word.Application);
             Model.docTesting = null;
@@ -121,7 +121,7 @@ namespace PerfectIt
         /// Shows the next group of results of the current check (moving on to the next check when
         /// none is left) and fills the fix options for it.
         /// </summary>
-        private async Task InitialiseAsync()
+        private async Task ShowNextGroupAsync()
         {
             await DisplayNextFunctionAsync();
             await GetDataAndPopulateForm();
@@ -144,8 +144,6 @@ namespace PerfectIt
         }
 
         private Task RunChecksAsync() => RunAllTestsAsync();
-
-        private Task InitializeAsync4() => ProcessChecksAsync();
 
         private Task ExecuteCommandAsync(string name) => SetupAndShowTaskPaneForCheckTypeAndDisplayChecksTab(name);
 
@@ -211,13 +209,13 @@ namespace PerfectIt
         #region Moving between lists and groups
 
         /// <summary>The main list's selection moved: selects that location in the document.</summary>
-        private Task InitializeAsync2() => LocationButtonClick();
+        private Task SelectMainLocationAsync() => LocationButtonClick();
 
         /// <summary>The reverse list's selection moved: selects that location in the document.</summary>
-        private Task SynchronizeAsync() => SelectCurrentResultAsync();
+        private Task SelectReverseLocationAsync() => SelectCurrentResultAsync();
 
         /// <summary>The preferred or alternative fix was chosen: shows the list for it.</summary>
-        private Task InitializeAsync3() => PopulateViewFromDocument();
+        private Task ShowChosenFixListAsync() => PopulateViewFromDocument();
 
         private Task SaveSettingsAsync()
         {
@@ -225,28 +223,26 @@ namespace PerfectIt
             return Task.CompletedTask;
         }
 
-        private Task SaveSettingsAsync2() => SaveSettingsAsync();
+        private async void OnNextClickedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(ShowNextGroupAsync);
 
-        private async void OnWindowActivatedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(InitialiseAsync);
+        private async void OnPreviousClickedAsync(object sender, EventArgs e) => await MovePrevious();
 
-        private async void OnWindowDeactivatedAsync(object sender, EventArgs e) => await MovePrevious();
+        private async void OnPreferredFixClickedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(ShowChosenFixListAsync);
 
-        private async void OnPaneEventAsync(object sender, EventArgs e) => await InvokeSafelyAsync(InitializeAsync3);
-
-        private async void OnPaneActivatedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(InitializeAsync3);
+        private async void OnAlternativeFixClickedAsync(object sender, EventArgs e) => await InvokeSafelyAsync(ShowChosenFixListAsync);
 
         /// <summary>The current check's Repeat button and the menu's Refresh settings: reads the styles again and runs the check again with them.</summary>
-        private async void OnPaneClosedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(UpdateClick);
+        private async void OnRepeatCheckClickedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(UpdateClick);
 
-        private async void OnPaneRefreshAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
+        private async void OnRerunCheckClickedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RefreshAsync);
 
-        private async void OnDocumentChangedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(TaskPaneWordSelectionChanged);
+        private async void OnReverseSelectionChangedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(TaskPaneWordSelectionChanged);
 
-        private async void HandlePaneEventOneAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(InitializeAsync);
+        private async void OnStartCheckClickedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(StartCheckAsync);
 
-        private async void HandlePaneEventTwoAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RunAllTestsAsync);
+        private async void OnRunAllChecksClickedAsync(object sender, EventArgs e) => await ExecuteSafelyAsync(RunAllTestsAsync);
 
-        private void HandlePaneEventThreeAsync(object sender, EventArgs e) => ManageStylesClick(sender, e);
+        private void OnManageStylesClicked(object sender, EventArgs e) => ManageStylesClick(sender, e);
 
         private async void HandleLinkClickedAsync(object sender, LinkLabelLinkClickedEventArgs e) => await FixAllLinkClicked(sender, e);
 

@@ -63,7 +63,7 @@ namespace PerfectIt
         /// async void because it is an event handler, so callers cannot await it. Checks run
         /// through the handler with a no-op as the second argument.
         /// </summary>
-        private async void OnPaneResizedAsync(object sender, EventArgs e)
+        private async void OnRunChecksAsync(object sender, EventArgs e)
         {
             await InvokeWithHandlerAsync(RunChecksAsync, () => { });
         }
@@ -101,7 +101,7 @@ namespace PerfectIt
                 case 74:
                     // The J key reuses the resize handler to run the checks. It is not awaited
                     // because that handler is async void.
-                    OnPaneResizedAsync(sender, e);
+                    OnRunChecksAsync(sender, e);
                     break;
                 case 70:
                     await HandleFixButtonActionAsync(PerfectIt.DataTypes.FixButtonAction.Fix, e);
@@ -118,7 +118,7 @@ namespace PerfectIt
                 case 84:
                     // Switching between fixes is only allowed when both radio buttons are shown.
                     // The list on the side being switched to is reset to its first entry and
-                    // refreshed before its radio button is checked, and InitializeAsync3 runs
+                    // refreshed before its radio button is checked, and ShowChosenFixListAsync runs
                     // after either branch.
                     if (((System.Windows.Forms.Control)FixContainer.PreferredRadioButton).Visible
                         && ((System.Windows.Forms.Control)FixContainer.AlternativeRadioButton).Visible)
@@ -128,16 +128,16 @@ namespace PerfectIt
                         if (((TorvoTor.Controls.CheckBox)FixContainer.PreferredRadioButton).Checked)
                         {
                             EnsureTaskListContainerPane().AlternativeListBox.SelectedIndex = 0;
-                            await SynchronizeAsync();
+                            await SelectReverseLocationAsync();
                             ((TorvoTor.Controls.CheckBox)FixContainer.AlternativeRadioButton).Checked = true;
                         }
                         else
                         {
                             EnsureTaskListContainerPane().PreferredListBox.SelectedIndex = 0;
-                            await InitializeAsync2();
+                            await SelectMainLocationAsync();
                             ((TorvoTor.Controls.CheckBox)FixContainer.PreferredRadioButton).Checked = true;
                         }
-                        await InitializeAsync3();
+                        await ShowChosenFixListAsync();
                     }
                     break;
                 case 9:
@@ -220,13 +220,13 @@ namespace PerfectIt
                 case 97:
                     // One, also on the numpad
                     ((TorvoTor.Controls.CheckBox)FixContainer.PreferredRadioButton).Checked = true;
-                    OnPaneEventAsync(FixContainer.PreferredRadioButton, new System.EventArgs());
+                    OnPreferredFixClickedAsync(FixContainer.PreferredRadioButton, new System.EventArgs());
                     break;
                 case 50:
                 case 98:
                     // Two, also on the numpad
                     ((TorvoTor.Controls.CheckBox)FixContainer.AlternativeRadioButton).Checked = true;
-                    OnPaneActivatedAsync(FixContainer.AlternativeRadioButton, new System.EventArgs());
+                    OnAlternativeFixClickedAsync(FixContainer.AlternativeRadioButton, new System.EventArgs());
                     break;
                 case 38:
                 case 40:
@@ -259,13 +259,13 @@ namespace PerfectIt
                                 case 40:
                                 {
                                     EnsureTaskListContainerPane().PreferredListBox.SelectedIndex++;
-                                    await InitializeAsync2();
+                                    await SelectMainLocationAsync();
                                     break;
                                 }
                                 case 38:
                                 {
                                     EnsureTaskListContainerPane().PreferredListBox.SelectedIndex--;
-                                    await InitializeAsync2();
+                                    await SelectMainLocationAsync();
                                     break;
                                 }
                             }
@@ -294,11 +294,11 @@ namespace PerfectIt
                             {
                                 case 40:
                                     EnsureTaskListContainerPane().AlternativeListBox.SelectedIndex++;
-                                    await SynchronizeAsync();
+                                    await SelectReverseLocationAsync();
                                     break;
                                 case 38:
                                     EnsureTaskListContainerPane().AlternativeListBox.SelectedIndex--;
-                                    await SynchronizeAsync();
+                                    await SelectReverseLocationAsync();
                                     break;
                             }
                         }

@@ -311,7 +311,7 @@ namespace PerfectIt
                             // so repeated view switches never stack handlers and one click runs
                             // exactly one action. Removing a handler that is not attached does
                             // nothing.
-                            EnsureErrorNavigationPane().forwardButton.Click -= OnWindowActivatedAsync;
+                            EnsureErrorNavigationPane().forwardButton.Click -= OnNextClickedAsync;
                             EnsureErrorNavigationPane().forwardButton.Click -= OnCloseClicked;
                             EnsureErrorNavigationPane().forwardButton.Click -= OnRestartClick;
                             // In the Tasks view, forward restarts. The back button is only
@@ -352,14 +352,14 @@ namespace PerfectIt
 
                             EnsureErrorNavigationPane().Visible = true;
                             EnsureErrorNavigationPane().forwardButton.Text = StringResources.GetString(564409683);
-                            EnsureErrorNavigationPane().forwardButton.Click -= OnWindowActivatedAsync;
+                            EnsureErrorNavigationPane().forwardButton.Click -= OnNextClickedAsync;
                             EnsureErrorNavigationPane().forwardButton.Click -= OnCloseClicked;
                             EnsureErrorNavigationPane().forwardButton.Click -= OnRestartClick;
                             // In the Reports view, forward closes and back returns to the start
                             // view. The Reports view is reached by choosing additional tasks again
                             // while already in Tasks.
                             EnsureErrorNavigationPane().forwardButton.Click += OnCloseClicked;
-                            EnsureErrorNavigationPane().backButton.Click -= OnWindowDeactivatedAsync;
+                            EnsureErrorNavigationPane().backButton.Click -= OnPreviousClickedAsync;
                             EnsureErrorNavigationPane().backButton.Click -= OnStartClick;
                             EnsureErrorNavigationPane().backButton.Click += OnStartClick;
                             EnsureErrorNavigationPane().backButton.Enabled = true;
@@ -388,15 +388,15 @@ namespace PerfectIt
 
                             EnsureErrorNavigationPane().Visible = true;
                             EnsureErrorNavigationPane().forwardButton.Text = StringResources.GetString(564448945);
-                            EnsureErrorNavigationPane().forwardButton.Click -= OnWindowActivatedAsync;
+                            EnsureErrorNavigationPane().forwardButton.Click -= OnNextClickedAsync;
                             EnsureErrorNavigationPane().forwardButton.Click -= OnCloseClicked;
                             EnsureErrorNavigationPane().forwardButton.Click -= OnRestartClick;
                             // While stepping through a check, forward and back are tied to the
                             // window activate and deactivate handlers.
-                            EnsureErrorNavigationPane().forwardButton.Click += OnWindowActivatedAsync;
-                            EnsureErrorNavigationPane().backButton.Click -= OnWindowDeactivatedAsync;
+                            EnsureErrorNavigationPane().forwardButton.Click += OnNextClickedAsync;
+                            EnsureErrorNavigationPane().backButton.Click -= OnPreviousClickedAsync;
                             EnsureErrorNavigationPane().backButton.Click -= OnStartClick;
-                            EnsureErrorNavigationPane().backButton.Click += OnWindowDeactivatedAsync;
+                            EnsureErrorNavigationPane().backButton.Click += OnPreviousClickedAsync;
 
                             EnsureErrorNavigationPane().unregisteredLabel.Visible = !LicenseModel.IsRegistered;
 

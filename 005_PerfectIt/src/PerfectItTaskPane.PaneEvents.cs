@@ -23,7 +23,7 @@ namespace PerfectIt
 			if (this.EnsureTaskListContainerPane().IsItTopListbox(this.EnsureTaskListContainerPane().ReverseListBox))
 			{
 				this.activeListIndex = 4;
-				await this.SynchronizeAsync();
+				await this.SelectReverseLocationAsync();
 			}
 		}
 
@@ -87,12 +87,12 @@ namespace PerfectIt
 
         private async void TaskPaneLoaded(object sender, EventArgs e)
         {
-            await this.InitializeAsync();
+            await this.StartCheckAsync();
         }
 
 		private async Task CompleteLoadStylesAsync()
 		{
-			await this.InitialiseAsync();
+			await this.ShowNextGroupAsync();
 			this.waitForm.ResetProgress();
 			this.Enabled = true;
 			this.waitForm.AddInstruction(StringResources.GetString(564419369), string.Empty);
@@ -183,7 +183,7 @@ namespace PerfectIt
         private async void OnInitialiseClick(object sender, EventArgs e)
         {
             // The empty callback means a handled failure triggers no follow-up action.
-            await this.InvokeWithHandlerAsync(this.InitializeAsync3, () => { });
+            await this.InvokeWithHandlerAsync(this.ShowChosenFixListAsync, () => { });
         }
 
 		private async Task StopCyclingTestsAsync()

@@ -37,7 +37,7 @@ namespace PerfectIt
 				}
 				else
 				{
-					await this.InitializeAsync2();
+					await this.SelectMainLocationAsync();
 				}
 			}
 			else
@@ -71,7 +71,7 @@ namespace PerfectIt
 								this.EnsureTaskListContainerPane().ReverseMatchesFixesListBox.SelectedIndex = 0;
 							}
 
-							await this.SynchronizeAsync();
+							await this.SelectReverseLocationAsync();
 						}
 					}
 					else

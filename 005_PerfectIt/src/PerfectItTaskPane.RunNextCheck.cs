@@ -77,7 +77,7 @@ namespace PerfectIt
                                 // Selecting the alternative radio button and reinitialising
                                 // repopulates the alternatives list before it is read below.
                                 this.FixContainer.AlternativeRadioButton.Checked = true;
-                                await this.InitializeAsync3();
+                                await this.ShowChosenFixListAsync();
                             }
 
                             ListBox? outputList;
@@ -166,7 +166,7 @@ namespace PerfectIt
                         // grammar checks are reached.
                         if (this.Model.CurrentCheck.Id < CheckType.Grammar1Article1)
                         {
-                            await this.InvokeSafelyAsync(this.InitialiseAsync); 
+                            await this.InvokeSafelyAsync(this.ShowNextGroupAsync); 
                         }
 
                         Refresh();

@@ -277,7 +277,7 @@ public partial class PerfectItTaskPane
 		}
 		if (PreferencesService.JumpError && canJumpError)
 		{
-			await InvokeSafelyAsync(InitialiseAsync);
+			await InvokeSafelyAsync(ShowNextGroupAsync);
 		}
 		else if (PreferencesService.JumpLocation && fba == FixButtonAction.Fix)
 		{

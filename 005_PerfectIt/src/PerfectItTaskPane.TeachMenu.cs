@@ -153,11 +153,11 @@ namespace PerfectIt
             try
             {
                 // Only reinitialises when the last list box is the top one; index 4 must be set
-                // before InitializeAsync2 runs.
+                // before SelectMainLocationAsync runs.
                 if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().LastListbox))
                 {
                     activeListIndex = 4;
-                    await InitializeAsync2();
+                    await SelectMainLocationAsync();
                 }
             }
             catch (Exception ex)
@@ -170,7 +170,7 @@ namespace PerfectIt
 
         private async void FirstRadio_CheckedChanged(object sender, EventArgs e)
         {
-            await ExecuteSafelyAsync(SaveSettingsAsync2);
+            await ExecuteSafelyAsync(SaveSettingsAsync);
             // Settings are saved first, then the preferred radio button in the fix box is checked.
             FixContainer.PreferredRadioButton.Checked = true;
         }

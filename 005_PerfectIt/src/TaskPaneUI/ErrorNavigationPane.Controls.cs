@@ -19,13 +19,7 @@ namespace PerfectIt.TaskPaneUI
 
         internal TorvoTor.Controls.SimpleButton PreviousButton => previousButton;
 
-        /// <summary>The pane wires its forward handler here and takes it off forwardButton, so this is the same button.</summary>
-        internal TorvoTor.Controls.BlueButton btnPrev => nextButton;
-
-        /// <summary>The pane wires its back handler here and takes it off backButton, so this is the same button.</summary>
-        internal TorvoTor.Controls.SimpleButton btnNext => previousButton;
-
-        internal TorvoTor.Controls.SimpleButton btnRefresh => skipButton;
+        internal TorvoTor.Controls.SimpleButton SkipButton => skipButton;
 
         /// <summary>Shown while the product is not registered.</summary>
         internal System.Windows.Forms.Label unregisteredLabel;
