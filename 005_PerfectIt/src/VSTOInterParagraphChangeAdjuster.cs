@@ -72,7 +72,7 @@ namespace PerfectIt
 			int[] figurePointsAndHeadingCase = new int[(paraCount + 1)];
 			// Column 1 records, for each expected index, the document paragraph it was matched to;
 			// zero means unmatched. Sized by the larger count so either side can index it.
-			int[,] isFiglio = paraCount > expectedTypeCount ? new int[paraCount + 1, 3] : new int[expectedTypeCount + 1, 3];
+			int[,] matchedParas = paraCount > expectedTypeCount ? new int[paraCount + 1, 3] : new int[expectedTypeCount + 1, 3];
 			int currParaIndex = 0;
 
 			// Load values from document into local collections
@@ -178,7 +178,7 @@ namespace PerfectIt
 						skipDataPoints.SetElementAtOrError(i, abstractFlags.ElementAtOrError(targetPara));
 						newAdjustmentDataPoints.SetElementAtOrError(i, figurePoints.ElementAtOrError(targetPara));
 						newdataHeadingCase.SetElementAtOrError(i, simpleHeadingCase.ElementAtOrError(targetPara));
-						isFiglio.SetElementAtOrError(targetPara, 1, i);
+						matchedParas.SetElementAtOrError(targetPara, 1, i);
 					}
 				}
 				else
@@ -201,7 +201,7 @@ namespace PerfectIt
 				// Fills a single gap: if the expectation just before is matched to dd and one up
 				// to five places after is matched to dd + 1 + e, the unmatched one takes paragraph
 				// dd + 1.
-				if (isFiglio.ElementAtOrError(i, 1) < 1)
+				if (matchedParas.ElementAtOrError(i, 1) < 1)
 				{
 					for (var e = 1; e <= 5; e++)
 					{
@@ -209,8 +209,8 @@ namespace PerfectIt
 						{
 							if (i - 1 > 0)
 							{
-								var ii = isFiglio.ElementAtOrError(i + e, 1);
-								var dd = isFiglio.ElementAtOrError(i - 1, 1);
+								var ii = matchedParas.ElementAtOrError(i + e, 1);
+								var dd = matchedParas.ElementAtOrError(i - 1, 1);
 								if (dd > 0)
 								{
 									if (ii > 0)
@@ -221,7 +221,7 @@ namespace PerfectIt
 											newdataHeadingCase.SetElementAtOrError(dd + 1, simpleHeadingCase.ElementAtOrError(i));
 											skipDataPoints.SetElementAtOrError(dd + 1, abstractFlags.ElementAtOrError(i));
 											foundMatches.SetElementAtOrError(dd + 1, expectedTypes.ElementAtOrError(i));
-											isFiglio.SetElementAtOrError(i, 1, dd + 1);
+											matchedParas.SetElementAtOrError(i, 1, dd + 1);
 											break;
 										}
 									}
@@ -241,62 +241,62 @@ namespace PerfectIt
 			}
 
 			bool includeInit = false;
-			int countFiglioed = 0, iz = 0, preIsFiglio = 0;
-			bool beingFiglioed = false;
+			int unmatchedCount = 0, nextMatchedIndex = 0, nextMatchedPara = 0;
+			bool runMatches = false;
 
 			for (int i = 1; i <= expectedTypeCount; i++) // iterated through the test doc paras 
 			{
 				// Counts expected paragraphs that remain unmatched after the first two passes.
-				if (isFiglio.ElementAtOrError(i, 1) < 1) countFiglioed = countFiglioed + 1;
+				if (matchedParas.ElementAtOrError(i, 1) < 1) unmatchedCount = unmatchedCount + 1;
 			}
 
 			// The run search below is skipped when everything matched or when the unmatched count
 			// equals the number of removed paragraphs, since those are taken to be the deleted
 			// ones.
-			if (countFiglioed == 0) includeInit = false;
-			else if (countFiglioed == calc) includeInit = false;
+			if (unmatchedCount == 0) includeInit = false;
+			else if (unmatchedCount == calc) includeInit = false;
 			else includeInit = true;
 
 			if (includeInit)
 			{
-				int goesegg = 0;
+				int previousMatchedPara = 0;
 				for (int i = 1; i <= expectedTypeCount; i++) // iterated through the test doc paras 
 				{
-					if (isFiglio.ElementAtOrError(i, 1) < 1)
+					if (matchedParas.ElementAtOrError(i, 1) < 1)
 					{
 						// Looks back for the nearest matched expectation; its paragraph index is
 						// the base for searching forward in the document.
 						for (int j = 1; j <= i; j++) // want data from around where we are in the actual document 
 						{
-							int pri_i = i - j;
-							goesegg = isFiglio.ElementAtOrError(pri_i, 1);
-							if (goesegg < 1) {
+							int previousIndex = i - j;
+							previousMatchedPara = matchedParas.ElementAtOrError(previousIndex, 1);
+							if (previousMatchedPara < 1) {
 							}
 							else
 								break;
 						}
 
-						if (goesegg > 0)
+						if (previousMatchedPara > 0)
 						{
 
 							for (int y = i; y <= expectedTypeCount; y++)
 							{
-								if (isFiglio.ElementAtOrError(y, 1) < 1)
+								if (matchedParas.ElementAtOrError(y, 1) < 1)
 								{
 								}
 								else
 								{
-									iz = y;
-									preIsFiglio = isFiglio.ElementAtOrError(y, 1);
+									nextMatchedIndex = y;
+									nextMatchedPara = matchedParas.ElementAtOrError(y, 1);
 									break;
 								}
 							}
 
 							// Runs are only searched for gaps of more than two unmatched
 							// expectations before the next matched one.
-							if (iz - i > 2)
+							if (nextMatchedIndex - i > 2)
 							{
-								for (int w = i; w <= iz - 2; w++)
+								for (int w = i; w <= nextMatchedIndex - 2; w++)
 								{
 									int cnt = 0, countOuter = 0, c = 0;
 									// Tries offsets 0 to 15 from the base paragraph for three
@@ -307,22 +307,22 @@ namespace PerfectIt
 										countOuter = c;
 										for (int l = 0; l <= 2; l++)
 										{
-											if (isFiglio.ElementAtOrError(w + l, 1) < 1)
+											if (matchedParas.ElementAtOrError(w + l, 1) < 1)
 											{
-												if (goesegg + c + l > figurePointsAndHeadingCase.GetUpperBound(0))
+												if (previousMatchedPara + c + l > figurePointsAndHeadingCase.GetUpperBound(0))
 												{
 													cnt = 0;
-													beingFiglioed = false;
+													runMatches = false;
 													break;
 												}
-												else if (wordCountPerPara.ElementAtOrError(w + l) == figurePointsAndHeadingCase.ElementAtOrError(goesegg + c + l))
+												else if (wordCountPerPara.ElementAtOrError(w + l) == figurePointsAndHeadingCase.ElementAtOrError(previousMatchedPara + c + l))
 												{
-													if (firstWords.ElementAtOrError(w + l) == strFirstWord.ElementAtOrError(goesegg + c + l))
+													if (firstWords.ElementAtOrError(w + l) == strFirstWord.ElementAtOrError(previousMatchedPara + c + l))
 													{
 														// data is there
 
 														cnt = cnt + 1;
-														beingFiglioed = true;
+														runMatches = true;
 														if (cnt == 3)
 														{
 															break;
@@ -331,45 +331,45 @@ namespace PerfectIt
 													else
 													{
 														cnt = 0;
-														beingFiglioed = false;
+														runMatches = false;
 														break;
 													}
 												}
 												else
 												{
 													cnt = 0;
-													beingFiglioed = false;
+													runMatches = false;
 													break;
 												}
 											}
 											else
 											{
 												cnt = 0;
-												beingFiglioed = false;
+												runMatches = false;
 												break;
 											}
 										}
 
-										if ((beingFiglioed && (cnt == 3)))
+										if ((runMatches && (cnt == 3)))
 										{
 											// targetIndex has found its match !
 											break;
 										}
 									}
 
-									if (beingFiglioed)
+									if (runMatches)
 									{
 										for (int l = 0; l <= 2; l++)
 										{
 											// Paragraphs already holding a match are not
 											// overwritten by the run.
-											if (foundMatches.ElementAtOrError(goesegg + countOuter + l) < 1)
+											if (foundMatches.ElementAtOrError(previousMatchedPara + countOuter + l) < 1)
 											{
-												foundMatches.SetElementAtOrError(goesegg + countOuter + l, expectedTypes.ElementAtOrError(w + l));
-												skipDataPoints.SetElementAtOrError(goesegg + countOuter + l, abstractFlags.ElementAtOrError(w + l));
-												newAdjustmentDataPoints.SetElementAtOrError(goesegg + countOuter + l, figurePoints.ElementAtOrError(w + l));
-												newdataHeadingCase.SetElementAtOrError(goesegg + countOuter + l, simpleHeadingCase.ElementAtOrError(w + l));
-												isFiglio.SetElementAtOrError(w + l, 1, goesegg + countOuter + l);
+												foundMatches.SetElementAtOrError(previousMatchedPara + countOuter + l, expectedTypes.ElementAtOrError(w + l));
+												skipDataPoints.SetElementAtOrError(previousMatchedPara + countOuter + l, abstractFlags.ElementAtOrError(w + l));
+												newAdjustmentDataPoints.SetElementAtOrError(previousMatchedPara + countOuter + l, figurePoints.ElementAtOrError(w + l));
+												newdataHeadingCase.SetElementAtOrError(previousMatchedPara + countOuter + l, simpleHeadingCase.ElementAtOrError(w + l));
+												matchedParas.SetElementAtOrError(w + l, 1, previousMatchedPara + countOuter + l);
 											}
 										}
 
@@ -397,7 +397,7 @@ namespace PerfectIt
 						{
 							if (i + l <= expectedTypeCount && i + l >= 0)
 							{
-								if (isFiglio.ElementAtOrError(i + l, 1) < 1)
+								if (matchedParas.ElementAtOrError(i + l, 1) < 1)
 								{
 									if (wordCountPerPara.ElementAtOrError(i + l) == figurePointsAndHeadingCase.ElementAtOrError(i))
 									{
@@ -407,7 +407,7 @@ namespace PerfectIt
 											skipDataPoints.SetElementAtOrError(i, abstractFlags.ElementAtOrError(i + l));
 											newAdjustmentDataPoints.SetElementAtOrError(i, figurePoints.ElementAtOrError(i + l));
 											newdataHeadingCase.SetElementAtOrError(i, simpleHeadingCase.ElementAtOrError(i + l));
-											isFiglio.SetElementAtOrError(i + l, 1, i);
+											matchedParas.SetElementAtOrError(i + l, 1, i);
 											break;
 										}
 									}
