@@ -10,10 +10,10 @@ namespace PerfectIt.TaskPaneUI
     /// </summary>
     public partial class TopMenu
     {
-        internal MainStripMenuItemEx menuOptions => FirstMenuSecondItem;
-        internal MainStripMenuItemEx menuHelp => ThirdMenuFirstItem;
-        internal MainStripMenuItemEx menuAbout => ThirdMenuFourthItem;
-        internal MainStripMenuItemEx menuLaunchStyleManagement => SecondMenuSecondItem;
+        internal MainStripMenuItemEx menuOptions => FileSettingsItem;
+        internal MainStripMenuItemEx menuHelp => HelpFileItem;
+        internal MainStripMenuItemEx menuAbout => HelpAboutItem;
+        internal MainStripMenuItemEx menuLaunchStyleManagement => ToolsEditStyleSheetItem;
 
         // File menu
         internal readonly MainStripMenuItemEx menuReset = Item("menuReset", "Reset");
@@ -67,18 +67,18 @@ namespace PerfectIt.TaskPaneUI
         /// <summary>Puts the items above into the designer's menus.</summary>
         private void InitializeMenuItems()
         {
-            FirstDropDownButton.DropDownItems.AddRange(new ToolStripItem[]
+            FileDropDownButton.DropDownItems.AddRange(new ToolStripItem[]
             {
                 new ToolStripSeparator(), menuReset, menuRefreshSettings, menuExportDebug,
                 new ToolStripSeparator(), mnuList_file, mnuPointsindent_file, mnuIndentoption_file
             });
-            SecondDropDownButton.DropDownItems.AddRange(new ToolStripItem[]
+            ToolsDropDownButton.DropDownItems.AddRange(new ToolStripItem[]
             {
                 new ToolStripSeparator(), menuLaunchInSituQA, menuLaunchSharedQA, menuLaunchPresetManagement,
                 new ToolStripSeparator(), menuTaskPaneHorizontal, menuTaskPaneVertical,
                 new ToolStripSeparator(), SetPropertiesMenu, RenameMenu, DeleteSelectedMenu
             });
-            ThirdDropDownButton.DropDownItems.Add(menuDebug);
+            HelpDropDownButton.DropDownItems.Add(menuDebug);
             CheckDropDownButton.DropDownItems.AddRange(new ToolStripItem[]
             {
                 buttonPreviousCheck, buttonNextCheck, buttonRunSubsystems, buttonRunReport,

@@ -30,24 +30,24 @@ namespace PerfectIt.TaskPaneUI {
         private void InitializeComponent() {
             global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(TopMenu));
             this.MainStrip = new PerfectIt.TaskPaneUI.MainStripEx();
-            this.FirstDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
-            this.FirstMenuFirstItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.FirstMenuSecondItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.SecondDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
-            this.SecondMenuFirstItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.SecondMenuSecondItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.SecondMenuThirdItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.SecondMenuFourthItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.ThirdDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
-            this.ThirdMenuFirstItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.ThirdMenuSecondItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.ThirdMenuThirdItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.ThirdMenuFourthItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.FourthDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
-            this.FourthMenuFirstItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.FourthMenuSecondItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.FourthMenuFourthItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
-            this.FourthMenuThirdItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.FileDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
+            this.FileExportItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.FileSettingsItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ToolsDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
+            this.ToolsCompareStyleSheetsItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ToolsEditStyleSheetItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ToolsCalculateInterferenceItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ToolsExploreRuleTypesItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.HelpDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
+            this.HelpFileItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.HelpSecondItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.HelpThirdItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.HelpAboutItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ExportDropDownButton = new PerfectIt.TaskPaneUI.MainStripDropDownButtonEx();
+            this.ExportSelectedItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ExportAllItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ExportExcelItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
+            this.ExportSortItem = new PerfectIt.TaskPaneUI.MainStripMenuItemEx();
             this.MainStrip.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -60,10 +60,10 @@ namespace PerfectIt.TaskPaneUI {
             this.MainStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.MainStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
             this.MainStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.FirstDropDownButton,
-            this.SecondDropDownButton,
-            this.ThirdDropDownButton,
-            this.FourthDropDownButton})
+            this.FileDropDownButton,
+            this.ToolsDropDownButton,
+            this.HelpDropDownButton,
+            this.ExportDropDownButton})
             ;
             this.MainStrip.ItemSelectedColor = System.Drawing.Color.FromArgb(((int)(((byte)(74)))), ((int)(((byte)(120)))), ((int)(((byte)(176)))));
             this.MainStrip.Location = new System.Drawing.Point(0, 0);
@@ -77,167 +77,167 @@ namespace PerfectIt.TaskPaneUI {
             // 
             // menuFile
             // 
-            this.FirstDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.FirstDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.FirstMenuFirstItem,
-            this.FirstMenuSecondItem});
-            this.FirstDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
-            this.FirstDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("File_dropdown.Image")));
-            this.FirstDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.FirstDropDownButton.Name = "File_dropdown";
-            this.FirstDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
-            this.FirstDropDownButton.ShowDropDownArrow = false;
-            this.FirstDropDownButton.Size = new System.Drawing.Size(41, 29);
-            this.FirstDropDownButton.Text = "File";
+            this.FileDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.FileDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.FileExportItem,
+            this.FileSettingsItem});
+            this.FileDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
+            this.FileDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("File_dropdown.Image")));
+            this.FileDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.FileDropDownButton.Name = "File_dropdown";
+            this.FileDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
+            this.FileDropDownButton.ShowDropDownArrow = false;
+            this.FileDropDownButton.Size = new System.Drawing.Size(41, 29);
+            this.FileDropDownButton.Text = "File";
             // 
             // File_export
             // 
-            this.FirstMenuFirstItem.Name = "File_export";
-            this.FirstMenuFirstItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.FirstMenuFirstItem.Size = new System.Drawing.Size(127, 26);
-            this.FirstMenuFirstItem.Text = "Export...";
+            this.FileExportItem.Name = "File_export";
+            this.FileExportItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.FileExportItem.Size = new System.Drawing.Size(127, 26);
+            this.FileExportItem.Text = "Export...";
             // 
             // File_settings
             // 
-            this.FirstMenuSecondItem.Name = "File_settings";
-            this.FirstMenuSecondItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.FirstMenuSecondItem.Size = new System.Drawing.Size(127, 26);
-            this.FirstMenuSecondItem.Text = "Settings...";
+            this.FileSettingsItem.Name = "File_settings";
+            this.FileSettingsItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.FileSettingsItem.Size = new System.Drawing.Size(127, 26);
+            this.FileSettingsItem.Text = "Settings...";
             // 
             // menuTools
             // 
-            this.SecondDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.SecondDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.SecondMenuFirstItem,
-            this.SecondMenuSecondItem,
-            this.SecondMenuThirdItem,
-            this.SecondMenuFourthItem});
-            this.SecondDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
-            this.SecondDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("Tools_dropdown.Image")));
-            this.SecondDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.SecondDropDownButton.Name = "Tools_dropdown";
-            this.SecondDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
-            this.SecondDropDownButton.ShowDropDownArrow = false;
-            this.SecondDropDownButton.Size = new System.Drawing.Size(64, 29);
-            this.SecondDropDownButton.Text = "Tools";
+            this.ToolsDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.ToolsDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ToolsCompareStyleSheetsItem,
+            this.ToolsEditStyleSheetItem,
+            this.ToolsCalculateInterferenceItem,
+            this.ToolsExploreRuleTypesItem});
+            this.ToolsDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
+            this.ToolsDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("Tools_dropdown.Image")));
+            this.ToolsDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.ToolsDropDownButton.Name = "Tools_dropdown";
+            this.ToolsDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
+            this.ToolsDropDownButton.ShowDropDownArrow = false;
+            this.ToolsDropDownButton.Size = new System.Drawing.Size(64, 29);
+            this.ToolsDropDownButton.Text = "Tools";
             // 
             // Tools_compareStyleSheets
             // 
-            this.SecondMenuFirstItem.Name = "Tools_compareStyleSheets";
-            this.SecondMenuFirstItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.SecondMenuFirstItem.Size = new System.Drawing.Size(201, 26);
-            this.SecondMenuFirstItem.Text = "Compare style sheets...";
+            this.ToolsCompareStyleSheetsItem.Name = "Tools_compareStyleSheets";
+            this.ToolsCompareStyleSheetsItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ToolsCompareStyleSheetsItem.Size = new System.Drawing.Size(201, 26);
+            this.ToolsCompareStyleSheetsItem.Text = "Compare style sheets...";
             // 
             // Tools_editStyleSheet
             // 
-            this.SecondMenuSecondItem.Name = "Tools_editStyleSheet";
-            this.SecondMenuSecondItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.SecondMenuSecondItem.Size = new System.Drawing.Size(201, 26);
-            this.SecondMenuSecondItem.Text = "Edit style sheets...";
+            this.ToolsEditStyleSheetItem.Name = "Tools_editStyleSheet";
+            this.ToolsEditStyleSheetItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ToolsEditStyleSheetItem.Size = new System.Drawing.Size(201, 26);
+            this.ToolsEditStyleSheetItem.Text = "Edit style sheets...";
             // 
             // Tools_calculateInterference
             // 
-            this.SecondMenuThirdItem.Name = "Tools_calculateInterference";
-            this.SecondMenuThirdItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.SecondMenuThirdItem.Size = new System.Drawing.Size(201, 26);
-            this.SecondMenuThirdItem.Text = "Calculate inter-rule overlaps...";
+            this.ToolsCalculateInterferenceItem.Name = "Tools_calculateInterference";
+            this.ToolsCalculateInterferenceItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ToolsCalculateInterferenceItem.Size = new System.Drawing.Size(201, 26);
+            this.ToolsCalculateInterferenceItem.Text = "Calculate inter-rule overlaps...";
             // 
             // Tools_exploreRuleTypes
             // 
-            this.SecondMenuFourthItem.Name = "Tools_exploreRuleTypes";
-            this.SecondMenuFourthItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.SecondMenuFourthItem.Size = new System.Drawing.Size(201, 26);
-            this.SecondMenuFourthItem.Text = "Explore rule document types...";
+            this.ToolsExploreRuleTypesItem.Name = "Tools_exploreRuleTypes";
+            this.ToolsExploreRuleTypesItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ToolsExploreRuleTypesItem.Size = new System.Drawing.Size(201, 26);
+            this.ToolsExploreRuleTypesItem.Text = "Explore rule document types...";
             // 
             // menuHelp
             // 
-            this.ThirdDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.ThirdDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.ThirdMenuFirstItem,
-            this.ThirdMenuSecondItem,
-            this.ThirdMenuThirdItem,
-            this.ThirdMenuFourthItem});
-            this.ThirdDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
-            this.ThirdDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("Help_dropdown.Image")));
-            this.ThirdDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.ThirdDropDownButton.Name = "Help_dropdown";
-            this.ThirdDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
-            this.ThirdDropDownButton.ShowDropDownArrow = false;
-            this.ThirdDropDownButton.Size = new System.Drawing.Size(85, 29);
-            this.ThirdDropDownButton.Text = "Help";
+            this.HelpDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.HelpDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.HelpFileItem,
+            this.HelpSecondItem,
+            this.HelpThirdItem,
+            this.HelpAboutItem});
+            this.HelpDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
+            this.HelpDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("Help_dropdown.Image")));
+            this.HelpDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.HelpDropDownButton.Name = "Help_dropdown";
+            this.HelpDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
+            this.HelpDropDownButton.ShowDropDownArrow = false;
+            this.HelpDropDownButton.Size = new System.Drawing.Size(85, 29);
+            this.HelpDropDownButton.Text = "Help";
             // 
             // Help_helpFile
             // 
-            this.ThirdMenuFirstItem.Name = "Help_helpFile";
-            this.ThirdMenuFirstItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.ThirdMenuFirstItem.Size = new System.Drawing.Size(176, 26);
-            this.ThirdMenuFirstItem.Text = "Help file";
+            this.HelpFileItem.Name = "Help_helpFile";
+            this.HelpFileItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.HelpFileItem.Size = new System.Drawing.Size(176, 26);
+            this.HelpFileItem.Text = "Help file";
             // 
             // Help_helpFile
             // 
-            this.ThirdMenuSecondItem.Name = "Help_helpFile";
-            this.ThirdMenuSecondItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.ThirdMenuSecondItem.Size = new System.Drawing.Size(176, 26);
-            this.ThirdMenuSecondItem.Text = "Using PerfectIt";
+            this.HelpSecondItem.Name = "Help_helpFile";
+            this.HelpSecondItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.HelpSecondItem.Size = new System.Drawing.Size(176, 26);
+            this.HelpSecondItem.Text = "Using PerfectIt";
             // 
             // Help_helpFile
             // 
-            this.ThirdMenuThirdItem.Name = "Help_helpFile";
-            this.ThirdMenuThirdItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.ThirdMenuThirdItem.Size = new System.Drawing.Size(176, 26);
-            this.ThirdMenuThirdItem.Text = "Using PerfectIt";
+            this.HelpThirdItem.Name = "Help_helpFile";
+            this.HelpThirdItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.HelpThirdItem.Size = new System.Drawing.Size(176, 26);
+            this.HelpThirdItem.Text = "Using PerfectIt";
             // 
             // Help_about
             // 
-            this.ThirdMenuFourthItem.Name = "Help_about";
-            this.ThirdMenuFourthItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.ThirdMenuFourthItem.Size = new System.Drawing.Size(176, 26);
-            this.ThirdMenuFourthItem.Text = "What\'s new in 4.3";
+            this.HelpAboutItem.Name = "Help_about";
+            this.HelpAboutItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.HelpAboutItem.Size = new System.Drawing.Size(176, 26);
+            this.HelpAboutItem.Text = "What\'s new in 4.3";
             // 
             // Export_dropdown
             // 
-            this.FourthDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.FourthDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.FourthMenuFirstItem,
-            this.FourthMenuSecondItem,
-            this.FourthMenuThirdItem,
-            this.FourthMenuFourthItem});
-            this.FourthDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
-            this.FourthDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("Export_dropdown.Image")));
-            this.FourthDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.FourthDropDownButton.Name = "Export_dropdown";
-            this.FourthDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
-            this.FourthDropDownButton.ShowDropDownArrow = false;
-            this.FourthDropDownButton.Size = new System.Drawing.Size(49, 29);
-            this.FourthDropDownButton.Text = "Export";
+            this.ExportDropDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.ExportDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ExportSelectedItem,
+            this.ExportAllItem,
+            this.ExportSortItem,
+            this.ExportExcelItem});
+            this.ExportDropDownButton.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(33)))), ((int)(((byte)(33)))), ((int)(((byte)(33)))));
+            this.ExportDropDownButton.Image = ((System.Drawing.Image)(resources.GetObject("Export_dropdown.Image")));
+            this.ExportDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.ExportDropDownButton.Name = "Export_dropdown";
+            this.ExportDropDownButton.Padding = new System.Windows.Forms.Padding(2, 0, 6, 0);
+            this.ExportDropDownButton.ShowDropDownArrow = false;
+            this.ExportDropDownButton.Size = new System.Drawing.Size(49, 29);
+            this.ExportDropDownButton.Text = "Export";
             // 
             // Export_selected
             // 
-            this.FourthMenuFirstItem.Name = "Export_selected";
-            this.FourthMenuFirstItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.FourthMenuFirstItem.Size = new System.Drawing.Size(240, 26);
-            this.FourthMenuFirstItem.Text = "Selected issues and changes";
+            this.ExportSelectedItem.Name = "Export_selected";
+            this.ExportSelectedItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ExportSelectedItem.Size = new System.Drawing.Size(240, 26);
+            this.ExportSelectedItem.Text = "Selected issues and changes";
             // 
             // Export_all
             // 
-            this.FourthMenuSecondItem.Name = "Export_all";
-            this.FourthMenuSecondItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.FourthMenuSecondItem.Size = new System.Drawing.Size(240, 26);
-            this.FourthMenuSecondItem.Text = "Report (all issues and changes)";
+            this.ExportAllItem.Name = "Export_all";
+            this.ExportAllItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ExportAllItem.Size = new System.Drawing.Size(240, 26);
+            this.ExportAllItem.Text = "Report (all issues and changes)";
             // 
             // Export_excel
             // 
-            this.FourthMenuFourthItem.Name = "Export_excel";
-            this.FourthMenuFourthItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.FourthMenuFourthItem.Size = new System.Drawing.Size(240, 26);
-            this.FourthMenuFourthItem.Text = "Report to Excel";
+            this.ExportExcelItem.Name = "Export_excel";
+            this.ExportExcelItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ExportExcelItem.Size = new System.Drawing.Size(240, 26);
+            this.ExportExcelItem.Text = "Report to Excel";
             // 
             // Export_sort
             // 
-            this.FourthMenuThirdItem.Name = "Export_sort";
-            this.FourthMenuThirdItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
-            this.FourthMenuThirdItem.Size = new System.Drawing.Size(240, 26);
-            this.FourthMenuThirdItem.Text = "Sort";
+            this.ExportSortItem.Name = "Export_sort";
+            this.ExportSortItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
+            this.ExportSortItem.Size = new System.Drawing.Size(240, 26);
+            this.ExportSortItem.Text = "Sort";
             // 
             // Main
             // 
@@ -253,24 +253,24 @@ namespace PerfectIt.TaskPaneUI {
 
         }
         private PerfectIt.TaskPaneUI.MainStripEx MainStrip;
-        private PerfectIt.TaskPaneUI.MainStripDropDownButtonEx FirstDropDownButton;
-        private PerfectIt.TaskPaneUI.MainStripDropDownButtonEx SecondDropDownButton;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FirstMenuFirstItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FirstMenuSecondItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx SecondMenuFirstItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx SecondMenuSecondItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx SecondMenuThirdItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx SecondMenuFourthItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ThirdMenuFirstItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ThirdMenuSecondItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ThirdMenuThirdItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ThirdMenuFourthItem;
-        internal PerfectIt.TaskPaneUI.MainStripDropDownButtonEx ThirdDropDownButton;
-        internal PerfectIt.TaskPaneUI.MainStripDropDownButtonEx FourthDropDownButton;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FourthMenuFirstItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FourthMenuSecondItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FourthMenuThirdItem;
-        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FourthMenuFourthItem;
+        private PerfectIt.TaskPaneUI.MainStripDropDownButtonEx FileDropDownButton;
+        private PerfectIt.TaskPaneUI.MainStripDropDownButtonEx ToolsDropDownButton;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FileExportItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx FileSettingsItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ToolsCompareStyleSheetsItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ToolsEditStyleSheetItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ToolsCalculateInterferenceItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ToolsExploreRuleTypesItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx HelpFileItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx HelpSecondItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx HelpThirdItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx HelpAboutItem;
+        internal PerfectIt.TaskPaneUI.MainStripDropDownButtonEx HelpDropDownButton;
+        internal PerfectIt.TaskPaneUI.MainStripDropDownButtonEx ExportDropDownButton;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ExportSelectedItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ExportAllItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ExportSortItem;
+        internal PerfectIt.TaskPaneUI.MainStripMenuItemEx ExportExcelItem;
         /// <summary>
         /// Exceptions thrown by InitializeComponent are logged with their elapsed time and then
         /// rethrown, so a failed build never produces a half-made menu silently.

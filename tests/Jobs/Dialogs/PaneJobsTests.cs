@@ -57,7 +57,7 @@ namespace Tests.Jobs.Dialogs
                     form.Close();
                 }))
                 {
-                    run.Pane.Field<object>("topMenu").Field<ToolStripItem>("FirstMenuSecondItem").PerformClick();
+                    run.Pane.Field<object>("topMenu").Field<ToolStripItem>("FileSettingsItem").PerformClick();
                     HostRun.Pump(3000, () => shown != null);
                 }
                 Assert.Equal(before, shown);
