@@ -34,15 +34,15 @@ namespace PerfectIt
             {
                 InitializeComponent();
                 //Set the text of the label to the question the person is prompted with
-                label1.Text = strQuestionToUser;
+                questionLabel.Text = strQuestionToUser;
                 //Set the show and position of the Ok and Cancel Buttons if needed. 
-                buttonOk.Visible = ShowCancel;
-                // The button named buttonOk is the Cancel button; when it is hidden, No and Yes
-                // move right by its width plus a 4 px gap so the row stays flush right.
+                buttonCancel.Visible = ShowCancel;
+                // When the Cancel button is hidden, No and Yes move right by its width plus a
+                // 4 px gap so the row stays flush right.
                 if (!ShowCancel)
                 {
-                    buttonNo.Left += buttonOk.Width + 4;
-                    buttonYes.Left += buttonOk.Width + 4;
+                    buttonNo.Left += buttonCancel.Width + 4;
+                    buttonYes.Left += buttonCancel.Width + 4;
                 }
                 buttonNo.Visible = ShowNo;
                 // Hiding No shifts Yes again by the same rule, so with only Yes shown it ends
@@ -136,9 +136,9 @@ namespace PerfectIt
         /// Wired to the Yes button; the checkbox is read only here, so StopShowingCheckbox stays
         /// false after No or Cancel.
         /// </summary>
-        private void buttonOk_Click(object sender, EventArgs e)
+        private void buttonYes_Click(object sender, EventArgs e)
         {
-            StopShowingCheckbox = buttonStopShowing.Checked;
+            StopShowingCheckbox = checkStopShowing.Checked;
             DialogResult = DialogResult.OK;
             Close();
 
@@ -172,44 +172,44 @@ namespace PerfectIt
 
         private IContainer components;
         #endregion
-        private Label label1;
-        private Button buttonOk;
+        private Label questionLabel;
+        private Button buttonCancel;
         private Button buttonYes;
-        private CheckBox buttonStopShowing;
+        private CheckBox checkStopShowing;
         private Button buttonNo;
 
         private void InitializeComponent()
         {
-            this.label1 = new System.Windows.Forms.Label();
-            this.buttonOk = new System.Windows.Forms.Button();
+            this.questionLabel = new System.Windows.Forms.Label();
+            this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonYes = new System.Windows.Forms.Button();
-            this.buttonStopShowing = new System.Windows.Forms.CheckBox();
+            this.checkStopShowing = new System.Windows.Forms.CheckBox();
             this.buttonNo = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // label1
+            // questionLabel
             // 
-            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.questionLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new System.Drawing.Point(12, 9);
-            this.label1.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(356, 93);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "label1";
+            this.questionLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.questionLabel.Location = new System.Drawing.Point(12, 9);
+            this.questionLabel.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.questionLabel.Name = "label1";
+            this.questionLabel.Size = new System.Drawing.Size(356, 93);
+            this.questionLabel.TabIndex = 0;
+            this.questionLabel.Text = "label1";
             // 
-            // buttonOk
+            // buttonCancel
             // 
-            this.buttonOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonOk.Location = new System.Drawing.Point(278, 130);
-            this.buttonOk.Margin = new System.Windows.Forms.Padding(2);
-            this.buttonOk.Name = "buttonOk";
-            this.buttonOk.Size = new System.Drawing.Size(95, 30);
-            this.buttonOk.TabIndex = 4;
-            this.buttonOk.Text = "Cancel";
-            this.buttonOk.UseVisualStyleBackColor = true;
-            this.buttonOk.Click += new System.EventHandler(this.buttonCancel_Click);
+            this.buttonCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonCancel.Location = new System.Drawing.Point(278, 130);
+            this.buttonCancel.Margin = new System.Windows.Forms.Padding(2);
+            this.buttonCancel.Name = "buttonOk";
+            this.buttonCancel.Size = new System.Drawing.Size(95, 30);
+            this.buttonCancel.TabIndex = 4;
+            this.buttonCancel.Text = "Cancel";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // buttonYes
             // 
@@ -221,19 +221,19 @@ namespace PerfectIt
             this.buttonYes.TabIndex = 3;
             this.buttonYes.Text = "Yes";
             this.buttonYes.UseVisualStyleBackColor = true;
-            this.buttonYes.Click += new System.EventHandler(this.buttonOk_Click);
+            this.buttonYes.Click += new System.EventHandler(this.buttonYes_Click);
             // 
-            // buttonStopShowing
+            // checkStopShowing
             // 
-            this.buttonStopShowing.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonStopShowing.AutoSize = true;
-            this.buttonStopShowing.Location = new System.Drawing.Point(12, 104);
-            this.buttonStopShowing.Margin = new System.Windows.Forms.Padding(2);
-            this.buttonStopShowing.Name = "buttonStopShowing";
-            this.buttonStopShowing.Size = new System.Drawing.Size(125, 19);
-            this.buttonStopShowing.TabIndex = 1;
-            this.buttonStopShowing.Text = "Don\'t show this again";
-            this.buttonStopShowing.UseVisualStyleBackColor = true;
+            this.checkStopShowing.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.checkStopShowing.AutoSize = true;
+            this.checkStopShowing.Location = new System.Drawing.Point(12, 104);
+            this.checkStopShowing.Margin = new System.Windows.Forms.Padding(2);
+            this.checkStopShowing.Name = "buttonStopShowing";
+            this.checkStopShowing.Size = new System.Drawing.Size(125, 19);
+            this.checkStopShowing.TabIndex = 1;
+            this.checkStopShowing.Text = "Don\'t show this again";
+            this.checkStopShowing.UseVisualStyleBackColor = true;
             // 
             // buttonNo
             // 
@@ -258,10 +258,10 @@ namespace PerfectIt
             this.ClientSize = new System.Drawing.Size(384, 171);
             this.ControlBox = false;
             this.Controls.Add(this.buttonNo);
-            this.Controls.Add(this.buttonStopShowing);
-            this.Controls.Add(this.buttonOk);
+            this.Controls.Add(this.checkStopShowing);
+            this.Controls.Add(this.buttonCancel);
             this.Controls.Add(this.buttonYes);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.questionLabel);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Margin = new System.Windows.Forms.Padding(2);
             this.MaximizeBox = false;
