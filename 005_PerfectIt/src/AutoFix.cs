@@ -193,7 +193,7 @@ namespace PerfectIt
                             .Bind(style => style.Rules.Find(CheckTypes.AutoFix.Id))
                             .Bind(rule => rule.Choices.FlattenValues())
                             .Where(choice => choice.Ignore.Equals(false))
-                            .Map(style => new bs<CheckId, string, string>(CheckTypes.AutoFix.Id, string.Join(" or ", style.SearchTerms), string.Join(" or ", style.ReplaceTerms)))
+                            .Map(style => new FindReplaceRow<CheckId, string, string>(CheckTypes.AutoFix.Id, string.Join(" or ", style.SearchTerms), string.Join(" or ", style.ReplaceTerms)))
                             .OrderBy(tu => tu.SearchFor);
 
             var bindingSource1 = new BindingSource

@@ -46,14 +46,14 @@ namespace PerfectIt {
     void UpdateStyleDropDownText(StyleListItem item) {
       switch(StyleUpgradeHelper.Status) {
         case StyleUpgradeHelper.StyleServiceStatus.Upgrading: {
-          EnsureStartButtonsPane().StyleNames.Text=Trings.ThePerfectItStyleSheetToolIsCurrentlyUpgradingYourStyleSheet;
+          EnsureStartButtonsPane().StyleNames.Text=StyleListTexts.ThePerfectItStyleSheetToolIsCurrentlyUpgradingYourStyleSheet;
           EnsureStartButtonsPane().StyleNames.Enabled=false;
 
           break;
         }
 
         case StyleUpgradeHelper.StyleServiceStatus.Updating: {
-          EnsureStartButtonsPane().StyleNames.Text=Trings.CheckingForUpdates;
+          EnsureStartButtonsPane().StyleNames.Text=StyleListTexts.CheckingForUpdates;
           EnsureStartButtonsPane().StyleNames.Enabled=false;
 
           break;
@@ -106,7 +106,7 @@ namespace PerfectIt {
       if(Model.CurrentStyle != newStyle.StyleId && Model.CurrentCheck.Id > 0 && Model.CurrentCheck.Id < 57) {
         DialogHelper.ShowBox(
           this,
-          $"{Trings.ThePreviousStyleSelectedIs} {""}" + featuresService.ApplicationName + $"{Trings.wasntAbleToBeApplied} {""}",
+          $"{StyleListTexts.ThePreviousStyleSelectedIs} {""}" + featuresService.ApplicationName + $"{StyleListTexts.wasntAbleToBeApplied} {""}",
           string.Empty,
           MessageBoxButtons.OK,
           MessageBoxIcon.None);

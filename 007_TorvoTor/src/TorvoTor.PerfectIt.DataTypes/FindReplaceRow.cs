@@ -6,9 +6,9 @@ namespace TorvoTor.PerfectIt.DataTypes
     /// One row of a find-and-replace grid: the check the row belongs to (a hidden column, headed
     /// "check value"), the text searched for and the house style it is replaced with.
     /// </summary>
-    public sealed class bs<T0, T1, T2>
+    public sealed class FindReplaceRow<T0, T1, T2>
     {
-        public bs(T0 checkValue, T1 searchFor, T2 replaceWith)
+        public FindReplaceRow(T0 checkValue, T1 searchFor, T2 replaceWith)
         {
             CheckValue = checkValue;
             SearchFor = searchFor;
