@@ -298,8 +298,8 @@ namespace PerfectIt
                     Dock = DockStyle.Top,
                     Visible = false
                 };
-                multiCheckPane.btnApplyMultiCheck.Click += OnPaneLoaded;
-                multiCheckPane.tleOpenMultiCheck.Click += MultiDocButton_Click;
+                multiCheckPane.btnMultiDocSettings.Click += OnMultiDocSettingsClick;
+                multiCheckPane.btnRunMultiDoc.Click += MultiDocButton_Click;
             }
 
             return multiCheckPane;

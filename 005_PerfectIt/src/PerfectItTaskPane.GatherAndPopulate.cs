@@ -337,17 +337,17 @@ namespace PerfectIt
                         var strTmpAbbreviation = Model.GetCurrentCheckDataModel().arrMainMatches
                             .ElementAtOrDefault(Model.PointInFunctionOnScreen, intMainOptionButton)
                             ?.Text;
-                        EnsureTopMenu().fdf.Enabled = true;
+                        EnsureTopMenu().menuDefineAbbreviation.Enabled = true;
                         // The menu offers to define the abbreviation found at the current match.
                         // When the match is missing, the null-conditional leaves the quotes empty.
-                        EnsureTopMenu().fdf.Text = @"Define """ + strTmpAbbreviation + @"""";
+                        EnsureTopMenu().menuDefineAbbreviation.Text = @"Define """ + strTmpAbbreviation + @"""";
                         SetStatusText(strTmpAbbreviation);
                         strTmpAbbreviation = null;
                     }
                     else
                     {
-                        EnsureTopMenu().fdf.Enabled = false;
-                        EnsureTopMenu().fdf.Text = R.CommonStrings.None;
+                        EnsureTopMenu().menuDefineAbbreviation.Enabled = false;
+                        EnsureTopMenu().menuDefineAbbreviation.Text = R.CommonStrings.None;
                     }
 
                     if (Model.CurrentCheck == CheckTypes.EditorialComments)

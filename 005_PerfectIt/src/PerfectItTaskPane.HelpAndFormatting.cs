@@ -302,7 +302,7 @@ namespace PerfectIt
 
                 LoadPerfectIt();
 
-                EnsureStartButtonsPane().yesButton.Focus();
+                EnsureStartButtonsPane().StartButton.Focus();
                 SetPosition(this.Item.Position);
                 // Only the dimension that the docked layout controls is clamped to the min/max
                 // region size. Width is clamped when the layout is vertical and Height otherwise.

@@ -278,7 +278,7 @@ namespace PerfectIt
 
             MakeScreen(CurrentViews.Unknown);
 
-            EnsureStartButtonsPane().fav.Focus();
+            EnsureStartButtonsPane().StartButton.Focus();
         }
 
         /// <summary>

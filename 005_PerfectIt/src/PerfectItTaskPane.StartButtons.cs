@@ -90,7 +90,7 @@ namespace PerfectIt
                     // runs, so ReadDocumentText must come first.
                     Model.CurrentGatherData.DocumentText = documentText;
                     StyleDefinition styleDefinition = StyleService.GetStyle(Model.CurrentStyle).IfNone(StyleDefinition.Empty);
-                    var checkResult = await CheckRunnerService.RunCheck(ErrorInfo, ShowProgress, ProgressUpdateService.TrackProgress, Logger, SpellingService, GetGatherInfo(), Model.CurrentGatherData, Model.Sections, AppModelExtensions.ToTestData(Model.CommonCheckData, lastFileName, Model.CurrentCheck), styleDefinition, Model.docTesting, Model.docRange, currentPage, Properties.Settings.Default.MultiDoc, EnsureMultiCheckPane().fad.Text, multiDocSettings, RecordServerTestResult, LicenseModel);
+                    var checkResult = await CheckRunnerService.RunCheck(ErrorInfo, ShowProgress, ProgressUpdateService.TrackProgress, Logger, SpellingService, GetGatherInfo(), Model.CurrentGatherData, Model.Sections, AppModelExtensions.ToTestData(Model.CommonCheckData, lastFileName, Model.CurrentCheck), styleDefinition, Model.docTesting, Model.docRange, currentPage, Properties.Settings.Default.MultiDoc, EnsureMultiCheckPane().testTypeLabel.Text, multiDocSettings, RecordServerTestResult, LicenseModel);
                     // Success goes to result processing and failure to the failure display;
                     // exactly one of the two runs.
                     await checkResult.Match<Task>(ProcessCheckResultsAsync, ShowFailureAsync);

@@ -152,7 +152,7 @@ namespace PerfectIt
             result.Match(OnLicenseChanged, ShowFailure);
         }
 
-        private void OnPaneLoaded(object sender, EventArgs e)
+        private void OnMultiDocSettingsClick(object sender, EventArgs e)
         {
             InvokeWithHandler(ShowMultiDocSettings, () => { });
         }

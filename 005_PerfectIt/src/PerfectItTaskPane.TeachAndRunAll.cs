@@ -196,7 +196,7 @@ public partial class PerfectItTaskPane
 				// Each reported item is appended to the shared report, indented by four spaces; a
 				// successful run then prepares the CSV export, and only failure or success of the
 				// whole chain is kept.
-				Either<Failure, Unit> result = (await CheckRunnerService.RunCheck(ErrorInfo, ShowProgress, ProgressUpdateService.TrackProgress, Logger, SpellingService, GetGatherInfo(), Model.CurrentGatherData, Model.Sections, Model.CommonCheckData.ToTestData(lastFileName, Model.CurrentCheck), tmpStyle, Model.docTesting, Model.docRange, currentPage, Settings.Default.MultiDoc, EnsureMultiCheckPane().fad.Text, multiDocSettings, delegate(TestData td)
+				Either<Failure, Unit> result = (await CheckRunnerService.RunCheck(ErrorInfo, ShowProgress, ProgressUpdateService.TrackProgress, Logger, SpellingService, GetGatherInfo(), Model.CurrentGatherData, Model.Sections, Model.CommonCheckData.ToTestData(lastFileName, Model.CurrentCheck), tmpStyle, Model.docTesting, Model.docRange, currentPage, Settings.Default.MultiDoc, EnsureMultiCheckPane().testTypeLabel.Text, multiDocSettings, delegate(TestData td)
 				{
 					GetReportedTestItems(stringBuilder, "    ", td);
 				}, LicenseModel)).Bind((ValueTuple<GatherData, SectionsData, TestData> run) =>
@@ -251,7 +251,7 @@ public partial class PerfectItTaskPane
 		}
 	}
 
-	private async Task JumpToErrorAsync(MyListBoxProperties properties, ListBox listBox, FixButtonAction fba)
+	private async Task JumpToErrorAsync(MyListBoxProperties properties, ListBox listBox, FixButtonAction fixButtonAction)
 	{
 		bool allClear = true;
 		bool canJumpError = true;
@@ -279,7 +279,7 @@ public partial class PerfectItTaskPane
 		{
 			await InvokeSafelyAsync(ShowNextGroupAsync);
 		}
-		else if (PreferencesService.JumpLocation && fba == FixButtonAction.Fix)
+		else if (PreferencesService.JumpLocation && fixButtonAction == FixButtonAction.Fix)
 		{
 			int selectedIndex = listBox.SelectedIndex;
 			// The check keeps selectedIndex + 1 inside the list; with no selection, index -1, the

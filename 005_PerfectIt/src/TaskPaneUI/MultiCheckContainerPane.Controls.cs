@@ -8,12 +8,9 @@ namespace PerfectIt.TaskPaneUI
     public partial class MultiCheckContainerPane
     {
         /// <summary>Opens the multi-document settings.</summary>
-        internal Button btnApplyMultiCheck => firstButton;
+        internal Button btnMultiDocSettings => firstButton;
 
         /// <summary>Starts the multi-document run.</summary>
-        internal Button tleOpenMultiCheck => secondButton;
-
-        /// <summary>The kind of checks the run does (its text goes into the run's record).</summary>
-        internal Label fad => testTypeLabel;
+        internal Button btnRunMultiDoc => secondButton;
     }
 }

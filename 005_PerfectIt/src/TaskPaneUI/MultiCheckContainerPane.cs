@@ -15,6 +15,7 @@ namespace PerfectIt.TaskPaneUI
 
         private IContainer components;
         private GroupBox groupBox;
+        /// <summary>The kind of checks the run does (its text goes into the run's record).</summary>
         internal Label testTypeLabel;
         internal Button secondButton;
         internal Button firstButton;

@@ -49,8 +49,6 @@ namespace PerfectIt.TaskPaneUI
         internal ComboBox StyleComboBox => StyleNames;
         internal ComboBox presetPicker => StyleNames;
         internal TorvoTor.Controls.BlueButton btnStart => StartButton;
-        internal TorvoTor.Controls.BlueButton yesButton => StartButton;
-        internal TorvoTor.Controls.BlueButton fav => StartButton;
 
         /// <param name="logger">Logs a failed start.</param>
         /// <param name="start">Starts the check (run when the start button is clicked).</param>

@@ -249,8 +249,7 @@ namespace PerfectIt.TaskPaneUI {
                 // do.
                 this.ActionLink.Cursor = global::TorvoTor.Controls.DpiCursors.Hand.GetCursor(global::TorvoTor.Controls.Utilities.Utils.DPI);
             }
-            catch (System.Exception en0) {
-                object exception = en0;
+            catch (System.Exception exception) {
                 global::PerfectIt.TaskPaneUI.TaskListContainerPane.Logger.TraceLeave(global::StringResources.GetString(564400718), null, startTimestamp, System.Diagnostics.Stopwatch.GetTimestamp(), new string[] {global::StringResources.GetString(564396372)}, new object[] {exception});
                 throw;
             }
@@ -283,8 +282,7 @@ namespace PerfectIt.TaskPaneUI {
                 // not in the panel yields -1 and so returns false.
                 returnObj = (this.ListContainerPanel.Controls.GetChildIndex(((global::System.Windows.Forms.Control)(listToCheck))) == 0);
             }
-            catch (System.Exception en0) {
-                object exception = en0;
+            catch (System.Exception exception) {
                 global::PerfectIt.TaskPaneUI.TaskListContainerPane.Logger.TraceLeave(global::StringResources.GetString(564469089), null, startTimestamp, System.Diagnostics.Stopwatch.GetTimestamp(), new string[] {global::StringResources.GetString(564396372)}, new object[] {exception});
                 throw;
             }
@@ -317,8 +315,7 @@ namespace PerfectIt.TaskPaneUI {
                     action(menuItem);
                 }
             }
-            catch (System.Exception en0) {
-                object exception = en0;
+            catch (System.Exception exception) {
                 global::PerfectIt.TaskPaneUI.ToolStripExtensions.Logger.TraceLeave(global::StringResources.GetString(564470424), null, startTimestamp, System.Diagnostics.Stopwatch.GetTimestamp(), new string[] {global::StringResources.GetString(564396372)}, new object[] {exception});
                 throw;
             }

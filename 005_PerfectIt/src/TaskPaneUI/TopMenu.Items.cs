@@ -47,7 +47,7 @@ namespace PerfectIt.TaskPaneUI
         internal readonly MainStripMenuItemEx chkFix = Check("chkFix", "Fix Automatically");
         internal readonly MainStripMenuItemEx chkMatchExtra = Check("chkMatchExtra", "Extra text");
         internal readonly MainStripMenuItemEx chkReverseExtra = Check("chkReverseExtra", "Extra text");
-        internal readonly MainStripMenuItemEx fdf = Check("fdf", string.Empty);
+        internal readonly MainStripMenuItemEx menuDefineAbbreviation = Check("fdf", string.Empty);
         internal readonly MainStripMenuItemEx fdg = Check("fdg", string.Empty);
         internal readonly MainStripMenuItemEx fdh = Check("fdh", string.Empty);
 
@@ -83,7 +83,7 @@ namespace PerfectIt.TaskPaneUI
             {
                 buttonPreviousCheck, buttonNextCheck, buttonRunSubsystems, buttonRunReport,
                 new ToolStripSeparator(), buttonBatchEditing, buttonBatchEditingAll,
-                new ToolStripSeparator(), chkFix, chkMatchExtra, chkReverseExtra, fdf, fdg, fdh,
+                new ToolStripSeparator(), chkFix, chkMatchExtra, chkReverseExtra, menuDefineAbbreviation, fdg, fdh,
                 new ToolStripSeparator(), menuAlwaysPreferSecond, menuNeverFind, menuNeverFindEither
             });
             MainStrip.Items.Insert(2, CheckDropDownButton);

@@ -283,8 +283,7 @@ namespace PerfectIt.TaskPaneUI {
                 this.InitializeComponent();
                 this.InitializeMenuItems();
             }
-            catch (System.Exception en0) {
-                object exception = en0;
+            catch (System.Exception exception) {
                 global::PerfectIt.TaskPaneUI.TopMenu.Logger.TraceLeave(global::StringResources.GetString(564400718), null, startTimestamp, System.Diagnostics.Stopwatch.GetTimestamp(), new string[] {global::StringResources.GetString(564396372)}, new object[] {exception});
                 throw;
             }
