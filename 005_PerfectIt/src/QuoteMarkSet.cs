@@ -1,14 +1,14 @@
 /// <summary>
-/// Wildcard patterns built from the style's quote settings: search and search2 find opening and
-/// closing marks, search3 and search4 single guillemets.
+/// Wildcard patterns built from the style's quote settings: the opening and closing marks, and the
+/// single guillemets.
 /// </summary>
 public struct QuoteMarkSet
 {
-    public string search { get; set; }
+    public string OpeningPattern { get; set; }
 
-    public string search2 { get; set; }
+    public string ClosingPattern { get; set; }
 
-    public string search3 { get; set; }
+    public string OpeningGuillemet { get; set; }
 
-    public string search4 { get; set; }
+    public string ClosingGuillemet { get; set; }
 }

@@ -76,72 +76,71 @@ namespace PerfectIt.Services
         }
 
         /// <summary>
-        /// Builds the wildcard patterns: search finds opening marks, search2 closing marks, and
-        /// search3 and search4 hold single guillemets used as a second try when the main patterns
-        /// find nothing.
+        /// Builds the wildcard patterns: the opening and closing patterns find the marks, and the
+        /// single guillemets are a second try when the main patterns find nothing.
         /// </summary>
         private static QuoteMarkSet CreateQuoteMarkSet(StyleDefinition style)
         {
-            var text = string.Empty;
-            var speech = string.Empty;
-            var text1 = string.Empty;
-            var speech1 = string.Empty;
+            var opening = string.Empty;
+            var closing = string.Empty;
+            var openingGuillemet = string.Empty;
+            var closingGuillemet = string.Empty;
             // With quote ignoring switched off every pattern stays empty and Invoke returns no
             // ranges.
             if (!style.GlobalSettings.GetIgnoreQuotesOff())
             {
                 if (style.GlobalSettings.GetIgnoreStraightSingle())
                 {
-                    text += "[\x2018\x2019\x201A\x201B]";
-                    speech += "[\x2018\x2019\x201A\x201B]";
+                    opening += "[\x2018\x2019\x201A\x201B]";
+                    closing += "[\x2018\x2019\x201A\x201B]";
                 }
 
                 if (style.GlobalSettings.GetIgnoreStraightDouble())
                 {
-                    text += Convert.ToString('\"');
-                    speech += Convert.ToString('\"');
+                    opening += Convert.ToString('\"');
+                    closing += Convert.ToString('\"');
                 }
 
                 if (style.GlobalSettings.GetIgnoreGuillemet())
                 {
-                    text += "[‹›]";
-                    speech += "[‹›]";
-                    text1 = "‹";
-                    speech1 = "›";
+                    opening += "[‹›]";
+                    closing += "[‹›]";
+                    openingGuillemet = "‹";
+                    closingGuillemet = "›";
                 }
 
                 if (style.GlobalSettings.GetIgnoreSmartDouble())
                 {
-                    text += "[\x201C\x201D\x201F]";
+                    opening += "[\x201C\x201D\x201F]";
                     // The closing set leaves out U+201F, so that mark can open a quote but never
                     // close one.
-                    speech += "[\x201C\x201D]";
+                    closing += "[\x201C\x201D]";
                 }
 
                 if (style.GlobalSettings.GetIgnoreSmartSingle())
                 {
-                    text += "[\x2019]";
-                    speech += "[\x2019]";
+                    opening += "[\x2019]";
+                    closing += "[\x2019]";
                 }
 
                 // Each enabled class is wrapped in one group followed by an alternation bar, for
                 // example "([\x201C\x201D\x201F])|" with only smart double quotes enabled.
-                text = string.IsNullOrEmpty(text) ? string.Empty : "(" + text + ")|";
-                speech = string.IsNullOrEmpty(speech)
+                opening = string.IsNullOrEmpty(opening) ? string.Empty : "(" + opening + ")|";
+                closing = string.IsNullOrEmpty(closing)
                     ? string.Empty
-                    : "(" + speech + ")|";
+                    : "(" + closing + ")|";
 
                 // When guillemets are enabled their class is appended after the bar, so the bar
                 // always has a right-hand side.
                 if (style.GlobalSettings.GetIgnoreGuillemet())
                 {
-                    text += "[‹›]";
-                    speech += "[‹›]";
+                    opening += "[‹›]";
+                    closing += "[‹›]";
                 }
             }
 
-            var quoteMarkSet = new QuoteMarkSet { search = text, search2 = speech, search3 = text1, 
-                search4 = speech1 };
+            var quoteMarkSet = new QuoteMarkSet { OpeningPattern = opening, ClosingPattern = closing, OpeningGuillemet = openingGuillemet, 
+                ClosingGuillemet = closingGuillemet };
 
             return quoteMarkSet;
         }
@@ -167,7 +166,7 @@ namespace PerfectIt.Services
                     // calls when the paragraph has no quote mark at all.
                     var match =
                         Regex.Match(paragraphText,
-                            quoteMarks.search);
+                            quoteMarks.OpeningPattern);
                     if (match.Success)
                     {
                         // Every Find option is set explicitly because Word keeps Find settings
@@ -215,7 +214,7 @@ namespace PerfectIt.Services
                                 var lngEnd = 0;
                                 // U+2019 is taken out of the opening pattern so a right single
                                 // quote or apostrophe never starts a quoted passage.
-                                var paragraphTextSQ = quoteMarks.search.Replace("\x2019", string.Empty);
+                                var paragraphTextSQ = quoteMarks.OpeningPattern.Replace("\x2019", string.Empty);
                                 if (!isSelectionSearch)
                                 {
                                     if (paragraph.Find.Execute(paragraphTextSQ, Type.Missing, Type.Missing,
@@ -254,8 +253,8 @@ namespace PerfectIt.Services
                                     }
                                     else
                                     {
-                                        if (!string.IsNullOrEmpty(quoteMarks.search3))
-                                            if (paragraph.Find.Execute(quoteMarks.search3, Type.Missing, Type.Missing,
+                                        if (!string.IsNullOrEmpty(quoteMarks.OpeningGuillemet))
+                                            if (paragraph.Find.Execute(quoteMarks.OpeningGuillemet, Type.Missing, Type.Missing,
                                                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                 Type.Missing,
@@ -296,8 +295,8 @@ namespace PerfectIt.Services
                                     }
                                     else
                                     {
-                                        if (!string.IsNullOrEmpty(quoteMarks.search3))
-                                            if (wordApplication.Selection.Find.Execute(quoteMarks.search3, Type.Missing, Type.Missing,
+                                        if (!string.IsNullOrEmpty(quoteMarks.OpeningGuillemet))
+                                            if (wordApplication.Selection.Find.Execute(quoteMarks.OpeningGuillemet, Type.Missing, Type.Missing,
                                                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                 Type.Missing,
@@ -319,7 +318,7 @@ namespace PerfectIt.Services
                                     paragraph.SetRange(lngStart + 1,
                                         sections.ParagraphRanges[paragraphKey].End.ValueUnsafe().Value);
 
-                                    var paragraphTextEQ = quoteMarks.search2;
+                                    var paragraphTextEQ = quoteMarks.ClosingPattern;
                                     if (!isSelectionSearch)
                                     {
                                         if (paragraph.Find.Execute(paragraphTextEQ, Type.Missing, Type.Missing,
@@ -351,8 +350,8 @@ namespace PerfectIt.Services
                                             }
                                         else
                                         {
-                                            if (!string.IsNullOrEmpty(quoteMarks.search4))
-                                                if (paragraph.Find.Execute(quoteMarks.search4, Type.Missing, Type.Missing,
+                                            if (!string.IsNullOrEmpty(quoteMarks.ClosingGuillemet))
+                                                if (paragraph.Find.Execute(quoteMarks.ClosingGuillemet, Type.Missing, Type.Missing,
                                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                     Type.Missing, Type.Missing))
@@ -392,8 +391,8 @@ namespace PerfectIt.Services
                                         }
                                         else
                                         {
-                                            if (!string.IsNullOrEmpty(quoteMarks.search4))
-                                                if (wordApplication.Selection.Find.Execute(quoteMarks.search4, Type.Missing, Type.Missing,
+                                            if (!string.IsNullOrEmpty(quoteMarks.ClosingGuillemet))
+                                                if (wordApplication.Selection.Find.Execute(quoteMarks.ClosingGuillemet, Type.Missing, Type.Missing,
                                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                                     Type.Missing, Type.Missing))
