@@ -390,16 +390,16 @@ namespace PerfectIt
             // Glyphs come from the DPI-aware image sets, so they match the screen scaling present
             // at startup.
             buttonStart.Glyph = ToolbarImages.Instance.GetToolbarImage();
-            buttonSummary.Glyph = DpiIconSet.Instance.GetIcon7();
-            buttonCompile.Glyph = DpiIconSet.Instance.GetIcon5();
-            buttonTable.Glyph = DpiIconSet.Instance.GetIcon1();
+            buttonSummary.Glyph = DpiIconSet.Instance.GetSummaryIcon();
+            buttonCompile.Glyph = DpiIconSet.Instance.GetCompileIcon();
+            buttonTable.Glyph = DpiIconSet.Instance.GetTableIcon();
             buttonManageStyles.Glyph = ToolbarImages.Instance.GetDialogImage();
-            buttonEditStyleSheet.Glyph = DpiIconSet.Instance.GetIcon6();
-            buttonSections.Glyph = DpiIconSet.Instance.GetIcon3();
-            buttonStartPerfectItStartupPage.Glyph = DpiIconSet.Instance.GetIcon8();
-            buttonUsingPerfectIt.Glyph = DpiIconSet.Instance.GetIcon11();
+            buttonEditStyleSheet.Glyph = DpiIconSet.Instance.GetEditStyleSheetIcon();
+            buttonSections.Glyph = DpiIconSet.Instance.GetSectionsIcon();
+            buttonStartPerfectItStartupPage.Glyph = DpiIconSet.Instance.GetStartupPageIcon();
+            buttonUsingPerfectIt.Glyph = DpiIconSet.Instance.GetUsingPerfectItIcon();
             buttonAboutPerfectIt.Glyph = ToolbarImages.Instance.GetPanelImage();
-            buttonActivate.Glyph = DpiIconSet.Instance.GetIcon12();
+            buttonActivate.Glyph = DpiIconSet.Instance.GetActivateIcon();
         }
 
         /// <summary>

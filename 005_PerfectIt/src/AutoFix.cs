@@ -69,7 +69,7 @@ namespace PerfectIt
         private Button btnSettings;
         private Button btnRun;
         private GroupBox grpStyleChoices;
-        private DataGridView dataGridView1;
+        private DataGridView styleChoicesGrid;
         private Button btnStyleSheetEditor;
         private Label lblStyles;
         private TorvoTor.Controls.ExComboBox cmbStyles;
@@ -201,7 +201,7 @@ namespace PerfectIt
                 DataSource = choices.ToList()
             };
 
-            dataGridView1.DataSource = bindingSource1;
+            styleChoicesGrid.DataSource = bindingSource1;
 
             SetColumnPropertiesForGrid();
         }
@@ -213,23 +213,23 @@ namespace PerfectIt
 
             // Columns exist only after binding. With no columns, nothing is renamed, which avoids
             // a null lookup on the named columns.
-            if (dataGridView1.Columns.Count > 0)
+            if (styleChoicesGrid.Columns.Count > 0)
             {
-                dataGridView1.Columns["SearchFor"].HeaderText = "Word or Phrase";
-                dataGridView1.Columns["ReplaceWith"].HeaderText = "Housestyle";
+                styleChoicesGrid.Columns["SearchFor"].HeaderText = "Word or Phrase";
+                styleChoicesGrid.Columns["ReplaceWith"].HeaderText = "Housestyle";
 
-                foreach (DataGridViewColumn r in dataGridView1.Columns)
+                foreach (DataGridViewColumn r in styleChoicesGrid.Columns)
                 {
                     r.ReadOnly = true;
                 }
 
-                intGridWidth = dataGridView1.Width;
+                intGridWidth = styleChoicesGrid.Width;
                 intVisibleColumnCount = 0;
-                foreach (DataGridViewColumn dataColumn in dataGridView1.Columns)
+                foreach (DataGridViewColumn dataColumn in styleChoicesGrid.Columns)
                     if (dataColumn.Visible)
                         intVisibleColumnCount++;
 
-                foreach (DataGridViewColumn dataColumn in dataGridView1.Columns)
+                foreach (DataGridViewColumn dataColumn in styleChoicesGrid.Columns)
                 {
                     if (dataColumn.HeaderText == "Find")
                         dataColumn.ReadOnly = true;
@@ -247,7 +247,7 @@ namespace PerfectIt
 
                 // The visible count is computed but not used. Every visible column gets half the
                 // grid width.
-                foreach (DataGridViewColumn dataColumn in dataGridView1.Columns)
+                foreach (DataGridViewColumn dataColumn in styleChoicesGrid.Columns)
                     if (dataColumn.Visible)
                         dataColumn.Width = intGridWidth / 2;
             }
@@ -1084,13 +1084,13 @@ namespace PerfectIt
             this.grpStyleChoices = new System.Windows.Forms.GroupBox();
             this.lblStyles = new System.Windows.Forms.Label();
             this.cmbStyles = new TorvoTor.Controls.ExComboBox();
-            this.dataGridView1 = new System.Windows.Forms.DataGridView();
+            this.styleChoicesGrid = new System.Windows.Forms.DataGridView();
             this.btnStyleSheetEditor = new System.Windows.Forms.Button();
             this.lblDescription = new System.Windows.Forms.Label();
             this.grpDescription = new System.Windows.Forms.GroupBox();
             this.chkIgnoreRevisions = new System.Windows.Forms.CheckBox();
             this.grpStyleChoices.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.styleChoicesGrid)).BeginInit();
             this.grpDescription.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -1131,7 +1131,7 @@ namespace PerfectIt
             // 
             this.grpStyleChoices.Controls.Add(this.lblStyles);
             this.grpStyleChoices.Controls.Add(this.cmbStyles);
-            this.grpStyleChoices.Controls.Add(this.dataGridView1);
+            this.grpStyleChoices.Controls.Add(this.styleChoicesGrid);
             this.grpStyleChoices.Location = new System.Drawing.Point(11, 118);
             this.grpStyleChoices.Margin = new System.Windows.Forms.Padding(2);
             this.grpStyleChoices.Name = "grpStyleChoices";
@@ -1163,20 +1163,20 @@ namespace PerfectIt
             this.cmbStyles.TabIndex = 16;
             this.cmbStyles.SelectedIndexChanged += new System.EventHandler(this.cmbStyles_SelectedIndexChanged);
             // 
-            // dataGridView1
+            // styleChoicesGrid
             // 
-            this.dataGridView1.AllowUserToAddRows = false;
-            this.dataGridView1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.styleChoicesGrid.AllowUserToAddRows = false;
+            this.styleChoicesGrid.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGridView1.Location = new System.Drawing.Point(5, 56);
-            this.dataGridView1.Margin = new System.Windows.Forms.Padding(2);
-            this.dataGridView1.MultiSelect = false;
-            this.dataGridView1.Name = "dataGridView1";
-            this.dataGridView1.RowTemplate.Height = 24;
-            this.dataGridView1.Size = new System.Drawing.Size(420, 295);
-            this.dataGridView1.TabIndex = 7;
+            this.styleChoicesGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.styleChoicesGrid.Location = new System.Drawing.Point(5, 56);
+            this.styleChoicesGrid.Margin = new System.Windows.Forms.Padding(2);
+            this.styleChoicesGrid.MultiSelect = false;
+            this.styleChoicesGrid.Name = "dataGridView1";
+            this.styleChoicesGrid.RowTemplate.Height = 24;
+            this.styleChoicesGrid.Size = new System.Drawing.Size(420, 295);
+            this.styleChoicesGrid.TabIndex = 7;
             // 
             // btnStyleSheetEditor
             // 
@@ -1247,7 +1247,7 @@ namespace PerfectIt
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.AutoFix_FormClosing);
             this.grpStyleChoices.ResumeLayout(false);
             this.grpStyleChoices.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.styleChoicesGrid)).EndInit();
             this.grpDescription.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -110,15 +110,15 @@ namespace PerfectIt
 
             if (blnContinue)
             {
-                WildcardFR mainRegexName = new WildcardFR(_features, _spellingService, _logger, _styleService);
+                WildcardFR changeSearcher = new WildcardFR(_features, _spellingService, _logger, _styleService);
                 iLocations = 0;
                 bool blnError = false;
                 bool blnCanceled = false;
                 try
                 {
                     bool blnStoryError = false;
-                    mainRegexName.HitError = blnStoryError;
-                    mainRegexName.docTesting = docTesting;
+                    changeSearcher.HitError = blnStoryError;
+                    changeSearcher.docTesting = docTesting;
                     Cursor.Current = Cursors.WaitCursor;
                     WordApp.ScreenUpdating = false;
 
@@ -132,35 +132,35 @@ namespace PerfectIt
                     {
                         // A counting pass runs first so the user can be warned before a large
                         // number of changes is made.
-                        mainRegexName.StorySearcher(WildcardFR.CleanupChoice.CountChanges, ref iLocations);
+                        changeSearcher.StorySearcher(WildcardFR.CleanupChoice.CountChanges, ref iLocations);
 
                         // Above 4000 changes the default undo limit is exceeded; above 5000 the
                         // run is likely to fail, so the wording differs between the two bands.
                         if (iLocations > 4000)
                         {
-                            DialogResult bringup;
+                            DialogResult answer;
                             if (iLocations > 5000)
-                                bringup = DialogHelper.ShowBox(_owner,
+                                answer = DialogHelper.ShowBox(_owner,
                                     Resources.Program_This_document_requires_in_excess_of_5000__changes__Although_Word_can_handle_this_amount_PerfectIt_is_unlikely_to_work_We_recommend_cancelling_this_run_and_splitting_the_document_up_into_sections_and_trying_again_ + Environment.NewLine +
                                     Environment.NewLine + Resources.Program_Do_you_want_to_continue_,
                                     Resources
                                         .Program__PerfectIt_will_create_a_lot_of_content, MessageBoxButtons.YesNo);
                             else
-                                bringup = DialogHelper.ShowBox(_owner,
+                                answer = DialogHelper.ShowBox(_owner,
                                     Resources.Program_This_document_will_require_in_excess_of_4000__changes__Although_Word_can_handle_this_amount_this_will_exceed_Wordss_default_undo_setting_This_means_running_Undo_on_the_corrections_PerfectIt_makes_will_not_be_possible + Environment.NewLine +
                                     Environment.NewLine + Resources.Program_Do_you_want_to_continue_,
                                     Resources
                                         .Program__PerfectIt_will_create_a_lot_of_content, MessageBoxButtons.YesNo);
 
-                            if (DialogHelper.IsYesOrOK(bringup))
+                            if (DialogHelper.IsYesOrOK(answer))
                             {
                                 // The wait form is shown only once the user has answered, so it
                                 // does not cover the question dialog.
                                 WaitBoxForm.Show(WinAPI.GetOwnerWindow());
-                                mainRegexName.OnlyCheckChanges(setRange, ref iLocations);
-                                blnStoryError = mainRegexName.HitError;
+                                changeSearcher.OnlyCheckChanges(setRange, ref iLocations);
+                                blnStoryError = changeSearcher.HitError;
                             }
-                            else if (bringup == DialogResult.Cancel)
+                            else if (answer == DialogResult.Cancel)
                                 blnCanceled = true;
                             else if (iLocations > 5000)
                             {
@@ -188,19 +188,19 @@ namespace PerfectIt
                                 // from zero rather than adding to it.
                                 iLocations = 0;
                                 WaitBoxForm.Show();
-                                mainRegexName.StorySearcher(choiceChange, ref iLocations);
+                                changeSearcher.StorySearcher(choiceChange, ref iLocations);
                             }
                         }
                         else
                         {
                             WaitBoxForm.Show();
-                            mainRegexName.StorySearcher(choiceChange, ref iLocations);
+                            changeSearcher.StorySearcher(choiceChange, ref iLocations);
                         }
                     }
                     else
                     {
                         WaitBoxForm.Show();
-                        mainRegexName.StorySearcher(choiceChange, ref iLocations);
+                        changeSearcher.StorySearcher(choiceChange, ref iLocations);
                     }
                 }
                 catch (Exception experr)
@@ -221,7 +221,7 @@ namespace PerfectIt
 
                 // The success messages are shown only when the run was neither canceled nor
                 // failed.
-                if (!mainRegexName.HitError && !blnError && !blnCanceled)
+                if (!changeSearcher.HitError && !blnError && !blnCanceled)
                 {
                     if (choiceChange == WildcardFR.CleanupChoice.OnlyCheckChanges)
                     {
@@ -258,7 +258,7 @@ namespace PerfectIt
 
                 // A story-level error is logged at debug level and then shown through the same
                 // error report as an exception.
-                if (mainRegexName.HitError)
+                if (changeSearcher.HitError)
                 {
                     string strReportText = Resources.Program_Process_was_no_executed_as_expected;
                     string strStoryText = PrepareLogFile(strReportText);

@@ -117,7 +117,7 @@ namespace PerfectIt
         private System.Windows.Forms.GroupBox grpDocumentChecks;
         private System.Windows.Forms.GroupBox grpParagraphChecks;
         private PerfectIt.CustomControls.ColorDropDownList cmdHighlightRandom;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label highlightRandomLabel;
         private System.Windows.Forms.Button btnRevert;
         private System.Windows.Forms.Button btnUpdate;
         #endregion
@@ -1287,7 +1287,7 @@ namespace PerfectIt
             this.cmbStyle = new ExComboBox();
             this.grpStyleHighlightChecks = new System.Windows.Forms.GroupBox();
             this.grpHighlighting = new System.Windows.Forms.GroupBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.highlightRandomLabel = new System.Windows.Forms.Label();
             this.cmdHighlightRandom = new PerfectIt.CustomControls.ColorDropDownList();
             this.grpDocumentChecks = new System.Windows.Forms.GroupBox();
             this.grpParagraphChecks = new System.Windows.Forms.GroupBox();
@@ -1769,7 +1769,7 @@ namespace PerfectIt
             // 
             // grpHighlighting
             // 
-            this.grpHighlighting.Controls.Add(this.label2);
+            this.grpHighlighting.Controls.Add(this.highlightRandomLabel);
             this.grpHighlighting.Controls.Add(this.cmdHighlightRandom);
             this.grpHighlighting.Controls.Add(this.chkStyleTableCellMargin);
             this.grpHighlighting.Controls.Add(this.chkStyleWord2007MultiLevelListKill);
@@ -1782,15 +1782,15 @@ namespace PerfectIt
             this.grpHighlighting.TabStop = false;
             this.grpHighlighting.Text = "Highlighting";
             // 
-            // label2
+            // highlightRandomLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(6, 22);
-            this.label2.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(126, 20);
-            this.label2.TabIndex = 43;
-            this.label2.Text = "HighlightRandom";
+            this.highlightRandomLabel.AutoSize = true;
+            this.highlightRandomLabel.Location = new System.Drawing.Point(6, 22);
+            this.highlightRandomLabel.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.highlightRandomLabel.Name = "label2";
+            this.highlightRandomLabel.Size = new System.Drawing.Size(126, 20);
+            this.highlightRandomLabel.TabIndex = 43;
+            this.highlightRandomLabel.Text = "HighlightRandom";
             // 
             // cmdHighlightRandom
             // 

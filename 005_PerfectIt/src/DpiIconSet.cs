@@ -10,29 +10,29 @@ internal sealed class DpiIconSet
 {
     internal static readonly DpiIconSet Instance = new DpiIconSet();
 
-    private System.Drawing.Image _icon1;
+    private System.Drawing.Image _tableIcon;
 
     private System.Drawing.Image _icon2;
 
-    private System.Drawing.Image _icon3;
+    private System.Drawing.Image _sectionsIcon;
 
     private System.Drawing.Image _icon4;
 
-    private System.Drawing.Image _icon5;
+    private System.Drawing.Image _compileIcon;
 
-    private System.Drawing.Image _icon6;
+    private System.Drawing.Image _editStyleSheetIcon;
 
-    private System.Drawing.Image _icon7;
+    private System.Drawing.Image _summaryIcon;
 
-    private System.Drawing.Image _icon8;
+    private System.Drawing.Image _startupPageIcon;
 
     private System.Drawing.Image _icon9;
 
     private System.Drawing.Image _icon10;
 
-    private System.Drawing.Image _icon11;
+    private System.Drawing.Image _usingPerfectItIcon;
 
-    private System.Drawing.Image _icon12;
+    private System.Drawing.Image _activateIcon;
 
     private DpiIconSet()
     {
@@ -45,63 +45,63 @@ internal sealed class DpiIconSet
             // Each case must set all twelve icons; a getter whose setter is skipped in one branch
             // returns null at that DPI only.
             case 0:
-                SetIcon1(ImageResources.vt());
+                SetTableIcon(ImageResources.vt());
                 SetIcon2(ImageResources.vx());
-                SetIcon3(ImageResources.wt());
+                SetSectionsIcon(ImageResources.wt());
                 SetIcon4(ImageResources.wy());
-                SetIcon5(ImageResources.xh());
-                SetIcon6(ImageResources.xm());
-                SetIcon7(ImageResources.xr());
-                SetIcon8(ImageResources.yf());
+                SetCompileIcon(ImageResources.xh());
+                SetEditStyleSheetIcon(ImageResources.xm());
+                SetSummaryIcon(ImageResources.xr());
+                SetStartupPageIcon(ImageResources.yf());
                 SetIcon9(ImageResources.yr());
                 SetIcon10(ImageResources.zb());
-                SetIcon11(ImageResources.aab());
-                SetIcon12(ImageResources.zt());
+                SetUsingPerfectItIcon(ImageResources.aab());
+                SetActivateIcon(ImageResources.zt());
                 break;
 
             case 1:
-                SetIcon1(ImageResources.vs());
+                SetTableIcon(ImageResources.vs());
                 SetIcon2(ImageResources.vw());
-                SetIcon3(ImageResources.ws());
+                SetSectionsIcon(ImageResources.ws());
                 SetIcon4(ImageResources.wx());
-                SetIcon5(ImageResources.xg());
-                SetIcon6(ImageResources.xl());
-                SetIcon7(ImageResources.xq());
-                SetIcon8(ImageResources.ye());
+                SetCompileIcon(ImageResources.xg());
+                SetEditStyleSheetIcon(ImageResources.xl());
+                SetSummaryIcon(ImageResources.xq());
+                SetStartupPageIcon(ImageResources.ye());
                 SetIcon9(ImageResources.yp());
                 SetIcon10(ImageResources.za());
-                SetIcon11(ImageResources.aaa());
-                SetIcon12(ImageResources.zr());
+                SetUsingPerfectItIcon(ImageResources.aaa());
+                SetActivateIcon(ImageResources.zr());
                 break;
 
             case 2:
-                SetIcon1(ImageResources.vr());
+                SetTableIcon(ImageResources.vr());
                 SetIcon2(ImageResources.vv());
-                SetIcon3(ImageResources.wr());
+                SetSectionsIcon(ImageResources.wr());
                 SetIcon4(ImageResources.ww());
-                SetIcon5(ImageResources.xf());
-                SetIcon6(ImageResources.xk());
-                SetIcon7(ImageResources.xp());
-                SetIcon8(ImageResources.yd());
+                SetCompileIcon(ImageResources.xf());
+                SetEditStyleSheetIcon(ImageResources.xk());
+                SetSummaryIcon(ImageResources.xp());
+                SetStartupPageIcon(ImageResources.yd());
                 SetIcon9(ImageResources.yo());
                 SetIcon10(ImageResources.yz());
-                SetIcon11(ImageResources.zz());
-                SetIcon12(ImageResources.zq());
+                SetUsingPerfectItIcon(ImageResources.zz());
+                SetActivateIcon(ImageResources.zq());
                 break;
 
             default:
-                SetIcon1(ImageResources.vp());
+                SetTableIcon(ImageResources.vp());
                 SetIcon2(ImageResources.vu());
-                SetIcon3(ImageResources.wp());
+                SetSectionsIcon(ImageResources.wp());
                 SetIcon4(ImageResources.wu());
-                SetIcon5(ImageResources.xd());
-                SetIcon6(ImageResources.xi());
-                SetIcon7(ImageResources.xn());
-                SetIcon8(ImageResources.yc());
+                SetCompileIcon(ImageResources.xd());
+                SetEditStyleSheetIcon(ImageResources.xi());
+                SetSummaryIcon(ImageResources.xn());
+                SetStartupPageIcon(ImageResources.yc());
                 SetIcon9(ImageResources.yl());
                 SetIcon10(ImageResources.yx());
-                SetIcon11(ImageResources.zy());
-                SetIcon12(ImageResources.zp());
+                SetUsingPerfectItIcon(ImageResources.zy());
+                SetActivateIcon(ImageResources.zp());
                 break;
         }
     }
@@ -110,37 +110,37 @@ internal sealed class DpiIconSet
     /// Returns the shared instance's image, not a copy, so callers that dispose it affect every
     /// later caller.
     /// </summary>
-    internal System.Drawing.Image GetIcon1() => _icon1;
+    internal System.Drawing.Image GetTableIcon() => _tableIcon;
 
-    private void SetIcon1(System.Drawing.Image input) => _icon1 = input;
+    private void SetTableIcon(System.Drawing.Image input) => _tableIcon = input;
 
     internal System.Drawing.Image GetIcon2() => _icon2;
 
     private void SetIcon2(System.Drawing.Image input) => _icon2 = input;
 
-    internal System.Drawing.Image GetIcon3() => _icon3;
+    internal System.Drawing.Image GetSectionsIcon() => _sectionsIcon;
 
-    private void SetIcon3(System.Drawing.Image input) => _icon3 = input;
+    private void SetSectionsIcon(System.Drawing.Image input) => _sectionsIcon = input;
 
     internal System.Drawing.Image GetIcon4() => _icon4;
 
     private void SetIcon4(System.Drawing.Image input) => _icon4 = input;
 
-    internal System.Drawing.Image GetIcon5() => _icon5;
+    internal System.Drawing.Image GetCompileIcon() => _compileIcon;
 
-    private void SetIcon5(System.Drawing.Image input) => _icon5 = input;
+    private void SetCompileIcon(System.Drawing.Image input) => _compileIcon = input;
 
-    internal System.Drawing.Image GetIcon6() => _icon6;
+    internal System.Drawing.Image GetEditStyleSheetIcon() => _editStyleSheetIcon;
 
-    private void SetIcon6(System.Drawing.Image input) => _icon6 = input;
+    private void SetEditStyleSheetIcon(System.Drawing.Image input) => _editStyleSheetIcon = input;
 
-    internal System.Drawing.Image GetIcon7() => _icon7;
+    internal System.Drawing.Image GetSummaryIcon() => _summaryIcon;
 
-    private void SetIcon7(System.Drawing.Image input) => _icon7 = input;
+    private void SetSummaryIcon(System.Drawing.Image input) => _summaryIcon = input;
 
-    internal System.Drawing.Image GetIcon8() => _icon8;
+    internal System.Drawing.Image GetStartupPageIcon() => _startupPageIcon;
 
-    private void SetIcon8(System.Drawing.Image input) => _icon8 = input;
+    private void SetStartupPageIcon(System.Drawing.Image input) => _startupPageIcon = input;
 
     internal System.Drawing.Image GetIcon9() => _icon9;
 
@@ -150,11 +150,11 @@ internal sealed class DpiIconSet
 
     private void SetIcon10(System.Drawing.Image input) => _icon10 = input;
 
-    internal System.Drawing.Image GetIcon11() => _icon11;
+    internal System.Drawing.Image GetUsingPerfectItIcon() => _usingPerfectItIcon;
 
-    private void SetIcon11(System.Drawing.Image input) => _icon11 = input;
+    private void SetUsingPerfectItIcon(System.Drawing.Image input) => _usingPerfectItIcon = input;
 
-    internal System.Drawing.Image GetIcon12() => _icon12;
+    internal System.Drawing.Image GetActivateIcon() => _activateIcon;
 
-    private void SetIcon12(System.Drawing.Image input) => _icon12 = input;
+    private void SetActivateIcon(System.Drawing.Image input) => _activateIcon = input;
 }

@@ -49,39 +49,38 @@ namespace PerfectIt
             EnsureTaskListContainerPane().PrimaryCheckBox.Hide();
             EnsureTaskListContainerPane().SecondaryCheckBox.Hide();
 
-            // Despite its name, this flag means there is nothing to show. It is true when the
-            // counts are null or empty. It is also true when no group has been shown yet (-1) and
-            // no group has a positive count in column 0. In those cases the check is recorded as
-            // passed and the pane moves on.
-            bool isFirstPass = false;
+            // True when the counts are null or empty, and when no group has been shown yet (-1)
+            // and no group has a positive count in column 0. In those cases the check is recorded
+            // as passed and the pane moves on.
+            bool nothingToShow = false;
             if (checkResults.arrResultsCount == null)
             {
-                isFirstPass = true;
+                nothingToShow = true;
             }
             else if (!(checkResults.arrResultsCount.Length > 0))
             {
                 // Matches for this check are expanded to their sentence unless the result string
                 // marks their index.
-                isFirstPass = true;
+                nothingToShow = true;
             }
             else if (Model.PointInFunctionOnScreen == -1)
             {
                 // While cycling all tests, a check with this id or higher ends the run instead of
                 // moving to the next check.
-                isFirstPass = true;
+                nothingToShow = true;
                 // Only column 0 (the main-list count) is tested. A check whose groups have only
                 // reverse or extra items still counts as passed.
                 for (int startIndex = 0; startIndex <= checkResults.arrResultsCount.GetUpperBound(0); startIndex++)
                 {
                     if (checkResults.arrResultsCount[startIndex, 0] > 0)
                     {
-                        isFirstPass = false;
+                        nothingToShow = false;
                         break;
                     }
                 }
             }
 
-            if (isFirstPass)
+            if (nothingToShow)
             {
                 // arrTestsPassed is indexed by the check id, so its length must exceed the largest
                 // id in use.
@@ -164,8 +163,8 @@ namespace PerfectIt
                                 currentRange = checkResults.arrExtraMainMatches[Model.PointInFunctionOnScreen, count].Duplicate;
                             }
                             string currentText = string.Empty;
-                            int offset = (int)Model.CurrentCheck.Id;
-                            switch (offset)
+                            int checkId = (int)Model.CurrentCheck.Id;
+                            switch (checkId)
                             {
                                 case RawTextCheckId:
                                     currentText = currentRange.Text;
@@ -685,10 +684,10 @@ namespace PerfectIt
             else
             {
                 // There is no later group, so the pane moves on to the next check.
-                isFirstPass = true;
+                nothingToShow = true;
             }
 
-            if (!isFirstPass)
+            if (!nothingToShow)
             {
                 // The progress value is applied only when it falls within 0 to Maximum, since
                 // ProgressBar.Value throws outside its range.

@@ -68,7 +68,7 @@ namespace PerfectIt {
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ReportDisplay));
             this.txt_Report = new System.Windows.Forms.TextBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.closeButton = new System.Windows.Forms.Button();
             this.button_Copy = new System.Windows.Forms.Button();
             this.button_Save = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -86,17 +86,17 @@ namespace PerfectIt {
             this.txt_Report.Size = new System.Drawing.Size(674, 399);
             this.txt_Report.TabIndex = 0;
             // 
-            // button1
+            // closeButton
             // 
-            this.button1.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right) ;
-            this.button1.Location = new System.Drawing.Point(584, 421);
-            this.button1.Margin = new System.Windows.Forms.Padding(2);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(102, 30);
-            this.button1.TabIndex = 1;
-            this.button1.Text = "Close";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.HandleButtonClose);
+            this.closeButton.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right) ;
+            this.closeButton.Location = new System.Drawing.Point(584, 421);
+            this.closeButton.Margin = new System.Windows.Forms.Padding(2);
+            this.closeButton.Name = "button1";
+            this.closeButton.Size = new System.Drawing.Size(102, 30);
+            this.closeButton.TabIndex = 1;
+            this.closeButton.Text = "Close";
+            this.closeButton.UseVisualStyleBackColor = true;
+            this.closeButton.Click += new System.EventHandler(this.HandleButtonClose);
             // 
             // button_Copy
             // 
@@ -129,7 +129,7 @@ namespace PerfectIt {
             this.ClientSize = new System.Drawing.Size(692, 460);
             this.Controls.Add(this.button_Save);
             this.Controls.Add(this.button_Copy);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.closeButton);
             this.Controls.Add(this.txt_Report);
             this.Font = new System.Drawing.Font("Courier New", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -209,7 +209,7 @@ namespace PerfectIt {
         }
 
         private System.Windows.Forms.TextBox txt_Report;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button closeButton;
         private System.Windows.Forms.Button button_Copy;
         private System.Windows.Forms.Button button_Save;
         /// <summary>

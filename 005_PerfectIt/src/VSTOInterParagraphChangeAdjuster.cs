@@ -60,7 +60,7 @@ namespace PerfectIt
 			bool[] isBlank = new bool[(paraCount) + 1];
 			int[] tableCount = new int[(paraCount) + 1];
 			int[] borderLineStyle = new int[(paraCount) + 1];
-			int[] colourIndex = new int[(paraCount) + 1];
+			int[] listTypes = new int[(paraCount) + 1];
 			string[] strFirstWord = new string[(paraCount) + 1];
 			bool[] skipDataPoints = new bool[(paraCount) + 1];
 			// One slot longer than the paragraph arrays so the neighbour check on i + 1 in the
@@ -131,9 +131,8 @@ namespace PerfectIt
 					}
 				}
 
-				// Despite its name, this array holds each paragraph's list type and is read as
-				// such by the type checks below.
-				colourIndex.SetElementAtOrError(currParaIndex, (int) paraRange.ListFormat.ListType);
+				// Each paragraph's list type, read by the type checks below.
+				listTypes.SetElementAtOrError(currParaIndex, (int) paraRange.ListFormat.ListType);
 			}
 
 			int stateVariable = 0;
@@ -426,10 +425,10 @@ namespace PerfectIt
 				switch (foundMatches.ElementAtOrError(i))
 				{
 					case 6:
-						if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet)
+						if (listTypes.ElementAtOrError(i) == (int)WdListType.wdListBullet)
 						{
 						}
-						else if (colourIndex.ElementAtOrError(i) == 6)
+						else if (listTypes.ElementAtOrError(i) == 6)
 						{
 						}
 						else
@@ -469,7 +468,7 @@ namespace PerfectIt
 					case 31:
 						if (tableCount.ElementAtOrError(i) == 0)
 							doContinue = false;
-						else if (colourIndex.ElementAtOrError(i) == 0)
+						else if (listTypes.ElementAtOrError(i) == 0)
 							doContinue = false;
 						break;
 					case 32:
@@ -487,7 +486,7 @@ namespace PerfectIt
 							doContinue = false;
 						break;
 					case 35:
-						if (colourIndex.ElementAtOrError(i) == 0)
+						if (listTypes.ElementAtOrError(i) == 0)
 							doContinue = false;
 						else if (isBlank.ElementAtOrError(i))
 							doContinue = false;
@@ -529,8 +528,8 @@ namespace PerfectIt
 						if (isBlank.ElementAtOrError(i)) foundMatches.SetElementAtOrError(i, 17);
 					}
 
-					if (colourIndex.ElementAtOrError(i) == (int)WdListType.wdListBullet) foundMatches.SetElementAtOrError(i, SectionParagraphTypes.Bullet);
-					else if (colourIndex.ElementAtOrError(i) == 6) foundMatches.SetElementAtOrError(i, SectionParagraphTypes.Bullet);
+					if (listTypes.ElementAtOrError(i) == (int)WdListType.wdListBullet) foundMatches.SetElementAtOrError(i, SectionParagraphTypes.Bullet);
+					else if (listTypes.ElementAtOrError(i) == 6) foundMatches.SetElementAtOrError(i, SectionParagraphTypes.Bullet);
 
 					if (foundMatches.ElementAtOrError(i) < 1)
 					{

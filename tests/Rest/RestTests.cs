@@ -118,7 +118,7 @@ namespace Tests.Rest
             {
                 form.Show();
                 // The grid lists the style's AutoFix entries.
-                var grid = (DataGridView)form.GetType().GetField("dataGridView1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                var grid = (DataGridView)form.GetType().GetField("styleChoicesGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
                 Assert.Equal("e-mail", grid.Rows[0].Cells["SearchFor"].Value);
                 Assert.Equal("email", grid.Rows[0].Cells["ReplaceWith"].Value);
 
