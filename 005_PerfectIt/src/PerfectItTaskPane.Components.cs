@@ -179,7 +179,7 @@ namespace PerfectIt
                 switch (thisView)
                 {
                     case CurrentViews.Loading:
-                        horizontalContainer.Collection.Controls.Add(EnsureLoadingPane(), 0, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureLoadingPane(), 0, 0);
                         break;
                     case CurrentViews.Start:
                         // In docked stacking, the order of adding decides where each panel sits
@@ -188,10 +188,10 @@ namespace PerfectIt
                         leftColumnPanel.Controls.Add(EnsureStartButtonsPane());
 
                         leftColumnPanel.Controls.Add(EnsureStartInstructionsPane());
-                        horizontalContainer.Collection.Controls.Add(leftColumnPanel, 0, 0);
-                        horizontalContainer.Collection.Controls.Add(EnsureMultiCheckPane(), 2, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(leftColumnPanel, 0, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureMultiCheckPane(), 2, 0);
 
-                        horizontalContainer.Collection2.Controls.Add(EnsureTopMenu());
+                        horizontalContainer.HeaderPanel.Controls.Add(EnsureTopMenu());
                         break;
                     case CurrentViews.Tasks:
                     case CurrentViews.Reports:
@@ -201,25 +201,25 @@ namespace PerfectIt
 
                         leftColumnPanel.Controls.Add(EnsureStartInstructionsPane());
                         leftColumnPanel.Controls.Add(EnsureIndicatorsPane());
-                        horizontalContainer.Collection.Controls.Add(leftColumnPanel, 0, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(leftColumnPanel, 0, 0);
 
                         // Here the index is the column, so the panels run left to right in order 0
                         // to 3.
-                        horizontalContainer.Collection.Controls.Add(EnsureTaskListContainerPane(), 1, 0);
-                        horizontalContainer.Collection.Controls.Add(EnsureErrorNavigationPane(), 2, 0);
-                        horizontalContainer.Collection.Controls.Add(EnsureMultiCheckPane(), 3, 0);
-                        horizontalContainer.Collection2.Controls.Add(EnsureTopMenu());
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureTaskListContainerPane(), 1, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureErrorNavigationPane(), 2, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureMultiCheckPane(), 3, 0);
+                        horizontalContainer.HeaderPanel.Controls.Add(EnsureTopMenu());
                         break;
                     default:
                         leftColumnPanel.Controls.Add(EnsureIndicatorsPane());
                         leftColumnPanel.Controls.Add(CheckDetailsHolder);
 
-                        horizontalContainer.Collection.Controls.Add(leftColumnPanel, 0, 0);
-                        horizontalContainer.Collection.Controls.Add(EnsureTaskListContainerPane(), 1, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(leftColumnPanel, 0, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureTaskListContainerPane(), 1, 0);
                         middlePanel.Controls.Add(EnsureErrorNavigationPane());
-                        horizontalContainer.Collection.Controls.Add(middlePanel, 2, 0);
-                        horizontalContainer.Collection.Controls.Add(EnsureMultiCheckPane(), 3, 0);
-                        horizontalContainer.Collection2.Controls.Add(EnsureTopMenu());
+                        horizontalContainer.ContentLayout.Controls.Add(middlePanel, 2, 0);
+                        horizontalContainer.ContentLayout.Controls.Add(EnsureMultiCheckPane(), 3, 0);
+                        horizontalContainer.HeaderPanel.Controls.Add(EnsureTopMenu());
                         break;
                 }
 
@@ -405,15 +405,15 @@ namespace PerfectIt
                 taskListContainer.FixAllLink.LinkClicked += HandleLinkClicked;
 
                 taskListContainer.CategoryFilterComboBox.SelectedIndexChanged += OnSelectionChanged;
-                taskListContainer.SeverityFilterComboBox.SelectedIndexChanged += OnTopListboxChanged;
+                taskListContainer.SeverityFilterComboBox.SelectedIndexChanged += OnExtraReverseSelectionChanged;
                 taskListContainer.GroupFilterComboBox.SelectedIndexChanged += OnReverseSelectionChangedAsync;
-                taskListContainer.TaskSortTypeFilterComboBox.SelectedIndexChanged +=OnPaneRefresh;
+                taskListContainer.TaskSortTypeFilterComboBox.SelectedIndexChanged +=OnExtraMainSelectionChanged;
                 taskListContainer.TaskFilterComboBox.SelectedIndexChanged += (sender, e) =>
                 {
                     Logger.LogUserActionDetails(LoggingEvents.ChangedTaskFilter,taskListContainer.TaskFilterComboBox.Text);
                 };
-                taskListContainer.checkAfterBreaks.CheckedChanged += ClientFormResize_Event;
-                taskListContainer.checkBeforeBreaks.CheckedChanged += ClientFormResize_Event;
+                taskListContainer.checkAfterBreaks.CheckedChanged += OnMainSelectionChanged;
+                taskListContainer.checkBeforeBreaks.CheckedChanged += OnMainSelectionChanged;
                 taskListContainer.TaskFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
                 taskListContainer.TaskSortTypeFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
                 taskListContainer.GroupFilterComboBox.ApplyStandardHighLighting(RefreshAfterCheckSelection);
@@ -440,9 +440,9 @@ namespace PerfectIt
                 topMenu.menuLaunchSharedQA.Click += OnRunAllChecksClickedAsync;
                 topMenu.menuLaunchPresetManagement.Click += OnManageStylesClicked;
                 topMenu.menuLaunchStyleManagement.Click += this.ManageStylesClick;
-                topMenu.menuAlwaysPreferSecond.Click += ShowAccessibleDescriptionClicked;
-                topMenu.menuNeverFind.Click += (sender, e) => GetCurrentCheckDescription();
-                topMenu.menuNeverFindEither.Click += OnViewUserDefinedList;
+                topMenu.menuAlwaysPreferSecond.Click += OnAlwaysPreferClicked;
+                topMenu.menuNeverFind.Click += (sender, e) => OnNeverFindClicked();
+                topMenu.menuNeverFindEither.Click += OnNeverFindEitherClicked;
                 topMenu.CheckDropDownButton.DropDownOpening += (sender, e) => ShowTeachChoices();
 
                 topMenu.menuHelp.Click += OnGettingStartedClicked;

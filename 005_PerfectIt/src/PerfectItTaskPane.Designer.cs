@@ -42,10 +42,10 @@ namespace PerfectIt
             }
 
             // Choosing a row selects its text in the document; each handler acts while its list is on top.
-            lists.LastListbox.SelectedIndexChanged += ClientFormResize_Event;
+            lists.LastListbox.SelectedIndexChanged += OnMainSelectionChanged;
             lists.ReverseListBox.SelectedIndexChanged += OnReverseSelectionChangedAsync;
-            lists.ExtraMainListBox.SelectedIndexChanged += OnPaneRefresh;
-            lists.ExtraReverseListBox.SelectedIndexChanged += OnTopListboxChanged;
+            lists.ExtraMainListBox.SelectedIndexChanged += OnExtraMainSelectionChanged;
+            lists.ExtraReverseListBox.SelectedIndexChanged += OnExtraReverseSelectionChanged;
             lists.TaskListBox.SelectedIndexChanged += OnSelectionChanged;
         }
 

@@ -115,7 +115,7 @@ namespace PerfectIt
         /// <summary>
         /// Once a check's results are stored, shows their first group and ends the wait.
         /// </summary>
-        private Task LoadStylesAsync() => CompleteLoadStylesAsync();
+        private Task ShowFirstGroupAsync() => ShowFirstGroupAndEndWaitAsync();
 
         /// <summary>
         /// Shows the next group of results of the current check (moving on to the next check when
@@ -128,7 +128,7 @@ namespace PerfectIt
         }
 
         /// <summary>Runs the current check again from its start.</summary>
-        private Task RefreshAsync() => SetAnimation();
+        private Task RefreshAsync() => RerunCurrentCheckAsync();
 
         /// <summary>Reads the styles again and runs the current check with them.</summary>
         private Task ReloadStylesAsync()
@@ -255,7 +255,7 @@ namespace PerfectIt
             }
         }
 
-        private void OnPanelLoadedAsync()
+        private void EndWait()
         {
             Enabled = true;
             waitForm?.Hide();

@@ -118,7 +118,7 @@ namespace PerfectIt
         /// </summary>
         private async Task<Either<Failure, T>> InvokeSafelyAsync<T>(Func<Task<T>> asyncTask)
         {
-            var result = await ExceptionHelpers.TryDispatcherInvokeAsync(HandleDispatchException2<T>,
+            var result = await ExceptionHelpers.TryDispatcherInvokeAsync(HandleDispatchException,
                                                                          uiDispatcher,
                                                                          asyncTask).ConfigureAwait(false);
 
@@ -153,7 +153,7 @@ namespace PerfectIt
         /// Index 4 marks the top listbox as active; the extra match is selected only when ExtraMainListBox is
         /// the top listbox.
         /// </summary>
-        private void ActivateTopListbox()
+        private void SelectExtraMainMatchIfOnTop()
         {
             if (EnsureTaskListContainerPane().IsItTopListbox(EnsureTaskListContainerPane().ExtraMainListBox))
             {
@@ -367,7 +367,6 @@ namespace PerfectIt
 
         private void HandleDispatchException(Exception e) => ShowErrorFormWithException(e, this, false, () => { });
 
-        private void HandleDispatchException2<T>(Exception e) => ShowErrorFormWithException(e, this, false, () => { });
         #endregion
     }
 }

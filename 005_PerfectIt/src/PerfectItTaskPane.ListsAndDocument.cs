@@ -110,7 +110,7 @@ namespace PerfectIt
             ReadItemCount(fnListbox);
         }
 
-        private void OnTopListboxChanged(object sender, EventArgs e)
+        private void OnExtraReverseSelectionChanged(object sender, EventArgs e)
         {
             InvokeWithHandler(() =>
             {
@@ -124,9 +124,9 @@ namespace PerfectIt
             }, () => { });
         }
 
-        private void OnPaneRefresh(object sender, EventArgs e)
+        private void OnExtraMainSelectionChanged(object sender, EventArgs e)
         {
-            InvokeWithHandler(ActivateTopListbox, () => { });
+            InvokeWithHandler(SelectExtraMainMatchIfOnTop, () => { });
         }
 
         private void OnSelectionChanged(object sender, EventArgs e)

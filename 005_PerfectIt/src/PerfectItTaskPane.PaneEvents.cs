@@ -58,7 +58,7 @@ namespace PerfectIt
             }
         }
 
-		private async Task SetAnimation()
+		private async Task RerunCurrentCheckAsync()
 		{
 			this.UpdateFixAllButtons(this.Model.CurrentCheck);
 
@@ -90,7 +90,7 @@ namespace PerfectIt
             await this.StartCheckAsync();
         }
 
-		private async Task CompleteLoadStylesAsync()
+		private async Task ShowFirstGroupAndEndWaitAsync()
 		{
 			await this.ShowNextGroupAsync();
 			this.waitForm.ResetProgress();
@@ -131,7 +131,7 @@ namespace PerfectIt
 		/// <summary>
 		/// Add both the found and the alternative text to the user defined list
 		/// </summary>
-		private void OnViewUserDefinedList(object sender, EventArgs e)
+		private void OnNeverFindEitherClicked(object sender, EventArgs e)
 		{
 			var serviceProvider = IoC.ServiceProvider;
 			var menuService = serviceProvider.GetRequiredService<CustomizationMenuService>();

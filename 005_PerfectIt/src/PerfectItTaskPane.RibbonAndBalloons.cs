@@ -420,12 +420,12 @@ namespace PerfectIt
         }
 
         /// <summary>
-        /// Runs the action through InvokeWithHandler with OnPanelLoadedAsync as the handler,
+        /// Runs the action through InvokeWithHandler with EndWait as the handler,
         /// returning a Failure instead of throwing.
         /// </summary>
         private Either<Failure, Unit> ExecuteSafely(Action action)
         {
-            return InvokeWithHandler(action, OnPanelLoadedAsync);
+            return InvokeWithHandler(action, EndWait);
         }
     }
 }

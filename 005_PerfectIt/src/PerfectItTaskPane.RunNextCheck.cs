@@ -187,7 +187,7 @@ namespace PerfectIt
         }
 
         private async Task<Either<Failure, T>> RunAndCatchExceptionAsync<T>(Func<Task<T>> function) =>
-            await ExceptionHelpers.TryDispatcherInvoke<T>(this.HandleDispatchException2<T>, this.uiDispatcher, function);
+            await ExceptionHelpers.TryDispatcherInvoke<T>(this.HandleDispatchException, this.uiDispatcher, function);
 
         private async void WebBrowser1Navigating(object sender, WebBrowserNavigatingEventArgs e)
         {

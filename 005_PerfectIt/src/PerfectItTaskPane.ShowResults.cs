@@ -237,7 +237,7 @@ namespace PerfectIt
 			}
 			// -1 resets the on-screen position so the next check starts from the beginning.
 			Model.PointInFunctionOnScreen = -1;
-			await InvokeSafelyAsync(LoadStylesAsync);
+			await InvokeSafelyAsync(ShowFirstGroupAsync);
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ namespace PerfectIt
         /// style-sheet-editor action under a wait cursor, then shows the result and disables the
         /// top menu's property, rename and delete items.
         /// </summary>
-        private async void ShowAccessibleDescriptionClicked(object sender, EventArgs e)
+        private async void OnAlwaysPreferClicked(object sender, EventArgs e)
         {
             var context = new StyleEditContext();
             context.Pane = this;
@@ -100,7 +100,7 @@ namespace PerfectIt
         /// Adds a "never find" entry to the current style, choosing the action by the numeric id of
         /// the current check.
         /// </summary>
-        private async void GetCurrentCheckDescription()
+        private async void OnNeverFindClicked()
         {
             var context = new CustomizeContext();
             context.Owner = this;
@@ -148,7 +148,7 @@ namespace PerfectIt
             SetMenuItemEnabled(this, topMenu.DeleteSelectedMenu, false);
         }
 
-        private async void ClientFormResize_Event(object sender, EventArgs e)
+        private async void OnMainSelectionChanged(object sender, EventArgs e)
         {
             try
             {

@@ -8,9 +8,9 @@ namespace PerfectIt.TaskPaneUI
     public partial class HorizontalContainer
     {
         /// <summary>The columns of panels (added by column and row).</summary>
-        internal TableLayoutPanel Collection => contentLayout;
+        internal TableLayoutPanel ContentLayout => contentLayout;
 
         /// <summary>The header above them, holding the top menu.</summary>
-        internal Panel Collection2 => headerPanel;
+        internal Panel HeaderPanel => headerPanel;
     }
 }
