@@ -1477,38 +1477,37 @@ namespace PerfectIt
                             RibbonFunctions.ChooseOptions();
                             break;
                         case RibbonFunctions.TypeOfRibbonFunction.OpenStyleSheetManager:
-                            // The recursive call runs before PerfectItStarted is set, and
-                            // StartPerfectIt does not clear it, so the flag does not stop the
-                            // recursion; only the pane being visible after the start ends it.
+                            // PerfectItStarted is set before the recursive call, so a pane that
+                            // stays hidden after the start ends the recursion at the second call.
                             if (!PerfectItStarted)
                             {
                                 this.StartPerfectIt();
-                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.OpenStyleSheetManager, null);
                                 PerfectItStarted = true;
+                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.OpenStyleSheetManager, null);
                             }
                             break;
                         case RibbonFunctions.TypeOfRibbonFunction.TableOfAbbrevs:
                             if (!PerfectItStarted)
                             {
                                 this.StartPerfectIt();
-                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.TableOfAbbrevs, null);
                                 PerfectItStarted = true;
+                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.TableOfAbbrevs, null);
                             }
                             break;
                         case RibbonFunctions.TypeOfRibbonFunction.CompileComments:
                             if (!PerfectItStarted)
                             {
                                 this.StartPerfectIt();
-                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.CompileComments, null);
                                 PerfectItStarted = true;
+                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.CompileComments, null);
                             }
                             break;
                         case RibbonFunctions.TypeOfRibbonFunction.SummaryOfErrors:
                             if (!PerfectItStarted)
                             {
                                 this.StartPerfectIt();
-                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.SummaryOfErrors, null);
                                 PerfectItStarted = true;
+                                this.ManageRibbonState(control, RibbonFunctions.TypeOfRibbonFunction.SummaryOfErrors, null);
                             }
                             break;
                         default:

@@ -33,12 +33,13 @@ namespace PerfectIt
 
         public void AddComment()
         {
-            // Sized for three tools only; Other has no marker, so running AddComment with Other
-            // indexes past the array and throws.
-            string[] scenario = new string[3];
+            // One slot per tool; Other has no marker, so its empty entry leaves the property as it
+            // is.
+            string[] scenario = new string[4];
             scenario[(int)SelectProgram.iCE] = "comment_includes_IE";
             scenario[(int)SelectProgram.AutoFix] = "comment_includes_AF";
             scenario[(int)SelectProgram.Cleanup] = "comment_includes_CU";
+            scenario[(int)SelectProgram.Other] = string.Empty;
 
             string strProperty = GetProperty();
             string strValue = string.Empty;
@@ -55,8 +56,8 @@ namespace PerfectIt
             }
             else strValue = scenario[(int)programUsed];
 
-            // An empty value means the marker is already present, so nothing is written and the
-            // document is not altered.
+            // An empty value means the marker is already present or the tool has none, so nothing
+            // is written and the document is not altered.
             if (!string.IsNullOrEmpty(strValue)) PutProperty(strValue);
         }
 

@@ -160,7 +160,9 @@ namespace PerfectIt
                                 changeSearcher.OnlyCheckChanges(setRange, ref iLocations);
                                 blnStoryError = changeSearcher.HitError;
                             }
-                            else if (answer == DialogResult.Cancel)
+                            // Declining stops the run; above 5000 changes the user is also told
+                            // to split the document.
+                            else if (answer == DialogResult.Cancel || iLocations <= 5000)
                                 blnCanceled = true;
                             else if (iLocations > 5000)
                             {

@@ -344,7 +344,8 @@ namespace PerfectIt
                             }
                             else if (total + 1 < checkResults.arrResultsCount[Model.PointInFunctionOnScreen, 0] && !(total + 1 > checkResults.arrMainMatches.GetUpperBound(1)))
                             {
-                                if (!string.IsNullOrEmpty(checkResults.arrMainMatches[Model.PointInFunctionOnScreen, total + 1].Text)
+                                if ((object)checkResults.arrMainMatches[Model.PointInFunctionOnScreen, total + 1] != null
+                                    && !string.IsNullOrEmpty(checkResults.arrMainMatches[Model.PointInFunctionOnScreen, total + 1].Text)
                                     && (object)checkResults.arrMainMatches[Model.PointInFunctionOnScreen, total] != null
                                     && checkResults.arrReverseRanges != null)
                                 {
@@ -581,6 +582,7 @@ namespace PerfectIt
                             }
                         }
                         else if (Model.CurrentCheck == CheckTypes.Wildcards && retryCount == 0 && wordIndex - 1 < lineIndex
+                            && wordIndex + 1 <= checkResults.arrReverseRanges.GetUpperBound(1)
                             && (object)checkResults.arrReverseRanges[Model.PointInFunctionOnScreen, wordIndex + 1] != null
                             && !string.IsNullOrEmpty(checkResults.arrReverseRanges[Model.PointInFunctionOnScreen, wordIndex + 1].Text))
                         {

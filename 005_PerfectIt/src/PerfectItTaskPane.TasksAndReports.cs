@@ -293,7 +293,7 @@ namespace PerfectIt
 			return fixData;
 		}
 
-		public async void reviewTextToolStripMenuItem_Click(object sender, EventArgs e)
+		public async Task reviewTextToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -374,17 +374,15 @@ namespace PerfectIt
 			catch (Exception ex)
 			{
 				traceLogger.Fatal(ex.Message);
-				// The exception is logged and rethrown; from an async void handler it is not
-				// returned to the caller.
+				// The exception is logged and rethrown to the caller that awaits the run.
 				throw;
 			}
 		}
 
 		public async Task RunAllTests()
 		{
-			// The handler is async void, so it cannot be awaited; endTime is set when its first
-			// await yields, not when the check finishes.
-			reviewTextToolStripMenuItem_Click(null, null);
+			// The run is awaited, so endTime is set when the check finishes.
+			await reviewTextToolStripMenuItem_Click(null, null);
 
 			endTime = DateTime.Now;
 		}

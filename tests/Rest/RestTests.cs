@@ -78,6 +78,15 @@ namespace Tests.Rest
             Assert.Equal(W.WdColorIndex.wdYellow, hostDoc.Range(4, 8).HighlightColorIndex);
             Assert.Equal(W.WdColorIndex.wdNoHighlight, hostDoc.Range(0, 3).HighlightColorIndex);
             Assert.Equal(new[] { "PerfectIt has highlighted the places in the document that are different." }, said);
+
+            // Over 4000 changes the user is asked first; answering No marks nothing.
+            (app, document, hostDoc) = Open(string.Join(" ", Enumerable.Repeat("b", 4001)));
+            hostDoc.TrackRevisions = true;
+            for (int i = 4000; i >= 0; i--)
+                hostDoc.Range(2 * i, 2 * i).InsertAfter("a");
+            changes = new Changes(spelling, logger, temp.NewService(), new ProFeaturesService(), null) { docTesting = document, WordApp = app };
+            Assert.Single(Answering(() => changes.Revisions(WildcardFR.CleanupChoice.OnlyCheckChanges)));
+            Assert.Equal(0, hostDoc.Bookmarks.Count);
         }
 
         [Fact]
@@ -90,6 +99,9 @@ namespace Tests.Rest
             Assert.Equal("comment_includes_AF", category.Value);
             new ChangeDocumentProperties(document, ChangeDocumentProperties.SelectProgram.Cleanup).AddComment();
             new ChangeDocumentProperties(document, ChangeDocumentProperties.SelectProgram.AutoFix).AddComment();
+            Assert.Equal("comment_includes_AF" + Environment.NewLine + "comment_includes_CU", category.Value);
+            // A tool with no marker leaves the category as it is.
+            new ChangeDocumentProperties(document, ChangeDocumentProperties.SelectProgram.Other).AddComment();
             Assert.Equal("comment_includes_AF" + Environment.NewLine + "comment_includes_CU", category.Value);
 
             // Clearing the document properties (finalisation task) empties built-in and custom ones.

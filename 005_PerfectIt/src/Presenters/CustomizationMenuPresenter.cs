@@ -210,8 +210,8 @@ namespace PerfectIt.Presenters
 			Either<Failure, StyleDefinition> result = default(Either<Failure, StyleDefinition>);
 			foreach (var option in options)
 			{
-				// Returns null when the style has no stored entry for this option key. Reading
-				// UniqueId would then throw.
+				// Returns null when the style has no stored entry for this option key; the unique
+				// id is then 0, and the command adds the entry.
 				var current = optionsList.SingleOrDefault(e => e.Key == option.Key);
 				result = service.ProcessCommand(service.NewUpdateStyleOptionCommand(
 					styleDefinition.Id,
@@ -220,7 +220,7 @@ namespace PerfectIt.Presenters
 					preference.Value.Key,
 					StyleInstructions.Empty,
 					StyleAnnotations.Empty,
-					current.UniqueId));
+					current?.UniqueId ?? 0));
 
 				// Stops at the first failed update. Updates already processed for earlier options
 				// are not undone.

@@ -123,9 +123,9 @@ namespace PerfectIt.TaskPaneUI
         {
             get
             {
-                // A White light reports the item as selected on top of the base state, whatever
-                // the item's actual selection.
-                return _errorItem.Light == TrafficLight.White ? base.State | AccessibleStates.Selected : base.State;
+                // The item the owning list box has selected is reported as selected on top of the
+                // base state.
+                return ((ListBox)_owner.Owner).SelectedItems.Contains(_errorItem) ? base.State | AccessibleStates.Selected : base.State;
             }
         }
 

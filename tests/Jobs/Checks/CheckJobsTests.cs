@@ -80,6 +80,12 @@ namespace Tests.Jobs.Checks
                 Assert.True(summary.Contains("organise"), summary);
                 // Once the summary is shown the run's wait form is gone.
                 Assert.True(HostRun.Pump(5000, () => !Application.OpenForms.OfType<TorvoTor.Controls.Forms.WaitForm>().Any(f => f.Visible)));
+
+                // The pane's run of all checks ends only once its summary is shown.
+                run.Dialogs.Clear();
+                var runAll = run.Pane.RunAllTests();
+                Assert.True(HostRun.Pump(120000, () => runAll.IsCompleted));
+                Assert.Contains(run.Dialogs, d => d.Contains(" results:"));
             }
         }
 
@@ -111,6 +117,10 @@ namespace Tests.Jobs.Checks
                 // Down and Up move in the preferred fix's list, and Word's selection with them.
                 Key(run, Keys.Down);
                 Assert.Equal(1, run.Find<ListBox>("lbSpellingHyphenationList").SelectedIndex);
+                // A screen reader hears the row selected, and only that one.
+                var rowsRead = run.Find<ListBox>("lbSpellingHyphenationList").AccessibilityObject;
+                Assert.Equal(AccessibleStates.Selected, rowsRead.GetChild(1).State & AccessibleStates.Selected);
+                Assert.Equal(AccessibleStates.None, rowsRead.GetChild(0).State & AccessibleStates.Selected);
                 Assert.Equal(word.ActiveDocument.Content.Text.LastIndexOf("e-mail"), word.Selection.Start);
                 Key(run, Keys.Up);
                 Assert.Equal(word.ActiveDocument.Content.Text.IndexOf("e-mail"), word.Selection.Start);
